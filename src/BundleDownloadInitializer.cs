@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class BundleDownloadInitializer : MonoBehaviour {
+
+    /// <summary>
+    /// Intentionally empty; nothing is initialised here.
+    /// </summary>
+    void Awake()
+    {
+    }
+}

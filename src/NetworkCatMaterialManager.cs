@@ -1,0 +1,65 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+[RequireComponent(typeof(PhotonView))]
+public class NetworkCatMaterialManager : Photon.PunBehaviour
+{
+    private PhotonView photonView;
+    private NetworkPlayerList playerList;
+    public List<Material> CatMaterials = new List<Material>();
+
+    List<NetworkCatMaterial> networkCatMaterials = new List<NetworkCatMaterial>();
+
+    void Awake()
+    {
+        photonView = base.photonView;
+        playerList = FindObjectOfType<NetworkPlayerList>();
+    }
+
+    public void RegisterCatMaterialScript(NetworkCatMaterial script)
+    {
+        networkCatMaterials.Add(script);
+    }
+
+    public void UnregisterCatMaterialScript(NetworkCatMaterial script)
+    {
+        networkCatMaterials.Remove(script);
+    }
+
+    public void RequestMaterial(int playerID)
+    {
+        photonView.RPC("requestMaterial", photonView.owner, playerID);
+    }
+
+    [PunRPC]
+    void requestMaterial(int playerID)
+    {
+        // Free ids are indices into CatMaterials that no registered script uses. Example: with 4
+        // materials and 0 and 2 in use, it picks 1 or 3.
+        List<int> freeMaterialIDs = new List<int>();
+
+        for(int i=0; i<CatMaterials.Count; i++)
+        {
+            freeMaterialIDs.Add(i);
+        }
+
+        foreach(NetworkCatMaterial material in networkCatMaterials)
+        {
+            freeMaterialIDs.Remove(material.MaterialID);
+        }
+
+        // When every material is taken, the player keeps its current index.
+        if(freeMaterialIDs.Count > 0)
+        {
+            playerList.GetNetworkPlayerByID(playerID).GetComponent<NetworkCatMaterial>().NetworkSetMaterial(freeMaterialIDs[Random.Range(0, freeMaterialIDs.Count)]);
+        }
+    }
+
+    /// <summary>
+    /// id must be a valid index into CatMaterials.
+    /// </summary>
+    public Material GetMaterialByID(int id)
+    {
+        return CatMaterials[id];
+    }
+}
