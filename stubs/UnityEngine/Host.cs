@@ -1,0 +1,122 @@
+// The host's handle on the engine stand-in, which Unity itself doesn't expose: scene builders, prefabs, the frame
+// loop and input. The start (example/) and the tests use it; the game's scripts never do.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public static class Host
+	{
+		public const float FrameTime = 1f / 30f;
+		static readonly List<string> sceneOrder = new List<string>();
+		static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
+		internal static readonly Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
+		internal static readonly List<Exception> exceptions = new List<Exception>();
+
+		/// <summary>Exceptions that scripts threw (Unity logs them and goes on).</summary>
+		public static IList<Exception> Exceptions { get { return exceptions; } }
+
+		public static void RegisterScene(string name, Action builder)
+		{
+			if (!sceneOrder.Contains(name))
+				sceneOrder.Add(name);
+			builders[name] = builder;
+		}
+
+		internal static Action SceneBuilder(string name) { return builders.TryGetValue(name, out Action b) ? b : null; }
+
+		internal static int SceneIndex(string name)
+		{
+			if (!sceneOrder.Contains(name))
+				sceneOrder.Add(name);
+			return sceneOrder.IndexOf(name);
+		}
+
+		internal static string SceneName(int index) { return index >= 0 && index < sceneOrder.Count ? sceneOrder[index] : null; }
+
+		/// <summary>Makes a GameObject that is a prefab: not in the scene, no Awake, until instantiated.</summary>
+		public static GameObject NewPrefab(string name)
+		{
+			Engine.makingPrefab = true;
+			try
+			{
+				return new GameObject(name);
+			}
+			finally
+			{
+				Engine.makingPrefab = false;
+			}
+		}
+
+		/// <summary>What Resources.Load returns for this path.</summary>
+		public static void RegisterPrefab(string path, Object prefab) { prefabs[path] = prefab; }
+
+		public static void SetDataPath(string path)
+		{
+			Application.persistentDataPath = path;
+			PlayerPrefs.Load();
+		}
+
+		/// <summary>Forgets every object, prefab, scene builder, pref, input and the clock.</summary>
+		public static void Reset()
+		{
+			Engine.Clear();
+			sceneOrder.Clear();
+			builders.Clear();
+			prefabs.Clear();
+			exceptions.Clear();
+			PlayerPrefs.DeleteAll();
+			Time.Reset();
+			Input.Reset();
+			Application.loadedLevelName = "";
+			Application.loadedLevel = -1;
+		}
+
+		/// <summary>Loads a scene now, as the first scene of a run is loaded.</summary>
+		public static void LoadScene(string name) { Engine.LoadScene(name, false); }
+
+		public static void Step(float seconds = FrameTime)
+		{
+			Engine.Frame(seconds);
+			Input.EndFrame();
+		}
+
+		public static void Run(float seconds)
+		{
+			for (float t = 0; t < seconds - 0.0001f; t += FrameTime)
+				Step(FrameTime);
+		}
+
+		/// <summary>Runs frames until the condition holds or the time is up; true if it holds.</summary>
+		public static bool RunUntil(Func<bool> condition, float maxSeconds)
+		{
+			for (float t = 0; t < maxSeconds; t += FrameTime)
+			{
+				if (condition())
+					return true;
+				Step(FrameTime);
+			}
+			return condition();
+		}
+
+		/// <summary>Sends a message to the named object (active or not), as a click or a touch would; false if there is none.</summary>
+		public static bool Send(string objectName, string method, string argument = null)
+		{
+			GameObject target = GameObject.Find(objectName);
+			if (target == null)
+				foreach (GameObject go in Engine.Live())
+					if (go.name == objectName)
+						target = go;
+			if (target == null)
+				return false;
+			target.SendMessage(method, argument, SendMessageOptions.RequireReceiver);
+			return true;
+		}
+
+		public static void PressButton(string button) { Input.buttonsDown.Add(button); }
+		public static void PressKey(KeyCode key) { Input.keysDown.Add(key); }
+		public static void SetAxis(string axis, float value) { Input.axes[axis] = value; }
+		public static void SetMousePosition(Vector3 position) { Input.mousePosition = position; }
+		public static void SetTouchCount(int count) { Input.touchCount = count; }
+	}
+}
