@@ -2,12 +2,22 @@ using UnityEngine;
 
 /// <summary>
 /// The host's part of each scene: the objects, components and inspector fields that the scene's scripts look up
-/// or bind. Scene files are not written; these builders make just what the scripts need.
+/// or bind. Scene files are not written; these builders make just what the scripts need. Each part of the game
+/// registers its scenes in its own file.
 /// </summary>
-public static class Scenes
+public static partial class Scenes
 {
 	public static void RegisterAll()
 	{
 		Host.RegisterScene(SceneManager.preSplashScreen, () => new GameObject("SplashScreenOnlyLoading").AddComponent<SplashScreenOnlyLoading>());
+		RegisterBoot();
+		RegisterMenus();
+		RegisterLevels();
+		RegisterMultiplayer();
 	}
+
+	static partial void RegisterBoot();
+	static partial void RegisterMenus();
+	static partial void RegisterLevels();
+	static partial void RegisterMultiplayer();
 }
