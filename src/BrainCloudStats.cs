@@ -243,20 +243,20 @@ public class BrainCloudStats : BrainCloudDataReceiver
     void readAdSettings()
     {
         AdSettings.threshold_start_first_inter_IOS = getPropertyIfKeyExistsAndCache("ads_threshold_start_first_inter_IOS", AdSettings.threshold_start_first_inter_IOS);
-        AdSettings.threshold_start_next_inter_IOS = getPropertyIfKeyExistsAndCache("ads_threshold_start_next_inter_IOS", AdSettings.threshold_start_first_inter_IOS);
-        AdSettings.threshold_normal_inter_IOS = getPropertyIfKeyExistsAndCache("ads_threshold_normal_inter_IOS", AdSettings.threshold_start_first_inter_IOS);
+        AdSettings.threshold_start_next_inter_IOS = getPropertyIfKeyExistsAndCache("ads_threshold_start_next_inter_IOS", AdSettings.threshold_start_next_inter_IOS);
+        AdSettings.threshold_normal_inter_IOS = getPropertyIfKeyExistsAndCache("ads_threshold_normal_inter_IOS", AdSettings.threshold_normal_inter_IOS);
 
-        AdSettings.threshold_start_first_video_IOS = getPropertyIfKeyExistsAndCache("ads_threshold_start_first_video_IOS", AdSettings.threshold_start_first_inter_IOS);
-        AdSettings.threshold_start_next_video_IOS = getPropertyIfKeyExistsAndCache("ads_threshold_start_next_video_IOS", AdSettings.threshold_start_first_inter_IOS);
-        AdSettings.threshold_normal_video_IOS = getPropertyIfKeyExistsAndCache("ads_threshold_normal_video_IOS", AdSettings.threshold_start_first_inter_IOS);
+        AdSettings.threshold_start_first_video_IOS = getPropertyIfKeyExistsAndCache("ads_threshold_start_first_video_IOS", AdSettings.threshold_start_first_video_IOS);
+        AdSettings.threshold_start_next_video_IOS = getPropertyIfKeyExistsAndCache("ads_threshold_start_next_video_IOS", AdSettings.threshold_start_next_video_IOS);
+        AdSettings.threshold_normal_video_IOS = getPropertyIfKeyExistsAndCache("ads_threshold_normal_video_IOS", AdSettings.threshold_normal_video_IOS);
 
-        AdSettings.threshold_start_first_inter_android = getPropertyIfKeyExistsAndCache("ads_threshold_start_first_inter_android", AdSettings.threshold_start_first_inter_IOS);
-        AdSettings.threshold_start_next_inter_android = getPropertyIfKeyExistsAndCache("ads_threshold_start_next_inter_android", AdSettings.threshold_start_first_inter_IOS);
-        AdSettings.threshold_normal_inter_android = getPropertyIfKeyExistsAndCache("ads_threshold_normal_inter_android", AdSettings.threshold_start_first_inter_IOS);
+        AdSettings.threshold_start_first_inter_android = getPropertyIfKeyExistsAndCache("ads_threshold_start_first_inter_android", AdSettings.threshold_start_first_inter_android);
+        AdSettings.threshold_start_next_inter_android = getPropertyIfKeyExistsAndCache("ads_threshold_start_next_inter_android", AdSettings.threshold_start_next_inter_android);
+        AdSettings.threshold_normal_inter_android = getPropertyIfKeyExistsAndCache("ads_threshold_normal_inter_android", AdSettings.threshold_normal_inter_android);
 
-        AdSettings.threshold_start_first_video_android = getPropertyIfKeyExistsAndCache("ads_threshold_start_first_video_android", AdSettings.threshold_start_first_inter_IOS);
-        AdSettings.threshold_start_next_video_android = getPropertyIfKeyExistsAndCache("ads_threshold_start_next_video_android", AdSettings.threshold_start_first_inter_IOS);
-        AdSettings.threshold_normal_video_android = getPropertyIfKeyExistsAndCache("ads_threshold_normal_video_android", AdSettings.threshold_start_first_inter_IOS);
+        AdSettings.threshold_start_first_video_android = getPropertyIfKeyExistsAndCache("ads_threshold_start_first_video_android", AdSettings.threshold_start_first_video_android);
+        AdSettings.threshold_start_next_video_android = getPropertyIfKeyExistsAndCache("ads_threshold_start_next_video_android", AdSettings.threshold_start_next_video_android);
+        AdSettings.threshold_normal_video_android = getPropertyIfKeyExistsAndCache("ads_threshold_normal_video_android", AdSettings.threshold_normal_video_android);
 
         AdSettings.hard_admob_ads = getPropertyIfKeyExists("ads_hard_admob_ads", AdSettings.hard_admob_ads);
 

@@ -279,10 +279,11 @@ public class BraincloudPrefsManager : MonoBehaviour {
 		// is a struct, the changes exist only on the copy until that final assignment, so the
 		// write-back must stay last.
 		CharacterData character=MainCharacters.Instance.characters[index];
-		// Character keys are "character" plus prefsParams.number, with no separator, so character
-		// 2's gold key is "character2gold".
+		// Character keys are "character", prefsParams.number and "_", as BrainCloudStats caches
+		// them, so character 2's gold key is "character2_gold".
 		string prefix="character";
 		prefix+=character.prefsParams.number.ToString();
+		prefix+="_";
 		
 		// Fallbacks come from the lowercase fields while values are assigned through the
 		// capitalised members, so any setter logic runs on every read, including when the stored

@@ -3,7 +3,7 @@ using System;
 using UnityEngine;
 
 using BrainCloud;
-using PrefsKeys;
+using static PrefsKeys;
 
 /// <summary>
 /// Picks one of two offers for the player and remembers that choice in prefs, so the player keeps

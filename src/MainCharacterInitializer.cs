@@ -48,7 +48,7 @@ public class MainCharacterInitializer : MonoBehaviour {
 		LevelParams level = PrefsKeys.getDoorFrom();
 		// Arriving from a Main level always uses the default point; door spawn points are only
 		// checked for other level types.
-		if(level.type == LevelParams.LevelType.Main)
+		if(level.type == PrefsKeys.LevelType.None)
 			return defaultSpawnPoint;
 		if(doorSpawnPoints == null || doorSpawnPoints.Count < 1)
 			return defaultSpawnPoint;

@@ -32,7 +32,7 @@ public class PrefsKeysDailyBonus
         SimpleCrypt.SetInt(dailyBonusDayInRow, val);
     }
 
-    public static int getDailyBonusDaysInRow(int defaultVal)
+    public static int getDailyBonusDaysInRow(int defaultVal = 0)
     {
         return SimpleCrypt.GetInt(dailyBonusDayInRow, defaultVal);
     }

@@ -8,7 +8,7 @@ public class SecondSplashScreen : MonoBehaviour
 	
 	#region VARIABLES
 
- 	public PrefsInitializer initializer ;
+ 	public MainPrefsInitializer initializer ;
 
 	#endregion
 	
@@ -57,7 +57,7 @@ public class SecondSplashScreen : MonoBehaviour
 			{
 				for (int i = 0; i < _levelsCount; i++)
 				{
-					StatisticsGameGeneralParams _generalParams = Levels.Instance.levels[i].levelParams;
+					LevelParams _generalParams = Levels.Instance.levels[i].levelParams;
 					string _levelName = _generalParams.makeString();
 					LevelPrefs _levelPrefs = Levels.Instance.levels[i].levelPrefs;
 					

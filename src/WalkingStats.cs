@@ -11,6 +11,18 @@ public class WalkingStatsSerializable{
 	public float climbDownSpeed;
 	
 	public float ladderOffsetDist = 0.5f;
+
+	// The character settings write the underscore names and the rest read the capitalised ones:
+	// run and jump speed are the two speeds above, a character climbs when it has a climb speed.
+	public float _RUN_SPEED { set { MoovementSpeed = value; } }
+	public float _JUMP_SPEED { set { JumpSpeed = value; } }
+	public float _ACCELERATION;
+	public float _ROTATE_SPEED;
+	public float RUN_SPEED { get { return MoovementSpeed; } }
+	public float JUMP_SPEED { get { return JumpSpeed; } }
+	public float ACCELERATION { get { return _ACCELERATION; } }
+	public float ROTATE_SPEED { get { return _ROTATE_SPEED; } }
+	public bool canClimb { get { return climbUpSpeed > 0; } }
 }
 
 public class WalkingStats : MonoBehaviour {

@@ -376,7 +376,11 @@ namespace UnityEngine
 		internal static void Clear()
 		{
 			foreach (GameObject go in Live())
+			{
 				go.destroyed = true;
+				foreach (Component c in go.components)
+					c.destroyed = true;
+			}
 			live.Clear();
 			pendingWake.Clear();
 			pendingDestroy.Clear();

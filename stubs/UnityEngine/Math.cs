@@ -282,6 +282,7 @@ namespace UnityEngine
 		public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
 		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
+		public static float MoveTowards(float current, float target, float maxDelta) { return Abs(target - current) <= maxDelta ? target : current + (target > current ? maxDelta : -maxDelta); }
 		public static float Repeat(float t, float length) { return t - (float)Math.Floor(t / length) * length; }
 
 		// Lerps along the shorter way round; e.g. 350 to 10 at 0.5 gives 360.

@@ -41,9 +41,7 @@ namespace UnityEngine
 		internal static object Call(Component target, string name, object value)
 		{
 			MethodInfo m = Find(target.GetType(), name, value != null);
-			if (m == null)
-				throw new MissingMethodException(target.GetType().Name, name);
-			return Run(target, m, value);
+			return m == null ? null : Run(target, m, value);
 		}
 
 		static object Run(Component target, MethodInfo m, object value)

@@ -268,9 +268,11 @@ namespace UnityEngine
 		public const int SystemSetting = -2;
 	}
 
+	public enum NPOTSupport { None, Restricted, Full }
+
 	public static class SystemInfo
 	{
-		public static bool npotSupport = true;
+		public static NPOTSupport npotSupport = NPOTSupport.Full;
 		public static string deviceUniqueIdentifier = "standin-device";
 		public static string deviceModel = "stand-in";
 		public static string operatingSystem = "Linux";

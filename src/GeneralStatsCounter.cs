@@ -1,0 +1,193 @@
+using UnityEngine;
+
+/// <summary>
+/// Keeps the player's lifetime statistics in prefs: points per game mode, gold and gems collected,
+/// bought and spent, play time, app activations and levels loaded. Created on first use and kept
+/// across scenes. Play time counts from StartStatsCounter; with analytics enabled the play-time
+/// milestones passed are marked.
+/// </summary>
+public class GeneralStatsCounter : MonoBehaviour
+{
+	private static GeneralStatsCounter instance;
+
+	public static GeneralStatsCounter Instance
+	{
+		get
+		{
+			if (instance == null)
+			{
+				instance = FindObjectOfType<GeneralStatsCounter>();
+				if (instance == null)
+				{
+					GameObject go = new GameObject("GeneralStatsCounter");
+					instance = go.AddComponent<GeneralStatsCounter>();
+				}
+				DontDestroyOnLoad(instance.gameObject);
+			}
+			return instance;
+		}
+	}
+
+	private bool counting;
+	private bool analyticsEnabled;
+	// Play time not yet written to prefs; it is written once a second.
+	private float unsavedTime;
+
+	void OnDestroy()
+	{
+		if (instance == this)
+		{
+			instance = null;
+		}
+	}
+
+	/// <summary>
+	/// Starts counting play time, once the prefs are initialised.
+	/// </summary>
+	public void StartStatsCounter()
+	{
+		counting = true;
+		unsavedTime = 0f;
+	}
+
+	/// <summary>
+	/// The analytics switch, set once the reporting settings are read: while off, statistics are
+	/// still kept but milestones are not marked.
+	/// </summary>
+	public void enableAnalytics(bool enable)
+	{
+		analyticsEnabled = enable;
+		if (enable)
+		{
+			checkTimeMilestone();
+		}
+	}
+
+	/// <summary>
+	/// Counted on real time, so paused screens (time scale near 0) still count.
+	/// </summary>
+	void Update()
+	{
+		if (!counting)
+		{
+			return;
+		}
+		unsavedTime += Time.unscaledDeltaTime;
+		if (unsavedTime >= 1f)
+		{
+			saveTimePlayed();
+		}
+	}
+
+	void saveTimePlayed()
+	{
+		PrefsKeysMain.setTotalTimePlayed(PrefsKeysMain.getTotalTimePlayed(0f) + unsavedTime);
+		unsavedTime = 0f;
+		checkTimeMilestone();
+	}
+
+	/// <summary>
+	/// Marks the next play-time milestone (TimeMilestones) once it is passed; the last one reached
+	/// is saved, and the cloud save carries it.
+	/// </summary>
+	void checkTimeMilestone()
+	{
+		if (!analyticsEnabled)
+		{
+			return;
+		}
+		int lastMilestone = PrefsKeysMain.getTimeMilestone();
+		int timePlayed = (int)PrefsKeysMain.getTotalTimePlayed(0f);
+		if (TimeMilestones.getNextMilestonePassed(lastMilestone, timePlayed))
+		{
+			int milestone = (lastMilestone < 0 ? -1 : lastMilestone) + 1;
+			PrefsKeysMain.setTimeMilestone(milestone);
+			Debug.Log("GeneralStatsCounter: time milestone " + TimeMilestones.getMilestoneName(milestone) + " passed");
+		}
+	}
+
+	/// <summary>
+	/// Leaving the app saves the time counted; coming back counts an activation.
+	/// </summary>
+	void OnApplicationPause(bool paused)
+	{
+		if (!counting)
+		{
+			return;
+		}
+		if (paused)
+		{
+			saveTimePlayed();
+		}
+		else
+		{
+			PrefsKeysMain.setTotalAppActiveCnt(PrefsKeysMain.getTotalAppActiveCnt() + 1);
+		}
+	}
+
+	/// <summary>
+	/// Counts each load of a level's scene.
+	/// </summary>
+	void OnLevelWasLoaded(int level)
+	{
+		if (Levels.Instance.levels == null)
+		{
+			return;
+		}
+		string scene = Application.loadedLevelName;
+		for (int i = 0; i < Levels.Instance.levels.Count; i++)
+		{
+			if (Levels.Instance.levels[i].sceneName == scene)
+			{
+				PrefsKeysMain.setLevelsLoaded(PrefsKeysMain.getLevelsLoaded() + 1);
+				return;
+			}
+		}
+	}
+
+	public void addTotalPointsFreePlay(int points)
+	{
+		PrefsKeys.addTotalPointsFreePlay(points);
+	}
+
+	public void addTotalPointsTimeChallenge(int points)
+	{
+		PrefsKeys.addTotalPointsTimeChallenge(points);
+	}
+
+	public void addTotalPointsMultiplayer(int points)
+	{
+		PrefsKeysMultiplayer.addTotalPointsMultiplayer(points);
+	}
+
+	public void addTotalGoldCollected(int gold, PrefsKeysMain.ResourcesSource source)
+	{
+		PrefsKeysMain.addTotalGoldCollected(gold, source);
+	}
+
+	public void addTotalGemsCollected(int gems, PrefsKeysMain.ResourcesSource source)
+	{
+		PrefsKeysMain.addTotalGemsCollected(gems, source);
+	}
+
+	/// <summary>
+	/// Gold paid for with real money.
+	/// </summary>
+	public void addTotalGoldBought(int gold)
+	{
+		PrefsKeysMain.addTotalGoldBought(gold);
+	}
+
+	public void addTotalGemsBought(int gems)
+	{
+		PrefsKeysMain.addTotalGemsBought(gems);
+	}
+
+	/// <summary>
+	/// Gems spent in the game; only the total is kept, whatever was bought.
+	/// </summary>
+	public void addTotalGemsSpent(int gems, PrefsKeysMain.PurchaseCategory category)
+	{
+		PrefsKeysMain.addTotalGemsSpent(gems);
+	}
+}
