@@ -20,4 +20,8 @@ public static partial class Scenes
 	static partial void RegisterMenus();
 	static partial void RegisterLevels();
 	static partial void RegisterMultiplayer();
+
+	/// <summary>Props of a level's scene that its scoring, pickups and interactions need; the level builder calls these.</summary>
+	static partial void AddScoreProps(GameObject level);
+	static partial void AddInteractionProps(GameObject level);
 }

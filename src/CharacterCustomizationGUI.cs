@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class CharacterCustomizationGUI : MonoBehaviour
+public class CharacterCustomizationGUI : MonoBehaviour, SocialControllerInterface
 {
 	/// <summary>
 	/// Not referenced by any code shown here.
@@ -112,7 +112,7 @@ public class CharacterCustomizationGUI : MonoBehaviour
 	}
 	
 	public void postCanceled() {
-		socialPopup.showPopup(Localization.Get("post not send"), true);
+		socialPopup.showPopup(Localization.Get("post not send"), true, false);
 	}
 	
 	public void postFailed() {

@@ -217,7 +217,7 @@ public class Combo : MonoBehaviour, ResetObjectInterface {
 		if(partialName != null && partialName != string.Empty)
 			localPartialName = partialName;
 
-		PointController.Instance.addComboPoints(points, pointsCollected, objectName, localPartialName, currentItems, requiredItems, partialColor, objectColor, playPartialSound);
+		PointController.Instance.addComboPoints(points, pointsCollected, objectName, localPartialName, currentItems, requiredItems, partialColor, objectColor, playPartialSound, true);
 	}
 
 	public void ResetCombo()

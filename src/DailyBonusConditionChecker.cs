@@ -1,12 +1,13 @@
 using UnityEngine;
 
 /// <summary>
-/// Every method here, including the Unity callbacks, is empty.
+/// Asks brainCloud for the server time when it wakes and when the app resumes;
+/// DailyBonusController checks the bonus once the time arrives.
 /// </summary>
 public class DailyBonusConditionChecker : MonoBehaviour {
 	
 	void Awake() {
-
+		checkConditions();
 	}
 
 	void OnLevelWasLoaded (int level) {
@@ -15,10 +16,11 @@ public class DailyBonusConditionChecker : MonoBehaviour {
 
 	void checkConditions()
 	{
-	
+		BrainCloudWrapper.GetBC().TimeService.ReadServerTime(DailyBonusController.onSuccessTime, DailyBonusController.onFailureTime);
 	}
 
 	void OnApplicationPause(bool pauseStatus)
 	{
+		if (!pauseStatus) checkConditions();
 	}
 }

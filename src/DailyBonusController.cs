@@ -48,6 +48,7 @@ public class DailyBonusController : MonoBehaviour
 					// that have passed since then.
 					realTimeOnLastServerTime = Time.realtimeSinceStartup;
 					timeHasBeenRead = true;
+					checkConditions();
 				}
 			}
 		}

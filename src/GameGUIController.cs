@@ -41,16 +41,11 @@ public class GameGUIController : MonoBehaviour
 	public TipPopup tipPopup;
 	public UnlockLevelPopup unlockLevelPopup;
 	public InAppGUIController shopPopup;
+	public DailyBonusGUIController dailyBonusPopup;
 
-	private bool hudShown;
 	private float singlePointsUntil;
 	private float partialComboUntil;
 	private float completedComboUntil;
-
-	public bool HudShown
-	{
-		get { return hudShown; }
-	}
 
 	void Update()
 	{
@@ -73,7 +68,6 @@ public class GameGUIController : MonoBehaviour
 	/// </summary>
 	public void showHud(bool show, bool showTimer, bool showCountdown, bool resetLabels = false)
 	{
-		hudShown = show;
 		animate(hud.pointsPanel, show);
 		animate(hud.resourcesPanel, show);
 		animate(hud.joystick, show);
@@ -100,9 +94,24 @@ public class GameGUIController : MonoBehaviour
 		animate(hud.doorButton, false);
 	}
 
+	/// <summary>
+	/// Uncovers the level, with its popups closed.
+	/// </summary>
 	public void hideMainLoading()
 	{
 		animate(hud.loadingPanel, false);
+		hidePopup(pausePopup);
+		hidePopup(tipPopup);
+		hidePopup(unlockLevelPopup);
+		hidePopup(shopPopup);
+	}
+
+	static void hidePopup(Component popup)
+	{
+		if (popup != null)
+		{
+			animate(popup.GetComponent<PanelAnimationInfo>(), false);
+		}
 	}
 
 	public void updatePoints(int points)
@@ -233,6 +242,11 @@ public class GameGUIController : MonoBehaviour
 	public void showShop(bool show)
 	{
 		shopPopup.showPopup(show);
+	}
+
+	public void showDailyBonus(int day)
+	{
+		dailyBonusPopup.showDay(day);
 	}
 
 	void showLabel(UILabel label, string text, Color color)

@@ -8,7 +8,7 @@ public class InAppController : MonoBehaviour
 	public void InApp_1()
 	{
 		PrefsKeysMain.setInappSpecialOffer(false);
-		base.print("mixed_pack_2_dog");
+		print("mixed_pack_2_dog");
 		InAppAndroid.purchase("mixed_pack_2_dog");
 		InAppController.loadingBugProtection();
 	}
@@ -16,7 +16,7 @@ public class InAppController : MonoBehaviour
 	public void InApp_2()
 	{
 		PrefsKeysMain.setInappSpecialOffer(false);
-		base.print("gem_pack_5_dog");
+		print("gem_pack_5_dog");
 		InAppAndroid.purchase("gem_pack_5_dog");
 		InAppController.loadingBugProtection();
 	}
@@ -24,7 +24,7 @@ public class InAppController : MonoBehaviour
 	public void InApp_3()
 	{
 		PrefsKeysMain.setInappSpecialOffer(false);
-		base.print("gold_pack_10_dog");
+		print("gold_pack_10_dog");
 		InAppAndroid.purchase("gold_pack_10_dog");
 		InAppController.loadingBugProtection();
 	}
@@ -32,7 +32,7 @@ public class InAppController : MonoBehaviour
 	public void InApp_4()
 	{
 		PrefsKeysMain.setInappSpecialOffer(false);
-		base.print("gem_pack_10_dog");
+		print("gem_pack_10_dog");
 		InAppAndroid.purchase("gem_pack_10_dog");
 		InAppController.loadingBugProtection();
 	}
@@ -40,7 +40,7 @@ public class InAppController : MonoBehaviour
 	public void InApp_5()
 	{
 		PrefsKeysMain.setInappSpecialOffer(false);
-		base.print("gem_pack_20_dog");
+		print("gem_pack_20_dog");
 		InAppAndroid.purchase("gem_pack_20_dog");
 		InAppController.loadingBugProtection();
 	}
@@ -48,7 +48,7 @@ public class InAppController : MonoBehaviour
 	public void InApp_6()
 	{
 		PrefsKeysMain.setInappSpecialOffer(false);
-		base.print("mixed_pack_50_dog");
+		print("mixed_pack_50_dog");
 		InAppAndroid.purchase("mixed_pack_50_dog");
 		InAppController.loadingBugProtection();
 	}
@@ -56,7 +56,7 @@ public class InAppController : MonoBehaviour
 	public void InApp_7()
 	{
 		PrefsKeysMain.setInappSpecialOffer(false);
-		base.print("mixed_pack_100_dog");
+		print("mixed_pack_100_dog");
 		InAppAndroid.purchase("mixed_pack_100_dog");
 		InAppController.loadingBugProtection();
 	}

@@ -230,6 +230,7 @@ public class InAppVerifier : MonoBehaviour
 
     public void SaveToRetry(string productIdentifier, string receipt, string timestamp)
     {
+        IapVerifyRetrier.Instance.startRetryCoroutine();
         PurchasesToVerify.incrementVerifyIteriation(productIdentifier, receipt, timestamp);
         PurchasesToVerify.setDuringVerification(productIdentifier, receipt, false, timestamp);
     }

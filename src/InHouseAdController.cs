@@ -857,9 +857,9 @@ public class InHouseAdController : MonoBehaviour
 			return;
 		}
 			
-		// This lookup is keyed by campaign ID, while the check below uses targetGameName. An ad
-		// stays eligible only while the stored value is strictly greater than its own priority.
-		if(PrefsKeysInHouseAds.getHighestPriorityClicked(ad.serverData.ID)<=ad.serverData.priority)
+		// Keyed by the target game, as interstitialClicked stores it. An ad stays eligible only
+		// while the stored value is strictly greater than its own priority.
+		if(PrefsKeysInHouseAds.getHighestPriorityClicked(ad.serverData.targetGameName)<=ad.serverData.priority)
 		{
 			desactivateAd(ad.serverData.ID);
 			return;

@@ -22,6 +22,7 @@ public class InfoFeedback : MonoBehaviour {
     {
         DontDestroyOnLoad(this.gameObject);
         instance = GetComponent<InfoFeedback>();
+        init();
     }
     /// <summary>
     /// After every scene load, the persistent feedback GUI copies the new GUIRoot's scale and gets

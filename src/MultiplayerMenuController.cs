@@ -15,6 +15,7 @@ public class MultiplayerMenuController : MonoBehaviour
 
     void Start()
     {
+        NetworkConnector.Instance.Connect();
         isHacker = HackerDetector.detetecIfIsHacker();
 
         showMainPanel();

@@ -161,19 +161,19 @@ public static class MultiplayerPrefsAndReporting
     public static void joinCustomGame_error(bool connectedToPhoton, string regionCode, float ping, string playerName, string roomName, float waitTime, string errorMessage, int errorCode = 0)
     {
         Log("joinCustomGame_error isConnected: " + connectedToPhoton + " region:" + regionCode + "ping: " + ping + " playerName" + playerName + "waitTime: " + waitTime);
-        MultiplayerAnalyticsController.reportCustomGameJoinFailure(connectedToPhoton, regionCode, ping, isDefaultName(playerName), waitTime, false, getTier(), errorMessage);
+        MultiplayerAnalyticsController.reportCustomGameJoinFailure(connectedToPhoton, regionCode, ping, isDefaultName(playerName), waitTime, false, getTier(), errorMessage, false);
     }
 
     public static void createCustomGame_success(bool connectedToPhoton, string regionCode, float ping, string playerName, string roomName, float waitTime, LevelParams level)
     {
         Log("createCustomGame_success isConnected: " + connectedToPhoton + " region:" + regionCode + "ping: " + ping + " playerName" + playerName + "waitTime: " + waitTime);
-        MultiplayerAnalyticsController.reportCustomGameCreateSuccess(connectedToPhoton, regionCode, ping, isDefaultName(playerName), waitTime, false, getTier(), level);
+        MultiplayerAnalyticsController.reportCustomGameCreateSuccess(connectedToPhoton, regionCode, ping, isDefaultName(playerName), waitTime, false, getTier(), level, MultiplayerGameConfig.Private);
     }
 
     public static void createCustomGame_error(bool connectedToPhoton, string regionCode, float ping, string playerName, string roomName, float waitTime, string errorMessage, int errorCode = 0)
     {
         Log("createCustomGame_error isConnected: " + connectedToPhoton + " region:" + regionCode + "ping: " + ping + " playerName" + playerName + "waitTime: " + waitTime);
-        MultiplayerAnalyticsController.reportCustomGameCreateFailure(connectedToPhoton, regionCode, ping, isDefaultName(playerName), waitTime, false, getTier(), errorMessage);
+        MultiplayerAnalyticsController.reportCustomGameCreateFailure(connectedToPhoton, regionCode, ping, isDefaultName(playerName), waitTime, false, getTier(), errorMessage, MultiplayerGameConfig.Private);
     }
 
     /************** multiplayer game ****************/

@@ -223,6 +223,11 @@ public static class PrefsKeys
 	{
 		SimpleCrypt.SetInt(timeChallengeActive, value ? 1 : 0);
 	}
+
+	public static bool getTimeChallengeActive()
+	{
+		return SimpleCrypt.GetInt(timeChallengeActive, 0) == 1;
+	}
 	#endregion
 
 	#region STUFF

@@ -43,9 +43,13 @@ public static class PrefsKeysAnalytics
 		return count;
 	}
 
-	public static int getEventsReported(string key)
+	/// <summary>
+	/// unity=true reads the Unity Analytics set of counters, as the switches do; only the other
+	/// set is counted by addEventsReported.
+	/// </summary>
+	public static int getEventsReported(string key, bool unity = false)
 	{
-		return SimpleCrypt.GetInt(eventsReported + key, 0);
+		return SimpleCrypt.GetInt(eventsReported + key + (unity ? unitySuffix : ""), 0);
 	}
 
 	public static bool GetStarsReportingEnabled(bool unity = false)

@@ -121,7 +121,7 @@ public class RoomConnectionController : MonoBehaviour
         // level that property names.
         LevelParams level = Levels.Instance.getLevelByString(PhotonNetwork.room.customProperties["C0"] as string);
         NetworkAnalyticsHelper.Instance.TryLoadLevel(level);
-        Levels.Instance.loadLevel(level);
+        Levels.Instance.loadLevel(level, true, false);
     }
 
     void OnDisconnectedFromPhoton()

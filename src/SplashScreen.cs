@@ -12,6 +12,7 @@ public class SplashScreen : MonoBehaviour
 	private void Start () {
 
         GPGameServices.Instance.init();
+        NotificationController.Instance.StartState();
 
 		loadNextScene();
     }

@@ -59,6 +59,11 @@ namespace UnityEngine
 
 	public class PhysicMaterial : Object { }
 
+	public class CharacterJoint : Component
+	{
+		public Rigidbody connectedBody;
+	}
+
 	public class Collider : Component
 	{
 		public bool enabled = true;
@@ -261,6 +266,7 @@ namespace UnityEngine
 	public class SkinnedMeshRenderer : Renderer
 	{
 		public Mesh sharedMesh;
+		public Transform rootBone;
 	}
 
 	public class LineRenderer : Renderer { }
@@ -272,6 +278,7 @@ namespace UnityEngine
 		public bool loop = true;
 		public float duration = 5f;
 		public bool enableEmission = true;
+		public Color startColor = Color.white;
 		public float emissionRate = 10f;
 		public void Play() { isPlaying = true; }
 		public void Play(bool withChildren) { isPlaying = true; }
@@ -287,6 +294,7 @@ namespace UnityEngine
 		public bool emit = true;
 		public float minEmission;
 		public float maxEmission;
+		public float maxEnergy;
 		public void Emit() { }
 		public void Emit(int count) { }
 		public void ClearParticles() { }
@@ -332,6 +340,7 @@ namespace UnityEngine
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public RenderTexture targetTexture;
+		public float[] layerCullDistances = new float[32];
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
 		public static Camera main

@@ -113,6 +113,16 @@ namespace UnityEngine
 			return true;
 		}
 
+		/// <summary>The app goes to the background (true) or comes back (false), as the device tells Unity.</summary>
+		public static void Pause(bool paused)
+		{
+			foreach (GameObject go in Engine.Live())
+				if (go.activeInHierarchy)
+					foreach (Component c in go.components.ToArray())
+						if (c is MonoBehaviour)
+							Messages.Invoke(c, "OnApplicationPause", paused);
+		}
+
 		public static void PressButton(string button) { Input.buttonsDown.Add(button); }
 		public static void PressKey(KeyCode key) { Input.keysDown.Add(key); }
 		public static void SetAxis(string axis, float value) { Input.axes[axis] = value; }

@@ -20,14 +20,20 @@ namespace UnityEngine
 		public WWW(string url, byte[] postData)
 		{
 			this.url = url;
-			task = Fetch(url, postData);
+			try
+			{
+				Uri uri = new Uri(url);
+				task = uri.IsFile ? Task.FromResult(File.ReadAllBytes(uri.LocalPath)) : Fetch(uri, postData);
+			}
+			catch (Exception e)
+			{
+				task = Task.FromException<byte[]>(e);
+			}
 		}
 
-		static async Task<byte[]> Fetch(string url, byte[] postData)
+		/// <summary>A local file is read at once; a web address is fetched while the frames run.</summary>
+		static async Task<byte[]> Fetch(Uri uri, byte[] postData)
 		{
-			Uri uri = new Uri(url);
-			if (uri.IsFile)
-				return await File.ReadAllBytesAsync(uri.LocalPath);
 			HttpResponseMessage response = postData == null ? await client.GetAsync(uri) : await client.PostAsync(uri, new ByteArrayContent(postData));
 			response.EnsureSuccessStatusCode();
 			return await response.Content.ReadAsByteArrayAsync();

@@ -56,6 +56,8 @@ namespace UnityEngine
 			Engine.ScheduleDestroy(obj, t);
 		}
 
+		public static void DestroyObject(Object obj, float t = 0f) { Destroy(obj, t); }
+
 		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object target)

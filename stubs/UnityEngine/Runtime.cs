@@ -227,6 +227,7 @@ namespace UnityEngine
 
 		public static bool GetButtonDown(string buttonName) { return buttonsDown.Contains(buttonName); }
 		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
+		public static bool GetKeyDown(string name) { return Enum.TryParse(name, true, out KeyCode key) && keysDown.Contains(key); }
 		public static bool GetMouseButtonDown(int button) { return keysDown.Contains(button == 0 ? KeyCode.Mouse0 : KeyCode.Mouse1); }
 		public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
 

@@ -59,6 +59,7 @@ namespace BrainCloud
 		public BrainCloudGlobalApp GlobalAppService { get; private set; }
 		public BrainCloudS3Handling S3HandlingService { get; private set; }
 		public BrainCloudProduct ProductService { get; private set; }
+		public BrainCloudTime TimeService { get; private set; }
 
 		public BrainCloudClient()
 		{
@@ -69,6 +70,7 @@ namespace BrainCloud
 			GlobalAppService = new BrainCloudGlobalApp(this);
 			S3HandlingService = new BrainCloudS3Handling(this);
 			ProductService = new BrainCloudProduct(this);
+			TimeService = new BrainCloudTime(this);
 		}
 
 		public void Initialize(string serverURL, string secretKey, string appId, string appVersion)

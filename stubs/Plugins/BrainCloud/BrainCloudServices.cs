@@ -1,4 +1,4 @@
-// Stand-in for the brainCloud 2.x SDK services (authentication, identity, player state, statistics, entities, global properties, S3 files, products): each asks the in-memory BrainCloudBackend.
+// Stand-in for the brainCloud 2.x SDK services (authentication, identity, player state, statistics, entities, global properties, S3 files, products, server time): each asks the in-memory BrainCloudBackend.
 using System;
 using System.Collections.Generic;
 using LitJson;
@@ -386,6 +386,27 @@ namespace BrainCloud
 			{
 				JsonData data = BrainCloudBackend.NewObject();
 				data["fileDetails"] = BrainCloudBackend.FileList(category);
+				return Response.Ok(data);
+			}, success, failure, cbObject);
+		}
+	}
+
+	public class BrainCloudTime
+	{
+		readonly BrainCloudClient client;
+
+		public BrainCloudTime(BrainCloudClient client)
+		{
+			this.client = client;
+		}
+
+		/// <summary>Answers data {"server_time": Unix milliseconds of the server's clock}.</summary>
+		public void ReadServerTime(SuccessCallback success, FailureCallback failure, object cbObject = null)
+		{
+			client.Send(true, delegate(Profile p)
+			{
+				JsonData data = BrainCloudBackend.NewObject();
+				data["server_time"] = BrainCloudBackend.NowMillis();
 				return Response.Ok(data);
 			}, success, failure, cbObject);
 		}

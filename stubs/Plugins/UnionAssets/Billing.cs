@@ -57,7 +57,7 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 
 	public void retrieveProducDetails()
 	{
-		dispatch("on_retrieve_produc_finished", connected ? new BillingResult(0, "Inventory refresh done.") : NotConnected());
+		Later(() => dispatch("on_retrieve_produc_finished", connected ? new BillingResult(0, "Inventory refresh done.") : NotConnected()));
 	}
 
 	public void purchase(string SKU)

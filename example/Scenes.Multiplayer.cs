@@ -1,0 +1,293 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The multiplayer scenes: the game select menu (MultiplayerSelection) and the networked objects that
+/// a level's scene holds (the round cycle, its HUD, spawn points, the local cat's spawner) and that a
+/// networked cat carries.
+/// </summary>
+public static partial class Scenes
+{
+	/// <summary>Spawn points in a networked level: one for each player a room can hold.</summary>
+	public const int NetworkSpawnPoints = 6;
+
+	/// <summary>A button whose click (OnClick from the host) calls what the scene wired to it.</summary>
+	public class MultiplayerButton : MonoBehaviour
+	{
+		public Action click;
+
+		void OnClick()
+		{
+			click();
+		}
+	}
+
+	/// <summary>A panel that the scene shows hidden: it takes its hidden state once its scripts are awake.</summary>
+	public class MultiplayerStartsHidden : MonoBehaviour
+	{
+		void Start()
+		{
+			GetComponent<PanelAnimationInfo>().Animate(false, true);
+			Destroy(this);
+		}
+	}
+
+	static partial void RegisterMultiplayer()
+	{
+		Host.RegisterScene(SceneManager.multiplayerGameSelect, BuildMultiplayerSelection);
+	}
+
+	/// <summary>
+	/// The multiplayer menu (quick play, custom game popups with the level tiles, the shop), the room
+	/// connection with its dialogs, and the connection indicators.
+	/// </summary>
+	static void BuildMultiplayerSelection()
+	{
+		GameObject menu = new GameObject("MultiplayerMenu");
+		MultiplayerMenuController controller = menu.AddComponent<MultiplayerMenuController>();
+		MultiplayerMenuGUIController gui = menu.AddComponent<MultiplayerMenuGUIController>();
+		controller.guiController = gui;
+		gui.multiplayerController = controller;
+		gui.connectionIcon = MpChild(menu, "ConnectionIcon").AddComponent<UISprite>();
+		gui.connectionStatusLabel = MpChild(menu, "ConnectionStatusLabel").AddComponent<UILabel>();
+
+		GameObject main = MpChild(menu, "MainPanel");
+		gui.mainPanelAnimations = new[] { main.AddComponent<PanelAnimationInfo>() };
+		gui.NicknameInput = MpInput(main, "NicknameInput");
+		gui.nameInput = gui.NicknameInput.label;
+		UIInputPrefs nickname = gui.NicknameInput.gameObject.AddComponent<UIInputPrefs>();
+		nickname.SaveAs = "PlayerNickname";
+		gui.NicknameInput.value = "Player";
+		gui.InvalidNickname = MpChild(main, "InvalidNickname").AddComponent<InvalidInputMessageController>();
+		MpButton(main, "QuickPlayButton", gui.quickPlayPressed);
+		gui.joinCustomGameButton = MpButton(main, "JoinCustomGameButton", gui.joinCustomGamePressed);
+		gui.createCustomGameButton = MpButton(main, "CreateCustomGameButton", gui.createCustomGamePressed);
+		MpButton(main, "ShopButton", gui.openShop);
+		MpButton(main, "BackButton", gui.backPressed);
+
+		GameObject create = MpChild(menu, "CreateGamePopup");
+		gui.customGameCreatePopupAnimationPanel = create.AddComponent<PanelAnimationInfo>();
+		gui.CreateRoomNameLabel = MpInput(create, "CreateRoomNameInput");
+		gui.InvalidCreateRoomName = MpChild(create, "InvalidCreateRoomName").AddComponent<InvalidInputMessageController>();
+		gui.gameMode = MpChild(create, "GameMode");
+		gui.gameModeLabel = gui.gameMode.AddComponent<UILabel>();
+		gui.FreerunToggle = MpButton(gui.gameMode, "FreerunToggle", () => { gui.gameModeValueChanged(); gui.showFreerunInfoLabel(); }).AddComponent<UIToggle>();
+		gui.gameType = MpChild(create, "GameType");
+		gui.gameTypeLabel = gui.gameType.AddComponent<UILabel>();
+		gui.PrivateToggle = MpButton(gui.gameType, "PrivateToggle", gui.gameTypeValueChanged).AddComponent<UIToggle>();
+		gui.publicGameFreerunInfo = MpChild(create, "FreerunInfo");
+		gui.CreateGameButton = MpButton(create, "CreateGameButton", gui.createGamePressed);
+		MpButton(create, "CloseCreatePopupButton", gui.closeCustomGameCreatePopup);
+		gui.LevelSelectorGrid = MpChild(create, "LevelGrid").AddComponent<UICenterOnChild>();
+		if (Levels.Instance != null)
+		{
+			foreach (LevelData level in Levels.Instance.levels)
+			{
+				if (level.multiplayerParams != null && level.multiplayerParams.availableInMultiplayer)
+				{
+					AddLevelTile(gui, level.levelParams);
+				}
+			}
+		}
+		create.SetActive(false);
+
+		GameObject join = MpChild(menu, "JoinGamePopup");
+		gui.customGameJoinPopupAnimationPanel = join.AddComponent<PanelAnimationInfo>();
+		gui.JoinRoomNameLabel = MpInput(join, "JoinRoomNameInput");
+		gui.InvalidJoinRoomName = MpChild(join, "InvalidJoinRoomName").AddComponent<InvalidInputMessageController>();
+		MpButton(join, "JoinGameButton", gui.joinGamePressed);
+		MpButton(join, "CloseJoinPopupButton", gui.closeCustomGameJoinPopup);
+		join.SetActive(false);
+
+		GameObject shop = MpChild(menu, "Shop");
+		shop.AddComponent<PanelAnimationInfo>();
+		shop.AddComponent<MultiplayerStartsHidden>();
+		gui.shop = shop.AddComponent<InAppGUIController>();
+		MpButton(shop, "CloseShopButton", gui.closeShop);
+
+		GameObject rooms = new GameObject("RoomConnection");
+		RoomConnectionController connection = rooms.AddComponent<RoomConnectionController>();
+		rooms.AddComponent<RoomConnector>();
+
+		GameObject dialog = new GameObject("ConnectionDialog");
+		connection.ConnectionDialog = dialog.AddComponent<ConnectionDialog>();
+		connection.ConnectionDialog.MessageLabel = MpChild(dialog, "Message").AddComponent<UILabel>();
+		connection.ConnectionDialog.LoadingIndicator = MpChild(dialog, "Loading");
+		MpButton(dialog, "ConnectionDialogOkButton", connection.ConnectionDialog.Hide);
+		dialog.SetActive(false);
+
+		GameObject reconnect = new GameObject("ReconnectDialog");
+		reconnect.AddComponent<PanelAnimationInfo>();
+		reconnect.AddComponent<MultiplayerStartsHidden>();
+		connection.ReconnectDialog = reconnect.AddComponent<ReconnectDialog>();
+		connection.ReconnectDialog.MsgLabel = MpChild(reconnect, "Message").AddComponent<UILabel>();
+		MpButton(reconnect, "ReconnectYesButton", connection.ReconnectDialog.TryLoadLevel);
+		MpButton(reconnect, "ReconnectNoButton", connection.ReconnectDialog.Hide);
+
+		GameObject status = new GameObject("ConnectionStatus");
+		MpChild(status, "Icon").AddComponent<UISprite>();
+		MpChild(status, "Label").AddComponent<UILabel>();
+		status.AddComponent<ConnectionStatus>();
+		GameObject simpleStatus = new GameObject("ConnectionSimpleStatus");
+		MpChild(simpleStatus, "Label").AddComponent<UILabel>();
+		simpleStatus.AddComponent<ConnectionSimpleStatus>();
+	}
+
+	/// <summary>A level's tile in the create popup's grid, with its buy button.</summary>
+	static void AddLevelTile(MultiplayerMenuGUIController gui, LevelParams level)
+	{
+		GameObject tile = MpChild(gui.LevelSelectorGrid.gameObject, "Level " + level.makeString());
+		MultiplayerLevelData data = tile.AddComponent<MultiplayerLevelData>();
+		data.level = level;
+		data.buttonSprite = tile.AddComponent<UISprite>();
+		data.houseNumber = MpChild(tile, "HouseNumber").AddComponent<UILabel>();
+		data.levelIcon = MpChild(tile, "Icon").AddComponent<UISprite>();
+		data.levelIcon.spriteName = "level_" + level.makeString();
+		data.levelName = MpChild(tile, "Name").AddComponent<UILabel>();
+		GameObject buy = MpButton(tile, "BuyLevelButton " + level.makeString(), () => gui.buyCurrentLevel(data));
+		data.buyLevelButton = buy.AddComponent<PanelAnimationInfo>();
+		data.unlockPrice = MpChild(buy, "Price").AddComponent<UILabel>();
+	}
+
+	/// <summary>
+	/// The networked objects of a level's scene, for the level's builder to add (MultiplayerSceneInitializer
+	/// strips the single-player ones): the round cycle on "NetworkControllers" (state machine, timer,
+	/// countdown, round timer, leaderboard, summary, player list, lock, idle kick, reset, spawning, skins,
+	/// the room's connection handler), the spawn points, the local cat's spawner with its ping checker, and
+	/// the multiplayer gameflow with its quit panel. The level's "Controllers" child, if it has one, is
+	/// switched on once the local cat is in; the HUD's timer label counts the round when the level has a
+	/// GameGUIController.
+	/// </summary>
+	static void AddNetworkObjects(GameObject level)
+	{
+		GameObject network = MpChild(level, "NetworkControllers");
+		network.AddComponent<PhotonView>();
+		network.AddComponent<NetworkPlayerList>();
+		network.AddComponent<NetworkGameStateMachine>();
+		network.AddComponent<NetworkTimer>();
+		network.AddComponent<PlayerLock>();
+		network.AddComponent<NetworkGameStateController>();
+		network.AddComponent<NetworkGameStateHandler>();
+		network.AddComponent<NetworkReset>();
+		network.AddComponent<NetworkSpawnController>();
+		network.AddComponent<NetworkIdleKick>();
+		network.AddComponent<Countdown>();
+		network.AddComponent<RoomConnectionHandler>();
+		NetworkCatMaterialManager skins = network.AddComponent<NetworkCatMaterialManager>();
+		for (int i = 0; i < NetworkSpawnPoints; i++)
+		{
+			skins.CatMaterials.Add(new Material(Shader.Find("Diffuse")) { name = "CatSkin" + i });
+		}
+
+		RoundTimer timer = network.AddComponent<RoundTimer>();
+		GameGUIController hud = UnityEngine.Object.FindObjectOfType<GameGUIController>();
+		timer.TimerLabel = hud != null && hud.hud != null && hud.hud.timerLabel != null ? hud.hud.timerLabel : MpChild(network, "RoundTimerLabel").AddComponent<UILabel>();
+
+		Leaderboard leaderboard = network.AddComponent<Leaderboard>();
+		leaderboard.LeaderboardPanel = MpChild(network, "LeaderboardPanel");
+		leaderboard.EntryContainer = leaderboard.LeaderboardPanel.transform;
+		GameObject entry = Host.NewPrefab("LeaderboardEntry");
+		LeaderboardEntry entryLabels = entry.AddComponent<LeaderboardEntry>();
+		entryLabels.name = MpChild(entry, "Name").AddComponent<UILabel>();
+		entryLabels.name.height = 20;
+		entryLabels.points = MpChild(entry, "Points").AddComponent<UILabel>();
+		leaderboard.LeaderboardEntryPrefab = entry;
+
+		RoundSummary summary = network.AddComponent<RoundSummary>();
+		GameObject summaryPanel = MpChild(network, "RoundSummaryPanel");
+		summary.SummaryPanel = summaryPanel.AddComponent<PanelAnimationInfo>();
+		summary.SpawnSummaryEntryParent = MpChild(summaryPanel, "Entries").transform;
+		summary.SummaryEntryPrefab = SummaryEntryPrefab();
+
+		for (int i = 0; i < NetworkSpawnPoints; i++)
+		{
+			GameObject point = MpChild(level, "NetworkSpawnPoint" + i);
+			point.transform.position = new Vector3(i * 2f, 0f, 0f);
+			point.AddComponent<PhotonView>();
+			point.AddComponent<NetworkSpawnPoint>();
+		}
+
+		GameObject spawner = MpChild(level, "NetworkPlayerInitializer");
+		NetworkPlayerInitializer initializer = spawner.AddComponent<NetworkPlayerInitializer>();
+		spawner.AddComponent<PingChecker>();
+		Transform controllers = level.transform.Find("Controllers");
+		initializer.Controllers = controllers != null ? controllers.gameObject : MpChild(level, "Controllers");
+		initializer.stuffInitializer = UnityEngine.Object.FindObjectOfType<StuffInitializer>();
+		if (initializer.stuffInitializer == null)
+		{
+			initializer.stuffInitializer = spawner.AddComponent<StuffInitializer>();
+		}
+
+		GameObject gameflow = MpChild(level, "MultiplayerGameflowController");
+		MultiplayerGameflowController multiplayerGameflow = gameflow.AddComponent<MultiplayerGameflowController>();
+		GameObject quit = MpChild(gameflow, "MultiplayerQuitPanel");
+		multiplayerGameflow.MultiplayerQuitPanel = quit.AddComponent<PanelAnimationInfo>();
+		MpButton(quit, "QuitGameButton", multiplayerGameflow.quitGamePressed);
+		MpButton(quit, "ResumeGameButton", multiplayerGameflow.resumeGamePressed);
+		quit.SetActive(false);
+		MpChild(level, "MultiplayerSceneInitializer").AddComponent<MultiplayerSceneInitializer>().additionalObjectsToDestroy = new List<GameObject>();
+	}
+
+	/// <summary>One line of the round summary: name, points, reward with its icons, crown.</summary>
+	static GameObject SummaryEntryPrefab()
+	{
+		GameObject entry = Host.NewPrefab("SummaryEntry");
+		SummaryEntryController controller = entry.AddComponent<SummaryEntryController>();
+		controller.nameLabel = MpChild(entry, "Name").AddComponent<UILabel>();
+		controller.pointsLabel = MpChild(entry, "Points").AddComponent<UILabel>();
+		controller.reward = MpChild(entry, "Reward");
+		controller.rewardLabel = MpChild(controller.reward, "Amount").AddComponent<UILabel>();
+		controller.goldIcon = MpChild(controller.reward, "Gold");
+		controller.gemIcon = MpChild(controller.reward, "Gems");
+		controller.crown = MpChild(entry, "Crown");
+		return entry;
+	}
+
+	/// <summary>
+	/// Makes a character prefab a networked cat and registers it under its name, where
+	/// PhotonNetwork.Instantiate finds it (the levels are networked: GameState.MultiplayerMode is on). It
+	/// gets its view, the network player with the nickname above it and
+	/// the crown above that, its skin, the set-up from the instantiation data, hits received, the
+	/// smoothed pose of remote copies and, unless it has its own, the animations mirrored to the room.
+	/// </summary>
+	public static void AddNetworkCat(GameObject cat, Renderer body)
+	{
+		cat.AddComponent<PhotonView>();
+		GameObject nickname = MpChild(cat, "Nickname");
+		nickname.AddComponent<TextMesh>();
+		MpChild(nickname, "Crown").AddComponent<MeshRenderer>();
+		cat.AddComponent<NetworkLerp>();
+		cat.AddComponent<NetworkPlayer>();
+		cat.AddComponent<NetworkCatMaterial>().renderer = body;
+		cat.AddComponent<NetworkCharacterInitializer>();
+		cat.AddComponent<NetworkHitReceiver>();
+		if (cat.GetComponent<AnimationManager>() == null)
+		{
+			cat.AddComponent<MultiplayerAnimationManager>();
+		}
+		Host.RegisterPrefab(cat.name, cat);
+	}
+
+	static GameObject MpChild(GameObject parent, string name)
+	{
+		GameObject child = new GameObject(name);
+		child.transform.parent = parent.transform;
+		return child;
+	}
+
+	static GameObject MpButton(GameObject parent, string name, Action click)
+	{
+		GameObject button = MpChild(parent, name);
+		button.AddComponent<MultiplayerButton>().click = click;
+		return button;
+	}
+
+	static UIInput MpInput(GameObject parent, string name)
+	{
+		GameObject field = MpChild(parent, name);
+		UIInput input = field.AddComponent<UIInput>();
+		input.label = MpChild(field, "Label").AddComponent<UILabel>();
+		return input;
+	}
+}

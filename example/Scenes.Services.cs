@@ -1,0 +1,112 @@
+using UnityEngine;
+
+/// <summary>
+/// The services' part of the host: the "FeedbackGUI" prefab that InfoFeedback.init instantiates
+/// (popup, loading bar, in-house ads, fraud popup, first in-app offer, daily bonus panel), and the
+/// kept service objects that the game finds in its first scenes.
+/// </summary>
+public static partial class Scenes
+{
+	/// <summary>
+	/// Registers the services' prefabs; RegisterAll calls it.
+	/// </summary>
+	public static void RegisterServices()
+	{
+		Host.RegisterPrefab("FeedbackGUI", BuildFeedbackGUI());
+	}
+
+	/// <summary>
+	/// The kept objects that the game looks up by FindObjectOfType or its singletons (feedback
+	/// popups, sharing, screenshots, replays); a boot scene's builder calls it. Skipped when they
+	/// are already there.
+	/// </summary>
+	public static void AddServices()
+	{
+		if (Object.FindObjectOfType<InfoFeedback>() != null)
+		{
+			return;
+		}
+		new GameObject("InfoFeedback").AddComponent<InfoFeedback>();
+		GameObject social = new GameObject("SocialControllerPro");
+		social.AddComponent<SocialControllerPro>().screenShotController = social.AddComponent<ScreenShotController>();
+		social.AddComponent<ShareController>();
+		new GameObject("EveryplayInitializer").AddComponent<EveryplayInitializer>();
+	}
+
+	static GameObject BuildFeedbackGUI()
+	{
+		GameObject root = Host.NewPrefab("FeedbackGUI");
+		InfoFeedbackGUI gui = root.AddComponent<InfoFeedbackGUI>();
+		gui.loadingPanelAnimation = Panel(root, "LoadingPanel");
+		gui.popupPanelAnimation = Panel(root, "PopupPanel");
+		gui.mainTitle = Child(gui.popupPanelAnimation.gameObject, "MainTitle").AddComponent<UILabel>();
+		gui.generalInfo = Child(gui.popupPanelAnimation.gameObject, "GeneralInfo").AddComponent<UILabel>();
+		gui.goldContainer = Child(gui.popupPanelAnimation.gameObject, "Gold");
+		gui.goldValue = Child(gui.goldContainer, "GoldValue").AddComponent<UILabel>();
+		gui.gemsContainer = Child(gui.popupPanelAnimation.gameObject, "Gems");
+		gui.gemsValue = Child(gui.gemsContainer, "GemsValue").AddComponent<UILabel>();
+		gui.FraudulentPopup = Panel(root, "FraudulentPopup");
+
+		GameObject ads = Child(root, "InHouseAds");
+		gui.inHouseAds = ads.AddComponent<InHouseAdGUIController>();
+		gui.inHouseAds.inHouseAdPanelAnimation_Interstitial = Panel(ads, "InHouseAdInterstitial");
+		gui.inHouseAds.adGraphicsInterstitial = gui.inHouseAds.inHouseAdPanelAnimation_Interstitial.gameObject.AddComponent<UITexture>();
+
+		GameObject offer = Child(root, "FirstInappOffer");
+		gui.firstInappOfferController = offer.AddComponent<FirstInappOfferController>();
+		gui.firstInappOfferController.firstInappOfferPanelAnimation = Panel(offer, "FirstInappOfferPanel");
+		gui.firstInappOfferController.inappOfferTexture = gui.firstInappOfferController.firstInappOfferPanelAnimation.gameObject.AddComponent<UITexture>();
+		gui.firstInappOfferController.offerTimeLeft = Child(gui.firstInappOfferController.firstInappOfferPanelAnimation.gameObject, "OfferTimeLeft").AddComponent<UILabel>();
+
+		gui.dailyBonus = BuildDailyBonusPanel(root);
+		return root;
+	}
+
+	/// <summary>
+	/// Five days, each with its panel, tick, reward and day labels. The collect button's click is
+	/// "send DailyBonus Collect".
+	/// </summary>
+	static DailyBonusGUIController BuildDailyBonusPanel(GameObject root)
+	{
+		GameObject holder = Child(root, "DailyBonus");
+		DailyBonusGUIController daily = holder.AddComponent<DailyBonusGUIController>();
+		daily.dailyBonusPanel = Panel(holder, "DailyBonusPanel");
+		GameObject panel = daily.dailyBonusPanel.gameObject;
+		daily.title = Child(panel, "Title").AddComponent<UILabel>();
+		daily.info = Child(panel, "Info").AddComponent<UILabel>();
+		daily.collectButton = Panel(panel, "DailyBonusCollect");
+		daily.buttonLabel = Child(daily.collectButton.gameObject, "Label").AddComponent<UILabel>();
+		daily.daysAnimation = new PanelAnimationInfo[5];
+		daily.dayTicksAnimation = new PanelAnimationInfo[5];
+		daily.dayRewardValue = new UILabel[5];
+		daily.dayNumber = new UILabel[5];
+		for (int i = 0; i < 5; i++)
+		{
+			daily.daysAnimation[i] = Panel(panel, "Day" + (i + 1));
+			daily.dayTicksAnimation[i] = Panel(daily.daysAnimation[i].gameObject, "Tick");
+			daily.dayRewardValue[i] = Child(daily.daysAnimation[i].gameObject, "Reward").AddComponent<UILabel>();
+			daily.dayNumber[i] = Child(daily.daysAnimation[i].gameObject, "Number").AddComponent<UILabel>();
+		}
+		return daily;
+	}
+
+	/// <summary>
+	/// A child object under parent; under a prefab it is part of the prefab.
+	/// </summary>
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go;
+	}
+
+	/// <summary>
+	/// A hidden panel that PanelAnimationInfo shows and hides.
+	/// </summary>
+	static PanelAnimationInfo Panel(GameObject parent, string name)
+	{
+		GameObject go = Child(parent, name);
+		go.SetActive(false);
+		return go.AddComponent<PanelAnimationInfo>();
+	}
+}

@@ -1,0 +1,66 @@
+using System.Collections.Generic;
+using BrainCloud;
+using LitJson;
+using UnityEngine;
+using Xunit;
+
+public class ConfigTests : GameTest
+{
+	public ConfigTests()
+	{
+		BrainCloudBackend.Reset();
+		ABTestSettings.activeTests.Clear();
+	}
+
+	[Fact]
+	public void MultiplayerRewardPaysGoldByPlaceAndGemsInAGemsRound()
+	{
+		MultiplayerGameRewards.goldPerPlayer = 250;
+		MultiplayerGameRewards.goldPerGem = 225f;
+		MultiplayerGameRewards.minPlayersForGems = 4;
+
+		RewardData first = MultiplayerGameRewards.getRewardForPlace(1, 4, 100, 500, false);
+		Assert.Equal(RewardData.RewardType.Money, first.type);
+		Assert.Equal(750, first.gold);
+
+		RewardData gems = MultiplayerGameRewards.getRewardForPlace(1, 4, 100, 500, true);
+		Assert.Equal(3, gems.gems);
+		Assert.Equal(0, gems.gold);
+
+		// Too few players for gems: the gold is paid.
+		Assert.Equal(500, MultiplayerGameRewards.getRewardForPlace(1, 3, 100, 500, true).gold);
+		// Below the level's required points: nothing.
+		Assert.Equal(RewardData.RewardType.None, MultiplayerGameRewards.getRewardForPlace(1, 4, 100, 99, false).type);
+	}
+
+	[Fact]
+	public void AnalyticsHitCarriesTheActiveTestVariant()
+	{
+		AnalyticsSettings.REPORTING_ENABLED = true;
+		ABTestSettings.activeTests.Add(new ABTest("speed", "fast", 2, true, true));
+
+		AnalyticsController.SendEventHitToGoogleAnalytics("Specials", "PuppyFood", "1puppyMet", 5);
+
+		GoogleAnalytics.Hit hit = GoogleAnalytics.Client.hits[GoogleAnalytics.Client.hits.Count - 1];
+		Assert.Equal("PuppyFood", hit.action);
+		Assert.Equal("fast", hit.dimensions[2]);
+	}
+
+	[Fact]
+	public void StatisticsUpdateSendsTheLocalLeadOverTheCloud()
+	{
+		BrainCloudWrapper.GetInstance().AuthenticateAnonymous(null, null);
+		BrainCloudPlayerStatistics stats = new BrainCloudPlayerStatistics(BrainCloudWrapper.GetBC());
+		stats.IncrementPlayerStats("{\"launch_cnt\":7,\"totalLevelsLoaded\":9}", null, null);
+		PrefsKeysMain.setLaunchCnt(10);
+		PrefsKeysMain.setLevelsLoaded(4);
+
+		CloudPrefsSender.updateStatistics();
+
+		JsonData cloud = null;
+		stats.ReadAllPlayerStats(delegate(string json, object cb) { cloud = JsonMapper.ToObject(json)["data"]["statistics"]; }, null);
+		Assert.Equal("10", cloud["launch_cnt"].ToString());
+		// A counter behind the cloud is not sent (statistics only grow).
+		Assert.Equal("9", cloud["totalLevelsLoaded"].ToString());
+	}
+}

@@ -1,0 +1,212 @@
+using System;
+using System.IO;
+using System.Linq;
+using BrainCloud;
+using UnityEngine;
+using UnityEngine.Advertisements;
+using Xunit;
+
+public class ServicesTests : GameTest
+{
+	public ServicesTests()
+	{
+		BrainCloudBackend.Reset();
+		Scenes.RegisterServices();
+		DailyBonusController.deleteDailyRewardPrefs();
+		DailyBonusController.resetDailyReward();
+		GoogleAnalytics.Client.hits.Clear();
+	}
+
+	/// <summary>The app goes to the background (true) or comes back (false), as the OS tells Unity.</summary>
+	static void Pause(bool pause)
+	{
+		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+			go.SendMessage("OnApplicationPause", pause, SendMessageOptions.DontRequireReceiver);
+	}
+
+	static void StartToMainMenu()
+	{
+		Start();
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == SceneManager.mainMenu, 20f));
+		Scenes.AddServices();
+	}
+
+	[Fact]
+	public void DailyBonusPaysOnceADay()
+	{
+		StartToMainMenu();
+		new GameObject("DailyBonusConditionChecker").AddComponent<DailyBonusConditionChecker>();
+		Assert.True(DailyBonusController.DailyBonusReady);
+		int gold = PrefsKeysMain.getGold();
+
+		InfoFeedback.Instance.showDailyBonus(DailyBonusController.DaysInRow);
+		Host.Send("DailyBonus", "Collect");
+		Host.Run(3f);
+
+		Assert.Equal(gold + DailyBonusConfig.BASE_GOLD_REWARD, PrefsKeysMain.getGold());
+		Assert.True(PrefsKeysDailyBonus.getDailyBonusCollected());
+		Pause(true);
+		Pause(false);
+		Assert.False(DailyBonusController.DailyBonusReady);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void AdShowsOnSceneStartOnceTheCooldownHasRun()
+	{
+		PrefsKeysMain.setTotalTimePlayed(60f);
+		PrefsKeysMain.setLevelsLoaded(1);
+		PrefsKeysMain.setAdsEnabled(true);
+		int shown = Advertisement.ShownCount;
+		new GameObject("AdvancedAds").AddComponent<AdvancedAds>();
+
+		new GameObject("AdDisplayer").AddComponent<AdDisplayer>();
+		Assert.Equal(shown, Advertisement.ShownCount);
+		Host.Run(AdSettings.threshold_start_next_video_android + 1f);
+		new GameObject("AdDisplayer").AddComponent<AdDisplayer>();
+
+		Assert.Equal(shown + 1, Advertisement.ShownCount);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void InHouseInterstitialShowsAndItsClickOpensTheTarget()
+	{
+		string served = Path.Combine(Application.persistentDataPath, "served");
+		Directory.CreateDirectory(served);
+		File.WriteAllBytes(Path.Combine(served, "promo_inter.png"), new byte[] { 137, 80, 78, 71 });
+		File.WriteAllText(Path.Combine(served, "promo.txt"), "{\"ID\":\"promo\",\"targetGameName\":\"OtherGame\",\"priority\":5,"
+			+ "\"allowMixingInterstitialWithLowerPriority\":0,\"allowMixingBannerWithLowerPriority\":0,\"texturesBaseUrl\":\"\","
+			+ "\"textureInterstitialNames\":\"promo_inter.png\",\"textureBannerNames\":\"\",\"scenesInterstitialAvailable\":\"ALL\","
+			+ "\"scenesBannerAvailable\":\"\",\"showFreeUsers\":1,\"showPaidUsers\":1,\"targetUrlIOS\":\"itms://other\","
+			+ "\"targetUrlAndroid\":\"market://details?id=other.game\",\"timeFromAppLaunch\":0,\"timeBetweenDisplays\":60,"
+			+ "\"timeFromAppLaunchBanner\":0,\"timeBetweenDisplaysBanner\":60,\"saveTimeAsInterstitial\":0,\"timeFromInterstitial\":0,"
+			+ "\"maxDisplayCountInterstitial\":3,\"maxDisplayCountBanner\":0,\"maxClickedCountBanner\":1,\"maxClickedCountInterstitial\":1,"
+			+ "\"conditions\":{}}");
+		BrainCloudBackend.AddFile("promo.txt", new Uri(Path.Combine(served, "promo.txt")).AbsoluteUri);
+		BrainCloudBackend.AddFile("promo_inter.png", new Uri(Path.Combine(served, "promo_inter.png")).AbsoluteUri);
+		BrainCloudBackend.SetGlobalProperty("in_house_ads_active_names_ios", "promo");
+
+		StartToMainMenu();
+		Assert.True(Host.RunUntil(() => InHouseAdController.Instance.isDisplayingInterstitial, 10f));
+		Assert.Equal(1, PrefsKeysInHouseAds.getAdDisplayedCnt("promo", true));
+
+		Host.Send("InHouseAds", "inHouseAdPressed_Interstitial");
+
+		Assert.Contains("market://details?id=other.game", Application.openedUrls);
+		Assert.Equal(1, PrefsKeysInHouseAds.getAdClickedCnt("promo", true));
+		Assert.False(InHouseAdController.Instance.isDisplayingInterstitial);
+		Assert.Empty(InHouseAdController.Instance.activeInHouseAdsInterstitials);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void FeedbackPopupShowsTheRewardAndCloses()
+	{
+		Scenes.AddServices();
+		InfoFeedbackGUI gui = UnityEngine.Object.FindObjectOfType<InfoFeedbackGUI>();
+
+		InfoFeedback.Instance.showFeedback("Bought", 100);
+		Host.Run(0.5f);
+		Assert.True(gui.popupPanelAnimation.gameObject.activeSelf);
+		Assert.Equal("Bought", gui.mainTitle.text);
+		Assert.Equal("100", gui.goldValue.text);
+		Assert.False(gui.gemsContainer.activeSelf);
+
+		Host.Send(gui.name, "hideFeedbackButtonCall");
+		Host.Run(0.5f);
+		Assert.False(gui.popupPanelAnimation.gameObject.activeSelf);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void PlayTimeUnlocksItsAchievementAndScoresReachTheLeaderboard()
+	{
+		Start();
+		Assert.True(Host.RunUntil(() => GPGameServices.Instance.isInited, 2f));
+		PrefsKeysMain.setTotalTimePlayed(700f);
+
+		AchievementsController.Instance.CheckTimePlayedAchievements();
+		GPGameServices.Instance.submitScore("level_1", 1234);
+
+		Assert.True(GooglePlayManager.instance.GetAchievement(AchievementsAndroid.ID_PLAY_TIME_1).unlocked);
+		Assert.False(GooglePlayManager.instance.GetAchievement(AchievementsAndroid.ID_PLAY_TIME_2).unlocked);
+		Assert.Equal(1234, GooglePlayManager.instance.scores["level_1"]);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void FacebookShareLogsInAndPostsTheScreenshot()
+	{
+		Scenes.AddServices();
+
+		SocialControllerPro.Instance.postFBScreenShot(string.Empty, "Dog Simulator", "My score", string.Empty, true);
+		Host.Run(3f);
+
+		Assert.True(SA_Singleton<SPFacebook>.instance.IsLoggedIn);
+		Assert.Contains(SA_Singleton<SPFacebook>.instance.posts, p => p.StartsWith("Dog Simulator") && p.EndsWith("[image]"));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void ReplayRecordsTheLevelAndShowsItsThumbnailAtTheEnd()
+	{
+		PrefsKeysMain.setReplaysOn(true);
+		Scenes.AddServices();
+		Host.Step();
+		GameObject level = new GameObject("Replayer");
+		EveryplayReplayer replayer = level.AddComponent<EveryplayReplayer>();
+		replayer.frames = new EPFrame[2];
+		for (int i = 0; i < 2; i++)
+		{
+			replayer.frames[i] = new GameObject("Frame" + i).AddComponent<EPFrame>();
+			replayer.frames[i].frame = replayer.frames[i].gameObject.AddComponent<UITexture>();
+			replayer.frames[i].replayPanel = new GameObject("ReplayPanel" + i);
+			replayer.frames[i].replayPanel.SetActive(false);
+		}
+		Host.Step();
+		Assert.True(EveryplayController.Instance.getRecording());
+
+		// The end screen, as RecordPopup runs it.
+		Assert.True(EveryplayController.Instance.isRecordingAndReturnThumbnail());
+		replayer.setDefaultFrame(1);
+		replayer.startStopCoroutine();
+		replayer.startShowFrameCoroutine();
+		Host.Run(0.5f);
+
+		Assert.True(EveryplayController.Instance.getRecordingFinished());
+		Assert.True(replayer.frames[1].replayPanel.activeSelf);
+		Assert.Same(EveryplayController.Instance.getThumbnail(), replayer.frames[1].frame.mainTexture);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void RemindersAreScheduledOnPauseAndCancelledOnResume()
+	{
+		Start();
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == SceneManager.secondSplashScreen, 2f));
+
+		Pause(true);
+		Assert.Contains(AndroidNotificationManager.instance.scheduled, n => n.delaySeconds == NotificationConfig.Notification_delay_seconds_fast);
+		Pause(false);
+
+		Assert.Empty(AndroidNotificationManager.instance.scheduled);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void EveryplayClickIsReportedOnceAsFirstAndEachTimeInTotal()
+	{
+		Start();
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == SceneManager.backendConnector, 5f));
+		GoogleAnalytics.Client.hits.Clear();
+		new GameObject("EPHelper").AddComponent<EPHelper>();
+
+		Host.Send("EPHelper", "everyplayLink");
+		Host.Send("EPHelper", "everyplayLink");
+
+		Assert.Equal(1, GoogleAnalytics.Client.hits.Count(h => h.action == "everyplay_ClickedFirst"));
+		Assert.Equal(2, GoogleAnalytics.Client.hits.Count(h => h.action == "everyplay_ClickedTotal"));
+		Assert.Empty(Host.Exceptions);
+	}
+}
