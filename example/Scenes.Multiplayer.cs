@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The multiplayer scenes: the game select menu (MultiplayerSelection) and the networked objects that
-/// a level's scene holds (the round cycle, its HUD, spawn points, the local cat's spawner) and that a
-/// networked cat carries.
+/// The multiplayer scenes: the game select menu (MultiplayerSelection), the networked objects that a
+/// level's scene holds (the round cycle, its HUD, spawn points, the local cat's spawner) and the
+/// networked cats that PhotonNetwork.Instantiate makes. Buttons answer "send &lt;button&gt; OnClick".
 /// </summary>
 public static partial class Scenes
 {
@@ -40,10 +40,16 @@ public static partial class Scenes
 
 	/// <summary>
 	/// The multiplayer menu (quick play, custom game popups with the level tiles, the shop), the room
-	/// connection with its dialogs, and the connection indicators.
+	/// connection with its dialogs, and the connection indicators; the networked cats are registered.
+	/// Buttons: QuickPlayButton, JoinCustomGameButton, CreateCustomGameButton, ShopButton, BackButton;
+	/// in the popups CreateGameButton, CloseCreatePopupButton, FreerunToggle, PrivateToggle,
+	/// "BuyLevelButton &lt;level&gt;", JoinGameButton, CloseJoinPopupButton; CloseShopButton,
+	/// ConnectionDialogOkButton, ReconnectYesButton, ReconnectNoButton.
 	/// </summary>
 	static void BuildMultiplayerSelection()
 	{
+		RegisterNetworkCats();
+
 		GameObject menu = new GameObject("MultiplayerMenu");
 		MultiplayerMenuController controller = menu.AddComponent<MultiplayerMenuController>();
 		MultiplayerMenuGUIController gui = menu.AddComponent<MultiplayerMenuGUIController>();
@@ -245,28 +251,68 @@ public static partial class Scenes
 	}
 
 	/// <summary>
-	/// Makes a character prefab a networked cat and registers it under its name, where
-	/// PhotonNetwork.Instantiate finds it (the levels are networked: GameState.MultiplayerMode is on). It
-	/// gets its view, the network player with the nickname above it and
-	/// the crown above that, its skin, the set-up from the instantiation data, hits received, the
-	/// smoothed pose of remote copies and, unless it has its own, the animations mirrored to the room.
+	/// The networked copy of each character of the catalogue, registered under the character prefab's
+	/// name, where PhotonNetwork.Instantiate looks for it (Unity's Resources folder held these beside the
+	/// plain prefabs that the customization shows). Made once.
 	/// </summary>
-	public static void AddNetworkCat(GameObject cat, Renderer body)
+	static void RegisterNetworkCats()
 	{
+		if (MainCharacters.Instance == null || MainCharacters.Instance.characters == null)
+		{
+			return;
+		}
+		foreach (CharacterData character in MainCharacters.Instance.characters)
+		{
+			GameObject registered = character.characterPrefab == null ? null : Resources.Load(character.characterPrefab.name, typeof(GameObject)) as GameObject;
+			if (character.characterPrefab != null && (registered == null || registered.GetComponent<PhotonView>() == null))
+			{
+				Host.RegisterPrefab(character.characterPrefab.name, NetworkCatPrefab(character.characterPrefab.name));
+			}
+		}
+	}
+
+	/// <summary>
+	/// A networked cat: body, physics, stats with the grips its accessories hang on, collisions,
+	/// animations mirrored to the room, its view, the network player with the nickname above it and the
+	/// crown above that, its skin, the set-up from the instantiation data, hits received (with their
+	/// sound) and the smoothed pose of remote copies.
+	/// </summary>
+	static GameObject NetworkCatPrefab(string name)
+	{
+		GameObject cat = Host.NewPrefab(name);
+		cat.AddComponent<Rigidbody>();
+		cat.AddComponent<BoxCollider>();
+		CharacterStats stats = cat.AddComponent<CharacterStats>();
+		stats.walkStats = cat.AddComponent<WalkingStats>();
+		stats.attackStats = cat.AddComponent<AttackStats>();
+		stats.followTransform = cat.transform;
+		stats.characterRenderer = MpChild(cat, "Body").AddComponent<SkinnedMeshRenderer>();
+		stats.hatGrip = MpChild(cat, "HatGrip").transform;
+		stats.glassesGrip = MpChild(cat, "GlassesGrip").transform;
+		stats.collarGrip = MpChild(cat, "CollarGrip").transform;
+		stats.shoesFrontLeft = MpChild(cat, "ShoesFrontLeft").transform;
+		stats.shoesFrontRight = MpChild(cat, "ShoesFrontRight").transform;
+		stats.shoesBackLeft = MpChild(cat, "ShoesBackLeft").transform;
+		stats.shoesBackRight = MpChild(cat, "ShoesBackRight").transform;
+		cat.AddComponent<CollisionHandler>();
+		cat.AddComponent<Animation>();
+		WalkAnimations walking = cat.AddComponent<WalkAnimations>();
+		walking.idle = "idle";
+		cat.AddComponent<MultiplayerAnimationManager>().walking = walking;
+
 		cat.AddComponent<PhotonView>();
 		GameObject nickname = MpChild(cat, "Nickname");
 		nickname.AddComponent<TextMesh>();
 		MpChild(nickname, "Crown").AddComponent<MeshRenderer>();
 		cat.AddComponent<NetworkLerp>();
 		cat.AddComponent<NetworkPlayer>();
-		cat.AddComponent<NetworkCatMaterial>().renderer = body;
+		cat.AddComponent<NetworkCatMaterial>().renderer = stats.characterRenderer;
 		cat.AddComponent<NetworkCharacterInitializer>();
-		cat.AddComponent<NetworkHitReceiver>();
-		if (cat.GetComponent<AnimationManager>() == null)
-		{
-			cat.AddComponent<MultiplayerAnimationManager>();
-		}
-		Host.RegisterPrefab(cat.name, cat);
+		NetworkHitReceiver hits = cat.AddComponent<NetworkHitReceiver>();
+		hits.soundOnReceiveHit = new AnimationSoundSerialized();
+		hits.soundOnReceiveHit.clips = new List<AudioClip> { (AudioClip)Resources.Load("Sounds/hit", typeof(AudioClip)) };
+		hits.soundOnHitOtherPlayers = new AnimationSoundSerialized();
+		return cat;
 	}
 
 	static GameObject MpChild(GameObject parent, string name)

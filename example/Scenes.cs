@@ -9,7 +9,12 @@ public static partial class Scenes
 {
 	public static void RegisterAll()
 	{
-		Host.RegisterScene(SceneManager.preSplashScreen, () => new GameObject("SplashScreenOnlyLoading").AddComponent<SplashScreenOnlyLoading>());
+		Host.RegisterScene(SceneManager.preSplashScreen, () =>
+		{
+			new GameObject("SplashScreenOnlyLoading").AddComponent<SplashScreenOnlyLoading>();
+			AddServices();
+		});
+		RegisterServices();
 		RegisterBoot();
 		RegisterMenus();
 		RegisterLevels();

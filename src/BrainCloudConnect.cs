@@ -54,7 +54,7 @@ public class BrainCloudConnect : MonoBehaviour
 	public const string PASSWORD_KEY = "user_password";
 	private const int MIN_PASSWORD_LENGTH = 6;
 
-	public string serverUrl = "https://api.braincloudservers.com/dispatcherv2";
+	public string serverUrl = "YOUR_BRAINCLOUD_SERVER_URL";
 	public string secretKey = "YOUR_BRAINCLOUD_SECRET";
 	public string appId = "YOUR_BRAINCLOUD_APP_ID";
 

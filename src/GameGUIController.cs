@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The level's HUD: points, gold and gems, the timer and countdown, the labels that pop up for
 /// points and combos, the control buttons (joystick, jump, scratch, interaction, pause, doors), and
-/// the popups it opens (pause, tips, locked door, shop) over the level's loading screen.
+/// the popups it opens (pause, tips, locked door, shop, daily reward) over the level's loading screen.
 /// </summary>
 public class GameGUIController : MonoBehaviour
 {

@@ -139,16 +139,20 @@ public class GameflowController : MonoBehaviour
 		LevelStatsManager.Instance.startCountingTime();
 		LevelStatsManager.Instance.startLevelStats();
 
-		if (GameState.Instance.timeChallenge)
+		for (int i = 0; i < timeChallengeActivators.Length; i++)
 		{
-			startTimeChallenge();
-		}
-		else
-		{
-			for (int i = 0; i < timeChallengeActivators.Length; i++)
+			if (GameState.Instance.timeChallenge)
+			{
+				timeChallengeActivators[i].desactivate();
+			}
+			else
 			{
 				timeChallengeActivators[i].activate(this);
 			}
+		}
+		if (GameState.Instance.timeChallenge)
+		{
+			startTimeChallenge();
 		}
 	}
 
@@ -193,7 +197,7 @@ public class GameflowController : MonoBehaviour
 	/// <summary>
 	/// Minutes and seconds, zero-padded: 125.7 gives "02:05".
 	/// </summary>
-	public static string formatTime(float time)
+	static string formatTime(float time)
 	{
 		int seconds = (int)time;
 		return (seconds / 60).ToString("00") + ":" + (seconds % 60).ToString("00");
@@ -232,6 +236,7 @@ public class GameflowController : MonoBehaviour
 		Time.timeScale = 1f;
 		AudioListener.pause = false;
 		guiController.showPausePopup(false);
+		guiController.showShop(false);
 		if (doorController != null && doorController.PopupWasDisplayed)
 		{
 			guiController.hideDoorInteractionPopup();
@@ -367,7 +372,7 @@ public class GameflowController : MonoBehaviour
 	#endregion
 
 	/// <summary>
-	/// The shop opens over the paused level; its close button (closeShop) resumes.
+	/// The shop opens over the paused level; resuming closes it.
 	/// </summary>
 	public void openShop()
 	{
@@ -377,12 +382,6 @@ public class GameflowController : MonoBehaviour
 		}
 		guiController.showPausePopup(false);
 		guiController.showShop(true);
-	}
-
-	public void closeShop()
-	{
-		guiController.showShop(false);
-		resumeGame();
 	}
 
 	/// <summary>

@@ -31,7 +31,7 @@ public class SwitchPlayersParent : MonoBehaviour
 		switchParent(col.transform);
 	}
 
-	public void switchParent(Transform playerTransform)
+	void switchParent(Transform playerTransform)
 	{
 		player = playerTransform;
 		previousParent = player.parent;

@@ -10,6 +10,8 @@ public abstract class GameTest : IDisposable
 	protected GameTest()
 	{
 		Host.Reset();
+		BrainCloud.BrainCloudBackend.Reset();
+		PhotonHost.Reset();
 		Host.SetDataPath(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
 		Scenes.RegisterAll();
 	}

@@ -54,6 +54,7 @@ namespace UnityEngine
 		public static void SetDataPath(string path)
 		{
 			Application.persistentDataPath = path;
+			System.IO.Directory.CreateDirectory(path);
 			PlayerPrefs.Load();
 		}
 

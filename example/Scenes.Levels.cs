@@ -1,0 +1,423 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// The level scenes: House 1 ("House"), its upstairs part ("HouseUpstairs") and the Garden
+/// ("Garden"). A level's builder makes what its scripts look up: the gameflow with its
+/// initializer, spawn points, input, movement and cameras, the HUD with its popups, the
+/// interaction hub, doors, a ladder, a time-challenge activator, the floor, the replay frame and the
+/// networked objects (AddNetworkObjects, which single player strips). The boot's catalogue gets these
+/// levels; a character and a hat are added when earlier scenes gave none.
+/// Buttons answer "send GuiBindings &lt;pausePressed|resumePressed|jumpPressed|...&gt;".
+/// </summary>
+public static partial class Scenes
+{
+	public const int PlayerLayer = 15;
+	public const int LadderLayer = 9;
+	public const int GroundLayer = 10;
+
+	public static readonly LevelParams House = new LevelParams(PrefsKeys.LevelType.House, 1, 0);
+	public static readonly LevelParams Upstairs = new LevelParams(PrefsKeys.LevelType.House, 1, 1);
+	public static readonly LevelParams Garden = new LevelParams(PrefsKeys.LevelType.Garden, 1, 0);
+
+	static partial void RegisterLevels()
+	{
+		Host.RegisterScene("House", () => BuildLevel(House, new[] { Upstairs, Garden }, Upstairs));
+		Host.RegisterScene("HouseUpstairs", () => BuildLevel(Upstairs, new[] { House }, House));
+		Host.RegisterScene("Garden", () => BuildLevel(Garden, new[] { House }, House));
+	}
+
+	static partial void FillCatalogues(Levels levels, MainCharacters characters, StuffSingleton stuff)
+	{
+		FillLevelCatalogue(levels);
+	}
+
+	/// <summary>
+	/// The catalogue: House 1 (two parts, open) and the Garden, locked until House 1 earns a star
+	/// or it is bought for 30 gems.
+	/// </summary>
+	public static void FillLevelCatalogue(Levels levels)
+	{
+		if (levels.levels == null)
+			levels.levels = new List<LevelData>();
+		AddLevel(levels, House, "House", true, new RewardData { type = RewardData.RewardType.Level, levelParams = Garden, starsToUnlock = 1 });
+		AddLevel(levels, Upstairs, "HouseUpstairs", true, null);
+		AddLevel(levels, Garden, "Garden", false, null);
+	}
+
+	static void AddLevel(Levels levels, LevelParams level, string scene, bool open, RewardData reward)
+	{
+		if (levels.getLevelIndex(level) >= 0)
+			return;
+		LevelData data = new LevelData
+		{
+			displayName = scene, sceneName = scene, levelParams = level, unlockedByDefault = open, gems = 30,
+			pointsOneStar = 1000, pointsTwoStar = 3000, pointsThreeStar = 6000, pointsForOneGold = 100, gemsOneStar = 1,
+			gemsTwoStar = 2, gemsThreeStar = 3, levelPrefs = new LevelPrefs(), multiplayerParams = new MultiplayerLevelStats(),
+			rewards = new List<RewardData>()
+		};
+		if (reward != null)
+			data.rewards.Add(reward);
+		levels.levels.Add(data);
+	}
+
+	/// <summary>
+	/// What a level reads from the kept catalogues: its levels, a character and a hat, added when
+	/// earlier scenes gave none.
+	/// </summary>
+	static void EnsureKeptObjects()
+	{
+		if (GameObject.Find("Levels") == null)
+			new GameObject("Levels").AddComponent<Levels>();
+		FillLevelCatalogue(Levels.Instance);
+		MainCharacters characters = MainCharacters.Instance;
+		if (characters.characters == null || characters.characters.Count == 0)
+		{
+			CharacterData cat = new CharacterData { displayName = "Cat", characterPrefab = MakeCatPrefab("Cat"), mass = 2f, lookatHeight = 0.3f };
+			cat.stats._RUN_SPEED = 3f;
+			cat.stats._JUMP_SPEED = 5f;
+			cat.stats.climbUpSpeed = 1f;
+			cat.stats.climbDownSpeed = 2f;
+			cat.stats.MaxJumpFlyingTime = 1.5f;
+			characters.characters = new List<CharacterData> { cat };
+		}
+		StuffSingleton stuff = StuffSingleton.Instance;
+		if (stuff.hats == null || stuff.hats.Count == 0)
+		{
+			GameObject hat = Host.NewPrefab("Crown");
+			stuff.hats = new List<StuffData> { new StuffData { displayName = "Crown", Prefab = hat, CenterPoint = new[] { PrefabPart("Center", hat, new Vector3(0, 0.05f, 0)) } } };
+		}
+		stuff.collars = stuff.collars ?? new List<StuffData>();
+		stuff.glasses = stuff.glasses ?? new List<StuffData>();
+		stuff.shoes = stuff.shoes ?? new List<StuffData>();
+		stuff.HATS_notVissibleByDefault = stuff.HATS_notVissibleByDefault ?? new int[0];
+		stuff.COLLARS_notVissibleByDefault = stuff.COLLARS_notVissibleByDefault ?? new int[0];
+		stuff.SHOES_notVissibleByDefault = stuff.SHOES_notVissibleByDefault ?? new int[0];
+		stuff.GLASSES_notVissibleByDefault = stuff.GLASSES_notVissibleByDefault ?? new int[0];
+	}
+
+	/// <summary>
+	/// One part of a level: doors to the given levels, and a spawn point for arriving from
+	/// cameFrom's door.
+	/// </summary>
+	static void BuildLevel(LevelParams level, LevelParams[] doorsTo, LevelParams cameFrom)
+	{
+		EnsureKeptObjects();
+		GameObject root = new GameObject("Level");
+		new GameObject("GameState").AddComponent<GameState>();
+		MoveState move = new GameObject("MoveState").AddComponent<MoveState>();
+		move.canWalk = move.canJump = move.canDoubleJump = move.canRotate = move.canAttack = true;
+		QualityController quality = new GameObject("QualityController").AddComponent<QualityController>();
+		quality.qualityCullingMasks = new List<LayerMask>();
+		quality.iosSettings = quality.otherSettings = new List<QualityLevelParams>();
+		quality.androidSettings = new List<QualityLevelParams>();
+		for (int i = 0; i < QualitySettings.names.Length; i++)
+			quality.androidSettings.Add(new QualityLevelParams { sceneLoadTime = 1f, useCubemap = false, fogEnabled = false, cullingDistances = new List<float>() });
+		new GameObject("GameModeController").AddComponent<GameModeController>();
+		new GameObject("GameplayResources").AddComponent<GameplayResources>();
+
+		GameGUIController gui = BuildHud();
+		PointController points = new GameObject("PointController").AddComponent<PointController>();
+		points.guiController = gui;
+
+		// Movement, cameras and input.
+		GameObject movement = new GameObject("MovementController");
+		MovementController moveController = movement.AddComponent<MovementController>();
+		moveController.walkController = movement.AddComponent<WalkingController>();
+		moveController.attackController = movement.AddComponent<AttackController>();
+		moveController.attackController.layersToHit = 1;
+		moveController.camController = BuildCameras();
+
+		GameObject flow = new GameObject("Gameflow");
+		GameflowController gameflow = flow.AddComponent<GameflowController>();
+		gameflow.moveController = moveController;
+		gameflow.guiController = gui;
+		gameflow.timeChallengeDuration = 60f;
+
+		GameObject inputObject = new GameObject("InputController");
+		InputController input = inputObject.AddComponent<InputController>();
+		input.moveController = moveController;
+		input.gameflowController = gameflow;
+		inputObject.AddComponent<KeyboardInputReceiver>().inputController = input;
+		inputObject.AddComponent<TouchBindings>().inputController = input;
+		GuiBindings bindings = new GameObject("GuiBindings").AddComponent<GuiBindings>();
+		bindings.inputController = input;
+
+		InteractionController interactions = new GameObject("InteractionController").AddComponent<InteractionController>();
+		interactions.gameflow = gameflow;
+		interactions.guiController = gui;
+		interactions.moveController = moveController;
+		gameflow.interactionController = interactions;
+
+		// Where the character comes in.
+		GameObject init = new GameObject("ObjectInitializer");
+		ObjectInitializer initializer = init.AddComponent<ObjectInitializer>();
+		initializer.characterInit = init.AddComponent<MainCharacterInitializer>();
+		initializer.stuffInitializer = init.AddComponent<StuffInitializer>();
+		initializer.characterInit.defaultSpawnPoint = Point("SpawnPoint", new Vector3(0, 0, 0));
+		initializer.characterInit.timeChallengeSpawnPoint = Point("TimeChallengeSpawnPoint", new Vector3(0, 0, -5));
+		CharacterSpawnPoint doorSpawn = Point("SpawnFrom" + cameFrom.makeString(), new Vector3(8, 0, 0)).gameObject.AddComponent<CharacterSpawnPoint>();
+		doorSpawn.cameFromLevel = cameFrom;
+		initializer.characterInit.doorSpawnPoints = new List<CharacterSpawnPoint> { doorSpawn };
+		gameflow.initializer = initializer;
+
+		GameObject music = new GameObject("Music");
+		music.AddComponent<AudioSource>().loop = true;
+		gameflow.musicPlayer = music.AddComponent<MusicPlayer>();
+
+		// The floor, doors, a ladder and the time challenge's clock.
+		GameObject floor = new GameObject("Floor");
+		floor.layer = GroundLayer;
+		floor.AddComponent<BoxCollider>().size = new Vector3(40, 1, 40);
+
+		GameObject doorsRoot = new GameObject("Doors");
+		DoorController doors = doorsRoot.AddComponent<DoorController>();
+		doors.playerLayer = 1 << PlayerLayer;
+		doors.guiController = gui;
+		gameflow.doorController = doors;
+		for (int i = 0; i < doorsTo.Length; i++)
+		{
+			GameObject door = new GameObject("DoorTo" + doorsTo[i].makeString());
+			door.transform.parent = doorsRoot.transform;
+			door.transform.position = new Vector3(10, 0, i * 4);
+			door.AddComponent<BoxCollider>().isTrigger = true;
+			door.AddComponent<Doors>().levelToOpen = doorsTo[i];
+		}
+
+		GameObject ladderObject = new GameObject("Ladder");
+		ladderObject.layer = LadderLayer;
+		ladderObject.transform.position = new Vector3(-5, 0, 5);
+		ladderObject.AddComponent<BoxCollider>().isTrigger = true;
+		Ladder ladder = ladderObject.AddComponent<Ladder>();
+		ladder.bottom = Point("LadderBottom", new Vector3(-5, 0, 5), ladderObject.transform);
+		ladder.top = Point("LadderTop", new Vector3(-5, 3, 5), ladderObject.transform);
+		ladder.topExit = Point("LadderExit", new Vector3(-5, 3, 6), ladderObject.transform);
+
+		GameObject clock = new GameObject("TimeChallengeClock");
+		clock.transform.position = new Vector3(-5, 0, -5);
+		clock.AddComponent<BoxCollider>().isTrigger = true;
+		TimeChallengeActivator activator = clock.AddComponent<TimeChallengeActivator>();
+		activator.inner = new GameObject("ClockFace");
+		activator.inner.transform.parent = clock.transform;
+		gameflow.timeChallengeActivators = new[] { activator };
+
+		GameObject box = new GameObject("Box");
+		box.transform.position = new Vector3(0, 0, 1.5f);
+		box.AddComponent<Rigidbody>().mass = 1f;
+		box.AddComponent<BoxCollider>();
+
+		new GameObject("EveryplayReplayer").AddComponent<EveryplayReplayer>();
+		AddNetworkObjects(root);
+	}
+
+	static Transform Point(string name, Vector3 position, Transform parent = null)
+	{
+		Transform t = new GameObject(name).transform;
+		t.parent = parent;
+		t.position = position;
+		return t;
+	}
+
+	static CameraController BuildCameras()
+	{
+		GameObject rig = new GameObject("Cameras");
+		CameraController cameras = rig.AddComponent<CameraController>();
+		FollowPoint follow = rig.AddComponent<FollowPoint>();
+		Transform pivot = Point("CameraPivot", new Vector3(0, 1, 0), rig.transform);
+		Transform cam3 = Point("Camera3rdPerson", new Vector3(0, 1, -3), pivot);
+		cam3.gameObject.tag = "MainCamera";
+		cam3.gameObject.AddComponent<Camera>();
+		cam3.gameObject.AddComponent<AudioListener>();
+		MoveCamera3rdPerson third = rig.AddComponent<MoveCamera3rdPerson>();
+		third.camTransform = cam3;
+		third.lookAtPoint = Point("LookAt", new Vector3(0, 0.2f, 0), rig.transform);
+		third.followingCameraPoint = follow;
+		cameras.camera3Person = third;
+
+		Transform cam1 = Point("Camera1stPerson", Vector3.zero, rig.transform);
+		cam1.gameObject.AddComponent<Camera>().enabled = false;
+		MoveCamera1stPerson first = cam1.gameObject.AddComponent<MoveCamera1stPerson>();
+		first.camTransform = cam1;
+		first.enabled = false;
+		cameras.camera1Person = first;
+
+		GameObject cinematic = new GameObject("CinematicCamera");
+		cinematic.AddComponent<Camera>().enabled = false;
+		cinematic.AddComponent<AudioListener>().enabled = false;
+		cameras.cameraCinematic = cinematic.AddComponent<MoveCameraCinematic>();
+		return cameras;
+	}
+
+	/// <summary>
+	/// The HUD, shown or hidden by its panels, and the popups over it, hidden until opened. The
+	/// loading screen covers the level until the gameflow hides it.
+	/// </summary>
+	static GameGUIController BuildHud()
+	{
+		GameObject root = new GameObject("GUI");
+		root.AddComponent<UIRoot>();
+		GameGUIController gui = root.AddComponent<GameGUIController>();
+		GameGUIController.HudElements hud = new GameGUIController.HudElements();
+		gui.hud = hud;
+		hud.pointsPanel = Panel("Points", root, true);
+		hud.pointsLabel = Label("PointsLabel", hud.pointsPanel.gameObject);
+		hud.resourcesPanel = Panel("Resources", root, true);
+		hud.goldLabel = Label("GoldLabel", hud.resourcesPanel.gameObject);
+		hud.gemsLabel = Label("GemsLabel", hud.resourcesPanel.gameObject);
+		hud.timerPanel = Panel("Timer", root, true);
+		hud.timerLabel = Label("TimerLabel", hud.timerPanel.gameObject);
+		hud.countdownPanel = Panel("Countdown", root, true);
+		hud.countdownLabel = Label("CountdownLabel", hud.countdownPanel.gameObject);
+		hud.singlePointsLabel = Label("SinglePointsLabel", root);
+		hud.partialComboLabel = Label("PartialComboLabel", root);
+		hud.completedComboLabel = Label("CompletedComboLabel", root);
+		hud.joystick = Panel("Joystick", root, true);
+		hud.jumpButton = Panel("JumpButton", root, true);
+		hud.scratchButton = Panel("ScratchButton", root, true);
+		hud.interactionButton = Panel("InteractionButton", root, true);
+		hud.pauseButton = Panel("PauseButton", root, true);
+		hud.doorButton = Panel("DoorButton", root, true);
+		hud.loadingPanel = Panel("LoadingPanel", root, true);
+
+		PanelAnimationInfo pausePanel = Panel("PausePopup", root, true);
+		PausePopup pause = pausePanel.gameObject.AddComponent<PausePopup>();
+		pause.elements = new PausePopup.GUIElements
+		{
+			backgroundAnimation = pausePanel,
+			restartButtonAnimation = Panel("RestartButton", pausePanel.gameObject, true),
+			mainMenuButtonAnimation = Panel("MainMenuButton", pausePanel.gameObject, true),
+			returnButtonAnimation = Panel("ReturnButton", pausePanel.gameObject, true),
+			closeButtonAnimation = Panel("CloseButton", pausePanel.gameObject, true),
+		};
+		pause.elements.restartPosition = pause.elements.restartButtonAnimation.transform;
+		pause.elements.mainMenuPosition = pause.elements.mainMenuButtonAnimation.transform;
+		pause.elements.returnPosition = pause.elements.returnButtonAnimation.transform;
+		gui.pausePopup = pause;
+
+		PanelAnimationInfo tipPanel = Panel("Tip", root, true);
+		TipController tip = tipPanel.gameObject.AddComponent<TipController>();
+		tip.guiElements = new TipPopup.tipGUI
+		{
+			tipText = Label("TipText", tipPanel.gameObject),
+			backgroundAnimation = tipPanel,
+			okAnimation = Panel("TipOk", tipPanel.gameObject, true),
+			noAnimation = Panel("TipNo", tipPanel.gameObject, true),
+			yesAnimation = Panel("TipYes", tipPanel.gameObject, true),
+			timeChallengeSymbol = new GameObject("TipClock").AddComponent<UITexture>(),
+		};
+		tip.guiElements.timeChallengeSymbol.transform.parent = tipPanel.transform;
+		gui.tipPopup = tip;
+
+		PanelAnimationInfo lockedPanel = Panel("LockedDoorPopup", root, true);
+		UnlockLevelPopup locked = lockedPanel.gameObject.AddComponent<UnlockLevelPopup>();
+		locked.levelIconHouse = Sprite("IconHouse", lockedPanel.gameObject);
+		locked.levelIconGarden = Sprite("IconGarden", lockedPanel.gameObject);
+		locked.levelIconFloor1 = Sprite("IconFloor1", lockedPanel.gameObject);
+		locked.levelIconFloor2 = Sprite("IconFloor2", lockedPanel.gameObject);
+		locked.levelNumber = Label("LevelNumber", lockedPanel.gameObject);
+		locked.levelToUnlockName = Label("LevelName", lockedPanel.gameObject);
+		locked.levelToUnlockCost = Label("LevelCost", lockedPanel.gameObject);
+		locked.pictures = new PopupInfo.PopupPictures[0];
+		gui.unlockLevelPopup = locked;
+
+		GameObject shop = new GameObject("ShopPopup");
+		shop.transform.parent = root.transform;
+		gui.shopPopup = shop.AddComponent<InAppGUIController>();
+
+		PanelAnimationInfo dailyPanel = Panel("DailyBonusPopup", root, true);
+		DailyBonusGUIController daily = dailyPanel.gameObject.AddComponent<DailyBonusGUIController>();
+		daily.dailyBonusPanel = dailyPanel;
+		daily.collectButton = Panel("CollectButton", dailyPanel.gameObject, true);
+		daily.daysAnimation = daily.dayTicksAnimation = new PanelAnimationInfo[0];
+		daily.dayRewardValue = daily.dayNumber = new UILabel[0];
+		daily.title = Label("DailyTitle", dailyPanel.gameObject);
+		daily.info = Label("DailyInfo", dailyPanel.gameObject);
+		daily.buttonLabel = Label("CollectLabel", dailyPanel.gameObject);
+		gui.dailyBonusPopup = daily;
+		dailyPanel.gameObject.SetActive(false);
+
+		// The locked-door popup and the shop set themselves up when they first run, so they start
+		// open under the loading screen and close with it; the others start closed.
+		pausePanel.gameObject.SetActive(false);
+		tipPanel.gameObject.SetActive(false);
+		return gui;
+	}
+
+	static PanelAnimationInfo Panel(string name, GameObject parent, bool active)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		go.AddComponent<UIPanel>();
+		PanelAnimationInfo panel = go.AddComponent<PanelAnimationInfo>();
+		go.SetActive(active);
+		return panel;
+	}
+
+	static UILabel Label(string name, GameObject parent)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go.AddComponent<UILabel>();
+	}
+
+	static UISprite Sprite(string name, GameObject parent)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go.AddComponent<UISprite>();
+	}
+
+	/// <summary>
+	/// A playable cat: a body on the player layer, tagged Player, with its stats, animations,
+	/// collision handling, interaction parts and the grips its accessories hang on.
+	/// </summary>
+	public static GameObject MakeCatPrefab(string name)
+	{
+		GameObject cat = Host.NewPrefab(name);
+		cat.tag = "Player";
+		cat.layer = PlayerLayer;
+		cat.AddComponent<Rigidbody>();
+		cat.AddComponent<CapsuleCollider>();
+		CharacterStats stats = cat.AddComponent<CharacterStats>();
+		stats.walkStats = cat.AddComponent<WalkingStats>();
+		stats.walkStats.data = new WalkingStatsSerializable();
+		stats.attackStats = cat.AddComponent<AttackStats>();
+		stats.characterRenderer = PrefabPart("Body", cat, Vector3.zero).gameObject.AddComponent<SkinnedMeshRenderer>();
+		stats.hatGrip = PrefabPart("HatGrip", cat, new Vector3(0, 0.4f, 0.2f));
+		stats.glassesGrip = PrefabPart("GlassesGrip", cat, new Vector3(0, 0.3f, 0.3f));
+		stats.collarGrip = PrefabPart("CollarGrip", cat, new Vector3(0, 0.2f, 0.2f));
+		stats.shoesFrontLeft = PrefabPart("ShoeFrontLeft", cat, Vector3.zero);
+		stats.shoesFrontRight = PrefabPart("ShoeFrontRight", cat, Vector3.zero);
+		stats.shoesBackLeft = PrefabPart("ShoeBackLeft", cat, Vector3.zero);
+		stats.shoesBackRight = PrefabPart("ShoeBackRight", cat, Vector3.zero);
+		cat.AddComponent<Animation>();
+		WalkAnimations walk = cat.AddComponent<WalkAnimations>();
+		walk.idle = "idle";
+		walk.walk = "walk";
+		walk.run = "run";
+		walk.jump = "jump";
+		walk.climbMiddle = "climb";
+		walk.attackAnimations = new List<string> { "attack" };
+		cat.AddComponent<AnimationManager>().walking = walk;
+		CollisionHandler collisions = cat.AddComponent<CollisionHandler>();
+		collisions.groundMask = 1 << GroundLayer;
+		collisions.climbMask = 1 << LadderLayer;
+		InteractionStats interactions = cat.AddComponent<InteractionStats>();
+		interactions.interactionsAvailable = new List<InteractionController.InteractionType> { InteractionController.InteractionType.scratch, InteractionController.InteractionType.eat, InteractionController.InteractionType.climb };
+		interactions.interactionHandle = stats.collarGrip;
+		InteractionAnimations interactionAnimations = cat.AddComponent<InteractionAnimations>();
+		interactionAnimations.scratchMiddle = "scratch";
+		interactionAnimations.eatMiddle = "eat";
+		cat.AddComponent<InteractionAnimationManager>().interaction = interactionAnimations;
+		cat.AddComponent<CharacterAnimationSounds>();
+		return cat;
+	}
+
+	static Transform PrefabPart(string name, GameObject parent, Vector3 localPosition)
+	{
+		Transform part = Host.NewPrefab(name).transform;
+		part.parent = parent.transform;
+		part.localPosition = localPosition;
+		return part;
+	}
+}
