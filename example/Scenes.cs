@@ -19,12 +19,14 @@ public static partial class Scenes
 		RegisterMenus();
 		RegisterLevels();
 		RegisterMultiplayer();
+		RegisterMisc();
 	}
 
 	static partial void RegisterBoot();
 	static partial void RegisterMenus();
 	static partial void RegisterLevels();
 	static partial void RegisterMultiplayer();
+	static partial void RegisterMisc();
 
 	/// <summary>Props of a level's scene that its scoring, pickups and interactions need; the level builder calls these.</summary>
 	static partial void AddScoreProps(GameObject level);
