@@ -5,8 +5,8 @@ using UnityEngine;
 /// The level scenes: House 1 ("House"), its upstairs part ("HouseUpstairs") and the Garden
 /// ("Garden"). A level's builder makes what its scripts look up: the gameflow with its
 /// initializer, spawn points, input, movement and cameras, the HUD with its popups, the
-/// interaction hub, doors, a ladder, a time-challenge activator, the floor, the replay frame and the
-/// networked objects (AddNetworkObjects, which single player strips). The boot's catalogue gets these
+/// interaction hub, doors, a ladder, a time-challenge activator, the floor, the replay frame and, in a
+/// multiplayer game, the networked objects (AddNetworkObjects). The boot's catalogue gets these
 /// levels; a character and a hat are added when earlier scenes gave none.
 /// Buttons answer "send GuiBindings &lt;pausePressed|resumePressed|jumpPressed|...&gt;".
 /// </summary>
@@ -19,12 +19,14 @@ public static partial class Scenes
 	public static readonly LevelParams House = new LevelParams(PrefsKeys.LevelType.House, 1, 0);
 	public static readonly LevelParams Upstairs = new LevelParams(PrefsKeys.LevelType.House, 1, 1);
 	public static readonly LevelParams Garden = new LevelParams(PrefsKeys.LevelType.Garden, 1, 0);
+	public static readonly LevelParams HouseNight = new LevelParams(PrefsKeys.LevelType.House, GameModeController.NIGHT_LEVELS_START, 0);
 
 	static partial void RegisterLevels()
 	{
 		Host.RegisterScene("House", () => BuildLevel(House, new[] { Upstairs, Garden }, Upstairs));
 		Host.RegisterScene("HouseUpstairs", () => BuildLevel(Upstairs, new[] { House }, House));
 		Host.RegisterScene("Garden", () => BuildLevel(Garden, new[] { House }, House));
+		Host.RegisterScene("HouseNight", () => BuildLevel(HouseNight, new[] { House }, House));
 	}
 
 	static partial void FillCatalogues(Levels levels, MainCharacters characters, StuffSingleton stuff)
@@ -33,19 +35,25 @@ public static partial class Scenes
 	}
 
 	/// <summary>
-	/// The catalogue: House 1 (two parts, open) and the Garden, locked until House 1 earns a star
-	/// or it is bought for 30 gems.
+	/// The catalogue: House 1 (two parts, open), the Garden, locked until House 1 earns a star or it
+	/// is bought for 30 gems, and the first night level, House 1 by night, locked until three stars.
 	/// </summary>
 	public static void FillLevelCatalogue(Levels levels)
 	{
 		if (levels.levels == null)
 			levels.levels = new List<LevelData>();
-		AddLevel(levels, House, "House", true, new RewardData { type = RewardData.RewardType.Level, levelParams = Garden, starsToUnlock = 1 });
-		AddLevel(levels, Upstairs, "HouseUpstairs", true, null);
-		AddLevel(levels, Garden, "Garden", false, null);
+		AddLevel(levels, House, "House", true, Unlocks(Garden, 1), Unlocks(HouseNight, 3));
+		AddLevel(levels, Upstairs, "HouseUpstairs", true);
+		AddLevel(levels, Garden, "Garden", false);
+		AddLevel(levels, HouseNight, "HouseNight", false);
 	}
 
-	static void AddLevel(Levels levels, LevelParams level, string scene, bool open, RewardData reward)
+	static RewardData Unlocks(LevelParams level, int stars)
+	{
+		return new RewardData { type = RewardData.RewardType.Level, levelParams = level, starsToUnlock = stars };
+	}
+
+	static void AddLevel(Levels levels, LevelParams level, string scene, bool open, params RewardData[] rewards)
 	{
 		if (levels.getLevelIndex(level) >= 0)
 			return;
@@ -54,10 +62,8 @@ public static partial class Scenes
 			displayName = scene, sceneName = scene, levelParams = level, unlockedByDefault = open, gems = 30,
 			pointsOneStar = 1000, pointsTwoStar = 3000, pointsThreeStar = 6000, pointsForOneGold = 100, gemsOneStar = 1,
 			gemsTwoStar = 2, gemsThreeStar = 3, levelPrefs = new LevelPrefs(), multiplayerParams = new MultiplayerLevelStats(),
-			rewards = new List<RewardData>()
+			rewards = new List<RewardData>(rewards)
 		};
-		if (reward != null)
-			data.rewards.Add(reward);
 		levels.levels.Add(data);
 	}
 
@@ -207,7 +213,12 @@ public static partial class Scenes
 		box.AddComponent<BoxCollider>();
 
 		new GameObject("EveryplayReplayer").AddComponent<EveryplayReplayer>();
-		AddNetworkObjects(root);
+		AddScoreProps(root);
+		AddInteractionProps(root);
+		// Single player strips only "NetworkControllers"; the spawner and the multiplayer gameflow
+		// would still run, so the networked objects come only with a multiplayer game.
+		if (GameState.MultiplayerMode)
+			AddNetworkObjects(root);
 	}
 
 	static Transform Point(string name, Vector3 position, Transform parent = null)
@@ -336,10 +347,9 @@ public static partial class Scenes
 		gui.dailyBonusPopup = daily;
 		dailyPanel.gameObject.SetActive(false);
 
-		// The locked-door popup and the shop set themselves up when they first run, so they start
-		// open under the loading screen and close with it; the others start closed.
+		// The tip, the locked-door popup and the shop set themselves up when they first run, so they
+		// start open under the loading screen and close with it; the others start closed.
 		pausePanel.gameObject.SetActive(false);
-		tipPanel.gameObject.SetActive(false);
 		return gui;
 	}
 

@@ -60,6 +60,7 @@ public static partial class Scenes
 		MenuClick(menu, "SettingsButton", () => Application.LoadLevel(SceneManager.settings));
 		MultiplayerSceneOpener multiplayer = MenuChild(menu, "MultiplayerButton").AddComponent<MultiplayerSceneOpener>();
 		multiplayer.gameObject.AddComponent<MenuButton>().click = multiplayer.OpenMultiplayerScene;
+		AddAccountPopups(menu);
 	}
 
 	/// <summary>

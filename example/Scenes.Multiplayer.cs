@@ -157,8 +157,10 @@ public static partial class Scenes
 	}
 
 	/// <summary>
-	/// The networked objects of a level's scene, for the level's builder to add (MultiplayerSceneInitializer
-	/// strips the single-player ones): the round cycle on "NetworkControllers" (state machine, timer,
+	/// The networked objects of a level's scene, for the level's builder to add under a root of the level
+	/// when GameState.MultiplayerMode is on (MultiplayerSceneInitializer then strips the single-player
+	/// objects; it needs the level's GameflowController, DoorController, InteractionController and
+	/// EveryplayReplayer, and takes the level's single-player quests with them): the round cycle on "NetworkControllers" (state machine, timer,
 	/// countdown, round timer, leaderboard, summary, player list, lock, idle kick, reset, spawning, skins,
 	/// the room's connection handler), the spawn points, the local cat's spawner with its ping checker, and
 	/// the multiplayer gameflow with its quit panel. The level's "Controllers" child, if it has one, is
@@ -215,14 +217,14 @@ public static partial class Scenes
 		}
 
 		GameObject spawner = MpChild(level, "NetworkPlayerInitializer");
-		NetworkPlayerInitializer initializer = spawner.AddComponent<NetworkPlayerInitializer>();
+		NetworkPlayerInitializer spawning = spawner.AddComponent<NetworkPlayerInitializer>();
 		spawner.AddComponent<PingChecker>();
 		Transform controllers = level.transform.Find("Controllers");
-		initializer.Controllers = controllers != null ? controllers.gameObject : MpChild(level, "Controllers");
-		initializer.stuffInitializer = UnityEngine.Object.FindObjectOfType<StuffInitializer>();
-		if (initializer.stuffInitializer == null)
+		spawning.Controllers = controllers != null ? controllers.gameObject : MpChild(level, "Controllers");
+		spawning.stuffInitializer = UnityEngine.Object.FindObjectOfType<StuffInitializer>();
+		if (spawning.stuffInitializer == null)
 		{
-			initializer.stuffInitializer = spawner.AddComponent<StuffInitializer>();
+			spawning.stuffInitializer = spawner.AddComponent<StuffInitializer>();
 		}
 
 		GameObject gameflow = MpChild(level, "MultiplayerGameflowController");
@@ -232,7 +234,17 @@ public static partial class Scenes
 		MpButton(quit, "QuitGameButton", multiplayerGameflow.quitGamePressed);
 		MpButton(quit, "ResumeGameButton", multiplayerGameflow.resumeGamePressed);
 		quit.SetActive(false);
-		MpChild(level, "MultiplayerSceneInitializer").AddComponent<MultiplayerSceneInitializer>().additionalObjectsToDestroy = new List<GameObject>();
+		// The single-player quests go with the rest of single play.
+		MultiplayerSceneInitializer initializer = MpChild(level, "MultiplayerSceneInitializer").AddComponent<MultiplayerSceneInitializer>();
+		initializer.additionalObjectsToDestroy = new List<GameObject>();
+		foreach (BulldogFood quest in UnityEngine.Object.FindObjectsOfType<BulldogFood>())
+		{
+			initializer.additionalObjectsToDestroy.Add(quest.gameObject);
+		}
+		foreach (PuppyFood quest in UnityEngine.Object.FindObjectsOfType<PuppyFood>())
+		{
+			initializer.additionalObjectsToDestroy.Add(quest.gameObject);
+		}
 	}
 
 	/// <summary>One line of the round summary: name, points, reward with its icons, crown.</summary>
@@ -272,33 +284,26 @@ public static partial class Scenes
 	}
 
 	/// <summary>
-	/// A networked cat: body, physics, stats with the grips its accessories hang on, collisions,
-	/// animations mirrored to the room, its view, the network player with the nickname above it and the
-	/// crown above that, its skin, the set-up from the instantiation data, hits received (with their
+	/// A networked cat: the level's playable cat (MakeCatPrefab) as another player's copy (tag
+	/// OtherPlayer, layer OtherPlayers; NetworkPlayerInitializer makes the local one the Player), with
+	/// its animations mirrored to the room, its view, the network player with the nickname above it and
+	/// the crown above that, its skin, the set-up from the instantiation data, hits received (with their
 	/// sound) and the smoothed pose of remote copies.
 	/// </summary>
 	static GameObject NetworkCatPrefab(string name)
 	{
-		GameObject cat = Host.NewPrefab(name);
-		cat.AddComponent<Rigidbody>();
-		cat.AddComponent<BoxCollider>();
-		CharacterStats stats = cat.AddComponent<CharacterStats>();
-		stats.walkStats = cat.AddComponent<WalkingStats>();
-		stats.attackStats = cat.AddComponent<AttackStats>();
-		stats.followTransform = cat.transform;
-		stats.characterRenderer = MpChild(cat, "Body").AddComponent<SkinnedMeshRenderer>();
-		stats.hatGrip = MpChild(cat, "HatGrip").transform;
-		stats.glassesGrip = MpChild(cat, "GlassesGrip").transform;
-		stats.collarGrip = MpChild(cat, "CollarGrip").transform;
-		stats.shoesFrontLeft = MpChild(cat, "ShoesFrontLeft").transform;
-		stats.shoesFrontRight = MpChild(cat, "ShoesFrontRight").transform;
-		stats.shoesBackLeft = MpChild(cat, "ShoesBackLeft").transform;
-		stats.shoesBackRight = MpChild(cat, "ShoesBackRight").transform;
-		cat.AddComponent<CollisionHandler>();
-		cat.AddComponent<Animation>();
-		WalkAnimations walking = cat.AddComponent<WalkAnimations>();
-		walking.idle = "idle";
+		GameObject cat = MakeCatPrefab(name);
+		cat.tag = "OtherPlayer";
+		cat.layer = LayerMask.NameToLayer("OtherPlayers");
+		// The interaction animations need an AnimationManager before them, so they follow the new one.
+		AnimationManager animations = cat.GetComponent<AnimationManager>();
+		WalkAnimations walking = animations.walking;
+		InteractionAnimationManager interactions = cat.GetComponent<InteractionAnimationManager>();
+		InteractionAnimations interactionAnimations = interactions.interaction;
+		UnityEngine.Object.DestroyImmediate(interactions);
+		UnityEngine.Object.DestroyImmediate(animations);
 		cat.AddComponent<MultiplayerAnimationManager>().walking = walking;
+		cat.AddComponent<InteractionAnimationManager>().interaction = interactionAnimations;
 
 		cat.AddComponent<PhotonView>();
 		GameObject nickname = MpChild(cat, "Nickname");
@@ -306,7 +311,7 @@ public static partial class Scenes
 		MpChild(nickname, "Crown").AddComponent<MeshRenderer>();
 		cat.AddComponent<NetworkLerp>();
 		cat.AddComponent<NetworkPlayer>();
-		cat.AddComponent<NetworkCatMaterial>().renderer = stats.characterRenderer;
+		cat.AddComponent<NetworkCatMaterial>().renderer = cat.GetComponent<CharacterStats>().characterRenderer;
 		cat.AddComponent<NetworkCharacterInitializer>();
 		NetworkHitReceiver hits = cat.AddComponent<NetworkHitReceiver>();
 		hits.soundOnReceiveHit = new AnimationSoundSerialized();

@@ -83,7 +83,7 @@ public class AuthenticatationPopupController : MonoBehaviour
 		BrainCloudConnect.Instance.LoggedOutByOtherLogin += new BrainCloudConnect.GeneralErrorDelegate(OnLoggedOutByOtherLogin);
 		BrainCloudConnect.Instance.SessionExpired += new BrainCloudConnect.GeneralErrorDelegate(OnSessionExpired);
 
-		BrainCloudConnect.Instance.InternetConnectionError += new BrainCloudConnect.GeneralErrorDelegate(OnInvalidEmail);
+		BrainCloudConnect.Instance.InternetConnectionError += new BrainCloudConnect.GeneralErrorDelegate(OnInternetConnectionError);
 		// Missing-identity errors reuse the messages for an unregistered or an already-taken
 		// e-mail.
 		BrainCloudConnect.Instance.MissingIdentityLogin += new BrainCloudConnect.GeneralErrorDelegate(OnEmailNotRegistered);
@@ -116,7 +116,7 @@ public class AuthenticatationPopupController : MonoBehaviour
 		BrainCloudConnect.Instance.LoggedOutByOtherLogin -= new BrainCloudConnect.GeneralErrorDelegate(OnLoggedOutByOtherLogin);
 		BrainCloudConnect.Instance.SessionExpired -= new BrainCloudConnect.GeneralErrorDelegate(OnSessionExpired);
 		
-		BrainCloudConnect.Instance.InternetConnectionError -= new BrainCloudConnect.GeneralErrorDelegate(OnInvalidEmail);
+		BrainCloudConnect.Instance.InternetConnectionError -= new BrainCloudConnect.GeneralErrorDelegate(OnInternetConnectionError);
 		BrainCloudConnect.Instance.MissingIdentityLogin -= new BrainCloudConnect.GeneralErrorDelegate(OnEmailNotRegistered);
 		BrainCloudConnect.Instance.MissingIdentityRegister -= new BrainCloudConnect.GeneralErrorDelegate(OnEmailAlreadyTaken);
 		
@@ -195,14 +195,14 @@ public class AuthenticatationPopupController : MonoBehaviour
 		// The service call relies on its events to hide it.
 		InfoFeedback.Instance.showLoadingBar(LOADING_BAR_TIMEOUT);
 
-		// Values are read from PlayerPrefs, so they must be saved first. The passed inputs must
-		// use the same savedAs keys as the register popup's inputs.
+		// Values are read from PlayerPrefs under the register popup's keys, so they must be saved
+		// first.
 		registerPopup.save();
 
-		string email = PlayerPrefs.GetString(_email.savedAs);
+		string email = PlayerPrefs.GetString(registerPopup.emailLabel.savedAs);
 		email = ConvertEmailStringToProper(email);
-		string password = PlayerPrefs.GetString(_password.savedAs);
-		string passwordConfirmation = PlayerPrefs.GetString(_passwordConfirmation.savedAs);
+		string password = PlayerPrefs.GetString(registerPopup.passwordLabel.savedAs);
+		string passwordConfirmation = PlayerPrefs.GetString(registerPopup.passwordConfirmationLabel.savedAs);
 
 		// Length is checked before the confirmation. A 5-character password that also does not
 		// match reports "too short".
@@ -406,11 +406,11 @@ public class AuthenticatationPopupController : MonoBehaviour
 		return rawString;
 	}
 
-	private void OnLevelWasLoaded()
+	private void OnDestroy()
 	{
-		// Listeners are dropped whenever a scene other than the main menu loads, so the shared
-		// instance stops calling into this controller.
-		if(Application.loadedLevelName != SceneManager.mainMenu)
+		// Listeners are dropped when the controller goes with the main menu's scene, so the shared
+		// instance stops calling into it and the next main menu's controller subscribes again.
+		if(FindObjectOfType<BrainCloudConnect>() != null)
 		{
 			removeListenersFromBCConnect();
 		}

@@ -3,13 +3,13 @@ using System.Collections;
 using BrainCloud;
 
 /// <summary>
-/// The brainCloud session and the "Connect" scene. In that scene it signs in (with the saved e-mail
-/// account when there is one, else anonymously), then has BrainCloudStats read the remote settings
-/// and BrainCloudFiles the file list, while BundleDownloader loads the asset bundles. The scene
-/// moves on to the main menu when the backend allows it and the bundles are done, failed or timed
-/// out; without a connection, or after HARD_TIMEOUT_BACKEND seconds, it moves on with the settings
-/// cached in prefs. Account requests (register, sign in, password reset, logout) answer through
-/// the events below.
+/// The brainCloud session and the "Connect" scene. In that scene it signs in through the profile
+/// that the wrapper keeps (the e-mail account's, once one is registered or signed in here), then
+/// has BrainCloudStats read the remote settings and BrainCloudFiles the file list, while
+/// BundleDownloader loads the asset bundles. The scene moves on to the main menu when the backend
+/// allows it and the bundles are done, failed or timed out; without a connection, or after
+/// HARD_TIMEOUT_BACKEND seconds, it moves on with the settings cached in prefs. Account requests
+/// (register, sign in, password reset, logout) answer through the events below.
 /// </summary>
 public class BrainCloudConnect : MonoBehaviour
 {
@@ -51,7 +51,6 @@ public class BrainCloudConnect : MonoBehaviour
 	public bool ListenersAdded = false;
 
 	public const string EMAIL_KEY = "user_email";
-	public const string PASSWORD_KEY = "user_password";
 	private const int MIN_PASSWORD_LENGTH = 6;
 
 	public string serverUrl = "YOUR_BRAINCLOUD_SERVER_URL";
@@ -198,18 +197,18 @@ public class BrainCloudConnect : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Signs in with the saved e-mail account, or anonymously when none is saved. On success the
-	/// remote settings and the file list are read.
+	/// Signs in with the anonymous and profile ids that the wrapper stores. An e-mail account
+	/// registered or signed in on this device was attached or merged to that profile, so it comes
+	/// back without its password. On success the remote settings and the file list are read.
 	/// </summary>
 	public void TryAuthenticate()
 	{
-		string email = PlayerPrefs.GetString(EMAIL_KEY, string.Empty);
-		string password = PlayerPrefs.GetString(PASSWORD_KEY, string.Empty);
-		if (email != string.Empty && password != string.Empty)
+		bool emailAccount = IsEmailAuthenticated();
+		if (emailAccount)
 		{
-			Debug.Log("BrainCloudConnect: authenticating " + email);
+			Debug.Log("BrainCloudConnect: authenticating " + PlayerPrefs.GetString(EMAIL_KEY));
 			BrainCloudAnalytics.reportAuthenticateEmailTry();
-			BrainCloudWrapper.GetInstance().AuthenticateEmailPassword(email, password, false, OnEmailAuthenticated, OnAuthenticateFailed, true);
+			BrainCloudWrapper.GetInstance().AuthenticateAnonymous(OnEmailAuthenticated, OnAuthenticateFailed, true);
 		}
 		else
 		{
@@ -230,6 +229,8 @@ public class BrainCloudConnect : MonoBehaviour
 	{
 		Debug.Log("BrainCloudConnect: authenticated with e-mail");
 		BrainCloudAnalytics.reportAuthenticateEmailSuccess();
+		// The wrapper records an anonymous sign-in; the profile is the e-mail account's.
+		BrainCloudWrapper.GetInstance().SetStoredAuthenticationType(AuthenticationType.Email);
 		if (OnEmailAuthenticatedStateEvent != null)
 		{
 			OnEmailAuthenticatedStateEvent();
@@ -300,14 +301,14 @@ public class BrainCloudConnect : MonoBehaviour
 			return;
 		}
 		BrainCloudAnalytics.reportUpgradeAccountTry();
-		BrainCloudWrapper.GetBC().IdentityService.AttachEmailIdentity(email, password, OnUpgradeSuccess, OnUpgradeFailed, new string[] { email, password });
+		BrainCloudWrapper.GetBC().IdentityService.AttachEmailIdentity(email, password, OnUpgradeSuccess, OnUpgradeFailed, email);
 	}
 
 	private void OnUpgradeSuccess(string responseData, object cbObject)
 	{
 		Debug.Log("BrainCloudConnect: account registered");
 		BrainCloudAnalytics.reportUpgradeAccountSuccess();
-		saveAccount((string[])cbObject);
+		saveAccount((string)cbObject);
 		if (OnEmailAuthenticatedStateEvent != null)
 		{
 			OnEmailAuthenticatedStateEvent();
@@ -358,17 +359,17 @@ public class BrainCloudConnect : MonoBehaviour
 		BrainCloudAnalytics.reportMergeAccountTry();
 		if (!BrainCloudWrapper.GetBC().IsAuthenticated())
 		{
-			BrainCloudWrapper.GetInstance().AuthenticateEmailPassword(email, password, false, OnMergeSuccess, OnMergeFailed, new string[] { email, password });
+			BrainCloudWrapper.GetInstance().AuthenticateEmailPassword(email, password, false, OnMergeSuccess, OnMergeFailed, email);
 			return;
 		}
-		BrainCloudWrapper.GetBC().IdentityService.MergeEmailIdentity(email, password, OnMergeSuccess, OnMergeFailed, new string[] { email, password });
+		BrainCloudWrapper.GetBC().IdentityService.MergeEmailIdentity(email, password, OnMergeSuccess, OnMergeFailed, email);
 	}
 
 	private void OnMergeSuccess(string responseData, object cbObject)
 	{
 		Debug.Log("BrainCloudConnect: signed in");
 		BrainCloudAnalytics.reportMergeAccountSuccess();
-		saveAccount((string[])cbObject);
+		saveAccount((string)cbObject);
 		if (OnEmailAuthenticatedStateEvent != null)
 		{
 			OnEmailAuthenticatedStateEvent();
@@ -510,10 +511,13 @@ public class BrainCloudConnect : MonoBehaviour
 		return dot > at + 1 && dot < email.Length - 1;
 	}
 
-	private void saveAccount(string[] account)
+	/// <summary>
+	/// Keeps the e-mail (shown by the logout popup) and the profile that it now belongs to; the
+	/// password is not kept.
+	/// </summary>
+	private void saveAccount(string email)
 	{
-		PlayerPrefs.SetString(EMAIL_KEY, account[0]);
-		PlayerPrefs.SetString(PASSWORD_KEY, account[1]);
+		PlayerPrefs.SetString(EMAIL_KEY, email);
 		BrainCloudWrapper.GetInstance().SetStoredProfileId(BrainCloudWrapper.GetBC().AuthenticationService.ProfileId);
 		BrainCloudWrapper.GetInstance().SetStoredAuthenticationType(AuthenticationType.Email);
 		PlayerPrefs.Save();

@@ -12,6 +12,7 @@ public class BulldogFood : MonoBehaviour
 	CustomCollision customCol;
 	
 	public string wrongFoodString;
+	public string firstTipString;
 	public AudioClip wrongFoodAudio;
 	public AudioClip eatSound;
 	public AudioClip sleepSound;
@@ -38,9 +39,19 @@ public class BulldogFood : MonoBehaviour
 			{
 				// The tip is shown only on the first play, after a random delay of 60 to 180
 				// seconds.
-				Invoke("showPuppyTip", (60.0f + (Random.value * 120.0f)));
+				Invoke("showFirstTip", (60.0f + (Random.value * 120.0f)));
 			}
 		}
+	}
+
+	public void showFirstTip()
+	{
+		InteractionController.Instance.guiController.showTip(false, true, Localization.Get(firstTipString), 7.0f);
+	}
+
+	public void showFoodTipMeat()
+	{
+		InteractionController.Instance.guiController.showTip(false, true, Localization.Get(wrongFoodString), 5.0f);
 	}
 
 	public void wrongFood()

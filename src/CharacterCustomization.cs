@@ -199,11 +199,13 @@ public class CharacterCustomization : MonoBehaviour, SocialControllerInterface
 
 	public void chooseGameModeSinglePlayerPressed()
 	{
+		GameState.MultiplayerMode = false;
 		leave(SceneManager.chooseLevel);
 	}
 
 	public void chooseGameModeMultiplayerPressed()
 	{
+		GameState.MultiplayerMode = true;
 		leave(SceneManager.multiplayerGameSelect);
 	}
 

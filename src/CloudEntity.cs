@@ -54,6 +54,7 @@ public class CloudEntity : MonoBehaviour {
 	/// </summary>
 	public static JsonData parseABTestsToJson(List<ABTest> activeTests) {
 		JsonData jsonABTestsData = new JsonData (); 
+		jsonABTestsData.SetJsonType (JsonType.Array);
 		if (activeTests != null) {
 			for (int i = 0; i < activeTests.Count; i++) {
 				JsonData jsonTestData = new JsonData();
@@ -78,6 +79,7 @@ public class CloudEntity : MonoBehaviour {
 	public static JsonData loadAllStuffFromPrefs()
 	{
 		JsonData jsonStuffData = new JsonData (); 
+		jsonStuffData.SetJsonType (JsonType.Array);
 		StuffSingleton.Instance.loadDataFromPrefs ();
 		readStuffData (StuffSingleton.Instance.hats, jsonStuffData);
 		readStuffData (StuffSingleton.Instance.collars, jsonStuffData);
@@ -116,6 +118,7 @@ public class CloudEntity : MonoBehaviour {
 	public static JsonData loadAllCharactersFromPrefs()
 	{
 		JsonData jsonCharactersData = new JsonData ();
+		jsonCharactersData.SetJsonType (JsonType.Array);
 		MainCharacters.Instance.loadDataFromPrefs ();
 		for (int i = 0; i < MainCharacters.Instance.characters.Count; i++)
 		{
@@ -455,6 +458,7 @@ public class CloudEntity : MonoBehaviour {
 	public static JsonData loadAllLevelsFromPrefs()
 	{
 		JsonData jsonLevelsData = new JsonData ();
+		jsonLevelsData.SetJsonType (JsonType.Array);
 		Levels.Instance.loadDataFromPrefs ();
 		
 		for (int i = 0; i < Levels.Instance.levels.Count; i++)

@@ -172,8 +172,12 @@ public class GameflowController : MonoBehaviour
 		guiController.updateTimer(formatTime(timeChallengeLeft), timeChallengeLeft <= warningTime ? warningColor : Color.white);
 	}
 
+	/// <summary>
+	/// Points start from zero, with the resources, record and stars noted to be compared at the end.
+	/// </summary>
 	void startTimeChallenge()
 	{
+		PointController.Instance.createActiveTimeChallengeData();
 		timeChallengeRunning = true;
 		timeChallengeLeft = timeChallengeDuration;
 		GameState.Instance.timeChallengeStarting = false;

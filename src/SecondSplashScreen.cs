@@ -22,6 +22,8 @@ public class SecondSplashScreen : MonoBehaviour
 		// Level data must be loaded before the version branch below reads the level prefs.
 		Levels.Instance.loadDataFromPrefs();
 		MainCharacters.Instance.loadDataFromPrefs();
+		// An update from before 1500 to after 1600 moves the old characters' unlocks to their new numbers.
+		CharacterPrefsFix.unfuckCharactersPrefs();
 
 		GeneralStatsCounter.Instance.StartStatsCounter();
 		

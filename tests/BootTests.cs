@@ -1,13 +1,108 @@
+using System.IO;
+using System.Threading;
+using BrainCloud;
+using LitJson;
 using UnityEngine;
 using Xunit;
 
 public class BootTests : GameTest
 {
+	public BootTests()
+	{
+		BrainCloudBackend.Reset();
+		ABTestSettings.activeTests.Clear();
+	}
+
 	[Fact]
 	public void FirstSceneMovesOnToSplashscreen()
 	{
 		Start();
 		Assert.True(Host.RunUntil(() => Application.loadedLevelName == SceneManager.splashScreen, 2f));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void ChainReachesMainMenu()
+	{
+		Start();
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == SceneManager.mainMenu, 20f));
+		Assert.True(BrainCloudWrapper.GetBC().Authenticated);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void GlobalPropertiesReachStaticsAndPrefs()
+	{
+		BrainCloudBackend.SetGlobalProperty("ads_threshold_normal_inter_android", "99");
+		BrainCloudBackend.SetGlobalProperty("ABtest_IDS_ios", "speed");
+		BrainCloudBackend.SetGlobalProperty("ABtest_speed_isActive", "1");
+		BrainCloudBackend.SetGlobalProperty("ABtest_speed_isActiveForNew", "1");
+		BrainCloudBackend.SetGlobalProperty("ABtest_speed_dimensionIndex", "1");
+		BrainCloudBackend.SetGlobalProperty("ABtest_speed_variantNames", "fast");
+		// The active variant's value wins over the plain one.
+		BrainCloudBackend.SetGlobalProperty("multiplayer_goldPerPlayer", "300");
+		BrainCloudBackend.SetGlobalProperty("fast_multiplayer_goldPerPlayer", "400");
+
+		Start();
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == SceneManager.mainMenu, 20f));
+
+		Assert.Equal(99f, AdSettings.threshold_normal_inter_android);
+		Assert.Equal(99f, PrefsKeysBackend.getBackendKeyFloat("ads_threshold_normal_inter_android", 0f));
+		Assert.Contains(ABTestSettings.activeTests, t => t.id == "speed" && t.variant == "fast");
+		Assert.Equal(400, MultiplayerGameRewards.goldPerPlayer);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void OfflineReachesMainMenuWithCachedSettings()
+	{
+		PrefsKeysBackend.setBackendKeyInt("multiplayer_minPlayersForGems", 3, true);
+		BrainCloudBackend.Reachable = false;
+
+		Start();
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == SceneManager.mainMenu, 20f));
+
+		Assert.False(BrainCloudWrapper.GetBC().Authenticated);
+		Assert.Equal(3, MultiplayerGameRewards.minPlayersForGems);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void BundleFoundOnThisMachineIsLoaded()
+	{
+		string folder = Path.Combine(Application.persistentDataPath, "bundles");
+		Directory.CreateDirectory(folder);
+		File.WriteAllBytes(Path.Combine(folder, "FirstBundle.assetBundle"), new byte[] { 1, 2, 3 });
+
+		Start();
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == SceneManager.mainMenu, 20f));
+		// The file is read in real time, while the frames run on their own clock.
+		for (int i = 0; i < 200 && !BundleDownloader.Instance.getIfBundleWasDownloaded("FirstBundle"); i++)
+		{
+			Thread.Sleep(10);
+			Host.Step();
+		}
+
+		Assert.True(BundleDownloader.Instance.getIfBundleWasDownloaded("FirstBundle"));
+		Assert.False(BundleDownloader.Instance.getIfBundleWasDownloaded("SoundBundle"));
+	}
+
+	[Fact]
+	public void LogoutWipesPrefsAndReturnsToFirstScene()
+	{
+		Start();
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == SceneManager.mainMenu, 20f));
+		PrefsKeysMain.setGold(1234);
+		PrefsKeysCloudFlags.setUsedLogin(true);
+
+		BrainCloudConnect.Instance.Logout();
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == SceneManager.logoutHandler, 1f));
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == SceneManager.preSplashScreen, 3f));
+
+		Assert.False(SimpleCrypt.HasKey(PrefsKeysMain.gold));
+		Assert.True(PrefsKeysCloudFlags.getUsedLogin());
+		Assert.Equal("", BrainCloudWrapper.GetInstance().GetStoredProfileId());
+		Assert.False(BrainCloudWrapper.GetBC().Authenticated);
 		Assert.Empty(Host.Exceptions);
 	}
 }

@@ -12,6 +12,7 @@ public abstract class GameTest : IDisposable
 		Host.Reset();
 		BrainCloud.BrainCloudBackend.Reset();
 		PhotonHost.Reset();
+		GameState.MultiplayerMode = true;
 		Host.SetDataPath(System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
 		Scenes.RegisterAll();
 	}

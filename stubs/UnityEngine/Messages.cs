@@ -47,10 +47,15 @@ namespace UnityEngine
 		static object Run(Component target, MethodInfo m, object value)
 		{
 			ParameterInfo[] ps = m.GetParameters();
-			object[] args = ps.Length == 0 ? null : new object[] { Convert(value, ps[0].ParameterType) };
 			try
 			{
+				object[] args = ps.Length == 0 ? null : new object[] { Convert(value, ps[0].ParameterType) };
 				return m.Invoke(target, args);
+			}
+			catch (Exception e) when (!(e is TargetInvocationException))
+			{
+				Debug.LogError("Can't call " + m.Name + " with " + value + ": " + e.Message);
+				return null;
 			}
 			catch (TargetInvocationException e)
 			{
@@ -69,6 +74,11 @@ namespace UnityEngine
 			{
 				if (type.IsEnum)
 					return Enum.Parse(type, s);
+				if (type == typeof(Vector2) || type == typeof(Vector3))
+				{
+					float[] v = Array.ConvertAll(s.Split(','), x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture));
+					return type == typeof(Vector2) ? (object)new Vector2(v[0], v[1]) : new Vector3(v[0], v[1], v.Length > 2 ? v[2] : 0f);
+				}
 				return System.Convert.ChangeType(s, type, System.Globalization.CultureInfo.InvariantCulture);
 			}
 			return System.Convert.ChangeType(value, type);

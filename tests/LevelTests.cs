@@ -1,0 +1,286 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Playing a level (House), entered as the level chooser enters it: through Levels and the
+/// loading screen.
+/// </summary>
+public class LevelTests : GameTest
+{
+	static GameObject Player { get { return GameObject.Find("Player"); } }
+
+	/// <summary>
+	/// Chooses single player and a level, as the menus do, and runs until play has started.
+	/// </summary>
+	static void EnterLevel(LevelParams level, bool timeChallenge = false)
+	{
+		GameState.MultiplayerMode = false;
+		new GameObject("Levels").AddComponent<Levels>();
+		Scenes.FillLevelCatalogue(Levels.Instance);
+		Levels.Instance.loadDataFromPrefs();
+		Levels.Instance.loadLevel(level, true, timeChallenge);
+		Host.Step();
+		Assert.True(Host.RunUntil(() => Player != null && GameState.Instance.activeMainGameplay, 15f));
+		Host.Run(0.5f);
+	}
+
+	/// <summary>
+	/// A contact as Unity reports it: each side hears of the other.
+	/// </summary>
+	static void Trigger(string message, GameObject a, GameObject b)
+	{
+		a.SendMessage(message, b.collider, SendMessageOptions.DontRequireReceiver);
+		b.SendMessage(message, a.collider, SendMessageOptions.DontRequireReceiver);
+		Host.Step();
+	}
+
+	static bool Shown(string panel)
+	{
+		GameObject go = null;
+		foreach (PanelAnimationInfo p in Object.FindObjectsOfType<PanelAnimationInfo>())
+			if (p.name == panel)
+				go = p.gameObject;
+		return go != null && go.activeSelf;
+	}
+
+	static void Press(string method)
+	{
+		Assert.True(Host.Send("GuiBindings", method));
+		Host.Run(0.5f);
+	}
+
+	[Fact]
+	public void LevelStartsWithTheSelectedCatAndItsHat()
+	{
+		PrefsKeys.setSelectedStuff(PrefsKeys.StuffType.Hat, 0);
+		EnterLevel(Scenes.House);
+
+		Assert.Equal("House", Application.loadedLevelName);
+		Assert.True(Player.transform.position == GameObject.Find("SpawnPoint").transform.position);
+		Assert.NotNull(Player.GetComponent<CharacterStats>().hatGrip.FindChild("hat"));
+		Assert.Equal(2f, Player.rigidbody.mass);
+		Assert.True(Shown("Points") && Shown("JumpButton") && !Shown("LoadingPanel") && !Shown("Timer"));
+		Assert.True(GameObject.Find("Music").audio.isPlaying);
+		Assert.Equal(1, PrefsKeys.getLevelKeyInt(Scenes.House, PrefsKeys.LevelKey.TimesPlayed));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void KeysWalkTheCatAndTheCameraFollows()
+	{
+		EnterLevel(Scenes.House);
+		Vector3 start = Player.transform.position;
+
+		Host.SetAxis("VerticalMain", 1f);
+		Host.Run(1f);
+		Host.SetAxis("VerticalMain", 0f);
+		Host.Run(0.2f);
+
+		float walked = Player.transform.position.z - start.z;
+		Assert.InRange(walked, 2.5f, 3.5f);
+		Assert.False(MoveState.Instance.isMoving);
+		Assert.True(GameObject.Find("Cameras").transform.position == Player.transform.position);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void JumpDoubleJumpAndLanding()
+	{
+		EnterLevel(Scenes.House);
+		Rigidbody body = Player.rigidbody;
+
+		Press("jumpPressed");
+		Assert.True(MoveState.Instance.isFlying);
+		Assert.Equal(5f, body.velocity.y);
+
+		// Falling now; a second press soon after another pushes up again, a third does nothing.
+		body.velocity = Vector3.zero;
+		Assert.True(Host.Send("GuiBindings", "jumpPressed"));
+		Assert.True(Host.Send("GuiBindings", "jumpPressed"));
+		Host.Step();
+		Assert.Equal(5f, body.velocity.y);
+		body.velocity = Vector3.zero;
+		Press("jumpPressed");
+		Assert.Equal(0f, body.velocity.y);
+
+		body.velocity = new Vector3(0, -1, 0);
+		Player.SendMessage("OnCollisionEnter", new Collision { collider = GameObject.Find("Floor").collider });
+		Assert.False(MoveState.Instance.isFlying);
+		Assert.True(MoveState.Instance.IsGrounded);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void ClimbsTheLadderAndStepsOffAtTheTop()
+	{
+		EnterLevel(Scenes.House);
+		GameObject ladder = GameObject.Find("Ladder");
+
+		Trigger("OnTriggerEnter", Player, ladder);
+		Assert.Equal(MoveState.moveState.Climb, MoveState.Instance.currentMoveState);
+		Assert.True(Player.rigidbody.isKinematic);
+
+		Host.SetAxis("VerticalMain", 1f);
+		Host.Run(1.5f);
+		Assert.InRange(Player.transform.position.y, 1f, 2f);
+		Assert.True(Host.RunUntil(() => !MoveState.Instance.isClimbing, 2f));
+		Host.SetAxis("VerticalMain", 0f);
+
+		Assert.Equal(MoveState.moveState.Walk, MoveState.Instance.currentMoveState);
+		Assert.False(MoveState.Instance.isClimbing);
+		Assert.True(Player.transform.position == GameObject.Find("LadderExit").transform.position);
+		Assert.False(Player.rigidbody.isKinematic);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void AttackPlaysAndPushesWhatItHits()
+	{
+		EnterLevel(Scenes.House);
+		GameObject box = GameObject.Find("Box");
+
+		Press("hitPressed");
+		Assert.True(Player.GetComponent<AnimationManager>().isPlayingAttackAnimation);
+		Object.FindObjectOfType<AttackController>().proceedAttackOnObject(box, Vector3.forward);
+
+		Assert.True(box.rigidbody.velocity.z > 0f);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void PauseFreezesTheLevelUntilResumed()
+	{
+		EnterLevel(Scenes.House);
+
+		Press("pausePressed");
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(GameState.Instance.pausedGame);
+		Assert.True(Shown("PausePopup") && !Shown("Points"));
+
+		Press("resumePressed");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True(!Shown("PausePopup") && Shown("Points"));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void ExitToMenuSavesThePlayTime()
+	{
+		EnterLevel(Scenes.House);
+		Host.Run(2f);
+
+		Press("mainMenuPressed");
+
+		Assert.Equal(SceneManager.catCustomization, Application.loadedLevelName);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(PrefsKeys.LevelType.House, PrefsKeys.getDoorFrom().type);
+		Assert.False(Levels.Instance.isLevelActive);
+		Levels.Instance.loadDataFromPrefs(Scenes.House);
+		Assert.InRange(Levels.Instance.getLevelPrefs(Scenes.House).totalTime, 2f, 3f);
+		Assert.InRange(PrefsKeysMain.getTotalTimePlayed(), 2f, 3f);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void RestartPlaysTheLevelAgainInFreePlay()
+	{
+		EnterLevel(Scenes.House);
+
+		Press("restartPressed");
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "House" && GameState.Instance.activeMainGameplay, 15f));
+
+		Assert.Equal(2, PrefsKeys.getLevelKeyInt(Scenes.House, PrefsKeys.LevelKey.TimesPlayed));
+		Assert.False(GameState.Instance.timeChallenge);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void TimeChallengeRunsItsTimerToTheEnd()
+	{
+		EnterLevel(Scenes.House);
+
+		Press("restartTimeChallengePressed");
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "House" && GameState.Instance.activeMainGameplay, 15f));
+
+		Assert.True(GameState.Instance.timeChallenge);
+		Assert.True(Player.transform.position == GameObject.Find("TimeChallengeSpawnPoint").transform.position);
+		Assert.True(Shown("Timer"));
+		Host.Run(10.5f);
+		Assert.Equal("00:49", GameObject.Find("TimerLabel").GetComponent<UILabel>().text);
+		Assert.Equal(1, PrefsKeys.getLevelKeyInt(Scenes.House, PrefsKeys.LevelKey.TimeChallengesStarted));
+
+		Host.Run(50f);
+		Assert.True(GameState.Instance.timeChallengeFinished);
+		Assert.Equal(MoveState.moveState.None, MoveState.Instance.currentMoveState);
+		Assert.False(Shown("Points"));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void ShopOpensOverThePausedLevel()
+	{
+		EnterLevel(Scenes.House);
+
+		Press("shopPressed");
+
+		Assert.True(GameState.Instance.pausedGame);
+		Assert.True(Shown("ShopPopup") && !Shown("PausePopup"));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void OpenDoorShowsItsButtonAndLeadsToTheNextPartAtThatDoor()
+	{
+		EnterLevel(Scenes.House);
+
+		Trigger("OnTriggerEnter", Player, GameObject.Find("DoorToHouse_1_1"));
+		Host.Run(0.5f);
+		Assert.True(Shown("DoorButton"));
+
+		Press("doorsPressed");
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "HouseUpstairs" && GameState.Instance.activeMainGameplay, 15f));
+
+		Assert.True(Player.transform.position == GameObject.Find("SpawnFromHouse_1_0").transform.position);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void LockedDoorOpensItsPopupOnceAndPauses()
+	{
+		EnterLevel(Scenes.House);
+		GameObject door = GameObject.Find("DoorToGarden_1_0");
+
+		Trigger("OnTriggerEnter", Player, door);
+		Host.Run(0.5f);
+		Assert.True(Shown("LockedDoorPopup"));
+		Assert.True(GameState.Instance.pausedGame && Time.timeScale < 0.001f);
+		Assert.Equal("Garden", GameObject.Find("LevelName").GetComponent<UILabel>().text);
+
+		Press("resumePressed");
+		Assert.False(Shown("LockedDoorPopup"));
+		Trigger("OnTriggerExit", Player, door);
+		Trigger("OnTriggerEnter", Player, door);
+		Host.Run(0.5f);
+		Assert.False(Shown("LockedDoorPopup"));
+		Assert.True(Shown("DoorButton"));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void LockedLevelIsBoughtWithGemsOrTheShopOpens()
+	{
+		EnterLevel(Scenes.House);
+		InputController input = Object.FindObjectOfType<InputController>();
+
+		input.unlockLevel(30, Scenes.Garden);
+		Host.Run(0.5f);
+		Assert.True(Shown("ShopPopup"));
+
+		PrefsKeysMain.setGems(50);
+		input.unlockLevel(30, Scenes.Garden);
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "Garden" && GameState.Instance.activeMainGameplay, 15f));
+		Assert.Equal(20, PrefsKeysMain.getGems());
+		Assert.True(Levels.Instance.getLevelPrefs(Scenes.Garden).unlocked);
+		Assert.Empty(Host.Exceptions);
+	}
+}
