@@ -24,9 +24,14 @@ public static partial class Scenes
 	/// </summary>
 	public static string BundleUrl;
 
+	/// <summary>
+	/// A new player's gold and gems (MainPrefsInitializer's GOLD and GEMS). None unless the host
+	/// gives some: the start gives enough for an accessory and one level bought with gems.
+	/// </summary>
+	public static int StartingGold, StartingGems;
+
 	static partial void RegisterBoot()
 	{
-		RegisterServices();
 		Host.RegisterScene(SceneManager.splashScreen, () => new GameObject("SplashScreen").AddComponent<SplashScreen>());
 		Host.RegisterScene(SceneManager.secondSplashScreen, BuildSecondSplashScreen);
 		Host.RegisterScene(SceneManager.backendConnector, BuildConnect);
@@ -34,10 +39,8 @@ public static partial class Scenes
 	}
 
 	/// <summary>
-	/// The prefs initializer with its first-launch defaults, the kept service objects, and the kept
-	/// level, character and stuff catalogues (filled by FillCatalogues when a part of the game
-	/// provides them, and with the menus' characters and accessories), which a cloud restore writes
-	/// into from the main menu on.
+	/// The prefs initializer with its first-launch defaults, and the kept level, character and
+	/// stuff catalogue (FillCatalogues), which a cloud restore writes into from the main menu on.
 	/// </summary>
 	static void BuildSecondSplashScreen()
 	{
@@ -48,33 +51,17 @@ public static partial class Scenes
 		initializer.soundOn = true;
 		initializer.musicVolume = 0.8f;
 		initializer.soundVolume = 1f;
+		initializer.GOLD = StartingGold;
+		initializer.GEMS = StartingGems;
 		initializer.qualityInit = splash.AddComponent<QualityInitializer>();
 		splash.AddComponent<SecondSplashScreen>().initializer = initializer;
-		AddServices();
 
-		if (GameObject.Find("Levels") == null)
-		{
-			Levels levels = new GameObject("Levels").AddComponent<Levels>();
-			levels.levels = new List<LevelData>();
-			MainCharacters characters = new GameObject("MainCharactersSingleton").AddComponent<MainCharacters>();
-			characters.characters = new List<CharacterData>();
-			StuffSingleton stuff = new GameObject("StuffSingleton").AddComponent<StuffSingleton>();
-			stuff.hats = new List<StuffData>();
-			stuff.collars = new List<StuffData>();
-			stuff.shoes = new List<StuffData>();
-			stuff.glasses = new List<StuffData>();
-			FillCatalogues(levels, characters, stuff);
-			AddMenuCharacters(characters);
-			AddMenuStuff(stuff);
-			LoadStuffParams(stuff.hats, PrefsKeys.StuffType.Hat);
-			LoadStuffParams(stuff.glasses, PrefsKeys.StuffType.Glasses);
-			LoadStuffParams(stuff.collars, PrefsKeys.StuffType.Collar);
-			LoadStuffParams(stuff.shoes, PrefsKeys.StuffType.Shoes);
-			// Kept for the whole run, as their singletons keep them once looked up.
-			UnityEngine.Object.DontDestroyOnLoad(levels.gameObject);
-			UnityEngine.Object.DontDestroyOnLoad(characters.gameObject);
-			UnityEngine.Object.DontDestroyOnLoad(stuff.gameObject);
-		}
+		EnsureKeptObjects();
+		StuffSingleton stuff = StuffSingleton.Instance;
+		LoadStuffParams(stuff.hats, PrefsKeys.StuffType.Hat);
+		LoadStuffParams(stuff.glasses, PrefsKeys.StuffType.Glasses);
+		LoadStuffParams(stuff.collars, PrefsKeys.StuffType.Collar);
+		LoadStuffParams(stuff.shoes, PrefsKeys.StuffType.Shoes);
 	}
 
 	/// <summary>

@@ -6,9 +6,11 @@ using UnityEngine;
 /// ("Garden"). A level's builder makes what its scripts look up: the gameflow with its
 /// initializer, spawn points, input, movement and cameras, the HUD with its popups, the
 /// interaction hub, doors, a ladder, a time-challenge activator, the floor, the replay frame and, in a
-/// multiplayer game, the networked objects (AddNetworkObjects). The boot's catalogue gets these
-/// levels; a character and a hat are added when earlier scenes gave none.
-/// Buttons answer "send GuiBindings &lt;pausePressed|resumePressed|jumpPressed|...&gt;".
+/// multiplayer game, the networked objects (AddNetworkObjects). The game's one catalogue of levels,
+/// characters and accessories is filled here (FillCatalogues), for the boot and for a scene opened on
+/// its own.
+/// Buttons answer "send GuiBindings &lt;pausePressed|resumePressed|jumpPressed|...&gt;"; the tip's TipOk, TipYes
+/// and TipNo and the daily bonus's CollectButton answer OnClick.
 /// </summary>
 public static partial class Scenes
 {
@@ -29,14 +31,21 @@ public static partial class Scenes
 		Host.RegisterScene("HouseNight", () => BuildLevel(HouseNight, new[] { House }, House));
 	}
 
+	/// <summary>
+	/// The one catalogue of the game, kept for the whole run: its levels, characters and
+	/// accessories. Each part is filled once, when it is empty.
+	/// </summary>
 	static partial void FillCatalogues(Levels levels, MainCharacters characters, StuffSingleton stuff)
 	{
 		FillLevelCatalogue(levels);
+		FillCharacterCatalogue(characters);
+		FillStuffCatalogue(stuff);
 	}
 
 	/// <summary>
 	/// The catalogue: House 1 (two parts, open), the Garden, locked until House 1 earns a star or it
 	/// is bought for 30 gems, and the first night level, House 1 by night, locked until three stars.
+	/// Levels that a test or an earlier scene already put in are kept.
 	/// </summary>
 	public static void FillLevelCatalogue(Levels levels)
 	{
@@ -46,6 +55,16 @@ public static partial class Scenes
 		AddLevel(levels, Upstairs, "HouseUpstairs", true);
 		AddLevel(levels, Garden, "Garden", false);
 		AddLevel(levels, HouseNight, "HouseNight", false);
+		levels.firstLevelParams = House;
+		levels.firstNightModeLevelParams = HouseNight;
+		// Quick play makes its rooms in House 1 (so the daily bonus waits there too); upstairs is a
+		// part of it, not a level of its own.
+		for (int i = 0; i < levels.levels.Count; i++)
+		{
+			if (levels.levels[i].multiplayerParams != null)
+				levels.levels[i].multiplayerParams.randomRoomProbability = i == levels.getLevelIndex(House) ? 1f : 0f;
+		}
+		levels.getLevelData(Upstairs).multiplayerParams.availableInMultiplayer = false;
 	}
 
 	static RewardData Unlocks(LevelParams level, int stars)
@@ -68,30 +87,43 @@ public static partial class Scenes
 	}
 
 	/// <summary>
-	/// What a level reads from the kept catalogues: its levels, a character and a hat, added when
-	/// earlier scenes gave none.
+	/// Three characters: Tom, free; Ginger, for gold; Shadow, for gems. Each is a playable cat.
 	/// </summary>
-	static void EnsureKeptObjects()
+	public static void FillCharacterCatalogue(MainCharacters characters)
 	{
-		if (GameObject.Find("Levels") == null)
-			new GameObject("Levels").AddComponent<Levels>();
-		FillLevelCatalogue(Levels.Instance);
-		MainCharacters characters = MainCharacters.Instance;
-		if (characters.characters == null || characters.characters.Count == 0)
-		{
-			CharacterData cat = new CharacterData { displayName = "Cat", characterPrefab = MakeCatPrefab("Cat"), mass = 2f, lookatHeight = 0.3f };
-			cat.stats._RUN_SPEED = 3f;
-			cat.stats._JUMP_SPEED = 5f;
-			cat.stats.climbUpSpeed = 1f;
-			cat.stats.climbDownSpeed = 2f;
-			cat.stats.MaxJumpFlyingTime = 1.5f;
-			characters.characters = new List<CharacterData> { cat };
-		}
-		StuffSingleton stuff = StuffSingleton.Instance;
+		if (characters.characters == null)
+			characters.characters = new List<CharacterData>();
+		if (characters.characters.Count > 0)
+			return;
+		characters.characters.Add(Character("Tom", 0, 0, 3f, 5f));
+		characters.characters.Add(Character("Ginger", 1000, 0, 4f, 5.4f));
+		characters.characters.Add(Character("Shadow", 0, 20, 5f, 6f));
+	}
+
+	static CharacterData Character(string name, int gold, int gems, float runSpeed, float jumpSpeed)
+	{
+		CharacterData cat = new CharacterData { displayName = name, gold = gold, gems = gems, characterPrefab = MakeCatPrefab(name), mass = 2f, lookatHeight = 0.3f };
+		cat.stats._RUN_SPEED = runSpeed;
+		cat.stats._JUMP_SPEED = jumpSpeed;
+		cat.stats.climbUpSpeed = 1f;
+		cat.stats.climbDownSpeed = 2f;
+		cat.stats.MaxJumpFlyingTime = 1.5f;
+		cat.attackStats.force = 100f;
+		return cat;
+	}
+
+	/// <summary>
+	/// Hats, glasses, collars and shoes; the party hat (hat 2) stays hidden until a reward unlocks it.
+	/// </summary>
+	public static void FillStuffCatalogue(StuffSingleton stuff)
+	{
 		if (stuff.hats == null || stuff.hats.Count == 0)
 		{
-			GameObject hat = Host.NewPrefab("Crown");
-			stuff.hats = new List<StuffData> { new StuffData { displayName = "Crown", Prefab = hat, CenterPoint = new[] { PrefabPart("Center", hat, new Vector3(0, 0.05f, 0)) } } };
+			stuff.hats = new List<StuffData> { Stuff("Crown", 100, 0), Stuff("Cap", 0, 5), Stuff("Party hat", 300, 0) };
+			stuff.glasses = new List<StuffData> { Stuff("Sunglasses", 150, 0) };
+			stuff.collars = new List<StuffData> { Stuff("Bell collar", 50, 0) };
+			stuff.shoes = new List<StuffData> { Shoes("Sneakers", 200, 0) };
+			stuff.HATS_notVissibleByDefault = new[] { 2 };
 		}
 		stuff.collars = stuff.collars ?? new List<StuffData>();
 		stuff.glasses = stuff.glasses ?? new List<StuffData>();
@@ -100,6 +132,40 @@ public static partial class Scenes
 		stuff.COLLARS_notVissibleByDefault = stuff.COLLARS_notVissibleByDefault ?? new int[0];
 		stuff.SHOES_notVissibleByDefault = stuff.SHOES_notVissibleByDefault ?? new int[0];
 		stuff.GLASSES_notVissibleByDefault = stuff.GLASSES_notVissibleByDefault ?? new int[0];
+	}
+
+	static StuffData Stuff(string name, int gold, int gems)
+	{
+		GameObject prefab = Host.NewPrefab(name);
+		return new StuffData { displayName = name, gold = gold, gems = gems, Prefab = prefab, CenterPoint = new[] { PrefabPart("Center", prefab, new Vector3(0, 0.1f, 0)) } };
+	}
+
+	/// <summary>
+	/// A pair of shoes: one piece for each foot.
+	/// </summary>
+	static StuffData Shoes(string name, int gold, int gems)
+	{
+		StuffData data = Stuff(name, gold, gems);
+		GameObject prefab = (GameObject)data.Prefab;
+		ShoesList list = prefab.AddComponent<ShoesList>();
+		list.frontLeft = PrefabPart("ShoeFrontLeft", prefab, Vector3.zero);
+		list.frontRight = PrefabPart("ShoeFrontRight", prefab, Vector3.zero);
+		list.backLeft = PrefabPart("ShoeBackLeft", prefab, Vector3.zero);
+		list.backRight = PrefabPart("ShoeBackRight", prefab, Vector3.zero);
+		data.CenterPoint = new[] { list.frontLeft, list.frontRight, list.backLeft, list.backRight };
+		return data;
+	}
+
+	/// <summary>
+	/// The kept catalogues, for a scene opened without the boot (a test, a developer's scene): made
+	/// and filled where the boot did not.
+	/// </summary>
+	static void EnsureKeptObjects()
+	{
+		if (GameObject.Find("Levels") == null)
+			new GameObject("Levels").AddComponent<Levels>();
+		UnityEngine.Object.DontDestroyOnLoad(Levels.Instance.gameObject);
+		FillCatalogues(Levels.Instance, MainCharacters.Instance, StuffSingleton.Instance);
 	}
 
 	/// <summary>
@@ -212,6 +278,14 @@ public static partial class Scenes
 		box.AddComponent<Rigidbody>().mass = 1f;
 		box.AddComponent<BoxCollider>();
 
+		// The daily bonus waits here when it is this level's turn: "send DailyBonusReward(Clone) OnTriggerEnter Player".
+		GameObject reward = Host.NewPrefab("DailyBonusReward");
+		reward.AddComponent<SphereCollider>().isTrigger = true;
+		reward.AddComponent<DailyBonusCollectible>();
+		DailyBonusSpawner bonus = new GameObject("DailyBonusSpawner").AddComponent<DailyBonusSpawner>();
+		bonus.transform.position = new Vector3(3, 0, -3);
+		bonus.dailyReward = reward;
+
 		new GameObject("EveryplayReplayer").AddComponent<EveryplayReplayer>();
 		AddScoreProps(root);
 		AddInteractionProps(root);
@@ -317,6 +391,9 @@ public static partial class Scenes
 			timeChallengeSymbol = new GameObject("TipClock").AddComponent<UITexture>(),
 		};
 		tip.guiElements.timeChallengeSymbol.transform.parent = tipPanel.transform;
+		tip.guiElements.okAnimation.gameObject.AddComponent<MenuButton>().click = tip.tipYesPressed;
+		tip.guiElements.yesAnimation.gameObject.AddComponent<MenuButton>().click = tip.tipYesPressed;
+		tip.guiElements.noAnimation.gameObject.AddComponent<MenuButton>().click = tip.tipNoPressed;
 		gui.tipPopup = tip;
 
 		PanelAnimationInfo lockedPanel = Panel("LockedDoorPopup", root, true);
@@ -339,6 +416,7 @@ public static partial class Scenes
 		DailyBonusGUIController daily = dailyPanel.gameObject.AddComponent<DailyBonusGUIController>();
 		daily.dailyBonusPanel = dailyPanel;
 		daily.collectButton = Panel("CollectButton", dailyPanel.gameObject, true);
+		daily.collectButton.gameObject.AddComponent<MenuButton>().click = daily.Collect;
 		daily.daysAnimation = daily.dayTicksAnimation = new PanelAnimationInfo[0];
 		daily.dayRewardValue = daily.dayNumber = new UILabel[0];
 		daily.title = Label("DailyTitle", dailyPanel.gameObject);

@@ -50,16 +50,20 @@ public static partial class Scenes
 	}
 
 	/// <summary>
-	/// The main menu's buttons that open the other screens: PlayButton (customization),
-	/// SettingsButton, MultiplayerButton.
+	/// The main menu: PlayButton (customization), SettingsButton, MultiplayerButton; the daily
+	/// bonus's server-time check and its mark on the play button (shown while a bonus waits, from
+	/// the second launch on); the first offer's button; the account popups (AddAccountPopups).
 	/// </summary>
 	static void BuildMainMenu()
 	{
 		GameObject menu = new GameObject("MainMenu");
-		MenuClick(menu, "PlayButton", () => Application.LoadLevel(SceneManager.catCustomization));
+		GameObject play = MenuClick(menu, "PlayButton", () => Application.LoadLevel(SceneManager.catCustomization));
 		MenuClick(menu, "SettingsButton", () => Application.LoadLevel(SceneManager.settings));
 		MultiplayerSceneOpener multiplayer = MenuChild(menu, "MultiplayerButton").AddComponent<MultiplayerSceneOpener>();
 		multiplayer.gameObject.AddComponent<MenuButton>().click = multiplayer.OpenMultiplayerScene;
+		menu.AddComponent<DailyBonusConditionChecker>();
+		menu.AddComponent<DailyBonusMark>().dailyBonusMarks = new[] { MenuChild(play, "DailyBonusMark") };
+		AddSpecialOfferButton(menu);
 		AddAccountPopups(menu);
 	}
 
@@ -72,7 +76,7 @@ public static partial class Scenes
 	/// </summary>
 	static void BuildCatCustomization()
 	{
-		AddMenuCatalogue();
+		EnsureKeptObjects();
 
 		GameObject root = new GameObject("CharacterCustomization");
 		CharacterCustomization customization = root.AddComponent<CharacterCustomization>();
@@ -196,9 +200,9 @@ public static partial class Scenes
 
 	/// <summary>
 	/// The level choice: a button per level of the catalogue ("Level_House_1_0", day levels below
-	/// number 1000, night ones above), the locked-level popup with BuyLevelButton, TimeChallengeButton
-	/// and CloseUnlockLevelButton, the shop (ShopButton, CloseShopButton), SwitchModeButton,
-	/// StreetLevelButton and BackButton.
+	/// number 1000, night ones above) with its daily bonus mark ("DailyBonusMark_House_1_0"), the
+	/// locked-level popup with BuyLevelButton, TimeChallengeButton and CloseUnlockLevelButton, the
+	/// shop (ShopButton, CloseShopButton), SwitchModeButton, StreetLevelButton and BackButton.
 	/// </summary>
 	static void BuildChooseLevel()
 	{
@@ -212,18 +216,19 @@ public static partial class Scenes
 
 		List<PanelAnimationInfo> day = new List<PanelAnimationInfo>();
 		List<PanelAnimationInfo> night = new List<PanelAnimationInfo>();
-		if (Levels.Instance != null)
+		List<DailyBonusLevelMark.DailyBonusLevelData> marks = new List<DailyBonusLevelMark.DailyBonusLevelData>();
+		EnsureKeptObjects();
+		foreach (LevelData level in Levels.Instance.levels)
 		{
-			foreach (LevelData level in Levels.Instance.levels)
-			{
-				LevelParams levelParams = level.levelParams;
-				PanelAnimationInfo button = MenuPanel(root, "Level_" + levelParams.makeString(), false);
-				button.gameObject.AddComponent<MenuButton>().click = () => controller.chooseLevel(levelParams);
-				(levelParams.number >= 1000 ? night : day).Add(button);
-			}
+			LevelParams levelParams = level.levelParams;
+			PanelAnimationInfo button = MenuPanel(root, "Level_" + levelParams.makeString(), false);
+			button.gameObject.AddComponent<MenuButton>().click = () => controller.chooseLevel(levelParams);
+			(levelParams.number >= 1000 ? night : day).Add(button);
+			marks.Add(new DailyBonusLevelMark.DailyBonusLevelData { level = levelParams, markIcon = MenuChild(button.gameObject, "DailyBonusMark_" + levelParams.makeString()) });
 		}
 		controller.DayLevelsAnimation = day.ToArray();
 		controller.NightLevelsAnimation = night.ToArray();
+		root.AddComponent<DailyBonusLevelMark>().levels = marks.ToArray();
 
 		controller.shopButtonAnimation = MenuPanel(root, "ShopButton", true);
 		controller.shopButtonAnimation.gameObject.AddComponent<MenuButton>().click = controller.showShop;
@@ -316,116 +321,6 @@ public static partial class Scenes
 		slider.AddComponent<UISlider>();
 		slider.AddComponent<SettingsGUIReceiverSlider>();
 		slider.AddComponent<MenuSlider>();
-	}
-
-	/// <summary>
-	/// The characters and accessories that the customization shows, where no part of the game gave
-	/// any (see AddMenuCharacters, AddMenuStuff).
-	/// </summary>
-	static void AddMenuCatalogue()
-	{
-		MainCharacters characters = MainCharacters.Instance;
-		if (characters.characters == null)
-			characters.characters = new List<CharacterData>();
-		AddMenuCharacters(characters);
-		AddMenuStuff(StuffSingleton.Instance);
-	}
-
-	/// <summary>
-	/// Three characters when the list is empty: a free one, one for gold, one for gems.
-	/// </summary>
-	public static void AddMenuCharacters(MainCharacters characters)
-	{
-		if (characters.characters.Count > 0)
-			return;
-		characters.characters.Add(MenuCharacter("Tom", 0, 0, 6f, 5f));
-		characters.characters.Add(MenuCharacter("Ginger", 1000, 0, 7.5f, 5.4f));
-		characters.characters.Add(MenuCharacter("Shadow", 0, 20, 9f, 6f));
-	}
-
-	/// <summary>
-	/// Hats, glasses, collars and shoes when there are none; hat 2 stays hidden until a reward
-	/// unlocks it.
-	/// </summary>
-	public static void AddMenuStuff(StuffSingleton stuff)
-	{
-		if (stuff.hats != null && stuff.hats.Count > 0)
-			return;
-		stuff.hats = new List<StuffData> { MenuStuff("Cap", 100, 0), MenuStuff("Crown", 0, 5), MenuStuff("Party hat", 300, 0) };
-		stuff.glasses = new List<StuffData> { MenuStuff("Sunglasses", 150, 0) };
-		stuff.collars = new List<StuffData> { MenuStuff("Bell collar", 50, 0) };
-		stuff.shoes = new List<StuffData> { MenuShoes("Sneakers", 200, 0) };
-		stuff.HATS_notVissibleByDefault = new[] { 2 };
-		stuff.GLASSES_notVissibleByDefault = new int[0];
-		stuff.COLLARS_notVissibleByDefault = new int[0];
-		stuff.SHOES_notVissibleByDefault = new int[0];
-	}
-
-	static CharacterData MenuCharacter(string name, int gold, int gems, float runSpeed, float jumpSpeed)
-	{
-		CharacterData data = new CharacterData();
-		data.displayName = name;
-		data.gold = gold;
-		data.gems = gems;
-		data.stats._RUN_SPEED = runSpeed;
-		data.stats._JUMP_SPEED = jumpSpeed;
-		data.attackStats.force = 100f;
-		data.characterPrefab = MenuCatPrefab(name);
-		return data;
-	}
-
-	/// <summary>
-	/// A character as the customization shows it: body, rigidbody and collider (removed from the
-	/// preview), the grips its accessories hang on, and its animations.
-	/// </summary>
-	static GameObject MenuCatPrefab(string name)
-	{
-		GameObject cat = Host.NewPrefab(name);
-		cat.AddComponent<Rigidbody>();
-		cat.AddComponent<BoxCollider>();
-		CharacterStats stats = cat.AddComponent<CharacterStats>();
-		stats.walkStats = cat.AddComponent<WalkingStats>();
-		stats.characterRenderer = MenuChild(cat, "Body").AddComponent<SkinnedMeshRenderer>();
-		stats.hatGrip = MenuChild(cat, "HatGrip").transform;
-		stats.glassesGrip = MenuChild(cat, "GlassesGrip").transform;
-		stats.collarGrip = MenuChild(cat, "CollarGrip").transform;
-		stats.shoesFrontLeft = MenuChild(cat, "ShoesFrontLeft").transform;
-		stats.shoesFrontRight = MenuChild(cat, "ShoesFrontRight").transform;
-		stats.shoesBackLeft = MenuChild(cat, "ShoesBackLeft").transform;
-		stats.shoesBackRight = MenuChild(cat, "ShoesBackRight").transform;
-		cat.AddComponent<Animation>();
-		cat.AddComponent<AnimationManager>();
-		InteractionAnimations animations = cat.AddComponent<InteractionAnimations>();
-		animations.focusAnimations = new List<string>();
-		cat.AddComponent<InteractionAnimationManager>().interaction = animations;
-		return cat;
-	}
-
-	static StuffData MenuStuff(string name, int gold, int gems)
-	{
-		StuffData data = new StuffData();
-		data.displayName = name;
-		data.gold = gold;
-		data.gems = gems;
-		GameObject prefab = Host.NewPrefab(name);
-		GameObject center = MenuChild(prefab, "Center");
-		center.transform.localPosition = new Vector3(0f, 0.1f, 0f);
-		data.Prefab = prefab;
-		data.CenterPoint = new[] { center.transform };
-		return data;
-	}
-
-	static StuffData MenuShoes(string name, int gold, int gems)
-	{
-		StuffData data = MenuStuff(name, gold, gems);
-		GameObject prefab = (GameObject)data.Prefab;
-		ShoesList list = prefab.AddComponent<ShoesList>();
-		list.frontLeft = MenuChild(prefab, "ShoeFrontLeft").transform;
-		list.frontRight = MenuChild(prefab, "ShoeFrontRight").transform;
-		list.backLeft = MenuChild(prefab, "ShoeBackLeft").transform;
-		list.backRight = MenuChild(prefab, "ShoeBackRight").transform;
-		data.CenterPoint = new[] { list.frontLeft, list.frontRight, list.backLeft, list.backRight };
-		return data;
 	}
 
 	static GameObject MenuChild(GameObject parent, string name)

@@ -158,14 +158,14 @@ public static partial class Scenes
 
 	/// <summary>
 	/// The networked objects of a level's scene, for the level's builder to add under a root of the level
-	/// when GameState.MultiplayerMode is on (MultiplayerSceneInitializer then strips the single-player
-	/// objects; it needs the level's GameflowController, DoorController, InteractionController and
-	/// EveryplayReplayer, and takes the level's single-player quests with them): the round cycle on "NetworkControllers" (state machine, timer,
+	/// when GameState.MultiplayerMode is on: the round cycle on "NetworkControllers" (state machine, timer,
 	/// countdown, round timer, leaderboard, summary, player list, lock, idle kick, reset, spawning, skins,
-	/// the room's connection handler), the spawn points, the local cat's spawner with its ping checker, and
-	/// the multiplayer gameflow with its quit panel. The level's "Controllers" child, if it has one, is
-	/// switched on once the local cat is in; the HUD's timer label counts the round when the level has a
-	/// GameGUIController.
+	/// the room's connection handler), the spawn points, the local cat's spawner with its ping checker,
+	/// the multiplayer gameflow with its quit panel (QuitGameButton, ResumeGameButton), and the
+	/// MultiplayerSceneInitializer that strips single play: it needs the level's GameflowController,
+	/// DoorController, InteractionController and EveryplayReplayer, and takes the level's single-player
+	/// quests with them. The level's "Controllers" child, if it has one, is switched on once the local cat
+	/// is in; the HUD's timer label counts the round when the level has a GameGUIController.
 	/// </summary>
 	static void AddNetworkObjects(GameObject level)
 	{

@@ -9,6 +9,7 @@ public static partial class Scenes
 {
 	public static void RegisterAll()
 	{
+		NameLayers();
 		Host.RegisterScene(SceneManager.preSplashScreen, () =>
 		{
 			new GameObject("SplashScreenOnlyLoading").AddComponent<SplashScreenOnlyLoading>();
@@ -20,6 +21,20 @@ public static partial class Scenes
 		RegisterLevels();
 		RegisterMultiplayer();
 		RegisterMisc();
+	}
+
+	/// <summary>
+	/// The project's layer names, as Unity's tag manager holds them, so that LayerMask.NameToLayer
+	/// gives the numbers the scenes and scripts use (TimeChallengeActivator takes the player's
+	/// layer as 15). The engine stand-in numbers a name when it is first asked for, from 6 on.
+	/// </summary>
+	static void NameLayers()
+	{
+		string[] names = { "Layer6", "Layer7", "Props", "Ladder", "Ground", "Layer11", "Layer12", "Layer13", "Layer14", "Player", "Food", "OtherPlayers" };
+		for (int i = 0; i < names.Length; i++)
+			LayerMask.NameToLayer(names[i]);
+		if (LayerMask.NameToLayer("Player") != PlayerLayer)
+			Debug.LogWarning("Layer Player is " + LayerMask.NameToLayer("Player") + ", not " + PlayerLayer);
 	}
 
 	static partial void RegisterBoot();

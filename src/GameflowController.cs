@@ -196,6 +196,44 @@ public class GameflowController : MonoBehaviour
 		guiController.updateTimer(formatTime(0f), warningColor);
 		guiController.hideHud();
 		LevelStatsManager.Instance.stopCountingTimeAndSave();
+		// Counted in the stats before saveAndGetTimeChallengeFinishedData sets the points back to zero.
+		PointController.Instance.saveTimeChallengePoints();
+		saveTimeChallengeResult(PointController.Instance.saveAndGetTimeChallengeFinishedData());
+	}
+
+	/// <summary>
+	/// Saves the level's new stars and record, pays the stars' gold and gems and the level's rewards
+	/// newly reached, and counts them up on the record popup, with a share reward when one is due.
+	/// </summary>
+	void saveTimeChallengeResult(TimeChallengeData result)
+	{
+		LevelData level = Levels.Instance.getActiveLevelData();
+		level.levelPrefs.timeChallengesFinished++;
+		if (result.starsReceived > result.previousStarsReceived)
+		{
+			level.levelPrefs.stars = result.starsReceived;
+			level.levelPrefs.lastNewStarAchievedTCFinished = level.levelPrefs.timeChallengesFinished;
+		}
+		if (result.recordAchieved)
+		{
+			level.levelPrefs.record = result.score;
+		}
+		PrefsKeys.saveLevelData(level);
+		GameplayResources.Instance.addGold(result.goldReceivedForStars, PrefsKeysMain.ResourcesSource.None);
+		GameplayResources.Instance.addGems(result.gemsReceived1Star + result.gemsReceived2Star + result.gemsReceived3Star, PrefsKeysMain.ResourcesSource.None);
+		foreach (RewardData reward in Levels.Instance.getRewardsFromScore(result.previousRecord, result.previousStarsReceived, result.score, level.levelParams))
+		{
+			GameplayResources.Instance.addReward(reward, PrefsKeysMain.ResourcesSource.None);
+		}
+		RecordPopup recordPopup = FindObjectOfType<RecordPopup>();
+		if (recordPopup != null)
+		{
+			SocialRewardController.socialRewardData share = SocialRewardController.getReward();
+			recordPopup.setRecordData(result.score, level.pointsOneStar, level.pointsTwoStar, level.pointsThreeStar, result.goldReceivedForStars,
+				result.gemsReceived1Star, result.gemsReceived2Star, result.gemsReceived3Star, result.previousRecord, result.previousStarsReceived,
+				result.recordAchieved, share != null, share != null && share.RewardInGold, share != null ? share.RewardValue : 0);
+			recordPopup.showPopup(true);
+		}
 	}
 
 	/// <summary>

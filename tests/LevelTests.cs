@@ -14,6 +14,7 @@ public class LevelTests : GameTest
 	/// </summary>
 	static void EnterLevel(LevelParams level, bool timeChallenge = false)
 	{
+		Scenes.AddServices();
 		GameState.MultiplayerMode = false;
 		new GameObject("Levels").AddComponent<Levels>();
 		Scenes.FillLevelCatalogue(Levels.Instance);

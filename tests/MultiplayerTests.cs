@@ -8,7 +8,6 @@ public class MultiplayerTests : GameTest
 {
 	public MultiplayerTests()
 	{
-		GameState.MultiplayerMode = true;
 		BrainCloudBackend.Reset();
 		PhotonHost.Reset();
 		RoomConnectionController.ErrorMsg = null;

@@ -35,7 +35,6 @@ public class ServicesTests : GameTest
 	public void DailyBonusPaysOnceADay()
 	{
 		StartToMainMenu();
-		new GameObject("DailyBonusConditionChecker").AddComponent<DailyBonusConditionChecker>();
 		Assert.True(DailyBonusController.DailyBonusReady);
 		int gold = PrefsKeysMain.getGold();
 
@@ -140,11 +139,11 @@ public class ServicesTests : GameTest
 	{
 		Scenes.AddServices();
 
-		SocialControllerPro.Instance.postFBScreenShot(string.Empty, "Dog Simulator", "My score", string.Empty, true);
+		SocialControllerPro.Instance.postFBScreenShot(string.Empty, "My game", "My score", string.Empty, true);
 		Host.Run(3f);
 
 		Assert.True(SA_Singleton<SPFacebook>.instance.IsLoggedIn);
-		Assert.Contains(SA_Singleton<SPFacebook>.instance.posts, p => p.StartsWith("Dog Simulator") && p.EndsWith("[image]"));
+		Assert.Contains(SA_Singleton<SPFacebook>.instance.posts, p => p.StartsWith("My game") && p.EndsWith("[image]"));
 		Assert.Empty(Host.Exceptions);
 	}
 

@@ -26,7 +26,7 @@ namespace BrainCloud
 		internal class Profile
 		{
 			public string ProfileId;
-			public string AnonymousId;
+			public readonly List<string> AnonymousIds = new List<string>();
 			public string Email;
 			public string Password;
 			public JsonData Attributes = NewObject();
@@ -114,7 +114,7 @@ namespace BrainCloud
 
 		internal static Profile FindByAnonymousId(string anonymousId)
 		{
-			return Profiles.Find(p => !string.IsNullOrEmpty(anonymousId) && p.AnonymousId == anonymousId);
+			return Profiles.Find(p => !string.IsNullOrEmpty(anonymousId) && p.AnonymousIds.Contains(anonymousId));
 		}
 
 		internal static Profile FindByEmail(string email)

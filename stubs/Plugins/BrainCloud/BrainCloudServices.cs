@@ -49,7 +49,7 @@ namespace BrainCloud
 					if (!forceCreate || string.IsNullOrEmpty(anonymousId))
 						return Response.Error(StatusCodes.ACCEPTED, ReasonCodes.MISSING_IDENTITY_ERROR, "Missing identity");
 					p = BrainCloudBackend.NewProfile();
-					p.AnonymousId = anonymousId;
+					p.AnonymousIds.Add(anonymousId);
 					newUser = true;
 				}
 				return Login(p, newUser);
@@ -136,7 +136,8 @@ namespace BrainCloud
 
 		/// <summary>
 		/// Merges the signed-in profile into the one that owns the e-mail identity: the owner's data is
-		/// kept, it takes over the anonymous identity, and the session goes on as the owner.
+		/// kept, it takes over the anonymous identity (so this install's anonymous id signs in to it from now on), and
+		/// the session goes on as the owner.
 		/// </summary>
 		public void MergeEmailIdentity(string email, string password, SuccessCallback success, FailureCallback failure, object cbObject = null)
 		{
@@ -149,8 +150,7 @@ namespace BrainCloud
 					return Response.Error(StatusCodes.FORBIDDEN, ReasonCodes.TOKEN_DOES_NOT_MATCH_USER, "Token does not match user");
 				if (owner != p)
 				{
-					if (owner.AnonymousId == null)
-						owner.AnonymousId = p.AnonymousId;
+					owner.AnonymousIds.AddRange(p.AnonymousIds);
 					BrainCloudBackend.RemoveProfile(p);
 					client.StartSession(BrainCloudBackend.OpenSession(owner));
 					client.AuthenticationService.ProfileId = owner.ProfileId;

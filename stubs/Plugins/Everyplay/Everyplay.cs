@@ -20,11 +20,13 @@ public class Everyplay : MonoBehaviour
 	static int maxRecordingMinutes;
 	static bool singleCoreDisabled;
 
-	// The SDK's object, made on first use; it tells that recording is ready when it starts.
+	// The SDK's object, made on first use (a new one starts with nothing recorded); it tells that recording is
+	// ready when it starts.
 	static void Ensure()
 	{
 		if (current == null)
 		{
+			recording = paused = false;
 			GameObject go = new GameObject("Everyplay");
 			current = go.AddComponent<Everyplay>();
 			DontDestroyOnLoad(go);
