@@ -172,6 +172,8 @@ public static partial class Scenes
 		GameObject network = MpChild(level, "NetworkControllers");
 		network.AddComponent<PhotonView>();
 		network.AddComponent<NetworkPlayerList>();
+		// Before the state machine, so that its Start, which hides it until a countdown, runs first.
+		network.AddComponent<Countdown>();
 		network.AddComponent<NetworkGameStateMachine>();
 		network.AddComponent<NetworkTimer>();
 		network.AddComponent<PlayerLock>();
@@ -180,7 +182,6 @@ public static partial class Scenes
 		network.AddComponent<NetworkReset>();
 		network.AddComponent<NetworkSpawnController>();
 		network.AddComponent<NetworkIdleKick>();
-		network.AddComponent<Countdown>();
 		network.AddComponent<RoomConnectionHandler>();
 		NetworkCatMaterialManager skins = network.AddComponent<NetworkCatMaterialManager>();
 		for (int i = 0; i < NetworkSpawnPoints; i++)

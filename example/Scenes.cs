@@ -24,17 +24,17 @@ public static partial class Scenes
 	}
 
 	/// <summary>
-	/// The project's layer names, as Unity's tag manager holds them, so that LayerMask.NameToLayer
-	/// gives the numbers the scenes and scripts use (TimeChallengeActivator takes the player's
-	/// layer as 15). The engine stand-in numbers a name when it is first asked for, from 6 on.
+	/// The project's layer names, as Unity's tag manager holds them, so that LayerMask.NameToLayer gives the numbers
+	/// the scenes and scripts use (TimeChallengeActivator takes the player's layer as 15).
 	/// </summary>
 	static void NameLayers()
 	{
-		string[] names = { "Layer6", "Layer7", "Props", "Ladder", "Ground", "Layer11", "Layer12", "Layer13", "Layer14", "Player", "Food", "OtherPlayers" };
-		for (int i = 0; i < names.Length; i++)
-			LayerMask.NameToLayer(names[i]);
-		if (LayerMask.NameToLayer("Player") != PlayerLayer)
-			Debug.LogWarning("Layer Player is " + LayerMask.NameToLayer("Player") + ", not " + PlayerLayer);
+		Host.NameLayer(PropLayer, "Props");
+		Host.NameLayer(LadderLayer, "Ladder");
+		Host.NameLayer(GroundLayer, "Ground");
+		Host.NameLayer(PlayerLayer, "Player");
+		Host.NameLayer(FoodLayer, "Food");
+		Host.NameLayer(FoodLayer + 1, "OtherPlayers");
 	}
 
 	static partial void RegisterBoot();

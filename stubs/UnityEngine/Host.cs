@@ -51,6 +51,9 @@ namespace UnityEngine
 		/// <summary>What Resources.Load returns for this path.</summary>
 		public static void RegisterPrefab(string path, Object prefab) { prefabs[path] = prefab; }
 
+		/// <summary>Names a layer, as the project's tag manager does; a name not set here gets the next free number.</summary>
+		public static void NameLayer(int layer, string name) { LayerMask.SetName(layer, name); }
+
 		public static void SetDataPath(string path)
 		{
 			Application.persistentDataPath = path;
@@ -68,6 +71,7 @@ namespace UnityEngine
 			exceptions.Clear();
 			PlayerPrefs.DeleteAll();
 			Time.Reset();
+			Random.generator = new System.Random(0);
 			Input.Reset();
 			Application.loadedLevelName = "";
 			Application.loadedLevel = -1;

@@ -343,6 +343,13 @@ namespace UnityEngine
 			return layerNames.IndexOf(layerName);
 		}
 
+		internal static void SetName(int layer, string layerName)
+		{
+			while (layerNames.Count <= layer)
+				layerNames.Add("");
+			layerNames[layer] = layerName;
+		}
+
 		public static string LayerToName(int layer) { return layer >= 0 && layer < layerNames.Count ? layerNames[layer] : ""; }
 	}
 
