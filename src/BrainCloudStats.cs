@@ -154,6 +154,9 @@ public class BrainCloudStats : BrainCloudDataReceiver
         BraincloudPrefsManager.readFirstInapOfferSettingsFromPrefs();
         readFirstInappOffer();
 
+        BraincloudPrefsManager.readDailyBonusSettingsFromPrefs();
+        readDailyBonusSettings();
+
         BraincloudPrefsManager.readGlobalSettingsFromPrefs();
         readGlobalSettings();
 
