@@ -1,12 +1,14 @@
 using System.Collections.Generic;
 using UnityEngine;
+using WellFired;
 
 /// <summary>
 /// The level scenes: House 1 ("House"), its upstairs part ("HouseUpstairs") and the Garden
 /// ("Garden"). A level's builder makes what its scripts look up: the gameflow with its
 /// initializer, spawn points, input, movement and cameras, the HUD with its popups, the
-/// interaction hub, doors, a ladder, a time-challenge activator, the floor, the replay frame and, in a
-/// multiplayer game, the networked objects (AddNetworkObjects). The game's one catalogue of levels,
+/// interaction hub, doors, a ladder, a time-challenge activator, the floor, the replay frame, the
+/// upgrade nag's panel, the first level's tutorial and, in a multiplayer game, the networked objects
+/// (AddNetworkObjects). The game's one catalogue of levels,
 /// characters and accessories is filled here (FillCatalogues), for the boot and for a scene opened on
 /// its own.
 /// Buttons answer "send GuiBindings &lt;pausePressed|resumePressed|jumpPressed|...&gt;"; the tip's TipOk, TipYes
@@ -72,7 +74,7 @@ public static partial class Scenes
 		return new RewardData { type = RewardData.RewardType.Level, levelParams = level, starsToUnlock = stars };
 	}
 
-	static void AddLevel(Levels levels, LevelParams level, string scene, bool open, params RewardData[] rewards)
+	public static void AddLevel(Levels levels, LevelParams level, string scene, bool open, params RewardData[] rewards)
 	{
 		if (levels.getLevelIndex(level) >= 0)
 			return;
@@ -205,6 +207,7 @@ public static partial class Scenes
 		gameflow.moveController = moveController;
 		gameflow.guiController = gui;
 		gameflow.timeChallengeDuration = 60f;
+		gameflow.timeToUpgrade = BuildUpgradePanel(gui.gameObject);
 
 		GameObject inputObject = new GameObject("InputController");
 		InputController input = inputObject.AddComponent<InputController>();
@@ -289,10 +292,65 @@ public static partial class Scenes
 		new GameObject("EveryplayReplayer").AddComponent<EveryplayReplayer>();
 		AddScoreProps(root);
 		AddInteractionProps(root);
+		if (level.makeString() == Levels.Instance.firstLevelParams.makeString())
+			AddTutorial(root.transform, gui.gameObject);
 		// Single player strips only "NetworkControllers"; the spawner and the multiplayer gameflow
 		// would still run, so the networked objects come only with a multiplayer game.
 		if (GameState.MultiplayerMode)
 			AddNetworkObjects(root);
+	}
+
+	/// <summary>
+	/// The first level's tutorial, which the gameflow runs on a first launch and removes otherwise:
+	/// its tip box over a black background, the touch layer that skips a step while it is live
+	/// ("send TutorialTouch OnClick"), a mark on the time challenge's clock, and the combo tutorial: a
+	/// cutscene that starts by itself, shows three tips and then starts play.
+	/// </summary>
+	static void AddTutorial(Transform level, GameObject hud)
+	{
+		GameObject tutorialObject = new GameObject("TutorialSingleton");
+		tutorialObject.transform.parent = level;
+		TutorialSingleton tutorial = tutorialObject.AddComponent<TutorialSingleton>();
+		tutorial.BlackBackground = Sprite("TutorialBackground", hud);
+		tutorial.BlackBackground.enabled = false;
+		tutorial.tutorialInfoBoxAnimation = Panel("TutorialBox", hud, false);
+		tutorial.TutorialTipPosition = Point("TutorialTip", Vector3.zero, tutorial.tutorialInfoBoxAnimation.transform);
+		tutorial.TutorialText = Label("TutorialText", tutorial.TutorialTipPosition.gameObject);
+		GameObject touch = new GameObject("TutorialTouch");
+		touch.transform.parent = hud.transform;
+		tutorial.TouchLayer = touch.AddComponent<BoxCollider>();
+		tutorial.TouchLayer.enabled = false;
+		touch.AddComponent<MenuButton>().click = () => { if (tutorial.TouchLayer.enabled) tutorial.nextState(); };
+		tutorial.clockRenderer = Point("TutorialClockMark", new Vector3(-5, 1, -5), level).gameObject.AddComponent<MeshRenderer>();
+		tutorial.clockRenderer.enabled = false;
+		tutorial.invokesToDisable = level.GetComponentsInChildren<TipInvoke>();
+
+		Interaction combo = MakeInteraction("ComboTutorial", level, new Vector3(0, 0, 2), InteractionController.InteractionType.scratch);
+		combo.startAutomatically = combo.ignoreCollision = true;
+		combo.saveToPrefs = false;
+		string[] steps = { "ComboTutorial_1", "ComboTutorial_2", "ComboTutorial_3", "finishComboTutorial" };
+		for (int i = 0; i < steps.Length; i++)
+		{
+			CallCustomMethod step = Event<CallCustomMethod>(combo.sequence.gameObject, i * 3f, 0f);
+			step.eventReceiver = tutorialObject;
+			step.methodName = steps[i];
+		}
+		Event<CustomEndSequence>(combo.sequence.gameObject, 9.1f, 0f);
+		tutorial.comboTutorialinteraction = combo;
+	}
+
+	/// <summary>
+	/// The upgrade nag's panel, hidden until the gameflow opens it; "send GuiBindings
+	/// mainMenuPressedWithForceCharacterUpgrade" takes the push to the character screen and
+	/// UpgradeLater closes it.
+	/// </summary>
+	static TimeToUpgradeCharacter BuildUpgradePanel(GameObject hud)
+	{
+		PanelAnimationInfo panel = Panel("TimeToUpgrade", hud, false);
+		TimeToUpgradeCharacter upgrade = panel.gameObject.AddComponent<TimeToUpgradeCharacter>();
+		upgrade.panelAnimation = panel;
+		Panel("UpgradeLater", panel.gameObject, true).gameObject.AddComponent<MenuButton>().click = upgrade.hide;
+		return upgrade;
 	}
 
 	static Transform Point(string name, Vector3 position, Transform parent = null)

@@ -50,9 +50,10 @@ public static partial class Scenes
 	}
 
 	/// <summary>
-	/// The main menu: PlayButton (customization), SettingsButton, MultiplayerButton; the daily
-	/// bonus's server-time check and its mark on the play button (shown while a bonus waits, from
-	/// the second launch on); the first offer's button; the account popups (AddAccountPopups).
+	/// The main menu: PlayButton (customization), SettingsButton, MultiplayerButton,
+	/// LeaderboardsButton (Google Play's leaderboards, reported to analytics); the daily bonus's
+	/// server-time check and its mark on the play button (shown while a bonus waits, from the second
+	/// launch on); the first offer's button; the account popups (AddAccountPopups).
 	/// </summary>
 	static void BuildMainMenu()
 	{
@@ -61,6 +62,7 @@ public static partial class Scenes
 		MenuClick(menu, "SettingsButton", () => Application.LoadLevel(SceneManager.settings));
 		MultiplayerSceneOpener multiplayer = MenuChild(menu, "MultiplayerButton").AddComponent<MultiplayerSceneOpener>();
 		multiplayer.gameObject.AddComponent<MenuButton>().click = multiplayer.OpenMultiplayerScene;
+		MenuClick(menu, "LeaderboardsButton", () => { AnalyticsController.reportLeaderboardsButtonClicked(SceneManager.mainMenu); GPGameServices.Instance.displayLeaderboards(); });
 		menu.AddComponent<DailyBonusConditionChecker>();
 		menu.AddComponent<DailyBonusMark>().dailyBonusMarks = new[] { MenuChild(play, "DailyBonusMark") };
 		AddSpecialOfferButton(menu);

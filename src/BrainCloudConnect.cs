@@ -512,12 +512,14 @@ public class BrainCloudConnect : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Keeps the e-mail (shown by the logout popup) and the profile that it now belongs to; the
-	/// password is not kept.
+	/// Keeps the e-mail (shown by the logout popup, and as the player's name) and the profile that
+	/// it now belongs to; the password is not kept.
 	/// </summary>
 	private void saveAccount(string email)
 	{
 		PlayerPrefs.SetString(EMAIL_KEY, email);
+		// The account's name in the registration and sign-in messages (ValidationPopup).
+		PhotonNetwork.playerName = email;
 		BrainCloudWrapper.GetInstance().SetStoredProfileId(BrainCloudWrapper.GetBC().AuthenticationService.ProfileId);
 		BrainCloudWrapper.GetInstance().SetStoredAuthenticationType(AuthenticationType.Email);
 		PlayerPrefs.Save();

@@ -24,6 +24,7 @@ public class GameflowController : MonoBehaviour
 	public GameGUIController guiController;
 	public InteractionController interactionController;
 	public DoorController doorController;
+	public TimeToUpgradeCharacter timeToUpgrade;
 
 	/// <summary>
 	/// Seconds a time challenge lasts; the timer turns warningColor in its last warningTime.
@@ -103,6 +104,8 @@ public class GameflowController : MonoBehaviour
 		{
 			if (PrefsKeysMain.getFirstLaunch() && !GameState.Instance.timeChallenge)
 			{
+				// The level stays frozen under the tutorial's steps (it waits on real time) until its end.
+				Time.timeScale = 0f;
 				tutorial.nextState();
 				return;
 			}
@@ -153,6 +156,11 @@ public class GameflowController : MonoBehaviour
 		if (GameState.Instance.timeChallenge)
 		{
 			startTimeChallenge();
+		}
+		// The first upgrade push, decided when the level loaded, opens its panel as play starts.
+		if (timeToUpgrade != null && TimeToUpgradeController.shouldAppearOnStart())
+		{
+			timeToUpgrade.show();
 		}
 	}
 
@@ -219,6 +227,9 @@ public class GameflowController : MonoBehaviour
 			level.levelPrefs.record = result.score;
 		}
 		PrefsKeys.saveLevelData(level);
+		GPGameServices.Instance.submitScore(level.levelParams.makeString(), result.score);
+		if (CloudPrefsManager.Instance != null)
+			CloudPrefsManager.Instance.timeChallengeEnd();
 		GameplayResources.Instance.addGold(result.goldReceivedForStars, PrefsKeysMain.ResourcesSource.None);
 		GameplayResources.Instance.addGems(result.gemsReceived1Star + result.gemsReceived2Star + result.gemsReceived3Star, PrefsKeysMain.ResourcesSource.None);
 		foreach (RewardData reward in Levels.Instance.getRewardsFromScore(result.previousRecord, result.previousStarsReceived, result.score, level.levelParams))
@@ -232,7 +243,7 @@ public class GameflowController : MonoBehaviour
 			recordPopup.setRecordData(result.score, level.pointsOneStar, level.pointsTwoStar, level.pointsThreeStar, result.goldReceivedForStars,
 				result.gemsReceived1Star, result.gemsReceived2Star, result.gemsReceived3Star, result.previousRecord, result.previousStarsReceived,
 				result.recordAchieved, share != null, share != null && share.RewardInGold, share != null ? share.RewardValue : 0);
-			recordPopup.showPopup(true);
+			recordPopup.showPopup(true, FindObjectOfType<EveryplayReplayer>());
 		}
 	}
 

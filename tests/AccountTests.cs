@@ -96,7 +96,7 @@ public class AccountTests : GameTest
 	{
 		Click("AccountButton");
 		Register(Email, Password, Password);
-		Assert.Equal(" account has been created", Message());
+		Assert.Equal(Email + " account has been created", Message());
 	}
 
 	/// <summary>The data of the signed-in profile's entity of that type, as the server holds it.</summary>
@@ -131,7 +131,7 @@ public class AccountTests : GameTest
 		Click("AccountButton");
 		Register("  Cat@Example.COM ", Password, Password);
 
-		Assert.Equal(" account has been created", Message());
+		Assert.Equal(Email + " account has been created", Message());
 		Assert.Equal("logged", Label("AccountButtonLabel"));
 		Assert.Equal(profile, BrainCloudWrapper.GetInstance().GetStoredProfileId());
 		Click("AccountButton");
@@ -153,7 +153,7 @@ public class AccountTests : GameTest
 		Click("AccountButton");
 		SignIn(Email, Password);
 
-		Assert.Equal("successfully logged in as" + PhotonNetwork.player.name, Message());
+		Assert.Equal("successfully logged in as" + Email, Message());
 		Assert.Equal(321, PrefsKeysMain.getGold());
 		Assert.Equal(12, PrefsKeysMain.getGems());
 		Assert.Equal("logged", Label("AccountButtonLabel"));

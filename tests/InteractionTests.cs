@@ -11,6 +11,8 @@ public class InteractionTests : GameTest
 
 	static void EnterHouse()
 	{
+		// A returning player: on a first launch the first level runs its tutorial before play (LevelTests).
+		PrefsKeysMain.setFirstLaunch(false);
 		GameState.MultiplayerMode = false;
 		new GameObject("Levels").AddComponent<Levels>();
 		Scenes.FillLevelCatalogue(Levels.Instance);

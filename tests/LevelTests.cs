@@ -10,10 +10,12 @@ public class LevelTests : GameTest
 	static GameObject Player { get { return GameObject.Find("Player"); } }
 
 	/// <summary>
-	/// Chooses single player and a level, as the menus do, and runs until play has started.
+	/// Chooses single player and a level, as the menus do, and runs until play has started. A
+	/// returning player unless firstLaunch (the first level then runs its tutorial first).
 	/// </summary>
-	static void EnterLevel(LevelParams level, bool timeChallenge = false)
+	static void EnterLevel(LevelParams level, bool timeChallenge = false, bool firstLaunch = false)
 	{
+		PrefsKeysMain.setFirstLaunch(firstLaunch);
 		Scenes.AddServices();
 		GameState.MultiplayerMode = false;
 		new GameObject("Levels").AddComponent<Levels>();
@@ -21,8 +23,19 @@ public class LevelTests : GameTest
 		Levels.Instance.loadDataFromPrefs();
 		Levels.Instance.loadLevel(level, true, timeChallenge);
 		Host.Step();
-		Assert.True(Host.RunUntil(() => Player != null && GameState.Instance.activeMainGameplay, 15f));
-		Host.Run(0.5f);
+		if (!firstLaunch)
+		{
+			Assert.True(Host.RunUntil(() => Player != null && GameState.Instance.activeMainGameplay, 15f));
+			Host.Run(0.5f);
+		}
+	}
+
+	/// <summary>
+	/// The tutorial ends once a run of the app (a static); each test is a new run.
+	/// </summary>
+	static void NewRunOfTheTutorial()
+	{
+		typeof(TutorialSingleton).GetField("tutorialFinished", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
 	}
 
 	/// <summary>
@@ -64,6 +77,51 @@ public class LevelTests : GameTest
 		Assert.True(GameObject.Find("Music").audio.isPlaying);
 		Assert.Equal(1, PrefsKeys.getLevelKeyInt(Scenes.House, PrefsKeys.LevelKey.TimesPlayed));
 		Assert.Empty(Host.Exceptions);
+	}
+
+	/// <summary>
+	/// On a first launch the first level waits, frozen, under the tutorial: each step shows its tip
+	/// and reveals its button, moving on at a touch or by itself; then the combo tutorial's cutscene
+	/// shows its tips and starts play.
+	/// </summary>
+	[Fact]
+	public void FirstLaunchTutorialRevealsTheButtonsStepByStepThenStartsPlay()
+	{
+		NewRunOfTheTutorial();
+		EnterLevel(Scenes.House, false, true);
+		Assert.True(Host.RunUntil(() => Shown("TutorialBox"), 15f));
+		Host.Run(0.5f);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(Shown("Joystick") && !Shown("JumpButton") && !Shown("Points"));
+		Assert.Equal("tutorial joystick", GameObject.Find("TutorialText").GetComponent<UILabel>().text);
+
+		foreach (string button in new[] { "JumpButton", "ScratchButton", "InteractionButton" })
+		{
+			Assert.True(Host.Send("TutorialTouch", "OnClick"));
+			Host.Run(0.5f);
+			Assert.True(Shown(button) && !Shown("Joystick"));
+		}
+		Assert.True(Host.Send("TutorialTouch", "OnClick"));
+		Assert.True(GameObject.Find("TutorialClockMark").renderer.enabled);
+		Assert.False(GameState.Instance.activeMainGameplay);
+
+		Assert.True(Host.RunUntil(() => GameState.Instance.cinematicAcive, 16f));
+		Assert.Equal(1f, Time.timeScale);
+		// The combo tutorial's tips, each closed with its OK as they come.
+		UILabel tip = Object.FindObjectOfType<GameGUIController>().tipPopup.guiElements.tipText;
+		foreach (string text in new[] { "Get points by destroying items", "Destroy group of objects to perform combo", "Break these vases" })
+		{
+			Assert.True(Host.RunUntil(() => tip.text == text && Shown("TipOk"), 5f), text);
+			Assert.False(GameState.Instance.activeMainGameplay);
+			Assert.True(Host.Send("TipOk", "OnClick"));
+		}
+		Assert.True(Host.RunUntil(() => GameState.Instance.activeMainGameplay, 5f));
+		Host.Run(0.5f);
+		Assert.Null(GameObject.Find("TutorialSingleton"));
+		Assert.False(PrefsKeysMain.getFirstLaunch());
+		Assert.True(Shown("Joystick") && Shown("JumpButton") && Shown("Points"));
+		Assert.Empty(Host.Exceptions);
+		NewRunOfTheTutorial();
 	}
 
 	[Fact]

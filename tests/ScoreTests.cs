@@ -16,6 +16,8 @@ public class ScoreTests : GameTest
 	/// </summary>
 	static void EnterLevel(LevelParams level, bool timeChallenge = false)
 	{
+		// A returning player: on a first launch the first level runs its tutorial before play (LevelTests).
+		PrefsKeysMain.setFirstLaunch(false);
 		Scenes.AddServices();
 		GameState.MultiplayerMode = false;
 		new GameObject("Levels").AddComponent<Levels>();

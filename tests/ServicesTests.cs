@@ -135,6 +135,26 @@ public class ServicesTests : GameTest
 	}
 
 	[Fact]
+	public void LeaderboardsButtonOnTheMainMenuShowsTheLeaderboards()
+	{
+		StartToMainMenu();
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			Assert.True(Host.Send("LeaderboardsButton", "OnClick"));
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+
+		Assert.Contains("GooglePlayManager: leaderboards UI", log.ToString());
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
 	public void FacebookShareLogsInAndPostsTheScreenshot()
 	{
 		Scenes.AddServices();

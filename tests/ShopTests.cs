@@ -266,32 +266,60 @@ public class ShopTests : GameTest, IDisposable
 
 	#endregion
 
-	/// <summary>TimeToUpgradeController is internal; a level's GameflowController calls it when the level is ready.</summary>
-	static object TimeToUpgrade(string method, params object[] args)
+	/// <summary>
+	/// Plays the first Garden (Garden 0, part 0) as the level chooser enters it, as a returning player,
+	/// until play has started.
+	/// </summary>
+	static void PlayFirstGarden()
 	{
-		return typeof(Levels).Assembly.GetType("TimeToUpgradeController").GetMethod(method).Invoke(null, args);
+		LevelParams firstGarden = new LevelParams(PrefsKeys.LevelType.Garden, 0, 0);
+		if (Levels.Instance.getLevelIndex(firstGarden) < 0)
+			Scenes.AddLevel(Levels.Instance, firstGarden, "Garden", true);
+		Levels.Instance.loadLevel(firstGarden, true, false);
+		Host.Step();
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "Garden" && GameState.Instance.activeMainGameplay, 15f));
+		Host.Run(0.5f);
+	}
+
+	static bool UpgradePanelShown()
+	{
+		foreach (TimeToUpgradeCharacter panel in UnityEngine.Object.FindObjectsOfType<TimeToUpgradeCharacter>())
+			return panel.gameObject.activeSelf;
+		return false;
 	}
 
 	[Fact]
 	public void UpgradeNagPushesTheNextCharacterOnTheFirstGardenUntilItIsUsed()
 	{
-		OpenMenu();
-		Levels.Instance.levels.Add(new LevelData { sceneName = "Garden", levelParams = new LevelParams(PrefsKeys.LevelType.Garden, 0, 0) });
-		Levels.Instance.activeLevelIndex = 0;
+		PrefsKeysMain.setFirstLaunch(false);
+		Scenes.AddServices();
+		GameState.MultiplayerMode = false;
+		new GameObject("Levels").AddComponent<Levels>();
+		Scenes.FillLevelCatalogue(Levels.Instance);
 
-		TimeToUpgrade("checkConditions", 0);
-		TimeToUpgrade("savePrefs");
-		Assert.True((bool)TimeToUpgrade("shouldAppearOnStart"));
+		// The push opens over the level as play starts, freezing it; its upgrade button saves the push
+		// for the character screen and goes there.
+		PlayFirstGarden();
+		Assert.True(UpgradePanelShown() && Time.timeScale < 0.001f);
+		Assert.True(Host.Send("GuiBindings", "mainMenuPressedWithForceCharacterUpgrade"));
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == SceneManager.catCustomization, 5f));
 		Assert.True(PrefsKeys.getForceingCharacterUpgrade());
 		Assert.Equal(1, PrefsKeys.getCharacterForceToBuyIndex());
 
-		// Bought and worn (saved under the character slot, as the customization saves it).
-		MainCharacters.Instance.characters[1].prefsParams.unlocked = true;
-		PrefsKeys.setSelectedStuff(PrefsKeys.StuffType.Character, 1);
-		TimeToUpgrade("checkDogCondition");
+		// Not bought yet: it opens again, and "later" lets play run.
+		PlayFirstGarden();
+		Assert.True(Host.Send("UpgradeLater", "OnClick"));
+		Host.Run(0.5f);
+		Assert.False(UpgradePanelShown());
+		Assert.Equal(1f, Time.timeScale);
 
-		Assert.False(PrefsKeys.getForceingCharacterUpgrade());
-		Assert.Equal(-1, PrefsKeys.getCharacterForceToBuyIndex());
+		// Bought and worn: no more push.
+		MainCharacters.Instance.characters[1].prefsParams.unlocked = true;
+		MainCharacters.Instance.saveCharacterPrefs(1);
+		PrefsKeys.setSelectedStuff(PrefsKeys.StuffType.Character, 1);
+		PlayFirstGarden();
+		Assert.False(UpgradePanelShown());
+		Assert.Equal(1f, Time.timeScale);
 		Assert.Empty(Host.Exceptions);
 	}
 }
