@@ -8,7 +8,7 @@ using UnityEngine;
 /// (Time.timeScale), the interaction, restart, the time challenge, doors and locked levels, the
 /// shop, and the way out to the menu. In multiplayer MultiplayerSceneInitializer removes it.
 /// </summary>
-public class GameflowController : MonoBehaviour
+public class GameflowController : MonoBehaviour, SocialControllerInterface
 {
 	public delegate void LevelSetHandler();
 
@@ -493,13 +493,27 @@ public class GameflowController : MonoBehaviour
 	/// </summary>
 	public void FBPressed()
 	{
+		SocialControllerPro.Instance.setReceiver(this);
 		SocialControllerPro.Instance.postFBScreenShot(string.Empty, Localization.Get("share title"), shareText(), string.Empty, true);
 	}
 
 	public void TWPressed()
 	{
+		SocialControllerPro.Instance.setReceiver(this);
 		SocialControllerPro.Instance.postTWScreenShot(string.Empty, Localization.Get("share title"), shareText());
 	}
+
+	/// <summary>
+	/// A shared run pays the share reward that the record popup offered.
+	/// </summary>
+	public void postSuccess()
+	{
+		SocialRewardController.grantCurrentReward();
+	}
+
+	public void authorizationFailed() { }
+	public void postCanceled() { }
+	public void postFailed() { }
 
 	static string shareText()
 	{

@@ -117,6 +117,8 @@ public class ScoreTests : GameTest
 	[Fact]
 	public void TimeChallengeEndsWithItsStarsAndRecordSaved()
 	{
+		// Past its first level, so the record popup offers a first share's reward.
+		PrefsKeysMain.setLevelsLoaded(1);
 		EnterLevel(Scenes.House);
 		int gems = PrefsKeysMain.getGems(0);
 		GameObject clock = GameObject.Find("TimeChallengeClock");
@@ -138,6 +140,11 @@ public class ScoreTests : GameTest
 		// One star opens the Garden.
 		Assert.True(PrefsKeys.loadLevelData(Scenes.Garden).unlocked);
 		Assert.Equal(1000, PrefsKeys.getTotalPointsTimeChallenge(0));
+
+		// Sharing the run pays the share reward the popup offered: 3 gems for a first share.
+		Assert.True(Host.Send("GuiBindings", "FBPressed"));
+		Host.Run(3f);
+		Assert.Equal(gems + 4, PrefsKeysMain.getGems(0));
 		Assert.Empty(Host.Exceptions);
 	}
 
