@@ -60,14 +60,17 @@ namespace UnityEngine
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
-		public Component AddComponent(Type type)
+		public Component AddComponent(Type type) { return AddComponent(type, true); }
+
+		/// <summary>Adds a component; Instantiate copies a prefab's own components and adds no required ones.</summary>
+		internal Component AddComponent(Type type, bool addRequired)
 		{
 			if (type == typeof(Transform))
 				return transform;
 			Component c = (Component)Activator.CreateInstance(type);
 			c.owner = this;
 			components.Add(c);
-			foreach (RequireComponent req in (RequireComponent[])type.GetCustomAttributes(typeof(RequireComponent), true))
+			foreach (RequireComponent req in addRequired ? (RequireComponent[])type.GetCustomAttributes(typeof(RequireComponent), true) : new RequireComponent[0])
 				foreach (Type needed in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
 					if (needed != null && GetComponent(needed) == null)
 						AddComponent(needed);

@@ -146,7 +146,7 @@ namespace UnityEngine
 			go.transform.localScale = source.transform.localScale;
 			foreach (Component c in source.components)
 				if (!(c is Transform))
-					map[c] = go.AddComponent(c.GetType());
+					map[c] = go.AddComponent(c.GetType(), false);
 			foreach (Transform child in source.transform.children.ToArray())
 				CopyTree(child.gameObject, go.transform, map);
 			return go;

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using UnityEngine;
 
@@ -19,8 +18,8 @@ public class PhotonView : Photon.MonoBehaviour
 	public int instantiationId;
 	internal GameObject instantiatedRoot;
 	private bool didAwake;
-	/// <summary>Each view's own list, kept outside its fields so that a copy of a prefab does not share it.</summary>
-	private static readonly ConditionalWeakTable<PhotonView, List<Component>> observedLists = new ConditionalWeakTable<PhotonView, List<Component>>();
+	/// <summary>The scripts whose OnPhotonSerializeView this view sends; a copy of a prefab gets its own list.</summary>
+	public List<Component> ObservedComponents = new List<Component>();
 
 	public static PhotonView Get(Component component)
 	{
@@ -71,14 +70,6 @@ public class PhotonView : Photon.MonoBehaviour
 			object[] data;
 			instantiationDataById.TryGetValue(this.instantiationId, out data);
 			return data;
-		}
-	}
-
-	public List<Component> ObservedComponents
-	{
-		get
-		{
-			return observedLists.GetValue(this, view => new List<Component>());
 		}
 	}
 
@@ -237,8 +228,8 @@ public class PhotonView : Photon.MonoBehaviour
 	{
 		foreach (PhotonView view in new List<PhotonView>(registry.Values))
 		{
-			List<Component> observed;
-			if (view == null || !observedLists.TryGetValue(view, out observed) || !view.isMine)
+			List<Component> observed = view != null ? view.ObservedComponents : null;
+			if (view == null || !view.isMine)
 			{
 				continue;
 			}
