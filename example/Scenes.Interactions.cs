@@ -3,22 +3,30 @@ using UnityEngine;
 using WellFired;
 
 /// <summary>
-/// A level's interactions, its bulldog and a tip. The scratching post offers its interaction when
+/// A level's interactions, its NPCs, quests and a tip. The scratching post offers its interaction when
 /// the cat comes to it; its cutscene walks the cat in, scratches, drips points and gold and walks
 /// it out. The bulldog sleeps in its yard until the cat comes in (DogYard), then chases a cat that
 /// comes near and knocks it away. Its quest: the cat bumping the dog makes it growl and, later, tip
 /// that it eats meat; meat dropped in its bowl is eaten, the dog sleeps and the key it guarded can
-/// be taken (an interaction). The sofa shows a tip when the cat reaches it.
+/// be taken (an interaction). The sofa shows a tip when the cat reaches it. Also: the kitchen's brew
+/// and its chefs, the mice under the table, the puppy, the balloon pump, the shed's key and the bed.
 /// </summary>
 public static partial class Scenes
 {
 	public const int FoodLayer = 16;
+	public const int NpcLayer = 18;
 
 	static partial void AddInteractionProps(GameObject level)
 	{
 		GiveCatsTheirInteractionParts();
 		AddScratchPost(level.transform);
 		AddBulldog(level.transform);
+		AddKitchen(level.transform);
+		AddMice(level.transform);
+		AddPuppy(level.transform);
+		AddBalloonPump(level.transform);
+		AddShed(level.transform);
+		AddBed(level.transform);
 
 		Transform sofa = Point("SofaTip", new Vector3(-10, 0, -10), level.transform);
 		sofa.gameObject.AddComponent<BoxCollider>().isTrigger = true;
@@ -49,6 +57,11 @@ public static partial class Scenes
 			if (stats != null && stats.interaractionScratchHandle == null)
 			{
 				stats.interaractionScratchHandle = stats.interaractionEatHandle = stats.climbCentralPoint = stats.interactionHandle;
+			}
+			InteractionAnimations animations = cat.characterPrefab.GetComponent<InteractionAnimations>();
+			if (animations != null && string.IsNullOrEmpty(animations.sleep))
+			{
+				animations.sleep = "sleep";
 			}
 		}
 	}
@@ -122,18 +135,11 @@ public static partial class Scenes
 	/// </summary>
 	static void AddBulldog(Transform level)
 	{
-		GameObject dog = Point("Bulldog", new Vector3(15, 0, -15), level).gameObject;
-		dog.AddComponent<Rigidbody>().isKinematic = true;
-		dog.AddComponent<BoxCollider>();
-		dog.AddComponent<AudioSource>();
-		dog.AddComponent<Animation>();
-		NPC_AI ai = dog.AddComponent<NPC_AI>();
-		ai.enabled = false;
-		ai.state = NPC_AI.AiState.Idle;
+		NPC_AI ai = Npc("Bulldog", new Vector3(15, 0, -15), level, false, NPC_AI.AiState.Idle);
+		GameObject dog = ai.gameObject;
 		ai.sight = 5f;
 		GameObject jaws = Point("Jaws", dog.transform.position, dog.transform).gameObject;
 		jaws.AddComponent<bulldogCatch>().force = 300f;
-		ai.idleStats = new IdleStatsSerializable { statesWhereCheck = new List<NPC_AI.AiState>() };
 		ai.idleStats.animationData.STATE_ANIMATION_NAME = "idle";
 		ai.chasingStats = new ChasingStatsSerializable
 		{
@@ -144,14 +150,6 @@ public static partial class Scenes
 		ai.chasingStats.audio = new StateAudio { playAudio = true, sound = Sound("bark") };
 		ai.normalStats = new NormalStatsSerializable { isKinematicDefault = true };
 		ai.normalStats.animationData.STATE_ANIMATION_NAME = "sleep";
-		ai.randomrunStats = new RandomrunStatsSerializable { statesWhereCheck = new List<NPC_AI.AiState>() };
-		ai.runningStats = new RunningStatsSerializable { statesWhereCheck = new List<NPC_AI.AiState>() };
-		ai.attackStats = new AttackStatsSerializable();
-		ai.deadStats = new DeadStatsSerializable();
-		ai.followStats = new FollowStatsSerializable();
-		ai.freeroamStats = new FreeroamStatsSerializable();
-		ai.tweenStats = new TweenStatsSerializable();
-		ai.raycastData = new RaycastDataSerializable();
 		ActivateNPC activator = dog.AddComponent<ActivateNPC>();
 
 		Transform yard = Point("DogYard", dog.transform.position, level);
@@ -202,6 +200,360 @@ public static partial class Scenes
 		food.foodLocation = Point("DogDish", new Vector3(13, 0, -13.5f), level);
 		food.keySpawner = keySpawner;
 		food.interactionKey = food.interactionToUse = takeKey;
+	}
+
+	/// <summary>
+	/// The kitchen's brew: three bottles by the pot, each an interaction whose cutscene tips the
+	/// bottle (the pot's look-at point follows it) and colours the steam. With all three in, the
+	/// steam turns to fire, the brew's combo pays and the cook walks his path to the stove, where he
+	/// stops and puts the fire out. Once it is out, the cook turns on the cat, angry, and shakes his
+	/// ladle, and the chef comes running with his broom, which knocks a walking cat away.
+	/// </summary>
+	static void AddKitchen(Transform level)
+	{
+		GameObject pot = Point("Pot", new Vector3(-15, 0, 0), level).gameObject;
+		Combo brew = pot.AddComponent<Combo>();
+		brew.comboName = "Witch's brew";
+		brew.comboID = "brew";
+		brew.pointsReward = 500;
+		brew.rewardFirstTime = new RewardData { type = RewardData.RewardType.Money, gems = 3 };
+		brew.rewardNextTime = new RewardData { type = RewardData.RewardType.Money, gold = 10 };
+		brew.additionalReceiverData = new ComboReceiverData[0];
+		PotInteractionController brewing = pot.AddComponent<PotInteractionController>();
+		brewing.steamParticleSystem = Point("Steam", pot.transform.position, pot.transform).gameObject.AddComponent<ParticleSystem>();
+		brewing.steamParticleSystem.Play();
+		brewing.steamParticle = brewing.steamParticleSystem.gameObject.AddComponent<ParticleController>();
+		ParticleEmitter flames = Point("Fire", pot.transform.position, pot.transform).gameObject.AddComponent<ParticleEmitter>();
+		flames.emit = false;
+		flames.maxEnergy = 0.2f;
+		brewing.fireParticle = flames.gameObject.AddComponent<ParticleController>();
+		brewing.fireParticle.emitters = brewing.fireParticleEmmiter = new[] { flames };
+		brewing.followPoint = Point("PotLookAt", pot.transform.position, pot.transform).gameObject.AddComponent<FollowPoint>();
+		brewing.redBottle = Bottle(level, pot, "Red", -1f, out brewing.redBottleAnimation);
+		brewing.greenBottle = Bottle(level, pot, "Green", 0f, out brewing.greenBottleAnimation);
+		brewing.blueBottle = Bottle(level, pot, "Blue", 1f, out brewing.blueBottleAnimation);
+
+		NPC_AI cook = Npc("Cook", new Vector3(-18, 0, 3), level, false, NPC_AI.AiState.Idle);
+		cook.idleStats.animationData.STATE_ANIMATION_NAME = "stir";
+		cook.tweenStats.animationData.STATE_ANIMATION_NAME = "walk";
+		FakeTweenPath path = Point("CookPath", cook.transform.position, level).gameObject.AddComponent<FakeTweenPath>();
+		path.tweenPoints = new List<Transform> { Point("CookPath1", new Vector3(-18, 0, 3), path.transform), Point("CookPath2", new Vector3(-14, 0, 1), path.transform) };
+		cook.tweenStats.fakePath = path;
+		brewing.asianChefTween = NpcChange("CookToPot", level, cook, NPC_AI.AiState.FakeTween);
+
+		GameObject stove = Point("Stove", new Vector3(-14, 0, 0.5f), level).gameObject;
+		stove.AddComponent<BoxCollider>().isTrigger = true;
+		InvokeStateChange stop = stove.AddComponent<InvokeStateChange>();
+		stop.newState = NPC_AI.AiState.Idle;
+		stop.reloateAI = true;
+		stop.placeToRelocate = Point("StovePlace", new Vector3(-14, 0, 0.5f), stove.transform);
+		CustomTrigger arrive = stove.AddComponent<CustomTrigger>();
+		arrive.triggerMask = 1 << NpcLayer;
+		arrive.callObject = stove;
+		arrive.methodName = "changeState";
+		arrive.otherObjectsToCall = new List<EventReceiverData> { new EventReceiverData { receiver = pot, method = "putOutFire" } };
+
+		brewing.asianChefParams = cook.gameObject.AddComponent<ChangeStateParams>();
+		brewing.asianChefParams.stateToModify = NPC_AI.AiState.Normal;
+		brewing.asianChefParams.isFacing = true;
+		brewing.asianChefParams.newStateParams = new StateStatsSerializable { isKinematicDefault = true, audio = new StateAudio { playAudio = true, sound = Sound("grumble") } };
+		brewing.asianChefParams.newStateParams.animationData.STATE_ANIMATION_NAME = "angry";
+		ChangeNPCAnimation ladle = cook.gameObject.AddComponent<ChangeNPCAnimation>();
+		ladle.thisAI = cook;
+		ladle.requireNPCActive = true;
+		ladle.newClip = "shake ladle";
+		ladle.playSound = true;
+		ladle.soundToPlay = Sound("clang");
+		ladle.changeBack = true;
+		ladle.timeToChangeBack = 2f;
+		ladle.changeAfterDelayClip = "angry";
+		brewing.asianChefStateMad = Point("CookMad", cook.transform.position, level).gameObject.AddComponent<ActivateNpcsAndRigidbodies>();
+		brewing.asianChefStateMad.animationChanges = new List<ChangeNPCAnimation> { ladle };
+
+		NPC_AI chef = Npc("Chef", new Vector3(-18, 0, -3), level, false, NPC_AI.AiState.Idle);
+		chef.chasingStats.chasingEnabled = true;
+		chef.chasingStats.animationData.STATE_ANIMATION_NAME = "run";
+		brewing.chefStateMad = NpcChange("ChefMad", level, chef, NPC_AI.AiState.Chase);
+		InvokeStateChange whistle = brewing.chefStateMad.changeStates[0];
+		whistle.playSound = true;
+		whistle.clip = new AudioClip { name = "whistle" };
+		GameObject broom = Point("Broom", chef.transform.position + new Vector3(0, 0.5f, 0.5f), chef.transform).gameObject;
+		broom.AddComponent<BoxCollider>();
+		BroomCollision sweep = broom.AddComponent<BroomCollision>();
+		sweep.playerLayer = 1 << PlayerLayer;
+		sweep.force = 300f;
+		sweep.timeConfused = 1.5f;
+	}
+
+	/// <summary>
+	/// A bottle by the pot, and its interaction: the cat paws the bottle over (it looks at it and
+	/// tips), and the bottle's colour goes into the steam.
+	/// </summary>
+	static Transform Bottle(Transform level, GameObject pot, string colour, float offset, out Animation tip)
+	{
+		Interaction paw = MakeInteraction(colour + "Bottle", level, pot.transform.position + new Vector3(1, 1, offset), InteractionController.InteractionType.scratch);
+		paw.rewardFirstTime = new RewardData { type = RewardData.RewardType.Money, gold = 5 };
+		tip = paw.gameObject.AddComponent<Animation>();
+		tip.clip = new AnimationClip { name = "tip over" };
+		CallCustomMethod look = Event<CallCustomMethod>(paw.sequence.gameObject, 0.1f, 0f);
+		look.eventReceiver = pot;
+		look.methodName = colour.ToLower() + "BottleInteraction";
+		Event<PlayCatAnimation>(paw.sequence.gameObject, 0.1f, 1f).animationType = InteractionAnimations.AnimationType.scratch;
+		CallCustomMethod pour = Event<CallCustomMethod>(paw.sequence.gameObject, 1.2f, 0f);
+		pour.eventReceiver = pot;
+		pour.methodName = "changeSteamColor" + colour;
+		Event<CustomEndSequence>(paw.sequence.gameObject, 1.5f, 0f);
+		return paw.transform;
+	}
+
+	/// <summary>
+	/// Two mice hide under the table; near it, a tip hints at them. The cat bumping the table wakes
+	/// them: a moment later they run and the table flies off them, and the hint is called off. A
+	/// mouse the cat then catches dies for the mice's combo; one that reaches its hole is gone.
+	/// </summary>
+	static void AddMice(Transform level)
+	{
+		GameObject table = Point("Table", new Vector3(0, 0, 15), level).gameObject;
+		table.AddComponent<Rigidbody>().isKinematic = true;
+		table.AddComponent<BoxCollider>();
+		GameObject under = Point("UnderTable", table.transform.position, level).gameObject;
+		under.AddComponent<BoxCollider>().isTrigger = true;
+		TipInvoke hint = under.AddComponent<TipInvoke>();
+		hint.invokeOnStart = false;
+		hint.invokeAfterMin = hint.invokeAfterMax = 3f;
+		hint.textLocalizationKey = "something squeaks under the table";
+		CustomTrigger near = under.AddComponent<CustomTrigger>();
+		near.triggerMask = 1 << PlayerLayer;
+		near.callObject = under;
+		near.methodName = "invokeTip";
+		CustomCollision bump = table.AddComponent<CustomCollision>();
+		bump.collisionMask = 1 << PlayerLayer;
+		bump.otherObjectsToCall = new List<EventReceiverData>();
+
+		GameObject mice = Point("Mice", table.transform.position, level).gameObject;
+		Combo caught = mice.AddComponent<Combo>();
+		caught.comboName = "Mouse caught";
+		caught.comboID = "mouse";
+		caught.requiredItems = 1;
+		caught.pointsReward = 300;
+		caught.rewardFirstTime = new RewardData { type = RewardData.RewardType.Money, gold = 10 };
+		caught.rewardNextTime = new RewardData { type = RewardData.RewardType.Money, gold = 2 };
+		caught.additionalReceiverData = new ComboReceiverData[0];
+		NPCController nest = mice.AddComponent<NPCController>();
+		nest.npcs = new List<NPC_AI>();
+		for (int i = 1; i <= 2; i++)
+		{
+			NPC_AI mouse = Npc("Mouse" + i, table.transform.position + new Vector3(i * 0.3f, 0, 0), mice.transform, false, NPC_AI.AiState.Run);
+			mouse.runningStats.runningAwayEnabled = true;
+			mouse.runningStats.animationData.STATE_ANIMATION_NAME = "run";
+			mouse.gameObject.AddComponent<ActivateNPC>();
+			HitTable wake = mouse.gameObject.AddComponent<HitTable>();
+			wake.tableRigidbody = table.rigidbody;
+			wake.tipInvoke = hint;
+			DieOnCollision death = mouse.gameObject.AddComponent<DieOnCollision>();
+			death.playerLayer = 1 << PlayerLayer;
+			death.canDie = false;
+			death.dieSound = Sound("squeak");
+			death.points = 50;
+			death.name = "mouse";
+			nest.npcs.Add(mouse);
+			bump.otherObjectsToCall.Add(new EventReceiverData { receiver = mouse.gameObject, method = "hitTable" });
+			bump.otherObjectsToCall.Add(new EventReceiverData { receiver = mouse.gameObject, method = "enableDeathDelay" });
+		}
+		GameObject hole = Point("MouseHole", new Vector3(5, 0, 18), level).gameObject;
+		hole.AddComponent<BoxCollider>().isTrigger = true;
+		hole.AddComponent<CustomDisappear>().npcController = nest;
+		CustomTrigger gone = hole.AddComponent<CustomTrigger>();
+		gone.triggerMask = 1 << NpcLayer;
+		gone.destroyCollider = false;
+		gone.callObject = hole;
+		gone.methodName = "removeNPC";
+	}
+
+	/// <summary>
+	/// The puppy roams until the cat bumps into it: caught, it sits, asks for food and its bowl
+	/// opens. Food that is not meat sends it roaming again (and it can't be caught for 10 s); meat
+	/// goes to its dish and is eaten, the puppy falls asleep snoring, can be petted (an
+	/// interaction), and the feeding pays 1000 points.
+	/// </summary>
+	static void AddPuppy(Transform level)
+	{
+		NPC_AI puppy = Npc("Puppy", new Vector3(15, 0, 10), level, true, NPC_AI.AiState.FreeRoam);
+		puppy.freeroamStats.animationData.STATE_ANIMATION_NAME = "walk";
+		puppy.idleStats.animationData.STATE_ANIMATION_NAME = "sit";
+		puppy.normalStats.animationData.STATE_ANIMATION_NAME = "eat";
+		puppy.normalStats.animationData.ALT_ANIMATION_NAME = "sleep";
+		puppy.normalStats.audio.sound = Sound("snore");
+		GameObject bowl = Point("PuppyBowl", new Vector3(13, 0, 10), level).gameObject;
+		bowl.AddComponent<BoxCollider>().isTrigger = true;
+		puppy.gameObject.AddComponent<ToggleTrigger>().collidersToToggle = new List<Collider> { bowl.collider };
+		foreach (string food in new[] { "Meat", "Vegetable" })
+		{
+			CustomTrigger fed = bowl.AddComponent<CustomTrigger>();
+			fed.triggerMask = 1 << FoodLayer;
+			fed.isTagRequired = true;
+			fed.tagIfRequired = food;
+			fed.desactivateOnStart = true;
+			fed.destroyCollider = false;
+			fed.callObject = puppy.gameObject;
+			fed.methodName = food == "Meat" ? "correctFood" : "wrongFood";
+		}
+		CustomCollision bump = puppy.gameObject.AddComponent<CustomCollision>();
+		bump.collisionMask = 1 << PlayerLayer;
+		bump.eventReceiver = puppy.gameObject;
+		bump.methodName = "catFound";
+
+		Interaction pet = MakeInteraction("PetPuppy", level, puppy.transform.position, InteractionController.InteractionType.scratch);
+		pet.ignoreCollision = true;
+		pet.rewardFirstTime = new RewardData { type = RewardData.RewardType.Money, gold = 15 };
+		Event<PlayCatAnimation>(pet.sequence.gameObject, 0.1f, 1f).animationType = InteractionAnimations.AnimationType.scratch;
+		Event<FinishInteractionOnly>(pet.sequence.gameObject, 1.2f, 0.3f);
+		PuppyFood quest = puppy.gameObject.AddComponent<PuppyFood>();
+		quest.wrongFoodAudio = new AudioClip { name = "whimper" };
+		quest.eatSound = new AudioClip { name = "munch" };
+		quest.foodLocation = Point("PuppyDish", new Vector3(13, 0, 10.5f), level);
+		quest.interactionToUse = pet;
+		string[] foods = { "Sausage", "Meat", "Carrot", "Vegetable" };
+		for (int i = 0; i < foods.Length; i += 2)
+		{
+			GameObject food = Point(foods[i], new Vector3(10, 0, 12 + i), level).gameObject;
+			food.layer = FoodLayer;
+			food.tag = foods[i + 1];
+			food.AddComponent<Rigidbody>();
+			food.AddComponent<BoxCollider>();
+		}
+	}
+
+	/// <summary>
+	/// The balloon pump: the cat stepping on its pedal blows a balloon at the nozzle, which grows
+	/// through the pump's animation and then drifts off; the pedal rests until the balloon is done,
+	/// and the pump holds ten balloons.
+	/// </summary>
+	static void AddBalloonPump(Transform level)
+	{
+		GameObject balloon = Host.NewPrefab("Balloon");
+		balloon.AddComponent<SphereCollider>();
+		balloon.AddComponent<Rigidbody>().useGravity = false;
+		GameObject pump = Point("BalloonPump", new Vector3(-15, 0, -15), level).gameObject;
+		pump.AddComponent<AudioSource>();
+		BalloonFactory factory = pump.AddComponent<BalloonFactory>();
+		factory.BalloonPrefab = balloon;
+		factory.spawnPosition = Point("BalloonNozzle", pump.transform.position + Vector3.up, pump.transform);
+		factory.pumpAnimation = new AnimationClip { name = "pump", length = 2f };
+		factory.sound = Sound("pump");
+		factory.triggerCollider = pump.AddComponent<BoxCollider>();
+		factory.triggerCollider.isTrigger = true;
+		CustomTrigger pedal = pump.AddComponent<CustomTrigger>();
+		pedal.triggerMask = 1 << PlayerLayer;
+		pedal.destroyCollider = false;
+		pedal.callObject = pump;
+		pedal.methodName = "spawnBalloon";
+	}
+
+	/// <summary>
+	/// The shed's key lies in the hall; its spawner places it until it has been taken once. Taking
+	/// it throws off the shed's padlock and offers the shed's interaction: the cat pushes the door
+	/// open.
+	/// </summary>
+	static void AddShed(Transform level)
+	{
+		GameObject door = Point("ShedDoor", new Vector3(0, 0, -18), level).gameObject;
+		Interaction open = MakeInteraction("OpenShed", level, new Vector3(0, 0, -17), InteractionController.InteractionType.scratch);
+		open.ignoreCollision = true;
+		open.objectToDisappear = door;
+		open.rewardFirstTime = new RewardData { type = RewardData.RewardType.Money, gems = 3 };
+		Event<PlayCatAnimation>(open.sequence.gameObject, 0.1f, 1f).animationType = InteractionAnimations.AnimationType.scratch;
+		Event<FinishInteractionOnly>(open.sequence.gameObject, 1.2f, 0.3f);
+		RandomSpawner spawner = Point("ShedKeySpawner", new Vector3(-3, 0, -12), level).gameObject.AddComponent<RandomSpawner>();
+		spawner.saveInPrefs = true;
+		spawner.prefsID = "ShedKey";
+		spawner.maxUsedCount = 1;
+		GameObject key = Point("ShedKey", spawner.transform.position, spawner.transform).gameObject;
+		key.SetActive(false);
+		key.AddComponent<SphereCollider>().isTrigger = true;
+		KeyCollision pickup = key.AddComponent<KeyCollision>();
+		pickup.collisionMask = 1 << PlayerLayer;
+		pickup.objectsToDestroyOnCollect = new List<GameObject> { Point("Padlock", new Vector3(0, 1, -18), door.transform).gameObject };
+		pickup.keyInteraction = open;
+		spawner.objectToSpawn = key;
+	}
+
+	/// <summary>
+	/// The cat's bed: lying down on it starts the nap at once (no button): the cat sleeps, the
+	/// view's eyelids close and, two seconds on, open again.
+	/// </summary>
+	static void AddBed(Transform level)
+	{
+		Interaction nap = MakeInteraction("Nap", level, new Vector3(-16, 0, 16), InteractionController.InteractionType.scratch);
+		nap.ignoreCollision = true;
+		nap.rewardFirstTime = new RewardData { type = RewardData.RewardType.Money, gold = 10 };
+		CameraEyes eyes = Point("Eyelids", nap.cameraHandle.position, nap.cameraHandle).gameObject.AddComponent<CameraEyes>();
+		eyes.eyes = new List<EyeWink>();
+		foreach (string lid in new[] { "UpperLid", "LowerLid" })
+		{
+			EyeWink wink = Point(lid, eyes.transform.position, eyes.transform).gameObject.AddComponent<EyeWink>();
+			wink.gameObject.AddComponent<Animation>();
+			wink.open = "open";
+			wink.close = "close";
+			eyes.eyes.Add(wink);
+		}
+		Event<PlayCatAnimation>(nap.sequence.gameObject, 0.1f, 2f).animationType = InteractionAnimations.AnimationType.sleep;
+		Event<WinkEyes>(nap.sequence.gameObject, 0.3f, 0f).eyes = eyes;
+		WinkEyes wake = Event<WinkEyes>(nap.sequence.gameObject, 2.3f, 0f);
+		wake.eyes = eyes;
+		wake.shouldOpen = true;
+		Event<CustomEndSequence>(nap.sequence.gameObject, 2.5f, 0f);
+		GameObject bed = Point("Bed", nap.transform.position, level).gameObject;
+		bed.AddComponent<BoxCollider>().isTrigger = true;
+		bed.AddComponent<SetAutomaticAndStartInteraction>().inter = nap;
+		CustomTrigger lieDown = bed.AddComponent<CustomTrigger>();
+		lieDown.triggerMask = 1 << PlayerLayer;
+		lieDown.callObject = bed;
+		lieDown.methodName = "proceed";
+	}
+
+	/// <summary>
+	/// An NPC on the NPC layer: a kinematic body with its collider, sound and animations, and its AI
+	/// (switched off unless active) with every state's stats and no checks running.
+	/// </summary>
+	static NPC_AI Npc(string name, Vector3 position, Transform parent, bool active, NPC_AI.AiState state)
+	{
+		GameObject npc = Point(name, position, parent).gameObject;
+		npc.layer = NpcLayer;
+		npc.AddComponent<Rigidbody>().isKinematic = true;
+		npc.AddComponent<BoxCollider>();
+		npc.AddComponent<AudioSource>();
+		npc.AddComponent<Animation>();
+		NPC_AI ai = npc.AddComponent<NPC_AI>();
+		ai.enabled = active;
+		ai.state = state;
+		ai.idleStats = new IdleStatsSerializable { statesWhereCheck = new List<NPC_AI.AiState>() };
+		ai.chasingStats = new ChasingStatsSerializable { statesWhereCheck = new List<NPC_AI.AiState>() };
+		ai.normalStats = new NormalStatsSerializable();
+		ai.randomrunStats = new RandomrunStatsSerializable { statesWhereCheck = new List<NPC_AI.AiState>() };
+		ai.runningStats = new RunningStatsSerializable { statesWhereCheck = new List<NPC_AI.AiState>() };
+		ai.attackStats = new AttackStatsSerializable();
+		ai.deadStats = new DeadStatsSerializable();
+		ai.followStats = new FollowStatsSerializable();
+		ai.freeroamStats = new FreeroamStatsSerializable();
+		ai.tweenStats = new TweenStatsSerializable();
+		ai.raycastData = new RaycastDataSerializable();
+		return ai;
+	}
+
+	/// <summary>
+	/// A switch that wakes an NPC (its ActivateNPC) and puts it in the given state.
+	/// </summary>
+	static ActivateNpcsAndRigidbodies NpcChange(string name, Transform parent, NPC_AI ai, NPC_AI.AiState state)
+	{
+		GameObject go = Point(name, ai.transform.position, parent).gameObject;
+		ActivateNpcsAndRigidbodies change = go.AddComponent<ActivateNpcsAndRigidbodies>();
+		change.activateNpcs = new List<ActivateNPC> { ai.gameObject.AddComponent<ActivateNPC>() };
+		InvokeStateChange toState = go.AddComponent<InvokeStateChange>();
+		toState.aiToChange = ai;
+		toState.newState = state;
+		change.changeStates = new List<InvokeStateChange> { toState };
+		return change;
 	}
 
 	/// <summary>

@@ -56,7 +56,7 @@ public class PuppyFood : MonoBehaviour {
 	{
 		if(customCol != null)
 		{
-			customCol.enabled = false;
+			customCol.isActive = false;
 		}
 		InteractionController.Instance.guiController.showTip(false, true, catCollisionString, 5.0f);
 
@@ -74,7 +74,7 @@ public class PuppyFood : MonoBehaviour {
 	{
 		if(customCol != null)
 		{
-			customCol.enabled = true;
+			customCol.isActive = true;
 		}
 	}
 

@@ -162,4 +162,163 @@ public class InteractionTests : GameTest
 		Assert.False(Shown("Tip"));
 		Assert.Empty(Host.Exceptions);
 	}
+
+	[Fact]
+	public void ThreeBottlesBrewFireTheCookPutsItOutAndTheChefsTurnOnTheCat()
+	{
+		EnterHouse();
+		PotInteractionController pot = Object.FindObjectOfType<PotInteractionController>();
+		NPC_AI cook = GameObject.Find("Cook").GetComponent<NPC_AI>();
+		foreach (string colour in new[] { "Red", "Green", "Blue" })
+		{
+			Touch("OnTriggerEnter", Player, GameObject.Find(colour + "Bottle"));
+			Assert.True(Host.Send("GuiBindings", "interactionPressed"));
+			Host.Run(0.5f);
+			Assert.True(GameObject.Find("PotLookAt").transform.position == GameObject.Find(colour + "Bottle").transform.position);
+			Host.Run(1.2f);
+			Assert.False(GameState.Instance.cinematicAcive);
+		}
+		Assert.Equal(1f / 3, pot.steamParticleSystem.startColor.g, 3);
+		Assert.True(!pot.steamParticleSystem.isPlaying && pot.fireParticleEmmiter[0].emit);
+		Assert.Equal(3, PrefsKeysMain.getGems());
+		Assert.Equal(15, PrefsKeysMain.getGold());
+		Assert.True(cook.enabled && cook.state == NPC_AI.AiState.FakeTween && cook.animation.IsPlaying("walk"));
+
+		Touch("OnTriggerEnter", cook.gameObject, GameObject.Find("Stove"));
+		Assert.Equal(NPC_AI.AiState.Idle, cook.state);
+		Assert.True(cook.transform.position == GameObject.Find("StovePlace").transform.position);
+		// The flames (0.2) shrink by 0.5 % a frame from 1 s on and go out under 0.1: about 5.6 s.
+		Host.Run(6f);
+		Assert.False(pot.fireParticleEmmiter[0].emit);
+		Assert.Equal(NPC_AI.AiState.Normal, cook.state);
+		Assert.True(cook.normalStats.isFacingPlayer && cook.animation.IsPlaying("shake ladle") && Played("grumble") && Played("clang"));
+		NPC_AI chef = GameObject.Find("Chef").GetComponent<NPC_AI>();
+		Assert.True(chef.enabled && chef.state == NPC_AI.AiState.Chase && Played("whistle"));
+		Host.Run(2f);
+		Assert.True(cook.animation.IsPlaying("angry"));
+
+		Touch("OnCollisionEnter", Player, GameObject.Find("Broom"));
+		Assert.False(MoveState.Instance.CanWalk);
+		Assert.True(Player.rigidbody.velocity.y > 0f);
+		Host.Run(1.6f);
+		Assert.True(MoveState.Instance.CanWalk);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void BumpedTableWakesTheMiceOneIsCaughtForTheComboOneEscapesIntoItsHole()
+	{
+		EnterHouse();
+		GameObject mouse1 = GameObject.Find("Mouse1"), mouse2 = GameObject.Find("Mouse2"), table = GameObject.Find("Table");
+		Touch("OnTriggerEnter", Player, GameObject.Find("UnderTable"));
+		Touch("OnCollisionEnter", Player, mouse1);
+		Assert.NotNull(GameObject.Find("Mouse1"));
+
+		Touch("OnCollisionEnter", Player, table);
+		Host.Run(1.1f);
+		Assert.True(mouse1.GetComponent<NPC_AI>().enabled && mouse2.GetComponent<NPC_AI>().state == NPC_AI.AiState.Run);
+		Assert.True(!table.rigidbody.isKinematic && table.rigidbody.velocity.y > 0f);
+		Host.Run(3f);
+		Assert.False(Shown("Tip"));
+
+		Touch("OnCollisionEnter", Player, mouse1);
+		Assert.True(Played("squeak"));
+		Assert.Equal(300, PointController.Instance.Points);
+		Assert.Equal(10, PrefsKeysMain.getGold());
+		Touch("OnTriggerEnter", mouse2, GameObject.Find("MouseHole"));
+		Assert.True(GameObject.Find("Mouse1") == null && GameObject.Find("Mouse2") == null);
+		Assert.Empty(GameObject.Find("Mice").GetComponent<NPCController>().npcs);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void PuppyCaughtRefusesTheCarrotEatsTheSausageAndSleeps()
+	{
+		EnterHouse();
+		GameObject puppy = GameObject.Find("Puppy"), bowl = GameObject.Find("PuppyBowl");
+		NPC_AI ai = puppy.GetComponent<NPC_AI>();
+		Assert.Equal(NPC_AI.AiState.FreeRoam, ai.state);
+		Assert.False(bowl.collider.enabled);
+
+		Touch("OnCollisionEnter", Player, puppy);
+		Assert.True(ai.state == NPC_AI.AiState.Idle && bowl.collider.enabled);
+		Assert.Equal("i am hungry bring me some food", GameObject.Find("TipText").GetComponent<UILabel>().text);
+		Touch("OnTriggerEnter", GameObject.Find("Carrot"), bowl);
+		Assert.True(ai.state == NPC_AI.AiState.FreeRoam && !bowl.collider.enabled && Played("whimper"));
+		// Let go, it can't be caught again for 10 s.
+		Touch("OnCollisionEnter", Player, puppy);
+		Assert.Equal(NPC_AI.AiState.FreeRoam, ai.state);
+		Host.Run(10.1f);
+		Touch("OnCollisionEnter", Player, puppy);
+		Assert.Equal(NPC_AI.AiState.Idle, ai.state);
+
+		GameObject sausage = GameObject.Find("Sausage");
+		Touch("OnTriggerEnter", sausage, bowl);
+		Assert.Equal(NPC_AI.AiState.Normal, ai.state);
+		Assert.True(sausage.transform.position == GameObject.Find("PuppyDish").transform.position);
+		Host.Run(3.3f);
+		Assert.True(Played("munch") && Played("snore") && puppy.animation.IsPlaying("sleep"));
+		Assert.Null(GameObject.Find("Sausage"));
+		Assert.True(Shown("InteractionButton"));
+		Host.Run(1f);
+		Assert.Equal(1000, PointController.Instance.Points);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void PumpBlowsABalloonThatGrowsAndDriftsOffAndHoldsTen()
+	{
+		EnterHouse();
+		GameObject pump = GameObject.Find("BalloonPump");
+		Touch("OnTriggerEnter", Player, pump);
+		GameObject balloon = GameObject.Find("Balloon(Clone)");
+		Assert.Equal(pump.transform, balloon.transform.parent);
+		Assert.True(balloon.transform.localScale == Vector3.one * 0.003f && Played("pump") && !pump.collider.enabled);
+		Host.Run(1.3f);
+		Assert.True(balloon.animation.IsPlaying("pump"));
+		Host.Run(2f);
+		Assert.True(pump.collider.enabled && balloon.rigidbody.velocity != Vector3.zero);
+
+		for (int i = 0; i < 10; i++)
+		{
+			Touch("OnTriggerEnter", Player, pump);
+			Host.Run(3.3f);
+		}
+		Assert.Equal(10, pump.GetComponentsInChildren<Rigidbody>().Length);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void ShedKeyThrowsOffThePadlockAndOffersTheShed()
+	{
+		EnterHouse();
+		Touch("OnTriggerEnter", Player, GameObject.Find("ShedKey"));
+		Assert.True(GameObject.Find("ShedKey") == null && GameObject.Find("Padlock") == null);
+		Assert.Equal(1, PrefsKeys.getSpawnEventCount("ShedKey", 0));
+		Assert.True(Shown("InteractionButton"));
+
+		Assert.True(Host.Send("GuiBindings", "interactionPressed"));
+		Host.Run(2f);
+		Assert.Null(GameObject.Find("ShedDoor"));
+		Assert.True(PrefsKeysInteractions.getInteractionFinished("OpenShed"));
+		Assert.Equal(3, PrefsKeysMain.getGems());
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void BedStartsTheNapAtOnceAndTheEyesCloseAndOpen()
+	{
+		EnterHouse();
+		Touch("OnTriggerEnter", Player, GameObject.Find("Bed"));
+		Assert.True(GameState.Instance.cinematicAcive);
+		Assert.False(Shown("InteractionButton"));
+		Host.Run(0.5f);
+		Assert.True(Player.animation.IsPlaying("sleep") && GameObject.Find("UpperLid").animation.IsPlaying("close"));
+		Host.Run(2.2f);
+		Assert.False(GameState.Instance.cinematicAcive);
+		Assert.True(GameObject.Find("LowerLid").animation.IsPlaying("open"));
+		Assert.True(PrefsKeysInteractions.getInteractionFinished("Nap"));
+		Assert.Equal(10, PrefsKeysMain.getGold());
+		Assert.Empty(Host.Exceptions);
+	}
 }
