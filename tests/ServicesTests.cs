@@ -135,7 +135,7 @@ public class ServicesTests : GameTest
 	}
 
 	[Fact]
-	public void LeaderboardsButtonOnTheMainMenuShowsTheLeaderboards()
+	public void LeaderboardsAndAchievementsButtonsOnTheMainMenuShowTheirLists()
 	{
 		StartToMainMenu();
 		TextWriter console = Console.Out;
@@ -144,6 +144,7 @@ public class ServicesTests : GameTest
 		try
 		{
 			Assert.True(Host.Send("LeaderboardsButton", "OnClick"));
+			Assert.True(Host.Send("AchievementsButton", "OnClick"));
 		}
 		finally
 		{
@@ -151,6 +152,7 @@ public class ServicesTests : GameTest
 		}
 
 		Assert.Contains("GooglePlayManager: leaderboards UI", log.ToString());
+		Assert.Contains("GooglePlayManager: achievements UI", log.ToString());
 		Assert.Empty(Host.Exceptions);
 	}
 
