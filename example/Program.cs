@@ -36,6 +36,11 @@ public static class Program
 				break;
 			if (words[0] == "wait" && words.Length == 2)
 				Host.Run(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
+			else if (words[0] == "click" && words.Length >= 2)
+			{
+				Host.ClickGuiButton(line.Trim().Substring(6).Trim());
+				Host.Step();
+			}
 			else if (words[0] == "load" && words.Length == 2)
 				Host.LoadScene(words[1]);
 			else if (words[0] == "show" && words.Length >= 2)
@@ -60,7 +65,7 @@ public static class Program
 				Host.Step();
 			}
 			else
-				Console.WriteLine("Commands: send <object> <method> [arg] | wait <seconds> | load <scene> | axis <axis> <value> | show <object> | status | property <name> <value> | offline | online | join <nickname> | quit");
+				Console.WriteLine("Commands: send <object> <method> [arg] | wait <seconds> | load <scene> | click <label> | axis <axis> <value> | show <object> | status | property <name> <value> | offline | online | join <nickname> | quit");
 		}
 		PlayerPrefs.Save();
 		return 0;

@@ -270,6 +270,7 @@ public static partial class Scenes
 		labels.label6 = MiscObject("InApp6", Vector3.zero, root).AddComponent<UILabel>();
 		labels.label7 = MiscObject("InApp7", Vector3.zero, root).AddComponent<UILabel>();
 		MiscObject("StartExample", Vector3.zero, root).AddComponent<StartExample>();
+		MiscObject("AdvancedAds", Vector3.zero, root).AddComponent<AdvancedAds>();
 		GameObject background = MiscObject("Background", Vector3.zero, root);
 		background.AddComponent<UITexture>();
 		UitextureReplacer retexture = background.AddComponent<UitextureReplacer>();

@@ -217,6 +217,15 @@ public class MiscTests : GameTest, IDisposable
 		Host.Send("Gamepad", "Button2Down");
 		Host.Run(1f);
 		Assert.Null(GameObject.Find("LevelRequiredPopup"));
+
+		// StartExample's OnGUI button shows an ad, once a player has played long enough for one.
+		PrefsKeysMain.setTotalTimePlayed(60f);
+		PrefsKeysMain.setLevelsLoaded(1);
+		Host.Run(AdSettings.threshold_start_next_video_android + 1f);
+		int shown = UnityEngine.Advertisements.Advertisement.ShownCount;
+		Host.ClickGuiButton("show ad");
+		Host.Step();
+		Assert.Equal(shown + 1, UnityEngine.Advertisements.Advertisement.ShownCount);
 		Host.Send("Gamepad", "Button4Down");
 		Host.Step();
 		Assert.Equal(SceneManager.mainMenu, Application.loadedLevelName);

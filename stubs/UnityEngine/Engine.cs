@@ -312,6 +312,7 @@ namespace UnityEngine
 			RunInvocations();
 			StepCoroutines(false);
 			Broadcast("LateUpdate");
+			Broadcast("OnGUI");
 			StepCoroutines(true);
 			EndFrame();
 		}

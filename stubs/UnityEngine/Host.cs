@@ -128,6 +128,9 @@ namespace UnityEngine
 							Messages.Invoke(c, "OnApplicationPause", paused);
 		}
 
+		/// <summary>Clicks the OnGUI button with this label in the next frame.</summary>
+		public static void ClickGuiButton(string label) { GUI.clicked.Add(label); }
+
 		public static void PressButton(string button) { Input.buttonsDown.Add(button); }
 		public static void PressKey(KeyCode key) { Input.keysDown.Add(key); }
 		public static void SetAxis(string axis, float value) { Input.axes[axis] = value; }

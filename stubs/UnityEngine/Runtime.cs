@@ -233,6 +233,7 @@ namespace UnityEngine
 
 		internal static void EndFrame()
 		{
+			GUI.clicked.Clear();
 			buttonsDown.Clear();
 			keysDown.Clear();
 		}
@@ -309,9 +310,11 @@ namespace UnityEngine
 		public static void DrawCube(Vector3 center, Vector3 size) { }
 	}
 
+	/// <summary>Immediate-mode GUI: nothing is drawn; a button answers true in the frame the host clicks its label.</summary>
 	public static class GUI
 	{
-		public static bool Button(Rect position, string text) { return false; }
+		internal static readonly HashSet<string> clicked = new HashSet<string>();
+		public static bool Button(Rect position, string text) { return clicked.Contains(text); }
 	}
 
 	public static class Caching
