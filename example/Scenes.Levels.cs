@@ -182,11 +182,12 @@ public static partial class Scenes
 		MoveState move = new GameObject("MoveState").AddComponent<MoveState>();
 		move.canWalk = move.canJump = move.canDoubleJump = move.canRotate = move.canAttack = true;
 		QualityController quality = new GameObject("QualityController").AddComponent<QualityController>();
-		quality.qualityCullingMasks = new List<LayerMask>();
+		// Each quality level sees further: fog, far clip and the small props' (FoodLayer) culling distance.
+		quality.qualityCullingMasks = new List<LayerMask> { 1 << FoodLayer };
 		quality.iosSettings = quality.otherSettings = new List<QualityLevelParams>();
 		quality.androidSettings = new List<QualityLevelParams>();
 		for (int i = 0; i < QualitySettings.names.Length; i++)
-			quality.androidSettings.Add(new QualityLevelParams { sceneLoadTime = 1f, useCubemap = false, fogEnabled = false, cullingDistances = new List<float>() });
+			quality.androidSettings.Add(new QualityLevelParams { sceneLoadTime = 1f, useCubemap = false, fogStart = 10f + 10f * i, fogEnd = 20f + 10f * i, cameraDistance = 30f + 10f * i, cullingDistances = new List<float> { 10f + 5f * i } });
 		new GameObject("GameModeController").AddComponent<GameModeController>();
 		new GameObject("GameplayResources").AddComponent<GameplayResources>();
 
@@ -371,6 +372,7 @@ public static partial class Scenes
 		cam3.gameObject.tag = "MainCamera";
 		cam3.gameObject.AddComponent<Camera>();
 		cam3.gameObject.AddComponent<AudioListener>();
+		cam3.gameObject.AddComponent<CameraCullingQuality>();
 		MoveCamera3rdPerson third = rig.AddComponent<MoveCamera3rdPerson>();
 		third.camTransform = cam3;
 		third.lookAtPoint = Point("LookAt", new Vector3(0, 0.2f, 0), rig.transform);

@@ -15,15 +15,9 @@ public class AccountTests : GameTest
 	const string Email = "cat@example.com";
 	const string Password = "secret1";
 
-	public AccountTests()
-	{
-		ABTestSettings.activeTests.Clear();
-	}
-
 	static void ToMainMenu()
 	{
-		Start();
-		Assert.True(Host.RunUntil(() => Application.loadedLevelName == SceneManager.mainMenu, 30f));
+		StartToMainMenu();
 		Host.Run(0.5f);
 	}
 
@@ -34,17 +28,6 @@ public class AccountTests : GameTest
 		Host.SetDataPath(Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
 		Scenes.RegisterAll();
 		ABTestSettings.activeTests.Clear();
-		ToMainMenu();
-	}
-
-	/// <summary>The app is closed (Unity writes the prefs) and started again on this device.</summary>
-	static void Restart()
-	{
-		PlayerPrefs.Save();
-		string data = Application.persistentDataPath;
-		Host.Reset();
-		Host.SetDataPath(data);
-		Scenes.RegisterAll();
 		ToMainMenu();
 	}
 
@@ -246,7 +229,8 @@ public class AccountTests : GameTest
 		RegisterFromMenu();
 		PrefsKeysMain.setGold(777);
 
-		Restart();
+		RestartApp();
+		ToMainMenu();
 
 		Assert.Equal("logged", Label("AccountButtonLabel"));
 		Assert.True(BrainCloudConnect.Instance.IsEmailAuthenticated());
@@ -257,7 +241,8 @@ public class AccountTests : GameTest
 		BrainCloudBackend.SetGlobalProperty("ABtest_speed_isActive", "1");
 		BrainCloudBackend.SetGlobalProperty("ABtest_speed_isActiveForNew", "1");
 		BrainCloudBackend.SetGlobalProperty("ABtest_speed_variantNames", "fast");
-		Restart();
+		RestartApp();
+		ToMainMenu();
 
 		Assert.Equal("speed", (string)CloudEntity("multipleABTests")["multipleABTests"][0]["id"]);
 		Assert.Empty(Host.Exceptions);

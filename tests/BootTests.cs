@@ -1,31 +1,14 @@
 using System.IO;
-using System.Threading;
 using BrainCloud;
-using LitJson;
 using UnityEngine;
 using Xunit;
 
 public class BootTests : GameTest
 {
-	public BootTests()
-	{
-		BrainCloudBackend.Reset();
-		ABTestSettings.activeTests.Clear();
-	}
-
-	[Fact]
-	public void FirstSceneMovesOnToSplashscreen()
-	{
-		Start();
-		Assert.True(Host.RunUntil(() => Application.loadedLevelName == SceneManager.splashScreen, 2f));
-		Assert.Empty(Host.Exceptions);
-	}
-
 	[Fact]
 	public void ChainReachesMainMenu()
 	{
-		Start();
-		Assert.True(Host.RunUntil(() => Application.loadedLevelName == SceneManager.mainMenu, 20f));
+		StartToMainMenu();
 		Assert.True(BrainCloudWrapper.GetBC().Authenticated);
 		Assert.Empty(Host.Exceptions);
 	}
@@ -43,8 +26,7 @@ public class BootTests : GameTest
 		BrainCloudBackend.SetGlobalProperty("multiplayer_goldPerPlayer", "300");
 		BrainCloudBackend.SetGlobalProperty("fast_multiplayer_goldPerPlayer", "400");
 
-		Start();
-		Assert.True(Host.RunUntil(() => Application.loadedLevelName == SceneManager.mainMenu, 20f));
+		StartToMainMenu();
 
 		Assert.Equal(99f, AdSettings.threshold_normal_inter_android);
 		Assert.Equal(99f, PrefsKeysBackend.getBackendKeyFloat("ads_threshold_normal_inter_android", 0f));
@@ -59,8 +41,7 @@ public class BootTests : GameTest
 		PrefsKeysBackend.setBackendKeyInt("multiplayer_minPlayersForGems", 3, true);
 		BrainCloudBackend.Reachable = false;
 
-		Start();
-		Assert.True(Host.RunUntil(() => Application.loadedLevelName == SceneManager.mainMenu, 20f));
+		StartToMainMenu();
 
 		Assert.False(BrainCloudWrapper.GetBC().Authenticated);
 		Assert.Equal(3, MultiplayerGameRewards.minPlayersForGems);
@@ -74,24 +55,16 @@ public class BootTests : GameTest
 		Directory.CreateDirectory(folder);
 		File.WriteAllBytes(Path.Combine(folder, "FirstBundle.assetBundle"), new byte[] { 1, 2, 3 });
 
-		Start();
-		Assert.True(Host.RunUntil(() => Application.loadedLevelName == SceneManager.mainMenu, 20f));
-		// The file is read in real time, while the frames run on their own clock.
-		for (int i = 0; i < 200 && !BundleDownloader.Instance.getIfBundleWasDownloaded("FirstBundle"); i++)
-		{
-			Thread.Sleep(10);
-			Host.Step();
-		}
+		StartToMainMenu();
 
-		Assert.True(BundleDownloader.Instance.getIfBundleWasDownloaded("FirstBundle"));
+		Assert.True(BundleLoaded("FirstBundle"));
 		Assert.False(BundleDownloader.Instance.getIfBundleWasDownloaded("SoundBundle"));
 	}
 
 	[Fact]
 	public void LogoutWipesPrefsAndReturnsToFirstScene()
 	{
-		Start();
-		Assert.True(Host.RunUntil(() => Application.loadedLevelName == SceneManager.mainMenu, 20f));
+		StartToMainMenu();
 		PrefsKeysMain.setGold(1234);
 		PrefsKeysCloudFlags.setUsedLogin(true);
 

@@ -1,17 +1,9 @@
-using System.Collections.Generic;
 using BrainCloud;
 using LitJson;
-using UnityEngine;
 using Xunit;
 
 public class ConfigTests : GameTest
 {
-	public ConfigTests()
-	{
-		BrainCloudBackend.Reset();
-		ABTestSettings.activeTests.Clear();
-	}
-
 	[Fact]
 	public void MultiplayerRewardPaysGoldByPlaceAndGemsInAGemsRound()
 	{

@@ -7,40 +7,6 @@ using Xunit;
 /// </summary>
 public class InteractionTests : GameTest
 {
-	static GameObject Player { get { return GameObject.Find("Player"); } }
-
-	static void EnterHouse()
-	{
-		// A returning player: on a first launch the first level runs its tutorial before play (LevelTests).
-		PrefsKeysMain.setFirstLaunch(false);
-		GameState.MultiplayerMode = false;
-		new GameObject("Levels").AddComponent<Levels>();
-		Scenes.FillLevelCatalogue(Levels.Instance);
-		Levels.Instance.loadDataFromPrefs();
-		Levels.Instance.loadLevel(Scenes.House, true, false);
-		Host.Step();
-		Assert.True(Host.RunUntil(() => Player != null && GameState.Instance.activeMainGameplay, 15f));
-		Host.Run(0.5f);
-	}
-
-	/// <summary>
-	/// A contact as Unity reports it: each side hears of the other.
-	/// </summary>
-	static void Touch(string message, GameObject a, GameObject b)
-	{
-		a.SendMessage(message, message.StartsWith("OnTrigger") ? (object)b.collider : new Collision { collider = b.collider }, SendMessageOptions.DontRequireReceiver);
-		b.SendMessage(message, message.StartsWith("OnTrigger") ? (object)a.collider : new Collision { collider = a.collider }, SendMessageOptions.DontRequireReceiver);
-		Host.Step();
-	}
-
-	static bool Shown(string name)
-	{
-		foreach (PanelAnimationInfo p in Object.FindObjectsOfType<PanelAnimationInfo>())
-			if (p.name == name)
-				return true;
-		return false;
-	}
-
 	static bool Played(string clip)
 	{
 		return SoundManager.Instance.playedSFX.Contains(clip);
@@ -49,7 +15,7 @@ public class InteractionTests : GameTest
 	[Fact]
 	public void ScratchingPostCutscenePlaysToTheEndAndSavesItsReward()
 	{
-		EnterHouse();
+		EnterLevel(Scenes.House);
 		GameObject post = GameObject.Find("ScratchPost");
 		Touch("OnTriggerEnter", Player, post);
 		Assert.True(Shown("InteractionButton"));
@@ -82,7 +48,7 @@ public class InteractionTests : GameTest
 	[Fact]
 	public void BulldogWakesChasesTheCatKnocksItAwayAndIdlesAgain()
 	{
-		EnterHouse();
+		EnterLevel(Scenes.House);
 		GameObject dog = GameObject.Find("Bulldog");
 		NPC_AI ai = dog.GetComponent<NPC_AI>();
 		Assert.False(ai.enabled);
@@ -112,7 +78,7 @@ public class InteractionTests : GameTest
 	[Fact]
 	public void BulldogQuestFromWrongFoodToTheKey()
 	{
-		EnterHouse();
+		EnterLevel(Scenes.House);
 		GameObject dog = GameObject.Find("Bulldog");
 		NPC_AI ai = dog.GetComponent<NPC_AI>();
 		Touch("OnTriggerEnter", Player, GameObject.Find("DogYard"));
@@ -147,7 +113,7 @@ public class InteractionTests : GameTest
 	[Fact]
 	public void SofaTipShowsOnceAndClosesWithOk()
 	{
-		EnterHouse();
+		EnterLevel(Scenes.House);
 		GameObject sofa = GameObject.Find("SofaTip");
 		Touch("OnTriggerEnter", Player, sofa);
 		Host.Run(0.5f);
@@ -166,7 +132,7 @@ public class InteractionTests : GameTest
 	[Fact]
 	public void ThreeBottlesBrewFireTheCookPutsItOutAndTheChefsTurnOnTheCat()
 	{
-		EnterHouse();
+		EnterLevel(Scenes.House);
 		PotInteractionController pot = Object.FindObjectOfType<PotInteractionController>();
 		NPC_AI cook = GameObject.Find("Cook").GetComponent<NPC_AI>();
 		foreach (string colour in new[] { "Red", "Green", "Blue" })
@@ -208,7 +174,7 @@ public class InteractionTests : GameTest
 	[Fact]
 	public void BumpedTableWakesTheMiceOneIsCaughtForTheComboOneEscapesIntoItsHole()
 	{
-		EnterHouse();
+		EnterLevel(Scenes.House);
 		GameObject mouse1 = GameObject.Find("Mouse1"), mouse2 = GameObject.Find("Mouse2"), table = GameObject.Find("Table");
 		Touch("OnTriggerEnter", Player, GameObject.Find("UnderTable"));
 		Touch("OnCollisionEnter", Player, mouse1);
@@ -234,7 +200,7 @@ public class InteractionTests : GameTest
 	[Fact]
 	public void PuppyCaughtRefusesTheCarrotEatsTheSausageAndSleeps()
 	{
-		EnterHouse();
+		EnterLevel(Scenes.House);
 		GameObject puppy = GameObject.Find("Puppy"), bowl = GameObject.Find("PuppyBowl");
 		NPC_AI ai = puppy.GetComponent<NPC_AI>();
 		Assert.Equal(NPC_AI.AiState.FreeRoam, ai.state);
@@ -268,7 +234,7 @@ public class InteractionTests : GameTest
 	[Fact]
 	public void PumpBlowsABalloonThatGrowsAndDriftsOffAndHoldsTen()
 	{
-		EnterHouse();
+		EnterLevel(Scenes.House);
 		GameObject pump = GameObject.Find("BalloonPump");
 		Touch("OnTriggerEnter", Player, pump);
 		GameObject balloon = GameObject.Find("Balloon(Clone)");
@@ -291,7 +257,7 @@ public class InteractionTests : GameTest
 	[Fact]
 	public void ShedKeyThrowsOffThePadlockAndOffersTheShed()
 	{
-		EnterHouse();
+		EnterLevel(Scenes.House);
 		Touch("OnTriggerEnter", Player, GameObject.Find("ShedKey"));
 		Assert.True(GameObject.Find("ShedKey") == null && GameObject.Find("Padlock") == null);
 		Assert.Equal(1, PrefsKeys.getSpawnEventCount("ShedKey", 0));
@@ -308,7 +274,7 @@ public class InteractionTests : GameTest
 	[Fact]
 	public void BedStartsTheNapAtOnceAndTheEyesCloseAndOpen()
 	{
-		EnterHouse();
+		EnterLevel(Scenes.House);
 		Touch("OnTriggerEnter", Player, GameObject.Find("Bed"));
 		Assert.True(GameState.Instance.cinematicAcive);
 		Assert.False(Shown("InteractionButton"));

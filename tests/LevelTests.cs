@@ -7,54 +7,12 @@ using Xunit;
 /// </summary>
 public class LevelTests : GameTest
 {
-	static GameObject Player { get { return GameObject.Find("Player"); } }
-
-	/// <summary>
-	/// Chooses single player and a level, as the menus do, and runs until play has started. A
-	/// returning player unless firstLaunch (the first level then runs its tutorial first).
-	/// </summary>
-	static void EnterLevel(LevelParams level, bool timeChallenge = false, bool firstLaunch = false)
-	{
-		PrefsKeysMain.setFirstLaunch(firstLaunch);
-		Scenes.AddServices();
-		GameState.MultiplayerMode = false;
-		new GameObject("Levels").AddComponent<Levels>();
-		Scenes.FillLevelCatalogue(Levels.Instance);
-		Levels.Instance.loadDataFromPrefs();
-		Levels.Instance.loadLevel(level, true, timeChallenge);
-		Host.Step();
-		if (!firstLaunch)
-		{
-			Assert.True(Host.RunUntil(() => Player != null && GameState.Instance.activeMainGameplay, 15f));
-			Host.Run(0.5f);
-		}
-	}
-
 	/// <summary>
 	/// The tutorial ends once a run of the app (a static); each test is a new run.
 	/// </summary>
 	static void NewRunOfTheTutorial()
 	{
 		typeof(TutorialSingleton).GetField("tutorialFinished", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
-	}
-
-	/// <summary>
-	/// A contact as Unity reports it: each side hears of the other.
-	/// </summary>
-	static void Trigger(string message, GameObject a, GameObject b)
-	{
-		a.SendMessage(message, b.collider, SendMessageOptions.DontRequireReceiver);
-		b.SendMessage(message, a.collider, SendMessageOptions.DontRequireReceiver);
-		Host.Step();
-	}
-
-	static bool Shown(string panel)
-	{
-		GameObject go = null;
-		foreach (PanelAnimationInfo p in Object.FindObjectsOfType<PanelAnimationInfo>())
-			if (p.name == panel)
-				go = p.gameObject;
-		return go != null && go.activeSelf;
 	}
 
 	static void Press(string method)
@@ -175,7 +133,7 @@ public class LevelTests : GameTest
 		EnterLevel(Scenes.House);
 		GameObject ladder = GameObject.Find("Ladder");
 
-		Trigger("OnTriggerEnter", Player, ladder);
+		Touch("OnTriggerEnter", Player, ladder);
 		Assert.Equal(MoveState.moveState.Climb, MoveState.Instance.currentMoveState);
 		Assert.True(Player.rigidbody.isKinematic);
 
@@ -292,7 +250,7 @@ public class LevelTests : GameTest
 	{
 		EnterLevel(Scenes.House);
 
-		Trigger("OnTriggerEnter", Player, GameObject.Find("DoorToHouse_1_1"));
+		Touch("OnTriggerEnter", Player, GameObject.Find("DoorToHouse_1_1"));
 		Host.Run(0.5f);
 		Assert.True(Shown("DoorButton"));
 
@@ -309,7 +267,7 @@ public class LevelTests : GameTest
 		EnterLevel(Scenes.House);
 		GameObject door = GameObject.Find("DoorToGarden_1_0");
 
-		Trigger("OnTriggerEnter", Player, door);
+		Touch("OnTriggerEnter", Player, door);
 		Host.Run(0.5f);
 		Assert.True(Shown("LockedDoorPopup"));
 		Assert.True(GameState.Instance.pausedGame && Time.timeScale < 0.001f);
@@ -317,8 +275,8 @@ public class LevelTests : GameTest
 
 		Press("resumePressed");
 		Assert.False(Shown("LockedDoorPopup"));
-		Trigger("OnTriggerExit", Player, door);
-		Trigger("OnTriggerEnter", Player, door);
+		Touch("OnTriggerExit", Player, door);
+		Touch("OnTriggerEnter", Player, door);
 		Host.Run(0.5f);
 		Assert.False(Shown("LockedDoorPopup"));
 		Assert.True(Shown("DoorButton"));

@@ -8,9 +8,11 @@ using Xunit;
 /// </summary>
 public class MenuTests : GameTest
 {
+	/// <summary>From the start to the main menu, unless there already.</summary>
 	static void ToMainMenu()
 	{
-		Start();
+		if (Application.loadedLevelName != SceneManager.mainMenu)
+			Start();
 		Assert.True(Host.RunUntil(() => Application.loadedLevelName == SceneManager.mainMenu, 30f));
 	}
 
@@ -166,19 +168,71 @@ public class MenuTests : GameTest
 		Assert.Empty(Host.Exceptions);
 	}
 
-	[Fact]
-	public void ChangedVolumeIsSavedAndApplied()
+	static void ToSettings()
 	{
 		ToMainMenu();
 		Click("SettingsButton");
 		Reach(SceneManager.settings);
 		Host.Run(0.5f);
+	}
+
+	[Fact]
+	public void ChangedSettingsAreSavedAndAppliedInTheLevel()
+	{
+		ToSettings();
+		// First launch: the device's quality (QualityInitializer), with replays on from quality 2.
+		int device = QualitySettings.GetQualityLevel();
+		Assert.Equal(device, PrefsKeysMain.getQuality(0));
+		Assert.Equal(device >= 2, PrefsKeysMain.getReplaysOn());
 		Assert.True(Host.Send("SoundSlider", "drag", "0"));
+		Assert.True(Host.Send("MusicSlider", "drag", "0"));
+		Click("QualityButton");
+		Click("ReplaysCheckbox");
 		Click("BackButton");
 
 		Reach(SceneManager.mainMenu);
+		int quality = (System.Math.Min(device, 2) + 1) % 3;
 		Assert.Equal(0f, PrefsKeysMain.getSoundVolume());
+		Assert.Equal(0f, PrefsKeysMain.getMusicVolume());
+		Assert.Equal(quality, PrefsKeysMain.getQuality(0));
+		Assert.Equal(device < 2, PrefsKeysMain.getReplaysOn());
 		Assert.True(SoundManager.Instance.mutedSFX);
+		Assert.Equal(quality, QualitySettings.GetQualityLevel());
+
+		// The level: fog, far clip and culling of that quality; no music; a replay only if replays are on.
+		ToChooseLevel();
+		Click("Level_" + Scenes.House.makeString());
+		Reach("House");
+		Assert.True(Host.RunUntil(() => GameState.Instance.initializedScene, 15f));
+		Host.Run(1f);
+		Assert.True(RenderSettings.fog);
+		Assert.Equal(10f + 10f * quality, RenderSettings.fogStartDistance);
+		Assert.Equal(20f + 10f * quality, RenderSettings.fogEndDistance);
+		Assert.Equal(30f + 10f * quality, Camera.main.farClipPlane);
+		Assert.Equal(10f + 5f * quality, Camera.main.layerCullDistances[Scenes.FoodLayer]);
+		Assert.Equal(0f, Camera.main.layerCullDistances[Scenes.PlayerLayer]);
+		Assert.False(GameObject.Find("Music").audio.isPlaying);
+		Assert.Equal(device < 2, EveryplayController.Instance.getRecording());
 		Assert.Empty(Host.Exceptions);
+		QualitySettings.SetQualityLevel(device);
+	}
+
+	[Fact]
+	public void NonEnglishLanguageGivesTheLabelsTheBuiltinFont()
+	{
+		Localization.language = Language.POLISH;
+		try
+		{
+			ToSettings();
+			UILabel label = GameObject.Find("QualityLabel").GetComponent<UILabel>();
+			Assert.Equal("Arial.ttf", label.trueTypeFont.name);
+			Assert.Equal(FontStyle.Bold, label.fontStyle);
+			Assert.Equal(9, label.fontSize);
+			Assert.Empty(Host.Exceptions);
+		}
+		finally
+		{
+			Localization.language = Language.ENGLISH;
+		}
 	}
 }

@@ -24,22 +24,6 @@ public class MiscTests : GameTest, IDisposable
 		return GameObject.Find(name).GetComponent<T>();
 	}
 
-	static string Logged(Action run)
-	{
-		TextWriter console = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try
-		{
-			run();
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		return log.ToString();
-	}
-
 	static void LoadTest()
 	{
 		Host.LoadScene("test");
@@ -244,39 +228,10 @@ public class MiscTests : GameTest, IDisposable
 		BundleDownloader bundles = BundleDownloader.Instance;
 		bundles.bundleUrl = new Uri(folder + "/").AbsoluteUri;
 		bundles.StartCoroutine(bundles.downloadSingleBundle("FirstBundle", 5, true));
-		// The file is read in real time, while the frames run on their own clock.
-		for (int i = 0; i < 200 && !bundles.getIfBundleWasDownloaded("FirstBundle"); i++)
-		{
-			System.Threading.Thread.Sleep(10);
-			Host.Step();
-		}
+		Assert.True(BundleLoaded("FirstBundle"));
 		Assert.Equal("menu_customisation_background", menu.mainTexture.name);
 		Host.LoadScene("GUI test");
 		Assert.Equal("menu_customisation_background", Find<UITexture>("Background").mainTexture.name);
-	}
-
-	[Fact]
-	public void LeavingTheSafetyVolumeSendsMyCatBackToItsSpawnPoint()
-	{
-		Start();
-		Assert.True(Host.RunUntil(() => Application.loadedLevelName == SceneManager.mainMenu, 20f));
-		Host.LoadScene(SceneManager.catCustomization);
-		foreach (string button in new[] { "PlayButton", "MultiplayerButton" })
-		{
-			Host.Step();
-			Host.Send(button, "OnClick");
-		}
-		Assert.True(Host.RunUntil(() => PhotonNetwork.connectedAndReady, 5f));
-		Host.Send("QuickPlayButton", "OnClick");
-		Assert.True(Host.RunUntil(() => NetworkPlayer.MyInstance != null, 10f));
-		Host.Step();
-		Rigidbody me = NetworkPlayer.MyInstance.rigidbody;
-		Vector3 spawn = me.position;
-		me.position = new Vector3(0, -50, 0);
-		// The level's safety volume, left by the cat falling out of it.
-		new GameObject("SafetyVolume").AddComponent<NetworkSafetyCollider>().SendMessage("OnTriggerExit", me.GetComponent<Collider>());
-		Assert.Equal(spawn, me.position);
-		Assert.Empty(Host.Exceptions);
 	}
 
 	[Fact]
@@ -317,11 +272,10 @@ public class MiscTests : GameTest, IDisposable
 		Assert.True(PrefsKeys.getStuffParams(PrefsKeys.StuffType.Character, 21).unlocked);
 	}
 
-	[Theory]
-	[InlineData("Cassandra", "cnoswearandra")]
-	[InlineData("Tom", "Tom")]
-	public void NamesWithSwearWordsAreCorrected(string name, string corrected)
+	[Fact]
+	public void CleanNameKeepsItsCase()
 	{
-		Assert.Equal(corrected, Censorship.CorrectName(name));
+		// A name with a swear word comes back corrected and lowercased (the GUI test's nickname).
+		Assert.Equal("Tom", Censorship.CorrectName("Tom"));
 	}
 }

@@ -8,8 +8,6 @@ public class MultiplayerTests : GameTest
 {
 	public MultiplayerTests()
 	{
-		BrainCloudBackend.Reset();
-		PhotonHost.Reset();
 		RoomConnectionController.ErrorMsg = null;
 		ReconnectDialog.PauseTime = 0;
 	}
@@ -19,8 +17,7 @@ public class MultiplayerTests : GameTest
 	/// set once it is done.</summary>
 	static void OpenMultiplayerMenu(System.Action settings = null)
 	{
-		Start();
-		Assert.True(Host.RunUntil(() => Application.loadedLevelName == SceneManager.mainMenu, 20f));
+		StartToMainMenu();
 		if (settings != null)
 		{
 			settings();
@@ -354,6 +351,19 @@ public class MultiplayerTests : GameTest
 		Assert.True(Host.RunUntil(() => GameObject.Find("ConnectionDialog") != null, 3f));
 		Assert.Equal(SceneManager.multiplayerGameSelect, Application.loadedLevelName);
 		Assert.Equal(Localization.Get("disconnected from server"), GameObject.Find("ConnectionDialog").GetComponentInChildren<UILabel>().text);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void LeavingTheSafetyVolumeSendsMyCatBackToItsSpawnPoint()
+	{
+		EnterLevelByQuickPlay();
+		Rigidbody me = NetworkPlayer.MyInstance.rigidbody;
+		Vector3 spawn = me.position;
+		me.position = new Vector3(0, -50, 0);
+		// The level's safety volume, left by the cat falling out of it.
+		new GameObject("SafetyVolume").AddComponent<NetworkSafetyCollider>().SendMessage("OnTriggerExit", me.GetComponent<Collider>());
+		Assert.Equal(spawn, me.position);
 		Assert.Empty(Host.Exceptions);
 	}
 

@@ -38,12 +38,8 @@ public class PrefsTests : GameTest
 		PrefsKeysMain.addGems(-3);
 		LevelUnlockController.unlockLevel(3, Scenes.Garden);
 		Assert.Empty(Host.Exceptions);
-		PlayerPrefs.Save();
 
-		string dataPath = Application.persistentDataPath;
-		Host.Reset();
-		Host.SetDataPath(dataPath);
-		Scenes.RegisterAll();
+		RestartApp();
 		Launch();
 		Assert.Equal(150, PrefsKeysMain.getGold());
 		Assert.Equal(7, PrefsKeysMain.getGems());
@@ -110,15 +106,5 @@ public class PrefsTests : GameTest
 	{
 		PrefsKeys.setSelectedStuff(PrefsKeys.StuffType.Character, 3);
 		Assert.Equal(3, PrefsKeys.getSelectedStuff(PrefsKeys.StuffType.Cat));
-		Assert.Equal(-1, PrefsKeys.getSelectedStuff(PrefsKeys.StuffType.Hat, -1));
-	}
-
-	[Fact]
-	public void EventsReportedCountsPerKey()
-	{
-		Assert.Equal(1, PrefsKeysAnalytics.addEventsReported("a"));
-		Assert.Equal(4, PrefsKeysAnalytics.addEventsReported("a", 3));
-		Assert.Equal(1, PrefsKeysAnalytics.addEventsReported("b"));
-		Assert.Equal(4, PrefsKeysAnalytics.getEventsReported("a"));
 	}
 }

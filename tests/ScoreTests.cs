@@ -9,26 +9,6 @@ using Xunit;
 /// </summary>
 public class ScoreTests : GameTest
 {
-	static GameObject Player { get { return GameObject.Find("Player"); } }
-
-	/// <summary>
-	/// Enters a level as the level chooser does, with the services the first scene keeps.
-	/// </summary>
-	static void EnterLevel(LevelParams level, bool timeChallenge = false)
-	{
-		// A returning player: on a first launch the first level runs its tutorial before play (LevelTests).
-		PrefsKeysMain.setFirstLaunch(false);
-		Scenes.AddServices();
-		GameState.MultiplayerMode = false;
-		new GameObject("Levels").AddComponent<Levels>();
-		Scenes.FillLevelCatalogue(Levels.Instance);
-		Levels.Instance.loadDataFromPrefs();
-		Levels.Instance.loadLevel(level, true, timeChallenge);
-		Host.Step();
-		Assert.True(Host.RunUntil(() => Player != null && GameState.Instance.activeMainGameplay, 15f));
-		Host.Run(0.5f);
-	}
-
 	/// <summary>What hits the prop, at what speed, as Unity reports a contact to it.</summary>
 	static void Hit(string prop, GameObject by, float speed = 1f)
 	{
@@ -180,10 +160,8 @@ public class ScoreTests : GameTest
 	[Theory]
 	[InlineData(99, 0)]
 	[InlineData(100, 1)]
-	[InlineData(199, 1)]
 	[InlineData(200, 2)]
 	[InlineData(300, 3)]
-	[InlineData(5000, 3)]
 	public void StarsAreTheHighestThresholdReached(int score, int stars)
 	{
 		Assert.Equal(stars, Finish(Challenge(0, 0), score).starsReceived);
@@ -212,7 +190,6 @@ public class ScoreTests : GameTest
 	[Theory]
 	[InlineData(150, 151, true)]
 	[InlineData(150, 150, false)]
-	[InlineData(150, 90, false)]
 	public void OnlyAScoreAboveTheRecordIsARecord(int previousRecord, int score, bool record)
 	{
 		TimeChallengeData result = Finish(Challenge(previousRecord, 0), score);

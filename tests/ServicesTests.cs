@@ -10,11 +10,8 @@ public class ServicesTests : GameTest
 {
 	public ServicesTests()
 	{
-		BrainCloudBackend.Reset();
-		Scenes.RegisterServices();
 		DailyBonusController.deleteDailyRewardPrefs();
 		DailyBonusController.resetDailyReward();
-		GoogleAnalytics.Client.hits.Clear();
 	}
 
 	/// <summary>The app goes to the background (true) or comes back (false), as the OS tells Unity.</summary>
@@ -22,13 +19,6 @@ public class ServicesTests : GameTest
 	{
 		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
 			go.SendMessage("OnApplicationPause", pause, SendMessageOptions.DontRequireReceiver);
-	}
-
-	static void StartToMainMenu()
-	{
-		Start();
-		Assert.True(Host.RunUntil(() => Application.loadedLevelName == SceneManager.mainMenu, 20f));
-		Scenes.AddServices();
 	}
 
 	[Fact]
@@ -138,21 +128,14 @@ public class ServicesTests : GameTest
 	public void LeaderboardsAndAchievementsButtonsOnTheMainMenuShowTheirLists()
 	{
 		StartToMainMenu();
-		TextWriter console = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try
+		string log = Logged(() =>
 		{
 			Assert.True(Host.Send("LeaderboardsButton", "OnClick"));
 			Assert.True(Host.Send("AchievementsButton", "OnClick"));
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
+		});
 
-		Assert.Contains("GooglePlayManager: leaderboards UI", log.ToString());
-		Assert.Contains("GooglePlayManager: achievements UI", log.ToString());
+		Assert.Contains("GooglePlayManager: leaderboards UI", log);
+		Assert.Contains("GooglePlayManager: achievements UI", log);
 		Assert.Empty(Host.Exceptions);
 	}
 

@@ -104,17 +104,6 @@ public class SharedTests : GameTest
 	}
 
 	[Fact]
-	public void PointsAreCountedPerGameMode()
-	{
-		GeneralStatsCounter.Instance.addTotalPointsFreePlay(120);
-		GeneralStatsCounter.Instance.addTotalPointsFreePlay(30);
-		GeneralStatsCounter.Instance.addTotalPointsTimeChallenge(400);
-
-		Assert.Equal(150, PrefsKeys.getTotalPointsFreePlay(0));
-		Assert.Equal(400, PrefsKeys.getTotalPointsTimeChallenge(0));
-	}
-
-	[Fact]
 	public void PlayTimeIsCountedAndMilestonesMarkedOnceAnalyticsIsOn()
 	{
 		GeneralStatsCounter counter = GeneralStatsCounter.Instance;

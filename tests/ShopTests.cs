@@ -20,8 +20,6 @@ public class ShopTests : GameTest, IDisposable
 
 	public ShopTests()
 	{
-		BrainCloudBackend.Reset();
-		AndroidInAppPurchaseManager.TestPurchasesPay = false;
 		// The store's connection lives in InAppAndroid's statics for a run of the app; each test is a new run.
 		foreach (string field in new[] { "productsAdded", "billingConnected", "_isInited" })
 			typeof(InAppAndroid).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
@@ -29,7 +27,6 @@ public class ShopTests : GameTest, IDisposable
 		VerifiedPurchaseConfigData.BC_ERROR_ADD_RESOURCES = true;
 		VerifiedPurchaseConfigData.FRAUD_ADD_RESOURCES = false;
 		VerifiedPurchaseConfigData.FRAUD_MARK_AS_HACKER = true;
-		GoogleAnalytics.Client.hits.Clear();
 	}
 
 	void IDisposable.Dispose()
@@ -44,7 +41,6 @@ public class ShopTests : GameTest, IDisposable
 	{
 		Host.RegisterScene(Scene, () =>
 		{
-			Scenes.RegisterServices();
 			Scenes.AddServices();
 			GameObject menu = new GameObject("Menu");
 			shop = Scenes.AddShop(menu);

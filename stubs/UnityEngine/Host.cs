@@ -72,6 +72,9 @@ namespace UnityEngine
 			PlayerPrefs.DeleteAll();
 			Time.Reset();
 			Random.generator = new System.Random(0);
+			QualitySettings.SetQualityLevel(2);
+			RenderSettings.fog = false;
+			RenderSettings.fogStartDistance = RenderSettings.fogEndDistance = RenderSettings.fogDensity = 0f;
 			Input.Reset();
 			Application.loadedLevelName = "";
 			Application.loadedLevel = -1;
