@@ -12,27 +12,6 @@ public static partial class Scenes
 	/// <summary>Spawn points in a networked level: one for each player a room can hold.</summary>
 	public const int NetworkSpawnPoints = 6;
 
-	/// <summary>A button whose click (OnClick from the host) calls what the scene wired to it.</summary>
-	public class MultiplayerButton : MonoBehaviour
-	{
-		public Action click;
-
-		void OnClick()
-		{
-			click();
-		}
-	}
-
-	/// <summary>A panel that the scene shows hidden: it takes its hidden state once its scripts are awake.</summary>
-	public class MultiplayerStartsHidden : MonoBehaviour
-	{
-		void Start()
-		{
-			GetComponent<PanelAnimationInfo>().Animate(false, true);
-			Destroy(this);
-		}
-	}
-
 	static partial void RegisterMultiplayer()
 	{
 		Host.RegisterScene(SceneManager.multiplayerGameSelect, BuildMultiplayerSelection);
@@ -55,37 +34,37 @@ public static partial class Scenes
 		MultiplayerMenuGUIController gui = menu.AddComponent<MultiplayerMenuGUIController>();
 		controller.guiController = gui;
 		gui.multiplayerController = controller;
-		gui.connectionIcon = MpChild(menu, "ConnectionIcon").AddComponent<UISprite>();
-		gui.connectionStatusLabel = MpChild(menu, "ConnectionStatusLabel").AddComponent<UILabel>();
+		gui.connectionIcon = MenuChild(menu, "ConnectionIcon").AddComponent<UISprite>();
+		gui.connectionStatusLabel = MenuChild(menu, "ConnectionStatusLabel").AddComponent<UILabel>();
 
-		GameObject main = MpChild(menu, "MainPanel");
+		GameObject main = MenuChild(menu, "MainPanel");
 		gui.mainPanelAnimations = new[] { main.AddComponent<PanelAnimationInfo>() };
 		gui.NicknameInput = MpInput(main, "NicknameInput");
 		gui.nameInput = gui.NicknameInput.label;
 		UIInputPrefs nickname = gui.NicknameInput.gameObject.AddComponent<UIInputPrefs>();
 		nickname.SaveAs = "PlayerNickname";
 		gui.NicknameInput.value = "Player";
-		gui.InvalidNickname = MpChild(main, "InvalidNickname").AddComponent<InvalidInputMessageController>();
+		gui.InvalidNickname = MenuChild(main, "InvalidNickname").AddComponent<InvalidInputMessageController>();
 		MpButton(main, "QuickPlayButton", gui.quickPlayPressed);
 		gui.joinCustomGameButton = MpButton(main, "JoinCustomGameButton", gui.joinCustomGamePressed);
 		gui.createCustomGameButton = MpButton(main, "CreateCustomGameButton", gui.createCustomGamePressed);
 		MpButton(main, "ShopButton", gui.openShop);
 		MpButton(main, "BackButton", gui.backPressed);
 
-		GameObject create = MpChild(menu, "CreateGamePopup");
+		GameObject create = MenuChild(menu, "CreateGamePopup");
 		gui.customGameCreatePopupAnimationPanel = create.AddComponent<PanelAnimationInfo>();
 		gui.CreateRoomNameLabel = MpInput(create, "CreateRoomNameInput");
-		gui.InvalidCreateRoomName = MpChild(create, "InvalidCreateRoomName").AddComponent<InvalidInputMessageController>();
-		gui.gameMode = MpChild(create, "GameMode");
+		gui.InvalidCreateRoomName = MenuChild(create, "InvalidCreateRoomName").AddComponent<InvalidInputMessageController>();
+		gui.gameMode = MenuChild(create, "GameMode");
 		gui.gameModeLabel = gui.gameMode.AddComponent<UILabel>();
 		gui.FreerunToggle = MpButton(gui.gameMode, "FreerunToggle", () => { gui.gameModeValueChanged(); gui.showFreerunInfoLabel(); }).AddComponent<UIToggle>();
-		gui.gameType = MpChild(create, "GameType");
+		gui.gameType = MenuChild(create, "GameType");
 		gui.gameTypeLabel = gui.gameType.AddComponent<UILabel>();
 		gui.PrivateToggle = MpButton(gui.gameType, "PrivateToggle", gui.gameTypeValueChanged).AddComponent<UIToggle>();
-		gui.publicGameFreerunInfo = MpChild(create, "FreerunInfo");
+		gui.publicGameFreerunInfo = MenuChild(create, "FreerunInfo");
 		gui.CreateGameButton = MpButton(create, "CreateGameButton", gui.createGamePressed);
 		MpButton(create, "CloseCreatePopupButton", gui.closeCustomGameCreatePopup);
-		gui.LevelSelectorGrid = MpChild(create, "LevelGrid").AddComponent<UICenterOnChild>();
+		gui.LevelSelectorGrid = MenuChild(create, "LevelGrid").AddComponent<UICenterOnChild>();
 		if (Levels.Instance != null)
 		{
 			foreach (LevelData level in Levels.Instance.levels)
@@ -98,17 +77,17 @@ public static partial class Scenes
 		}
 		create.SetActive(false);
 
-		GameObject join = MpChild(menu, "JoinGamePopup");
+		GameObject join = MenuChild(menu, "JoinGamePopup");
 		gui.customGameJoinPopupAnimationPanel = join.AddComponent<PanelAnimationInfo>();
 		gui.JoinRoomNameLabel = MpInput(join, "JoinRoomNameInput");
-		gui.InvalidJoinRoomName = MpChild(join, "InvalidJoinRoomName").AddComponent<InvalidInputMessageController>();
+		gui.InvalidJoinRoomName = MenuChild(join, "InvalidJoinRoomName").AddComponent<InvalidInputMessageController>();
 		MpButton(join, "JoinGameButton", gui.joinGamePressed);
 		MpButton(join, "CloseJoinPopupButton", gui.closeCustomGameJoinPopup);
 		join.SetActive(false);
 
-		GameObject shop = MpChild(menu, "Shop");
+		GameObject shop = MenuChild(menu, "Shop");
 		shop.AddComponent<PanelAnimationInfo>();
-		shop.AddComponent<MultiplayerStartsHidden>();
+		shop.AddComponent<MenuStartsHidden>();
 		gui.shop = shop.AddComponent<InAppGUIController>();
 		MpButton(shop, "CloseShopButton", gui.closeShop);
 
@@ -118,42 +97,42 @@ public static partial class Scenes
 
 		GameObject dialog = new GameObject("ConnectionDialog");
 		connection.ConnectionDialog = dialog.AddComponent<ConnectionDialog>();
-		connection.ConnectionDialog.MessageLabel = MpChild(dialog, "Message").AddComponent<UILabel>();
-		connection.ConnectionDialog.LoadingIndicator = MpChild(dialog, "Loading");
+		connection.ConnectionDialog.MessageLabel = MenuChild(dialog, "Message").AddComponent<UILabel>();
+		connection.ConnectionDialog.LoadingIndicator = MenuChild(dialog, "Loading");
 		MpButton(dialog, "ConnectionDialogOkButton", connection.ConnectionDialog.Hide);
 		dialog.SetActive(false);
 
 		GameObject reconnect = new GameObject("ReconnectDialog");
 		reconnect.AddComponent<PanelAnimationInfo>();
-		reconnect.AddComponent<MultiplayerStartsHidden>();
+		reconnect.AddComponent<MenuStartsHidden>();
 		connection.ReconnectDialog = reconnect.AddComponent<ReconnectDialog>();
-		connection.ReconnectDialog.MsgLabel = MpChild(reconnect, "Message").AddComponent<UILabel>();
+		connection.ReconnectDialog.MsgLabel = MenuChild(reconnect, "Message").AddComponent<UILabel>();
 		MpButton(reconnect, "ReconnectYesButton", connection.ReconnectDialog.TryLoadLevel);
 		MpButton(reconnect, "ReconnectNoButton", connection.ReconnectDialog.Hide);
 
 		GameObject status = new GameObject("ConnectionStatus");
-		MpChild(status, "Icon").AddComponent<UISprite>();
-		MpChild(status, "Label").AddComponent<UILabel>();
+		MenuChild(status, "Icon").AddComponent<UISprite>();
+		MenuChild(status, "Label").AddComponent<UILabel>();
 		status.AddComponent<ConnectionStatus>();
 		GameObject simpleStatus = new GameObject("ConnectionSimpleStatus");
-		MpChild(simpleStatus, "Label").AddComponent<UILabel>();
+		MenuChild(simpleStatus, "Label").AddComponent<UILabel>();
 		simpleStatus.AddComponent<ConnectionSimpleStatus>();
 	}
 
 	/// <summary>A level's tile in the create popup's grid, with its buy button.</summary>
 	static void AddLevelTile(MultiplayerMenuGUIController gui, LevelParams level)
 	{
-		GameObject tile = MpChild(gui.LevelSelectorGrid.gameObject, "Level " + level.makeString());
+		GameObject tile = MenuChild(gui.LevelSelectorGrid.gameObject, "Level " + level.makeString());
 		MultiplayerLevelData data = tile.AddComponent<MultiplayerLevelData>();
 		data.level = level;
 		data.buttonSprite = tile.AddComponent<UISprite>();
-		data.houseNumber = MpChild(tile, "HouseNumber").AddComponent<UILabel>();
-		data.levelIcon = MpChild(tile, "Icon").AddComponent<UISprite>();
+		data.houseNumber = MenuChild(tile, "HouseNumber").AddComponent<UILabel>();
+		data.levelIcon = MenuChild(tile, "Icon").AddComponent<UISprite>();
 		data.levelIcon.spriteName = "level_" + level.makeString();
-		data.levelName = MpChild(tile, "Name").AddComponent<UILabel>();
+		data.levelName = MenuChild(tile, "Name").AddComponent<UILabel>();
 		GameObject buy = MpButton(tile, "BuyLevelButton " + level.makeString(), () => gui.buyCurrentLevel(data));
 		data.buyLevelButton = buy.AddComponent<PanelAnimationInfo>();
-		data.unlockPrice = MpChild(buy, "Price").AddComponent<UILabel>();
+		data.unlockPrice = MenuChild(buy, "Price").AddComponent<UILabel>();
 	}
 
 	/// <summary>
@@ -169,7 +148,7 @@ public static partial class Scenes
 	/// </summary>
 	static void AddNetworkObjects(GameObject level)
 	{
-		GameObject network = MpChild(level, "NetworkControllers");
+		GameObject network = MenuChild(level, "NetworkControllers");
 		network.AddComponent<PhotonView>();
 		network.AddComponent<NetworkPlayerList>();
 		// Before the state machine, so that its Start, which hides it until a countdown, runs first.
@@ -191,52 +170,52 @@ public static partial class Scenes
 
 		RoundTimer timer = network.AddComponent<RoundTimer>();
 		GameGUIController hud = UnityEngine.Object.FindObjectOfType<GameGUIController>();
-		timer.TimerLabel = hud != null && hud.hud != null && hud.hud.timerLabel != null ? hud.hud.timerLabel : MpChild(network, "RoundTimerLabel").AddComponent<UILabel>();
+		timer.TimerLabel = hud != null && hud.hud != null && hud.hud.timerLabel != null ? hud.hud.timerLabel : MenuChild(network, "RoundTimerLabel").AddComponent<UILabel>();
 
 		Leaderboard leaderboard = network.AddComponent<Leaderboard>();
-		leaderboard.LeaderboardPanel = MpChild(network, "LeaderboardPanel");
+		leaderboard.LeaderboardPanel = MenuChild(network, "LeaderboardPanel");
 		leaderboard.EntryContainer = leaderboard.LeaderboardPanel.transform;
 		GameObject entry = Host.NewPrefab("LeaderboardEntry");
 		LeaderboardEntry entryLabels = entry.AddComponent<LeaderboardEntry>();
-		entryLabels.name = MpChild(entry, "Name").AddComponent<UILabel>();
+		entryLabels.name = MenuChild(entry, "Name").AddComponent<UILabel>();
 		entryLabels.name.height = 20;
-		entryLabels.points = MpChild(entry, "Points").AddComponent<UILabel>();
+		entryLabels.points = MenuChild(entry, "Points").AddComponent<UILabel>();
 		leaderboard.LeaderboardEntryPrefab = entry;
 
 		RoundSummary summary = network.AddComponent<RoundSummary>();
-		GameObject summaryPanel = MpChild(network, "RoundSummaryPanel");
+		GameObject summaryPanel = MenuChild(network, "RoundSummaryPanel");
 		summary.SummaryPanel = summaryPanel.AddComponent<PanelAnimationInfo>();
-		summary.SpawnSummaryEntryParent = MpChild(summaryPanel, "Entries").transform;
+		summary.SpawnSummaryEntryParent = MenuChild(summaryPanel, "Entries").transform;
 		summary.SummaryEntryPrefab = SummaryEntryPrefab();
 
 		for (int i = 0; i < NetworkSpawnPoints; i++)
 		{
-			GameObject point = MpChild(level, "NetworkSpawnPoint" + i);
+			GameObject point = MenuChild(level, "NetworkSpawnPoint" + i);
 			point.transform.position = new Vector3(i * 2f, 0f, 0f);
 			point.AddComponent<PhotonView>();
 			point.AddComponent<NetworkSpawnPoint>();
 		}
 
-		GameObject spawner = MpChild(level, "NetworkPlayerInitializer");
+		GameObject spawner = MenuChild(level, "NetworkPlayerInitializer");
 		NetworkPlayerInitializer spawning = spawner.AddComponent<NetworkPlayerInitializer>();
 		spawner.AddComponent<PingChecker>();
 		Transform controllers = level.transform.Find("Controllers");
-		spawning.Controllers = controllers != null ? controllers.gameObject : MpChild(level, "Controllers");
+		spawning.Controllers = controllers != null ? controllers.gameObject : MenuChild(level, "Controllers");
 		spawning.stuffInitializer = UnityEngine.Object.FindObjectOfType<StuffInitializer>();
 		if (spawning.stuffInitializer == null)
 		{
 			spawning.stuffInitializer = spawner.AddComponent<StuffInitializer>();
 		}
 
-		GameObject gameflow = MpChild(level, "MultiplayerGameflowController");
+		GameObject gameflow = MenuChild(level, "MultiplayerGameflowController");
 		MultiplayerGameflowController multiplayerGameflow = gameflow.AddComponent<MultiplayerGameflowController>();
-		GameObject quit = MpChild(gameflow, "MultiplayerQuitPanel");
+		GameObject quit = MenuChild(gameflow, "MultiplayerQuitPanel");
 		multiplayerGameflow.MultiplayerQuitPanel = quit.AddComponent<PanelAnimationInfo>();
 		MpButton(quit, "QuitGameButton", multiplayerGameflow.quitGamePressed);
 		MpButton(quit, "ResumeGameButton", multiplayerGameflow.resumeGamePressed);
 		quit.SetActive(false);
 		// The single-player quests go with the rest of single play.
-		MultiplayerSceneInitializer initializer = MpChild(level, "MultiplayerSceneInitializer").AddComponent<MultiplayerSceneInitializer>();
+		MultiplayerSceneInitializer initializer = MenuChild(level, "MultiplayerSceneInitializer").AddComponent<MultiplayerSceneInitializer>();
 		initializer.additionalObjectsToDestroy = new List<GameObject>();
 		foreach (BulldogFood quest in UnityEngine.Object.FindObjectsOfType<BulldogFood>())
 		{
@@ -253,13 +232,13 @@ public static partial class Scenes
 	{
 		GameObject entry = Host.NewPrefab("SummaryEntry");
 		SummaryEntryController controller = entry.AddComponent<SummaryEntryController>();
-		controller.nameLabel = MpChild(entry, "Name").AddComponent<UILabel>();
-		controller.pointsLabel = MpChild(entry, "Points").AddComponent<UILabel>();
-		controller.reward = MpChild(entry, "Reward");
-		controller.rewardLabel = MpChild(controller.reward, "Amount").AddComponent<UILabel>();
-		controller.goldIcon = MpChild(controller.reward, "Gold");
-		controller.gemIcon = MpChild(controller.reward, "Gems");
-		controller.crown = MpChild(entry, "Crown");
+		controller.nameLabel = MenuChild(entry, "Name").AddComponent<UILabel>();
+		controller.pointsLabel = MenuChild(entry, "Points").AddComponent<UILabel>();
+		controller.reward = MenuChild(entry, "Reward");
+		controller.rewardLabel = MenuChild(controller.reward, "Amount").AddComponent<UILabel>();
+		controller.goldIcon = MenuChild(controller.reward, "Gold");
+		controller.gemIcon = MenuChild(controller.reward, "Gems");
+		controller.crown = MenuChild(entry, "Crown");
 		return entry;
 	}
 
@@ -307,9 +286,9 @@ public static partial class Scenes
 		cat.AddComponent<InteractionAnimationManager>().interaction = interactionAnimations;
 
 		cat.AddComponent<PhotonView>();
-		GameObject nickname = MpChild(cat, "Nickname");
+		GameObject nickname = MenuChild(cat, "Nickname");
 		nickname.AddComponent<TextMesh>();
-		MpChild(nickname, "Crown").AddComponent<MeshRenderer>();
+		MenuChild(nickname, "Crown").AddComponent<MeshRenderer>();
 		cat.AddComponent<NetworkLerp>();
 		cat.AddComponent<NetworkPlayer>();
 		cat.AddComponent<NetworkCatMaterial>().renderer = cat.GetComponent<CharacterStats>().characterRenderer;
@@ -321,25 +300,18 @@ public static partial class Scenes
 		return cat;
 	}
 
-	static GameObject MpChild(GameObject parent, string name)
-	{
-		GameObject child = new GameObject(name);
-		child.transform.parent = parent.transform;
-		return child;
-	}
-
 	static GameObject MpButton(GameObject parent, string name, Action click)
 	{
-		GameObject button = MpChild(parent, name);
-		button.AddComponent<MultiplayerButton>().click = click;
+		GameObject button = MenuChild(parent, name);
+		button.AddComponent<MenuButton>().click = click;
 		return button;
 	}
 
 	static UIInput MpInput(GameObject parent, string name)
 	{
-		GameObject field = MpChild(parent, name);
+		GameObject field = MenuChild(parent, name);
 		UIInput input = field.AddComponent<UIInput>();
-		input.label = MpChild(field, "Label").AddComponent<UILabel>();
+		input.label = MenuChild(field, "Label").AddComponent<UILabel>();
 		return input;
 	}
 }

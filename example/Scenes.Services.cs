@@ -39,24 +39,24 @@ public static partial class Scenes
 		InfoFeedbackGUI gui = root.AddComponent<InfoFeedbackGUI>();
 		gui.loadingPanelAnimation = Panel(root, "LoadingPanel");
 		gui.popupPanelAnimation = Panel(root, "PopupPanel");
-		gui.mainTitle = Child(gui.popupPanelAnimation.gameObject, "MainTitle").AddComponent<UILabel>();
-		gui.generalInfo = Child(gui.popupPanelAnimation.gameObject, "GeneralInfo").AddComponent<UILabel>();
-		gui.goldContainer = Child(gui.popupPanelAnimation.gameObject, "Gold");
-		gui.goldValue = Child(gui.goldContainer, "GoldValue").AddComponent<UILabel>();
-		gui.gemsContainer = Child(gui.popupPanelAnimation.gameObject, "Gems");
-		gui.gemsValue = Child(gui.gemsContainer, "GemsValue").AddComponent<UILabel>();
+		gui.mainTitle = MenuChild(gui.popupPanelAnimation.gameObject, "MainTitle").AddComponent<UILabel>();
+		gui.generalInfo = MenuChild(gui.popupPanelAnimation.gameObject, "GeneralInfo").AddComponent<UILabel>();
+		gui.goldContainer = MenuChild(gui.popupPanelAnimation.gameObject, "Gold");
+		gui.goldValue = MenuChild(gui.goldContainer, "GoldValue").AddComponent<UILabel>();
+		gui.gemsContainer = MenuChild(gui.popupPanelAnimation.gameObject, "Gems");
+		gui.gemsValue = MenuChild(gui.gemsContainer, "GemsValue").AddComponent<UILabel>();
 		gui.FraudulentPopup = Panel(root, "FraudulentPopup");
 
-		GameObject ads = Child(root, "InHouseAds");
+		GameObject ads = MenuChild(root, "InHouseAds");
 		gui.inHouseAds = ads.AddComponent<InHouseAdGUIController>();
 		gui.inHouseAds.inHouseAdPanelAnimation_Interstitial = Panel(ads, "InHouseAdInterstitial");
 		gui.inHouseAds.adGraphicsInterstitial = gui.inHouseAds.inHouseAdPanelAnimation_Interstitial.gameObject.AddComponent<UITexture>();
 
-		GameObject offer = Child(root, "FirstInappOffer");
+		GameObject offer = MenuChild(root, "FirstInappOffer");
 		gui.firstInappOfferController = offer.AddComponent<FirstInappOfferController>();
 		gui.firstInappOfferController.firstInappOfferPanelAnimation = Panel(offer, "FirstInappOfferPanel");
 		gui.firstInappOfferController.inappOfferTexture = gui.firstInappOfferController.firstInappOfferPanelAnimation.gameObject.AddComponent<UITexture>();
-		gui.firstInappOfferController.offerTimeLeft = Child(gui.firstInappOfferController.firstInappOfferPanelAnimation.gameObject, "OfferTimeLeft").AddComponent<UILabel>();
+		gui.firstInappOfferController.offerTimeLeft = MenuChild(gui.firstInappOfferController.firstInappOfferPanelAnimation.gameObject, "OfferTimeLeft").AddComponent<UILabel>();
 
 		gui.dailyBonus = BuildDailyBonusPanel(root);
 		return root;
@@ -68,14 +68,14 @@ public static partial class Scenes
 	/// </summary>
 	static DailyBonusGUIController BuildDailyBonusPanel(GameObject root)
 	{
-		GameObject holder = Child(root, "DailyBonus");
+		GameObject holder = MenuChild(root, "DailyBonus");
 		DailyBonusGUIController daily = holder.AddComponent<DailyBonusGUIController>();
 		daily.dailyBonusPanel = Panel(holder, "DailyBonusPanel");
 		GameObject panel = daily.dailyBonusPanel.gameObject;
-		daily.title = Child(panel, "Title").AddComponent<UILabel>();
-		daily.info = Child(panel, "Info").AddComponent<UILabel>();
+		daily.title = MenuChild(panel, "Title").AddComponent<UILabel>();
+		daily.info = MenuChild(panel, "Info").AddComponent<UILabel>();
 		daily.collectButton = Panel(panel, "DailyBonusCollect");
-		daily.buttonLabel = Child(daily.collectButton.gameObject, "Label").AddComponent<UILabel>();
+		daily.buttonLabel = MenuChild(daily.collectButton.gameObject, "Label").AddComponent<UILabel>();
 		daily.daysAnimation = new PanelAnimationInfo[5];
 		daily.dayTicksAnimation = new PanelAnimationInfo[5];
 		daily.dayRewardValue = new UILabel[5];
@@ -84,20 +84,10 @@ public static partial class Scenes
 		{
 			daily.daysAnimation[i] = Panel(panel, "Day" + (i + 1));
 			daily.dayTicksAnimation[i] = Panel(daily.daysAnimation[i].gameObject, "Tick");
-			daily.dayRewardValue[i] = Child(daily.daysAnimation[i].gameObject, "Reward").AddComponent<UILabel>();
-			daily.dayNumber[i] = Child(daily.daysAnimation[i].gameObject, "Number").AddComponent<UILabel>();
+			daily.dayRewardValue[i] = MenuChild(daily.daysAnimation[i].gameObject, "Reward").AddComponent<UILabel>();
+			daily.dayNumber[i] = MenuChild(daily.daysAnimation[i].gameObject, "Number").AddComponent<UILabel>();
 		}
 		return daily;
-	}
-
-	/// <summary>
-	/// A child object under parent; under a prefab it is part of the prefab.
-	/// </summary>
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go;
 	}
 
 	/// <summary>
@@ -105,7 +95,7 @@ public static partial class Scenes
 	/// </summary>
 	static PanelAnimationInfo Panel(GameObject parent, string name)
 	{
-		GameObject go = Child(parent, name);
+		GameObject go = MenuChild(parent, name);
 		go.SetActive(false);
 		return go.AddComponent<PanelAnimationInfo>();
 	}

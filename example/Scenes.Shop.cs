@@ -7,16 +7,6 @@ using UnityEngine;
 /// </summary>
 public static partial class Scenes
 {
-	/// <summary>A panel that the scene shows hidden: it takes its hidden state once its scripts are awake.</summary>
-	public class ShopStartsHidden : MonoBehaviour
-	{
-		void Start()
-		{
-			GetComponent<PanelAnimationInfo>().Animate(false, true);
-			Destroy(this);
-		}
-	}
-
 	/// <summary>
 	/// Adds "InAppController" and the "Shop" panel under menu; the menu's builder wires the returned
 	/// panel (ChooseLevelController.inAppController, CharacterCustomizationGUI's inAppsGUI,
@@ -24,25 +14,25 @@ public static partial class Scenes
 	/// </summary>
 	public static InAppGUIController AddShop(GameObject menu)
 	{
-		InAppController controller = Child(menu, "InAppController").AddComponent<InAppController>();
-		controller.Gems = Child(controller.gameObject, "Gems").AddComponent<UILabel>();
-		controller.Gold = Child(controller.gameObject, "Gold").AddComponent<UILabel>();
+		InAppController controller = MenuChild(menu, "InAppController").AddComponent<InAppController>();
+		controller.Gems = MenuChild(controller.gameObject, "Gems").AddComponent<UILabel>();
+		controller.Gold = MenuChild(controller.gameObject, "Gold").AddComponent<UILabel>();
 
-		GameObject shop = Child(menu, "Shop");
+		GameObject shop = MenuChild(menu, "Shop");
 		shop.AddComponent<PanelAnimationInfo>();
-		shop.AddComponent<ShopStartsHidden>();
+		shop.AddComponent<MenuStartsHidden>();
 		for (int i = 0; i < 7; i++)
 		{
-			GameObject pack = Child(shop, "InApp_" + (i + 1));
+			GameObject pack = MenuChild(shop, "InApp_" + (i + 1));
 			InAppData data = pack.AddComponent<InAppData>();
 			data.Type = (InAppValues.InAppType)i;
 			data.InAppGUI = new InAppGUISerialized();
-			data.InAppGUI.GemContainer = Child(pack, "Gems").transform;
-			Child(data.InAppGUI.GemContainer.gameObject, "Value").AddComponent<UILabel>();
-			data.InAppGUI.GoldContainer = Child(pack, "Gold").transform;
-			Child(data.InAppGUI.GoldContainer.gameObject, "Value").AddComponent<UILabel>();
-			data.InAppGUI.Title = Child(pack, "Title").AddComponent<UILabel>();
-			data.InAppGUI.Cost = Child(pack, "Cost").AddComponent<UILabel>();
+			data.InAppGUI.GemContainer = MenuChild(pack, "Gems").transform;
+			MenuChild(data.InAppGUI.GemContainer.gameObject, "Value").AddComponent<UILabel>();
+			data.InAppGUI.GoldContainer = MenuChild(pack, "Gold").transform;
+			MenuChild(data.InAppGUI.GoldContainer.gameObject, "Value").AddComponent<UILabel>();
+			data.InAppGUI.Title = MenuChild(pack, "Title").AddComponent<UILabel>();
+			data.InAppGUI.Cost = MenuChild(pack, "Cost").AddComponent<UILabel>();
 		}
 		return shop.AddComponent<InAppGUIController>();
 	}
@@ -52,10 +42,10 @@ public static partial class Scenes
 	/// </summary>
 	public static SpecialOfferButton AddSpecialOfferButton(GameObject menu)
 	{
-		GameObject holder = Child(menu, "SpecialOfferButton");
+		GameObject holder = MenuChild(menu, "SpecialOfferButton");
 		SpecialOfferButton button = holder.AddComponent<SpecialOfferButton>();
 		button.buttonPanelAnimation = Panel(holder, "SpecialOfferPanel");
-		button.offerTime = Child(button.buttonPanelAnimation.gameObject, "OfferTime").AddComponent<UILabel>();
+		button.offerTime = MenuChild(button.buttonPanelAnimation.gameObject, "OfferTime").AddComponent<UILabel>();
 		return button;
 	}
 }
