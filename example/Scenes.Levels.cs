@@ -439,8 +439,11 @@ public static partial class Scenes
 		pause.elements.returnPosition = pause.elements.returnButtonAnimation.transform;
 		gui.pausePopup = pause;
 
-		PanelAnimationInfo tipPanel = Panel("Tip", root, true);
-		TipController tip = tipPanel.gameObject.AddComponent<TipController>();
+		// The popup stays active while its panel is hidden, so that a tip switching to the next runs to its end.
+		GameObject tipPopup = new GameObject("TipPopup");
+		tipPopup.transform.parent = root.transform;
+		PanelAnimationInfo tipPanel = Panel("Tip", tipPopup, true);
+		TipController tip = tipPopup.AddComponent<TipController>();
 		tip.guiElements = new TipPopup.tipGUI
 		{
 			tipText = Label("TipText", tipPanel.gameObject),

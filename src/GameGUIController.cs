@@ -101,7 +101,10 @@ public class GameGUIController : MonoBehaviour
 	{
 		animate(hud.loadingPanel, false);
 		hidePopup(pausePopup);
-		hidePopup(tipPopup);
+		if (tipPopup != null)
+		{
+			tipPopup.hideTip();
+		}
 		hidePopup(unlockLevelPopup);
 		hidePopup(shopPopup);
 	}

@@ -120,7 +120,13 @@ public class InteractionTests : GameTest
 		Assert.True(Shown("Tip") && Shown("TipOk"));
 		Assert.Equal("the sofa is great for scratching", GameObject.Find("TipText").GetComponent<UILabel>().text);
 
-		Assert.True(Host.Send(Object.FindObjectOfType<GameGUIController>().tipPopup.name, "tipYesPressed"));
+		// A tip that comes while another shows takes its place once the shown one has gone.
+		Object.FindObjectOfType<GameGUIController>().showTip(false, true, "next tip", 0f, null);
+		Host.Run(1.5f);
+		Assert.True(Shown("Tip"));
+		Assert.Equal("next tip", GameObject.Find("TipText").GetComponent<UILabel>().text);
+
+		Assert.True(Host.Send("TipOk", "OnClick"));
 		Host.Run(0.5f);
 		Assert.False(Shown("Tip"));
 		sofa.GetComponent<TipInvoke>().invokeTip();

@@ -104,7 +104,7 @@ public class ScoreTests : GameTest
 		GameObject clock = GameObject.Find("TimeChallengeClock");
 		clock.SendMessage("OnTriggerEnter", Player.collider);
 		Host.Run(0.5f);
-		Assert.True(Host.Send("Tip", "tipYesPressed"));
+		Assert.True(Host.Send("TipYes", "OnClick"));
 		Assert.True(Host.RunUntil(() => GameState.Instance.timeChallenge && GameState.Instance.activeMainGameplay, 15f));
 
 		Hit("Vase", Player);
