@@ -290,7 +290,7 @@ public static partial class Scenes
 		bonus.transform.position = new Vector3(3, 0, -3);
 		bonus.dailyReward = reward;
 
-		new GameObject("EveryplayReplayer").AddComponent<EveryplayReplayer>();
+		AddReplayer();
 		AddScoreProps(root);
 		AddInteractionProps(root);
 		if (level.makeString() == Levels.Instance.firstLevelParams.makeString())
@@ -492,6 +492,18 @@ public static partial class Scenes
 		// start open under the loading screen and close with it; the others start closed.
 		pausePanel.gameObject.SetActive(false);
 		return gui;
+	}
+
+	/// <summary>The end screen's replay frame, which shows the recording's thumbnail with its play button.</summary>
+	static void AddReplayer()
+	{
+		EveryplayReplayer replayer = new GameObject("EveryplayReplayer").AddComponent<EveryplayReplayer>();
+		EPFrame frame = MenuChild(replayer.gameObject, "ReplayFrame").AddComponent<EPFrame>();
+		frame.frame = frame.gameObject.AddComponent<UITexture>();
+		frame.replayPanel = MenuChild(frame.gameObject, "ReplayPanel");
+		frame.replayPanel.SetActive(false);
+		replayer.frames = new[] { frame };
+		replayer.frame = frame;
 	}
 
 	static PanelAnimationInfo Panel(string name, GameObject parent, bool active)

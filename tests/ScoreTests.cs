@@ -97,8 +97,9 @@ public class ScoreTests : GameTest
 	[Fact]
 	public void TimeChallengeEndsWithItsStarsAndRecordSaved()
 	{
-		// Past its first level, so the record popup offers a first share's reward.
+		// Past its first level, so the record popup offers a first share's reward; the run is recorded.
 		PrefsKeysMain.setLevelsLoaded(1);
+		PrefsKeysMain.setReplaysOn(true);
 		EnterLevel(Scenes.House);
 		int gems = PrefsKeysMain.getGems(0);
 		GameObject clock = GameObject.Find("TimeChallengeClock");
