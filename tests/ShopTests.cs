@@ -161,6 +161,33 @@ public class ShopTests : GameTest, IDisposable
 		Assert.Empty(Host.Exceptions);
 	}
 
+	[Fact]
+	public void NoAnswerWithinTheTimeoutIsAConnectionErrorOrAsConfiguredFraud()
+	{
+		OpenMenu();
+		AndroidInAppPurchaseManager.TestPurchasesPay = true;
+		BrainCloudBackend.Answers = false;
+
+		Buy("InApp_3");
+		Host.Run(VerifiedPurchaseConfigData.NO_RESPONSE_TIMEOUT + 1f);
+		Assert.Equal(12000, PrefsKeysMain.getGold(0));
+		Assert.Single(PurchasesToVerify.getPurchasesToVerify());
+		Assert.False(Popups.FraudulentPopup.gameObject.activeSelf);
+
+		VerifiedPurchaseConfigData.TREAT_TIMEOUT_AS_FRAUD = true;
+		try
+		{
+			Buy("InApp_3");
+			Host.Run(VerifiedPurchaseConfigData.NO_RESPONSE_TIMEOUT + 1f);
+			Assert.True(Popups.FraudulentPopup.gameObject.activeSelf);
+		}
+		finally
+		{
+			VerifiedPurchaseConfigData.TREAT_TIMEOUT_AS_FRAUD = false;
+		}
+		Assert.Empty(Host.Exceptions);
+	}
+
 	#endregion
 
 	[Theory]

@@ -14,6 +14,9 @@ namespace BrainCloud
 		/// <summary>False makes every request fail as a client network error (status 900, reason 90001).</summary>
 		public static bool Reachable = true;
 
+		/// <summary>False: requests are lost on the way and no answer ever comes back, as from a server that hangs.</summary>
+		public static bool Answers = true;
+
 		/// <summary>ConfirmGooglePlayPurchase refuses every purchase unless this is set by a test's own call.</summary>
 		public static bool ConfirmGooglePlayPurchases = false;
 
@@ -97,6 +100,7 @@ namespace BrainCloud
 		public static void Reset()
 		{
 			Reachable = true;
+			Answers = true;
 			ConfirmGooglePlayPurchases = false;
 			PasswordResetEmails.Clear();
 			PurchaseConfirmRequests.Clear();

@@ -113,11 +113,14 @@ namespace BrainCloud
 		}
 
 		/// <summary>
-		/// Runs one request: a network failure when the backend is unreachable, else the handler, which
-		/// gets the session's profile (null without session) and answers with data or an error.
+		/// Runs one request: a network failure when the backend is unreachable, nothing when it doesn't
+		/// answer, else the handler, which gets the session's profile (null without session) and answers
+		/// with data or an error.
 		/// </summary>
 		internal void Send(bool needsSession, Func<BrainCloudBackend.Profile, Response> handler, SuccessCallback success, FailureCallback failure, object cbObject)
 		{
+			if (!BrainCloudBackend.Answers)
+				return;
 			Response r;
 			if (!BrainCloudBackend.Reachable)
 			{
