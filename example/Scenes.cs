@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -14,6 +15,7 @@ public static partial class Scenes
 		{
 			new GameObject("SplashScreenOnlyLoading").AddComponent<SplashScreenOnlyLoading>();
 			AddServices();
+			AddSounds();
 		});
 		RegisterServices();
 		RegisterBoot();
@@ -35,6 +37,20 @@ public static partial class Scenes
 		Host.NameLayer(PlayerLayer, "Player");
 		Host.NameLayer(FoodLayer, "Food");
 		Host.NameLayer(FoodLayer + 1, "OtherPlayers");
+	}
+
+	/// <summary>
+	/// The sound manager's clips that the scripts play by name or group, each a blank placeholder (no audio).
+	/// </summary>
+	static void AddSounds()
+	{
+		SoundManager sounds = SoundManager.Instance;
+		foreach (string name in new[] { "tip", "beep_one", "beep_end", "point_loop", "point_end", "star_impact", "mission_completed", GAMESounds.goldSound, GAMESounds.gemSound, GAMESounds.partialCombo, GAMESounds.completedCombo })
+			if (!sounds.storedSFXs.Exists(c => c.name == name))
+				sounds.storedSFXs.Add(new AudioClip { name = name });
+		foreach (string group in new[] { GAMESounds.footstepsFloorGroup, GAMESounds.footstepsGroundGroup, GAMESounds.footstepsGrassGroup })
+			if (!sounds.sfxGroups.ContainsKey(group))
+				sounds.sfxGroups[group] = new List<AudioClip> { new AudioClip { name = group } };
 	}
 
 	static partial void RegisterBoot();
