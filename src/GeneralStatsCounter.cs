@@ -87,8 +87,8 @@ public class GeneralStatsCounter : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Marks the next play-time milestone (TimeMilestones) once it is passed; the last one reached
-	/// is saved, and the cloud save carries it.
+	/// Marks the next play-time milestone (TimeMilestones) once it is passed and reports it; the last
+	/// one reached is saved, and the cloud save carries it.
 	/// </summary>
 	void checkTimeMilestone()
 	{
@@ -102,7 +102,7 @@ public class GeneralStatsCounter : MonoBehaviour
 		{
 			int milestone = (lastMilestone < 0 ? -1 : lastMilestone) + 1;
 			PrefsKeysMain.setTimeMilestone(milestone);
-			Debug.Log("GeneralStatsCounter: time milestone " + TimeMilestones.getMilestoneName(milestone) + " passed");
+			AnalyticsController.reportTimeMilestone(milestone);
 		}
 	}
 

@@ -104,7 +104,7 @@ public class SharedTests : GameTest
 	}
 
 	[Fact]
-	public void PlayTimeIsCountedAndMilestonesMarkedOnceAnalyticsIsOn()
+	public void PlayTimeIsCountedAndMilestonesMarkedAndReportedOnceAnalyticsIsOn()
 	{
 		GeneralStatsCounter counter = GeneralStatsCounter.Instance;
 		counter.StartStatsCounter();
@@ -112,11 +112,13 @@ public class SharedTests : GameTest
 		Assert.InRange(PrefsKeysMain.getTotalTimePlayed(), 2f, 3.1f);
 		Assert.Equal(-1, PrefsKeysMain.getTimeMilestone());
 
-		// 301 s played passes the first milestone, 300 s.
+		// 301 s played passes the first milestone, 300 s, which is reported where its reports are on.
 		PrefsKeysMain.setTotalTimePlayed(301f);
+		PrefsKeysAnalytics.SetTimeMilestoneReportingEnabled(true);
 		counter.enableAnalytics(true);
 
 		Assert.Equal(0, PrefsKeysMain.getTimeMilestone());
+		Assert.Contains(GoogleAnalytics.Client.hits, h => h.action == TimeMilestones.getMilestoneName(0));
 		Assert.Empty(Host.Exceptions);
 	}
 
