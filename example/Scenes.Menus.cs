@@ -62,7 +62,13 @@ public static partial class Scenes
 		MenuClick(menu, "SettingsButton", () => Application.LoadLevel(SceneManager.settings));
 		MultiplayerSceneOpener multiplayer = MenuChild(menu, "MultiplayerButton").AddComponent<MultiplayerSceneOpener>();
 		multiplayer.gameObject.AddComponent<MenuButton>().click = multiplayer.OpenMultiplayerScene;
-		MenuClick(menu, "LeaderboardsButton", () => { AnalyticsController.reportLeaderboardsButtonClicked(SceneManager.mainMenu); GPGameServices.Instance.displayLeaderboards(); });
+		MenuClick(menu, "LeaderboardsButton", () =>
+		{
+			AnalyticsController.reportLeaderboardsButtonClicked(SceneManager.mainMenu);
+			if (GPGameServices.Instance.isInited)
+				AnalyticsController.reportLeaderboardsButtonAuthed(SceneManager.mainMenu);
+			GPGameServices.Instance.displayLeaderboards();
+		});
 		MenuClick(menu, "AchievementsButton", () => { AnalyticsController.reportAchievementsButtonClicked(); AchievementsController.Instance.ShowAchievements(); });
 		menu.AddComponent<DailyBonusConditionChecker>();
 		menu.AddComponent<DailyBonusMark>().dailyBonusMarks = new[] { MenuChild(play, "DailyBonusMark") };

@@ -224,9 +224,13 @@ public class CharacterCustomization : MonoBehaviour, SocialControllerInterface
 	public void postSuccess()
 	{
 		gui.postSuccess();
+		AnalyticsController.reportFacebookShareSuccess(SceneManager.catCustomization);
 		SocialRewardController.socialRewardData reward = SocialRewardController.grantCurrentReward();
 		if (reward != null)
+		{
+			AnalyticsController.reportFacebookShareRewarded(SceneManager.catCustomization);
 			gui.showRewardPopup(reward.RewardInGold, reward.RewardValue);
+		}
 	}
 
 	public void postCanceled()

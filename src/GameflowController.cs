@@ -186,6 +186,7 @@ public class GameflowController : MonoBehaviour, SocialControllerInterface
 	void startTimeChallenge()
 	{
 		PointController.Instance.createActiveTimeChallengeData();
+		AnalyticsController.reportTimeChallengeGA(Levels.Instance.getActiveLevel().makeString(), true, false, 0);
 		timeChallengeRunning = true;
 		timeChallengeLeft = timeChallengeDuration;
 		GameState.Instance.timeChallengeStarting = false;
@@ -216,18 +217,30 @@ public class GameflowController : MonoBehaviour, SocialControllerInterface
 	void saveTimeChallengeResult(TimeChallengeData result)
 	{
 		LevelData level = Levels.Instance.getActiveLevelData();
+		string levelName = level.levelParams.makeString();
 		level.levelPrefs.timeChallengesFinished++;
+		// An attempt at the next star: the time challenges finished since the last new star.
+		if (result.previousStarsReceived < 3)
+		{
+			AnalyticsController.reportStarsAttempt(levelName, result.previousStarsReceived + 1,
+				level.levelPrefs.timeChallengesFinished - level.levelPrefs.lastNewStarAchievedTCFinished, result.starsReceived > result.previousStarsReceived);
+		}
 		if (result.starsReceived > result.previousStarsReceived)
 		{
 			level.levelPrefs.stars = result.starsReceived;
 			level.levelPrefs.lastNewStarAchievedTCFinished = level.levelPrefs.timeChallengesFinished;
+			AnalyticsController.reportStarsAchieved(levelName, result.starsReceived, level.levelPrefs.timeChallengesFinished);
 		}
 		if (result.recordAchieved)
 		{
 			level.levelPrefs.record = result.score;
 		}
 		PrefsKeys.saveLevelData(level);
-		GPGameServices.Instance.submitScore(level.levelParams.makeString(), result.score);
+		GPGameServices.Instance.submitScore(levelName, result.score);
+		string character = MainCharacters.Instance.characters[PrefsKeys.getSelectedStuff(PrefsKeys.StuffType.Character)].displayName;
+		AnalyticsController.reportScore(levelName, result.score, character, result.recordAchieved);
+		AnalyticsController.reportScoreAdvanced(levelName, result.score, character, result.recordAchieved, result.previousRecord, level.levelPrefs.timeChallengesFinished);
+		AnalyticsController.reportTimeChallengeGA(levelName, false, result.starsReceived > 0, result.score);
 		if (CloudPrefsManager.Instance != null)
 			CloudPrefsManager.Instance.timeChallengeEnd();
 		GameplayResources.Instance.addGold(result.goldReceivedForStars, PrefsKeysMain.ResourcesSource.None);
@@ -325,6 +338,7 @@ public class GameflowController : MonoBehaviour, SocialControllerInterface
 	/// </summary>
 	public void playRecording()
 	{
+		AnalyticsController.reportEveryplayReplayClicked(Application.loadedLevelName);
 		if (Everyplay.IsRecordingSupported())
 		{
 			Everyplay.PlayLastRecording();
@@ -493,12 +507,14 @@ public class GameflowController : MonoBehaviour, SocialControllerInterface
 	/// </summary>
 	public void FBPressed()
 	{
+		AnalyticsController.reportFacebookShareClicked(Application.loadedLevelName);
 		SocialControllerPro.Instance.setReceiver(this);
 		SocialControllerPro.Instance.postFBScreenShot(string.Empty, Localization.Get("share title"), shareText(), string.Empty, true);
 	}
 
 	public void TWPressed()
 	{
+		AnalyticsController.reportTwitterShareClicked(Application.loadedLevelName);
 		SocialControllerPro.Instance.setReceiver(this);
 		SocialControllerPro.Instance.postTWScreenShot(string.Empty, Localization.Get("share title"), shareText());
 	}
@@ -508,7 +524,11 @@ public class GameflowController : MonoBehaviour, SocialControllerInterface
 	/// </summary>
 	public void postSuccess()
 	{
-		SocialRewardController.grantCurrentReward();
+		AnalyticsController.reportFacebookShareSuccess(Application.loadedLevelName);
+		if (SocialRewardController.grantCurrentReward() != null)
+		{
+			AnalyticsController.reportFacebookShareRewarded(Application.loadedLevelName);
+		}
 	}
 
 	public void authorizationFailed() { }

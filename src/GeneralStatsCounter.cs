@@ -126,15 +126,16 @@ public class GeneralStatsCounter : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Counts each load of a level's scene.
+	/// Reports each scene launched and counts each load of a level's scene.
 	/// </summary>
 	void OnLevelWasLoaded(int level)
 	{
+		string scene = Application.loadedLevelName;
+		AnalyticsController.reportSceneLaunched(scene);
 		if (Levels.Instance.levels == null)
 		{
 			return;
 		}
-		string scene = Application.loadedLevelName;
 		for (int i = 0; i < Levels.Instance.levels.Count; i++)
 		{
 			if (Levels.Instance.levels[i].sceneName == scene)

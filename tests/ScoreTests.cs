@@ -100,6 +100,7 @@ public class ScoreTests : GameTest
 		// Past its first level, so the record popup offers a first share's reward; the run is recorded.
 		PrefsKeysMain.setLevelsLoaded(1);
 		PrefsKeysMain.setReplaysOn(true);
+		AnalyticsController.enableSocialReporting(true);
 		EnterLevel(Scenes.House);
 		int gems = PrefsKeysMain.getGems(0);
 		GameObject clock = GameObject.Find("TimeChallengeClock");
@@ -126,6 +127,9 @@ public class ScoreTests : GameTest
 		Assert.True(Host.Send("GuiBindings", "FBPressed"));
 		Host.Run(3f);
 		Assert.Equal(gems + 4, PrefsKeysMain.getGems(0));
+		// The end and the rewarded share reach analytics.
+		Assert.Contains(GameAnalyticsController.sentEvents, e => e.eventId == "Complete:TimeChallenge:" + Scenes.House.makeString() && e.value == 1000);
+		Assert.Contains(GoogleAnalytics.Client.hits, h => h.action == "facebook_ShareRewardedFirst" && h.label == "House");
 		Assert.Empty(Host.Exceptions);
 	}
 
