@@ -9,12 +9,10 @@ using System.Collections.Generic;
 public static class GameAnalyticsController
 {
 	/// <summary>
-	/// One event as it would be sent: its kind ("Design", "Progression", "Business", "Resource"),
-	/// its event id, its value, and the custom dimensions set at that time.
+	/// One event as it would be sent: its event id, its value, and the custom dimensions set at that time.
 	/// </summary>
 	public class GAEvent
 	{
-		public string kind;
 		public string eventId;
 		public float value;
 		public string dimensions;
@@ -111,7 +109,6 @@ public static class GameAnalyticsController
 	private static void send(string kind, string eventId, float value)
 	{
 		GAEvent e = new GAEvent();
-		e.kind = kind;
 		e.eventId = eventId;
 		e.value = value;
 		List<string> dims = new List<string>();

@@ -9,6 +9,4 @@ public interface SettingsGUIReceiver
 	void init(int intValue);
 	void init(string stringValue);
 	void init(float floatValue);
-	void notifyParent();
-	void printReceiver();
 }

@@ -11,8 +11,6 @@ public class StatsAssets
 	/// </summary>
 	public enum AttackType
 	{
-		Hand,
-		Bullet,
-		LimitedRay
+		Hand
 	}
 }

@@ -11,9 +11,7 @@ namespace UnityEngine.Cloud.Analytics
 
 	public enum Gender
 	{
-		Male,
-		Female,
-		Unknown
+		Female
 	}
 
 	public static class UnityAnalytics

@@ -15,13 +15,9 @@ namespace UnityEngine
 		public override string name { get { return owner != null ? owner.name : base.name; } set { if (owner != null) owner.name = value; else base.name = value; } }
 		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 
-		public bool CompareTag(string value) { return owner.tag == value; }
 		public Component GetComponent(Type type) { return owner.GetComponent(type); }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public Component GetComponent(string type) { return owner.GetComponent(type); }
-		public Component[] GetComponents(Type type) { return owner.GetComponents(type); }
 		public T[] GetComponents<T>() { return owner.GetComponents<T>(); }
-		public Component GetComponentInChildren(Type type) { return owner.GetComponentInChildren(type); }
 		public T GetComponentInChildren<T>() { return owner.GetComponentInChildren<T>(); }
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return owner.GetComponentsInChildren(type, includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return owner.GetComponentsInChildren<T>(includeInactive); }
@@ -31,11 +27,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value) { owner.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, SendMessageOptions options) { owner.SendMessage(methodName, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { owner.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName) { owner.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object value) { owner.BroadcastMessage(methodName, value); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { owner.BroadcastMessage(methodName, options); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { owner.BroadcastMessage(methodName, value, options); }
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) { owner.SendMessageUpwards(methodName, value, options); }
 
 		public Rigidbody rigidbody { get { return owner.rigidbody; } }
 		public Collider collider { get { return owner.collider; } }
@@ -44,7 +35,6 @@ namespace UnityEngine
 		public Renderer renderer { get { return owner.renderer; } }
 		public Camera camera { get { return owner.camera; } }
 		public ParticleSystem particleSystem { get { return owner.particleSystem; } }
-		public ParticleEmitter particleEmitter { get { return owner.particleEmitter; } }
 	}
 
 	public class Behaviour : Component
@@ -87,14 +77,11 @@ namespace UnityEngine
 	}
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public class MonoBehaviour : Behaviour
 	{
 		internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal readonly List<Engine.Invocation> invocations = new List<Engine.Invocation>();
-
-		public bool useGUILayout = true;
 
 		public static void print(object message) { Debug.Log(message); }
 
@@ -107,8 +94,6 @@ namespace UnityEngine
 
 		public void CancelInvoke() { invocations.Clear(); }
 		public void CancelInvoke(string methodName) { invocations.RemoveAll(i => i.method == methodName); }
-		public bool IsInvoking(string methodName) { return invocations.Exists(i => i.method == methodName); }
-		public bool IsInvoking() { return invocations.Count > 0; }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
 
@@ -127,18 +112,6 @@ namespace UnityEngine
 		{
 			foreach (Coroutine c in coroutines.FindAll(c => c.methodName == methodName))
 				c.done = true;
-		}
-
-		public void StopCoroutine(IEnumerator routine)
-		{
-			foreach (Coroutine c in coroutines.FindAll(c => c.stack.Count > 0 && c.stack.ToArray()[c.stack.Count - 1] == routine))
-				c.done = true;
-		}
-
-		public void StopCoroutine(Coroutine routine)
-		{
-			if (routine != null)
-				routine.done = true;
 		}
 
 		public void StopAllCoroutines()

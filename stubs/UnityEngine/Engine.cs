@@ -351,7 +351,6 @@ namespace UnityEngine
 						DestroyNow(go);
 			int index = Host.SceneIndex(scene);
 			Application.loadedLevelName = scene;
-			Application.loadedLevel = index;
 			Time.LevelLoaded();
 			Debug.Log("Loaded scene " + scene);
 			holdAwake = true;

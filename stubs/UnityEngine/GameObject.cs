@@ -16,7 +16,6 @@ namespace UnityEngine
 
 		public string tag = "Untagged";
 		public int layer;
-		public bool isStatic;
 
 		public GameObject() : this("New Game Object") { }
 
@@ -42,8 +41,6 @@ namespace UnityEngine
 			get { return !destroyed && selfActive && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
 		}
 
-		[Obsolete] public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
-
 		public void SetActive(bool value)
 		{
 			if (selfActive == value)
@@ -53,10 +50,6 @@ namespace UnityEngine
 			if (!isPrefab && was != activeInHierarchy)
 				Engine.ActivationChanged(this, !was);
 		}
-
-		[Obsolete] public void SetActiveRecursively(bool value) { SetActive(value); }
-
-		public bool CompareTag(string value) { return tag == value; }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
@@ -88,14 +81,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in components)
-				if (c.GetType().Name == type && !IsNull(c))
-					return c;
-			return null;
-		}
 
 		public Component[] GetComponents(Type type)
 		{
@@ -154,28 +139,6 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-		{
-			bool any = false;
-			foreach (Component c in GetComponentsInChildren(typeof(Component)))
-				any |= Messages.Invoke(c, methodName, value);
-			if (!any && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
-
-		public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			bool any = false;
-			for (Transform t = transform; t != null; t = t.parent)
-				any |= Messages.Send(t.gameObject, methodName, value);
-			if (!any && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
-		}
-
 		public static GameObject Find(string name)
 		{
 			if (name.Contains("/"))
@@ -205,8 +168,6 @@ namespace UnityEngine
 			return all.Length > 0 ? all[0] : null;
 		}
 
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{
 			List<GameObject> found = new List<GameObject>();
@@ -223,6 +184,5 @@ namespace UnityEngine
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
 	}
 }

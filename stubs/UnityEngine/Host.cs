@@ -32,8 +32,6 @@ namespace UnityEngine
 			return sceneOrder.IndexOf(name);
 		}
 
-		internal static string SceneName(int index) { return index >= 0 && index < sceneOrder.Count ? sceneOrder[index] : null; }
-
 		/// <summary>Makes a GameObject that is a prefab: not in the scene, no Awake, until instantiated.</summary>
 		public static GameObject NewPrefab(string name)
 		{
@@ -77,7 +75,6 @@ namespace UnityEngine
 			RenderSettings.fogStartDistance = RenderSettings.fogEndDistance = RenderSettings.fogDensity = 0f;
 			Input.Reset();
 			Application.loadedLevelName = "";
-			Application.loadedLevel = -1;
 		}
 
 		/// <summary>Loads a scene now, as the first scene of a run is loaded.</summary>
@@ -121,23 +118,10 @@ namespace UnityEngine
 			return true;
 		}
 
-		/// <summary>The app goes to the background (true) or comes back (false), as the device tells Unity.</summary>
-		public static void Pause(bool paused)
-		{
-			foreach (GameObject go in Engine.Live())
-				if (go.activeInHierarchy)
-					foreach (Component c in go.components.ToArray())
-						if (c is MonoBehaviour)
-							Messages.Invoke(c, "OnApplicationPause", paused);
-		}
-
 		/// <summary>Clicks the OnGUI button with this label in the next frame.</summary>
 		public static void ClickGuiButton(string label) { GUI.clicked.Add(label); }
 
 		public static void PressButton(string button) { Input.buttonsDown.Add(button); }
-		public static void PressKey(KeyCode key) { Input.keysDown.Add(key); }
 		public static void SetAxis(string axis, float value) { Input.axes[axis] = value; }
-		public static void SetMousePosition(Vector3 position) { Input.mousePosition = position; }
-		public static void SetTouchCount(int count) { Input.touchCount = count; }
 	}
 }

@@ -19,7 +19,6 @@ namespace UnityEngine
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
 		public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
-		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 
 		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y); }
 	}
@@ -267,7 +266,6 @@ namespace UnityEngine
 		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Abs(float f) { return Math.Abs(f); }
-		public static int Abs(int i) { return Math.Abs(i); }
 		public static float Min(float a, float b) { return a < b ? a : b; }
 		public static int Min(int a, int b) { return a < b ? a : b; }
 		public static float Max(float a, float b) { return a > b ? a : b; }
@@ -282,7 +280,6 @@ namespace UnityEngine
 		public static int Clamp(int value, int min, int max) { return value < min ? min : value > max ? max : value; }
 		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
-		public static float MoveTowards(float current, float target, float maxDelta) { return Abs(target - current) <= maxDelta ? target : current + (target > current ? maxDelta : -maxDelta); }
 		public static float Repeat(float t, float length) { return t - (float)Math.Floor(t / length) * length; }
 
 		// Lerps along the shorter way round; e.g. 350 to 10 at 0.5 gives 360.
@@ -344,10 +341,6 @@ namespace UnityEngine
 		Vector3 rayDirection;
 
 		public Ray(Vector3 origin, Vector3 direction) { rayOrigin = origin; rayDirection = direction.normalized; }
-
-		public Vector3 origin { get { return rayOrigin; } set { rayOrigin = value; } }
-		public Vector3 direction { get { return rayDirection; } set { rayDirection = value.normalized; } }
-		public Vector3 GetPoint(float distance) { return rayOrigin + rayDirection * distance; }
 	}
 
 	public static class Random

@@ -4,13 +4,12 @@ namespace UnityEngine.SceneManagement
 {
 	public struct Scene
 	{
-		public string name { get { return UnityEngine.Application.loadedLevelName; } }
 	}
 }
 
 namespace UnityEngine.SocialPlatforms
 {
-	public enum UserScope { Global, FriendsOnly }
+	public enum UserScope { }
 }
 
 namespace UnityEngine

@@ -1,6 +1,5 @@
-// Stand-in for Unity's WWW: fetches http(s) and file URLs for real with HttpClient; AssetBundle keeps its bytes.
+// Stand-in for Unity's WWW: fetches http(s) and file URLs for real with HttpClient; an AssetBundle's objects are the host's prefabs.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Threading.Tasks;
@@ -14,8 +13,6 @@ namespace UnityEngine
 		public string url { get; private set; }
 
 		public WWW(string url) : this(url, (byte[])null) { }
-
-		public WWW(string url, WWWForm form) : this(url, form != null ? form.data : null) { }
 
 		public WWW(string url, byte[] postData)
 		{
@@ -42,7 +39,6 @@ namespace UnityEngine
 		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
 
 		public bool isDone { get { return task.IsCompleted; } }
-		public float progress { get { return isDone ? 1f : 0f; } }
 
 		public string error
 		{
@@ -57,30 +53,14 @@ namespace UnityEngine
 
 		public byte[] bytes { get { return task.IsCompleted && !task.IsFaulted ? task.Result : new byte[0]; } }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
-		public Texture2D texture { get { Texture2D t = new Texture2D(); t.LoadImage(bytes); return t; } }
-		public AssetBundle assetBundle { get { return bytes.Length > 0 ? new AssetBundle { bytes = bytes, name = url } : null; } }
-
-		public static string EscapeURL(string s) { return Uri.EscapeDataString(s); }
+		public AssetBundle assetBundle { get { return bytes.Length > 0 ? new AssetBundle { name = url } : null; } }
 
 		public void Dispose() { }
 	}
 
-	public class WWWForm
-	{
-		readonly List<string> fields = new List<string>();
-		public void AddField(string fieldName, string value) { fields.Add(Uri.EscapeDataString(fieldName) + "=" + Uri.EscapeDataString(value)); }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
-		public byte[] data { get { return System.Text.Encoding.UTF8.GetBytes(string.Join("&", fields)); } }
-	}
-
-	/// <summary>An asset bundle's bytes; the objects in it are what the host registered as prefabs.</summary>
+	/// <summary>A downloaded asset bundle: the objects in it are what the host registered as prefabs.</summary>
 	public class AssetBundle : Object
 	{
-		internal byte[] bytes;
-		public Object mainAsset { get { return null; } }
 		public Object Load(string name) { return Resources.Load(name); }
-		public Object Load(string name, Type type) { return Resources.Load(name, type); }
-		public T LoadAsset<T>(string name) where T : Object { return Resources.Load<T>(name); }
-		public void Unload(bool unloadAllLoadedObjects) { destroyed = true; }
 	}
 }

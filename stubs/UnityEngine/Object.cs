@@ -19,8 +19,6 @@ namespace UnityEngine
 			set { objectName = value; }
 		}
 
-		public int GetInstanceID() { return instanceId; }
-
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		internal static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }

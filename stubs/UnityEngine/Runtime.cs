@@ -45,21 +45,17 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
+	public enum RuntimePlatform { OSXEditor, WindowsEditor, LinuxPlayer }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-	public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown, Hungarian }
+	public enum SystemLanguage { English }
 
 	public static class Application
 	{
 		public static string loadedLevelName = "";
-		public static int loadedLevel = -1;
 		public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "unity-standin");
 		public static RuntimePlatform platform = RuntimePlatform.LinuxPlayer;
 		public static SystemLanguage systemLanguage = SystemLanguage.English;
 		public static NetworkReachability internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-		public static bool isEditor { get { return false; } }
-		public static bool isMobilePlatform { get { return false; } }
-		public static int levelCount { get { return Host.SceneIndex(loadedLevelName) + 1; } }
 		public static readonly List<string> openedUrls = new List<string>();
 
 		public static void LoadLevel(string name)
@@ -68,18 +64,10 @@ namespace UnityEngine
 			Engine.pendingAdditive = false;
 		}
 
-		public static void LoadLevel(int index) { LoadLevel(Host.SceneName(index)); }
-
 		public static void LoadLevelAdditive(string name)
 		{
 			Engine.pendingScene = name;
 			Engine.pendingAdditive = true;
-		}
-
-		public static AsyncOperation LoadLevelAsync(string name)
-		{
-			LoadLevel(name);
-			return Engine.pendingOperation = new AsyncOperation();
 		}
 
 		public static AsyncOperation LoadLevelAdditiveAsync(string name)
@@ -93,30 +81,21 @@ namespace UnityEngine
 			openedUrls.Add(url);
 			Debug.Log("OpenURL " + url);
 		}
-
-		public static void Quit() { Debug.Log("Application.Quit"); }
 	}
 
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
 		public float progress { get; internal set; }
-		public bool allowSceneActivation = true;
 	}
 
 	public static class Debug
 	{
-		public static bool isDebugBuild = true;
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
-		public static void LogError(object message, Object context) { LogError(message); }
-		public static void LogException(Exception exception) { Messages.Report(exception); }
 		public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0f) { }
-		public static void Break() { }
 	}
 
 	/// <summary>Prefs in memory; Save writes them to a file under persistentDataPath, which SetDataPath loads.</summary>
@@ -127,10 +106,8 @@ namespace UnityEngine
 		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt"); } }
 
 		public static void SetInt(string key, int value) { values[key] = value; }
-		public static void SetFloat(string key, float value) { values[key] = value; }
 		public static void SetString(string key, string value) { values[key] = value ?? ""; }
 		public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-		public static float GetFloat(string key, float defaultValue = 0f) { return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
 		public static string GetString(string key, string defaultValue = "") { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteKey(string key) { values.Remove(key); }
@@ -207,14 +184,10 @@ namespace UnityEngine
 			return null;
 		}
 
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
-
 		public static Object GetBuiltinResource(Type type, string path) { return Load(path, type); }
-
-		public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
 	}
 
-	public enum KeyCode { None, Escape, Space, Return, Backspace, Tab, A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9, UpArrow, DownArrow, LeftArrow, RightArrow, Menu, Mouse0, Mouse1 }
+	public enum KeyCode { H }
 
 	public static class Input
 	{
@@ -223,12 +196,9 @@ namespace UnityEngine
 		internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		public static Vector3 mousePosition { get; internal set; }
 		public static int touchCount { get; internal set; }
-		public static bool multiTouchEnabled = true;
 
 		public static bool GetButtonDown(string buttonName) { return buttonsDown.Contains(buttonName); }
-		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key); }
 		public static bool GetKeyDown(string name) { return Enum.TryParse(name, true, out KeyCode key) && keysDown.Contains(key); }
-		public static bool GetMouseButtonDown(int button) { return keysDown.Contains(button == 0 ? KeyCode.Mouse0 : KeyCode.Mouse1); }
 		public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
 
 		internal static void EndFrame()
@@ -251,7 +221,6 @@ namespace UnityEngine
 	{
 		public int width;
 		public int height;
-		public int refreshRate;
 	}
 
 	public static class Screen
@@ -259,26 +228,14 @@ namespace UnityEngine
 		public static int width = 1280;
 		public static int height = 720;
 		public static float dpi = 320f;
-		public static bool fullScreen = true;
-		public static int sleepTimeout;
-		public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
+		public static Resolution currentResolution { get { return new Resolution { width = width, height = height }; } }
 	}
 
-	public static class SleepTimeout
-	{
-		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
-	}
-
-	public enum NPOTSupport { None, Restricted, Full }
+	public enum NPOTSupport { None, Full }
 
 	public static class SystemInfo
 	{
 		public static NPOTSupport npotSupport = NPOTSupport.Full;
-		public static string deviceUniqueIdentifier = "standin-device";
-		public static string deviceModel = "stand-in";
-		public static string operatingSystem = "Linux";
-		public static int systemMemorySize = 4096;
 	}
 
 	public static class QualitySettings
@@ -287,7 +244,6 @@ namespace UnityEngine
 		public static string[] names = { "Fastest", "Fast", "Simple", "Good", "Beautiful", "Fantastic" };
 		public static int GetQualityLevel() { return level; }
 		public static void SetQualityLevel(int index) { level = index; }
-		public static void SetQualityLevel(int index, bool applyExpensiveChanges) { level = index; }
 	}
 
 	public static class RenderSettings
@@ -323,7 +279,7 @@ namespace UnityEngine
 		public static bool CleanCache() { return true; }
 	}
 
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+	public enum FontStyle { Normal, Bold }
 
 	public class AudioListener : Behaviour
 	{
@@ -352,8 +308,6 @@ namespace UnityEngine
 				layerNames.Add("");
 			layerNames[layer] = layerName;
 		}
-
-		public static string LayerToName(int layer) { return layer >= 0 && layer < layerNames.Count ? layerNames[layer] : ""; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -361,18 +315,11 @@ namespace UnityEngine
 	{
 		public Type m_Type0, m_Type1, m_Type2;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
 	}
 
 	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute(float height = 8) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class TextAreaAttribute : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class MultilineAttribute : Attribute { }
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class RangeAttribute : Attribute

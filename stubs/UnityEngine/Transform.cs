@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space { World, Self }
-
 	public class Transform : Component, IEnumerable
 	{
 		internal readonly List<Transform> children = new List<Transform>();
@@ -20,8 +18,6 @@ namespace UnityEngine
 			get { return parentTransform; }
 			set { SetParent(value, true); }
 		}
-
-		public void SetParent(Transform newParent) { SetParent(newParent, true); }
 
 		public void SetParent(Transform newParent, bool worldPositionStays)
 		{
@@ -72,20 +68,6 @@ namespace UnityEngine
 
 		public Transform FindChild(string name) { return Find(name); }
 
-		public bool IsChildOf(Transform other)
-		{
-			for (Transform t = this; t != null; t = t.parentTransform)
-				if (t == other)
-					return true;
-			return false;
-		}
-
-		public void DetachChildren()
-		{
-			foreach (Transform c in children.ToArray())
-				c.SetParent(null, true);
-		}
-
 		public Vector3 lossyScale
 		{
 			get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
@@ -104,7 +86,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 		public Vector3 right { get { return rotation * Vector3.right; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
@@ -118,30 +99,7 @@ namespace UnityEngine
 			return new Vector3(s.x == 0 ? 0 : local.x / s.x, s.y == 0 ? 0 : local.y / s.y, s.z == 0 ? 0 : local.z / s.z);
 		}
 
-		public Vector3 TransformDirection(Vector3 direction) { return rotation * direction; }
-		public Vector3 InverseTransformDirection(Vector3 direction) { return Quaternion.Inverse(rotation) * direction; }
-
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-
-		public void Translate(Vector3 translation, Space relativeTo)
-		{
-			position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-		}
-
-		public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
-
-		public void Rotate(Vector3 eulerAngles, Space relativeTo)
-		{
-			Quaternion q = Quaternion.Euler(eulerAngles);
-			if (relativeTo == Space.Self)
-				localRotation = localRotation * q;
-			else
-				rotation = q * rotation;
-		}
-
 		public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
-
-		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
 
 		public void LookAt(Transform target) { LookAt(target.position); }
 

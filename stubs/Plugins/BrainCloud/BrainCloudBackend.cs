@@ -51,11 +51,6 @@ namespace BrainCloud
 			globalProperties[name] = value;
 		}
 
-		public static void ClearGlobalProperties()
-		{
-			globalProperties.Clear();
-		}
-
 		/// <summary>Adds a file to the S3 file list that GetFileList returns.</summary>
 		public static void AddFile(string fileName, string absoluteUrl, string category = "", long fileSize = 0, string md5Hash = "")
 		{
@@ -75,11 +70,6 @@ namespace BrainCloud
 			files.Add(f);
 		}
 
-		public static void ClearFiles()
-		{
-			files.Clear();
-		}
-
 		/// <summary>Adds a user with an e-mail identity, as if registered earlier.</summary>
 		public static string AddEmailUser(string email, string password)
 		{
@@ -87,13 +77,6 @@ namespace BrainCloud
 			p.Email = email;
 			p.Password = password;
 			return p.ProfileId;
-		}
-
-		/// <summary>Every open session ends; the next request of a client answers session expired.</summary>
-		public static void ExpireSessions()
-		{
-			expiredSessions.AddRange(sessions.Keys);
-			sessions.Clear();
 		}
 
 		/// <summary>Empties the server and drops the client's session.</summary>

@@ -18,7 +18,6 @@ namespace BrainCloud
 
 	public static class ReasonCodes
 	{
-		public const int NO_REASON_CODE = 0;
 		public const int MISSING_IDENTITY_ERROR = 40206;
 		public const int DUPLICATE_IDENTITY_TYPE = 40211;
 		public const int MERGE_PROFILES = 40212;

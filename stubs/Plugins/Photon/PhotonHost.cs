@@ -28,12 +28,6 @@ public static class PhotonHost
 
 	public static readonly List<Rpc> SentRpcs = new List<Rpc>();
 
-	/// <summary>The server's open rooms.</summary>
-	public static IList<Room> Rooms
-	{
-		get { return PhotonNetwork.rooms.AsReadOnly(); }
-	}
-
 	/// <summary>Another player creates a room (and is its master). Only the keys in
 	/// options.customRoomPropertiesForLobby are seen by matchmaking. Null when the name is taken.</summary>
 	public static Room OpenRoom(string roomName, RoomOptions options, TypedLobby lobby, string playerName)

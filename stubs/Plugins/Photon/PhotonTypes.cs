@@ -5,16 +5,7 @@ using System.Collections.Generic;
 public enum CloudRegionCode
 {
 	eu = 0,
-	us = 1,
-	asia = 2,
-	jp = 3,
-	none = 4,
-	au = 5,
-	usw = 6,
-	sa = 7,
-	cae = 8,
-	kr = 9,
-	@in = 10
+	none = 4
 }
 
 public enum ConnectionState
@@ -34,8 +25,7 @@ public enum DisconnectCause
 public enum ServerConnection
 {
 	MasterServer,
-	GameServer,
-	NameServer
+	GameServer
 }
 
 public enum PhotonTargets
@@ -61,7 +51,6 @@ namespace ExitGames.Client.Photon
 {
 	public enum MatchmakingMode : byte
 	{
-		FillRoom = 0,
 		SerialMatching = 1,
 		RandomMatching = 2
 	}

@@ -36,8 +36,6 @@ namespace WellFired
 		public float Duration;
 		public GameObject AffectedObject;
 
-		public USSequencer Sequence { get; internal set; }
-
 		public abstract void FireEvent();
 
 		public abstract void ProcessEvent(float runningTime);
@@ -48,14 +46,6 @@ namespace WellFired
 
 		public virtual void UndoEvent()
 		{
-		}
-
-		/// <summary>
-		/// Called when the sequence is stopped after this event fired: undoes it.
-		/// </summary>
-		public virtual void StopEvent()
-		{
-			UndoEvent();
 		}
 	}
 
@@ -127,33 +117,10 @@ namespace WellFired
 			}
 			events = new List<USEventBase>(GetComponentsInChildren<USEventBase>());
 			events.Sort((a, b) => a.FireTime.CompareTo(b.FireTime));
-			foreach (USEventBase e in events)
-			{
-				e.Sequence = this;
-			}
 			fired.Clear();
 			ended.Clear();
 			RunningTime = 0f;
 			IsPlaying = true;
-		}
-
-		public void Stop()
-		{
-			if (!IsPlaying && fired.Count == 0)
-			{
-				return;
-			}
-			IsPlaying = false;
-			foreach (USEventBase e in events)
-			{
-				if (e != null && fired.Contains(e))
-				{
-					e.StopEvent();
-				}
-			}
-			fired.Clear();
-			ended.Clear();
-			RunningTime = 0f;
 		}
 
 		void Update()

@@ -9,7 +9,6 @@ public static class GoogleMobileAd
 {
 	static bool inited;
 	static bool interstitialLoaded;
-	static int shown;
 
 	public static bool IsInited
 	{
@@ -19,12 +18,6 @@ public static class GoogleMobileAd
 	public static GoogleMobileAdController controller
 	{
 		get { return GoogleMobileAdController.instance; }
-	}
-
-	// How many interstitials were shown.
-	public static int ShownCount
-	{
-		get { return shown; }
 	}
 
 	public static void Init()
@@ -52,7 +45,6 @@ public static class GoogleMobileAd
 			return;
 		}
 		interstitialLoaded = false;
-		shown++;
 		Debug.Log("GoogleMobileAd: interstitial shown blank and closed");
 		controller.dispatch("on_interstitial_ad_opened");
 		controller.dispatch("on_interstitial_ad_closed");
