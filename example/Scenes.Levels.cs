@@ -508,8 +508,7 @@ public static partial class Scenes
 
 	static PanelAnimationInfo Panel(string name, GameObject parent, bool active)
 	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
+		GameObject go = MenuChild(parent, name);
 		go.AddComponent<UIPanel>();
 		PanelAnimationInfo panel = go.AddComponent<PanelAnimationInfo>();
 		go.SetActive(active);
@@ -518,16 +517,12 @@ public static partial class Scenes
 
 	static UILabel Label(string name, GameObject parent)
 	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go.AddComponent<UILabel>();
+		return MenuChild(parent, name).AddComponent<UILabel>();
 	}
 
 	static UISprite Sprite(string name, GameObject parent)
 	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go.AddComponent<UISprite>();
+		return MenuChild(parent, name).AddComponent<UISprite>();
 	}
 
 	/// <summary>

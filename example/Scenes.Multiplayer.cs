@@ -45,11 +45,11 @@ public static partial class Scenes
 		nickname.SaveAs = "PlayerNickname";
 		gui.NicknameInput.value = "Player";
 		gui.InvalidNickname = MenuChild(main, "InvalidNickname").AddComponent<InvalidInputMessageController>();
-		MpButton(main, "QuickPlayButton", gui.quickPlayPressed);
-		gui.joinCustomGameButton = MpButton(main, "JoinCustomGameButton", gui.joinCustomGamePressed);
-		gui.createCustomGameButton = MpButton(main, "CreateCustomGameButton", gui.createCustomGamePressed);
-		MpButton(main, "ShopButton", gui.openShop);
-		MpButton(main, "BackButton", gui.backPressed);
+		MenuClick(main, "QuickPlayButton", gui.quickPlayPressed);
+		gui.joinCustomGameButton = MenuClick(main, "JoinCustomGameButton", gui.joinCustomGamePressed);
+		gui.createCustomGameButton = MenuClick(main, "CreateCustomGameButton", gui.createCustomGamePressed);
+		MenuClick(main, "ShopButton", gui.openShop);
+		MenuClick(main, "BackButton", gui.backPressed);
 
 		GameObject create = MenuChild(menu, "CreateGamePopup");
 		gui.customGameCreatePopupAnimationPanel = create.AddComponent<PanelAnimationInfo>();
@@ -57,13 +57,13 @@ public static partial class Scenes
 		gui.InvalidCreateRoomName = MenuChild(create, "InvalidCreateRoomName").AddComponent<InvalidInputMessageController>();
 		gui.gameMode = MenuChild(create, "GameMode");
 		gui.gameModeLabel = gui.gameMode.AddComponent<UILabel>();
-		gui.FreerunToggle = MpButton(gui.gameMode, "FreerunToggle", () => { gui.gameModeValueChanged(); gui.showFreerunInfoLabel(); }).AddComponent<UIToggle>();
+		gui.FreerunToggle = MenuClick(gui.gameMode, "FreerunToggle", () => { gui.gameModeValueChanged(); gui.showFreerunInfoLabel(); }).AddComponent<UIToggle>();
 		gui.gameType = MenuChild(create, "GameType");
 		gui.gameTypeLabel = gui.gameType.AddComponent<UILabel>();
-		gui.PrivateToggle = MpButton(gui.gameType, "PrivateToggle", gui.gameTypeValueChanged).AddComponent<UIToggle>();
+		gui.PrivateToggle = MenuClick(gui.gameType, "PrivateToggle", gui.gameTypeValueChanged).AddComponent<UIToggle>();
 		gui.publicGameFreerunInfo = MenuChild(create, "FreerunInfo");
-		gui.CreateGameButton = MpButton(create, "CreateGameButton", gui.createGamePressed);
-		MpButton(create, "CloseCreatePopupButton", gui.closeCustomGameCreatePopup);
+		gui.CreateGameButton = MenuClick(create, "CreateGameButton", gui.createGamePressed);
+		MenuClick(create, "CloseCreatePopupButton", gui.closeCustomGameCreatePopup);
 		gui.LevelSelectorGrid = MenuChild(create, "LevelGrid").AddComponent<UICenterOnChild>();
 		if (Levels.Instance != null)
 		{
@@ -81,15 +81,15 @@ public static partial class Scenes
 		gui.customGameJoinPopupAnimationPanel = join.AddComponent<PanelAnimationInfo>();
 		gui.JoinRoomNameLabel = MpInput(join, "JoinRoomNameInput");
 		gui.InvalidJoinRoomName = MenuChild(join, "InvalidJoinRoomName").AddComponent<InvalidInputMessageController>();
-		MpButton(join, "JoinGameButton", gui.joinGamePressed);
-		MpButton(join, "CloseJoinPopupButton", gui.closeCustomGameJoinPopup);
+		MenuClick(join, "JoinGameButton", gui.joinGamePressed);
+		MenuClick(join, "CloseJoinPopupButton", gui.closeCustomGameJoinPopup);
 		join.SetActive(false);
 
 		GameObject shop = MenuChild(menu, "Shop");
 		shop.AddComponent<PanelAnimationInfo>();
 		shop.AddComponent<MenuStartsHidden>();
 		gui.shop = shop.AddComponent<InAppGUIController>();
-		MpButton(shop, "CloseShopButton", gui.closeShop);
+		MenuClick(shop, "CloseShopButton", gui.closeShop);
 
 		GameObject rooms = new GameObject("RoomConnection");
 		RoomConnectionController connection = rooms.AddComponent<RoomConnectionController>();
@@ -99,7 +99,7 @@ public static partial class Scenes
 		connection.ConnectionDialog = dialog.AddComponent<ConnectionDialog>();
 		connection.ConnectionDialog.MessageLabel = MenuChild(dialog, "Message").AddComponent<UILabel>();
 		connection.ConnectionDialog.LoadingIndicator = MenuChild(dialog, "Loading");
-		MpButton(dialog, "ConnectionDialogOkButton", connection.ConnectionDialog.Hide);
+		MenuClick(dialog, "ConnectionDialogOkButton", connection.ConnectionDialog.Hide);
 		dialog.SetActive(false);
 
 		GameObject reconnect = new GameObject("ReconnectDialog");
@@ -107,8 +107,8 @@ public static partial class Scenes
 		reconnect.AddComponent<MenuStartsHidden>();
 		connection.ReconnectDialog = reconnect.AddComponent<ReconnectDialog>();
 		connection.ReconnectDialog.MsgLabel = MenuChild(reconnect, "Message").AddComponent<UILabel>();
-		MpButton(reconnect, "ReconnectYesButton", connection.ReconnectDialog.TryLoadLevel);
-		MpButton(reconnect, "ReconnectNoButton", connection.ReconnectDialog.Hide);
+		MenuClick(reconnect, "ReconnectYesButton", connection.ReconnectDialog.TryLoadLevel);
+		MenuClick(reconnect, "ReconnectNoButton", connection.ReconnectDialog.Hide);
 
 		GameObject status = new GameObject("ConnectionStatus");
 		MenuChild(status, "Icon").AddComponent<UISprite>();
@@ -130,7 +130,7 @@ public static partial class Scenes
 		data.levelIcon = MenuChild(tile, "Icon").AddComponent<UISprite>();
 		data.levelIcon.spriteName = "level_" + level.makeString();
 		data.levelName = MenuChild(tile, "Name").AddComponent<UILabel>();
-		GameObject buy = MpButton(tile, "BuyLevelButton " + level.makeString(), () => gui.buyCurrentLevel(data));
+		GameObject buy = MenuClick(tile, "BuyLevelButton " + level.makeString(), () => gui.buyCurrentLevel(data));
 		data.buyLevelButton = buy.AddComponent<PanelAnimationInfo>();
 		data.unlockPrice = MenuChild(buy, "Price").AddComponent<UILabel>();
 	}
@@ -211,8 +211,8 @@ public static partial class Scenes
 		MultiplayerGameflowController multiplayerGameflow = gameflow.AddComponent<MultiplayerGameflowController>();
 		GameObject quit = MenuChild(gameflow, "MultiplayerQuitPanel");
 		multiplayerGameflow.MultiplayerQuitPanel = quit.AddComponent<PanelAnimationInfo>();
-		MpButton(quit, "QuitGameButton", multiplayerGameflow.quitGamePressed);
-		MpButton(quit, "ResumeGameButton", multiplayerGameflow.resumeGamePressed);
+		MenuClick(quit, "QuitGameButton", multiplayerGameflow.quitGamePressed);
+		MenuClick(quit, "ResumeGameButton", multiplayerGameflow.resumeGamePressed);
 		quit.SetActive(false);
 		// The single-player quests go with the rest of single play.
 		MultiplayerSceneInitializer initializer = MenuChild(level, "MultiplayerSceneInitializer").AddComponent<MultiplayerSceneInitializer>();
@@ -298,13 +298,6 @@ public static partial class Scenes
 		hits.soundOnReceiveHit.clips = new List<AudioClip> { (AudioClip)Resources.Load("Sounds/hit", typeof(AudioClip)) };
 		hits.soundOnHitOtherPlayers = new AnimationSoundSerialized();
 		return cat;
-	}
-
-	static GameObject MpButton(GameObject parent, string name, Action click)
-	{
-		GameObject button = MenuChild(parent, name);
-		button.AddComponent<MenuButton>().click = click;
-		return button;
 	}
 
 	static UIInput MpInput(GameObject parent, string name)

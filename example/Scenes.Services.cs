@@ -37,24 +37,24 @@ public static partial class Scenes
 	{
 		GameObject root = Host.NewPrefab("FeedbackGUI");
 		InfoFeedbackGUI gui = root.AddComponent<InfoFeedbackGUI>();
-		gui.loadingPanelAnimation = Panel(root, "LoadingPanel");
-		gui.popupPanelAnimation = Panel(root, "PopupPanel");
+		gui.loadingPanelAnimation = MenuPanel(root, "LoadingPanel", false);
+		gui.popupPanelAnimation = MenuPanel(root, "PopupPanel", false);
 		gui.mainTitle = MenuChild(gui.popupPanelAnimation.gameObject, "MainTitle").AddComponent<UILabel>();
 		gui.generalInfo = MenuChild(gui.popupPanelAnimation.gameObject, "GeneralInfo").AddComponent<UILabel>();
 		gui.goldContainer = MenuChild(gui.popupPanelAnimation.gameObject, "Gold");
 		gui.goldValue = MenuChild(gui.goldContainer, "GoldValue").AddComponent<UILabel>();
 		gui.gemsContainer = MenuChild(gui.popupPanelAnimation.gameObject, "Gems");
 		gui.gemsValue = MenuChild(gui.gemsContainer, "GemsValue").AddComponent<UILabel>();
-		gui.FraudulentPopup = Panel(root, "FraudulentPopup");
+		gui.FraudulentPopup = MenuPanel(root, "FraudulentPopup", false);
 
 		GameObject ads = MenuChild(root, "InHouseAds");
 		gui.inHouseAds = ads.AddComponent<InHouseAdGUIController>();
-		gui.inHouseAds.inHouseAdPanelAnimation_Interstitial = Panel(ads, "InHouseAdInterstitial");
+		gui.inHouseAds.inHouseAdPanelAnimation_Interstitial = MenuPanel(ads, "InHouseAdInterstitial", false);
 		gui.inHouseAds.adGraphicsInterstitial = gui.inHouseAds.inHouseAdPanelAnimation_Interstitial.gameObject.AddComponent<UITexture>();
 
 		GameObject offer = MenuChild(root, "FirstInappOffer");
 		gui.firstInappOfferController = offer.AddComponent<FirstInappOfferController>();
-		gui.firstInappOfferController.firstInappOfferPanelAnimation = Panel(offer, "FirstInappOfferPanel");
+		gui.firstInappOfferController.firstInappOfferPanelAnimation = MenuPanel(offer, "FirstInappOfferPanel", false);
 		gui.firstInappOfferController.inappOfferTexture = gui.firstInappOfferController.firstInappOfferPanelAnimation.gameObject.AddComponent<UITexture>();
 		gui.firstInappOfferController.offerTimeLeft = MenuChild(gui.firstInappOfferController.firstInappOfferPanelAnimation.gameObject, "OfferTimeLeft").AddComponent<UILabel>();
 
@@ -70,11 +70,11 @@ public static partial class Scenes
 	{
 		GameObject holder = MenuChild(root, "DailyBonus");
 		DailyBonusGUIController daily = holder.AddComponent<DailyBonusGUIController>();
-		daily.dailyBonusPanel = Panel(holder, "DailyBonusPanel");
+		daily.dailyBonusPanel = MenuPanel(holder, "DailyBonusPanel", false);
 		GameObject panel = daily.dailyBonusPanel.gameObject;
 		daily.title = MenuChild(panel, "Title").AddComponent<UILabel>();
 		daily.info = MenuChild(panel, "Info").AddComponent<UILabel>();
-		daily.collectButton = Panel(panel, "DailyBonusCollect");
+		daily.collectButton = MenuPanel(panel, "DailyBonusCollect", false);
 		daily.buttonLabel = MenuChild(daily.collectButton.gameObject, "Label").AddComponent<UILabel>();
 		daily.daysAnimation = new PanelAnimationInfo[5];
 		daily.dayTicksAnimation = new PanelAnimationInfo[5];
@@ -82,21 +82,11 @@ public static partial class Scenes
 		daily.dayNumber = new UILabel[5];
 		for (int i = 0; i < 5; i++)
 		{
-			daily.daysAnimation[i] = Panel(panel, "Day" + (i + 1));
-			daily.dayTicksAnimation[i] = Panel(daily.daysAnimation[i].gameObject, "Tick");
+			daily.daysAnimation[i] = MenuPanel(panel, "Day" + (i + 1), false);
+			daily.dayTicksAnimation[i] = MenuPanel(daily.daysAnimation[i].gameObject, "Tick", false);
 			daily.dayRewardValue[i] = MenuChild(daily.daysAnimation[i].gameObject, "Reward").AddComponent<UILabel>();
 			daily.dayNumber[i] = MenuChild(daily.daysAnimation[i].gameObject, "Number").AddComponent<UILabel>();
 		}
 		return daily;
-	}
-
-	/// <summary>
-	/// A hidden panel that PanelAnimationInfo shows and hides.
-	/// </summary>
-	static PanelAnimationInfo Panel(GameObject parent, string name)
-	{
-		GameObject go = MenuChild(parent, name);
-		go.SetActive(false);
-		return go.AddComponent<PanelAnimationInfo>();
 	}
 }

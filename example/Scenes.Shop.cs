@@ -44,7 +44,7 @@ public static partial class Scenes
 	{
 		GameObject holder = MenuChild(menu, "SpecialOfferButton");
 		SpecialOfferButton button = holder.AddComponent<SpecialOfferButton>();
-		button.buttonPanelAnimation = Panel(holder, "SpecialOfferPanel");
+		button.buttonPanelAnimation = MenuPanel(holder, "SpecialOfferPanel", false);
 		button.offerTime = MenuChild(button.buttonPanelAnimation.gameObject, "OfferTime").AddComponent<UILabel>();
 		return button;
 	}
