@@ -90,6 +90,24 @@ public class MultiplayerTests : GameTest
 	}
 
 	[Fact]
+	public void AFailedConnectIsRetriedUntilTheServerAnswers()
+	{
+		StartToMainMenu();
+		PhotonHost.ServerReachable = false;
+		Host.LoadScene(SceneManager.catCustomization);
+		Host.Step();
+		Click("PlayButton");
+		Click("MultiplayerButton");
+		Host.Run(MultiplayerConfigData.ReconnectDelay * 2 + 1f);
+		Assert.False(PhotonNetwork.connected);
+		Assert.Contains("Disconnected", GameObject.Find("ConnectionStatus").GetComponentInChildren<UILabel>().text);
+
+		PhotonHost.ServerReachable = true;
+		Assert.True(Host.RunUntil(() => PhotonNetwork.connectedAndReady, MultiplayerConfigData.ReconnectDelay + 1f));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
 	public void QuickPlayFindsNoRoomAndCreatesOneForItsLevel()
 	{
 		OpenMultiplayerMenu();
