@@ -25,7 +25,6 @@ public static class ABTestSettings {
 
 	public static void applyTest(ABTest newTest) {
 		activeTests.Add(newTest);
-		AnalyticsController.reportActivateTest(newTest.dimension, newTest.variant, newTest.id);
 	}
 
 	/// <summary>
@@ -45,7 +44,6 @@ public static class ABTestSettings {
 		for (int i = activeTests.Count-1; i >= 0; i--) {
 			if (!activeTests[i].isActive) {
 				desactivateTestInPrefs(activeTests[i]);
-				AnalyticsController.reportDesactivateTest(activeTests[i].dimension, activeTests[i].variant, activeTests[i].id);
 				activeTests.RemoveAt(i);
 			}
 			else {	
@@ -57,7 +55,6 @@ public static class ABTestSettings {
 				}
 				else {
 					desactivateTestInPrefs(tmpTest);
-					AnalyticsController.reportDesactivateTest(activeTests[i].dimension, activeTests[i].variant, activeTests[i].id);
 					activeTests.RemoveAt(i);
 				}
 			}

@@ -195,14 +195,14 @@ public class AuthenticatationPopupController : MonoBehaviour
 		// The service call relies on its events to hide it.
 		InfoFeedback.Instance.showLoadingBar(LOADING_BAR_TIMEOUT);
 
-		// Values are read from PlayerPrefs under the register popup's keys, so they must be saved
-		// first.
+		// Values are read from PlayerPrefs, so they must be saved first. The passed inputs must
+		// use the same savedAs keys as the register popup's inputs.
 		registerPopup.save();
 
-		string email = PlayerPrefs.GetString(registerPopup.emailLabel.savedAs);
+		string email = PlayerPrefs.GetString(_email.savedAs);
 		email = ConvertEmailStringToProper(email);
-		string password = PlayerPrefs.GetString(registerPopup.passwordLabel.savedAs);
-		string passwordConfirmation = PlayerPrefs.GetString(registerPopup.passwordConfirmationLabel.savedAs);
+		string password = PlayerPrefs.GetString(_password.savedAs);
+		string passwordConfirmation = PlayerPrefs.GetString(_passwordConfirmation.savedAs);
 
 		// Length is checked before the confirmation. A 5-character password that also does not
 		// match reports "too short".

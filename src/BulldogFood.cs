@@ -71,7 +71,7 @@ public class BulldogFood : MonoBehaviour
 	
 	public void correctFood(GameObject paramz)
 	{
-		// Cancels every pending invoke on this component, including the puppy and meat tips.
+		// Cancels every pending invoke on this component, including the first and meat tips.
 		CancelInvoke();
 		
 		if(paramz != null)

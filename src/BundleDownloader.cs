@@ -114,7 +114,6 @@ public class BundleDownloader : MonoBehaviour {
         if (!primaryDownloaded)
         {
             timeStartedDownloadingPrimary = Time.realtimeSinceStartup;
-            AnalyticsController.reportBundleDownloadStarted();
             downloadPrimaryBundles();
         }
         else if (!secondaryDownloaded)
@@ -243,7 +242,6 @@ public class BundleDownloader : MonoBehaviour {
             } else if (primaryDownloaded && !secondaryDownloaded && downloadedBundles.Count >= BundleConfig.PRIMARY_BUNDLES.Count + BundleConfig.SECONDARY_BUNDLES.Count) {
                 secondaryDownloaded = true;
                 countingSecondary = false;
-                AnalyticsController.reportBundleDownloadCompleted(Time.realtimeSinceStartup - timeStartedDownloadingBundles, bundleUrl);
             }
         }
     }
@@ -299,16 +297,10 @@ public class BundleDownloader : MonoBehaviour {
     /// </summary>
     private void OnApplicationPause(bool pause)
     {
-        // Leaving or reopening the app while bundles download is reported with the bundles done so far.
-        bool downloading = countingPrimary || countingSecondary;
         if (pause)
         {
             timePaused = Time.realtimeSinceStartup;
-            if (downloading)
-                AnalyticsController.reportBundleDownloadAppQuit(timePaused - timeStartedDownloadingBundles, downloadedBundles.Count, bundleUrl);
         } else {
-            if (downloading)
-                AnalyticsController.reportBundleDownloadAppResume(Time.realtimeSinceStartup - timeStartedDownloadingBundles, downloadedBundles.Count);
             if (countingPrimary)
             {
                 timeStartedDownloadingPrimary += Time.realtimeSinceStartup - timePaused;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class CharacterCustomizationGUI : MonoBehaviour, SocialControllerInterface
+public class CharacterCustomizationGUI : MonoBehaviour
 {
 	/// <summary>
 	/// Not referenced by any code shown here.

@@ -46,8 +46,8 @@ public class MainCharacterInitializer : MonoBehaviour {
 			return timeChallengeSpawnPoint;
 
 		LevelParams level = PrefsKeys.getDoorFrom();
-		// Arriving from a Main level always uses the default point; door spawn points are only
-		// checked for other level types.
+		// With no door saved (type None) the default point is used; door spawn points are only
+		// checked when the player came through a door.
 		if(level.type == PrefsKeys.LevelType.None)
 			return defaultSpawnPoint;
 		if(doorSpawnPoints == null || doorSpawnPoints.Count < 1)

@@ -10,8 +10,8 @@ public static class PrefsKeys
 	public enum LevelType { None, House, Garden, Map }
 
 	/// <summary>
-	/// Cat names the character: TimeToUpgradeController reads the selected Cat as an index into
-	/// MainCharacters.characters, so Cat is stored under the Character keys.
+	/// Cat is another name for Character (TimeToUpgradeController, CloudEntity and
+	/// FirstInappOfferConfig use it), so Cat is stored under the Character keys.
 	/// </summary>
 	public enum StuffType { Character, Hat, Glasses, Collar, Shoes, Cat }
 

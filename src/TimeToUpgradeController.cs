@@ -129,7 +129,7 @@ static class TimeToUpgradeController {
 	//HELPER FUNCTIONS
 	private static bool playerUsingCharacterToForce(int forcedCharacterIndex) {
 		// The selected index must both match and be unlocked.
-		int selectedIndex = PrefsKeys.getSelectedStuff(PrefsKeys.StuffType.Character);
+		int selectedIndex = PrefsKeys.getSelectedStuff(PrefsKeys.StuffType.Cat);
 		if(selectedIndex == forcedCharacterIndex 
 			&& MainCharacters.Instance.characters[selectedIndex].prefsParams.unlocked)
 			return true;

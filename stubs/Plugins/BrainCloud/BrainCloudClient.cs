@@ -47,10 +47,7 @@ namespace BrainCloud
 
 		string sessionId;
 
-		public string ServerURL { get; private set; }
-		public string SecretKey { get; private set; }
 		public string AppId { get; private set; }
-		public string AppVersion { get; private set; }
 
 		public BrainCloudAuthentication AuthenticationService { get; private set; }
 		public BrainCloudIdentity IdentityService { get; private set; }
@@ -74,10 +71,7 @@ namespace BrainCloud
 
 		public void Initialize(string serverURL, string secretKey, string appId, string appVersion)
 		{
-			ServerURL = serverURL;
-			SecretKey = secretKey;
 			AppId = appId ?? "";
-			AppVersion = appVersion;
 		}
 
 		/// <summary>True from a successful authentication until logout (a local flag, as the SDK keeps it).</summary>

@@ -17,8 +17,6 @@ public class Everyplay : MonoBehaviour
 	static bool recording;
 	static bool paused;
 	static Texture2D thumbnailTarget;
-	static int maxRecordingMinutes;
-	static bool singleCoreDisabled;
 
 	// The SDK's object, made on first use (a new one starts with nothing recorded); it tells that recording is
 	// ready when it starts.
@@ -121,13 +119,11 @@ public class Everyplay : MonoBehaviour
 	public static void SetMaxRecordingMinutesLength(int minutes)
 	{
 		Ensure();
-		maxRecordingMinutes = minutes;
 	}
 
 	public static void SetDisableSingleCoreDevices(bool disable)
 	{
 		Ensure();
-		singleCoreDisabled = disable;
 	}
 
 	public static void ShowWithPath(string path)

@@ -9,17 +9,13 @@ public static class PhotonHost
 	/// <summary>An RPC this client sent to remote players.</summary>
 	public class Rpc
 	{
-		public readonly int ViewID;
 		public readonly string Method;
 		public readonly PhotonPlayer[] Receivers;
-		public readonly object[] Args;
 
-		public Rpc(int viewID, string method, PhotonPlayer[] receivers, object[] args)
+		public Rpc(string method, PhotonPlayer[] receivers)
 		{
-			this.ViewID = viewID;
 			this.Method = method;
 			this.Receivers = receivers;
-			this.Args = args;
 		}
 	}
 

@@ -104,7 +104,7 @@ public static class PhotonNetwork
 	{
 		if (state != ConnectionState.Disconnected)
 		{
-			Debug.LogWarning("ConnectToBestCloudServer() failed. Can only connect while in state 'Disconnected'. Current state: " + state);
+			Debug.LogWarning("Connect ignored: already " + state + ".");
 			return false;
 		}
 		state = ConnectionState.Connecting;
@@ -166,7 +166,7 @@ public static class PhotonNetwork
 		{
 			if (roomName != null && FindRoom(roomName) != null)
 			{
-				SendMonoMessage("OnPhotonCreateRoomFailed", true, new object[] { (short)32766, "A game with the specified id already exist." });
+				SendMonoMessage("OnPhotonCreateRoomFailed", true, new object[] { (short)32766, "A room with that name exists." });
 				return;
 			}
 			Room created = new Room(roomName ?? Guid.NewGuid().ToString(), roomOptions, typedLobby);
@@ -184,11 +184,11 @@ public static class PhotonNetwork
 			Room found = FindRoom(roomName);
 			if (found == null)
 			{
-				SendMonoMessage("OnPhotonJoinRoomFailed", true, new object[] { (short)32758, "Game does not exist" });
+				SendMonoMessage("OnPhotonJoinRoomFailed", true, new object[] { (short)32758, "No such room." });
 			}
 			else if (found.IsFull)
 			{
-				SendMonoMessage("OnPhotonJoinRoomFailed", true, new object[] { (short)32765, "Game full" });
+				SendMonoMessage("OnPhotonJoinRoomFailed", true, new object[] { (short)32765, "The room is full." });
 			}
 			else
 			{
@@ -249,7 +249,7 @@ public static class PhotonNetwork
 			}
 			if (matches.Count == 0)
 			{
-				SendMonoMessage("OnPhotonRandomJoinFailed", true, new object[] { (short)32760, "No match found" });
+				SendMonoMessage("OnPhotonRandomJoinFailed", true, new object[] { (short)32760, "No room matches." });
 				return;
 			}
 			int index = 0;
@@ -271,7 +271,7 @@ public static class PhotonNetwork
 	{
 		if (currentRoom == null)
 		{
-			Debug.LogWarning("PhotonNetwork.room is null. You don't have to call LeaveRoom() when you're not in one. State: " + state);
+			Debug.LogWarning("LeaveRoom ignored: not in a room (" + state + ").");
 			return false;
 		}
 		busy = true;
@@ -295,7 +295,7 @@ public static class PhotonNetwork
 	{
 		if (currentRoom == null)
 		{
-			Debug.LogError("Failed to Instantiate prefab: " + prefabName + ". Client should be in a room. Current connectionState: " + state);
+			Debug.LogError(prefabName + " not instantiated: not in a room (" + state + ").");
 			return null;
 		}
 		return DoInstantiate(localPlayer.ID, prefabName, position, rotation, data);
@@ -306,12 +306,12 @@ public static class PhotonNetwork
 	{
 		if (targetPlayer == null)
 		{
-			Debug.LogError("DestroyPlayerObjects() failed, cause parameter 'targetPlayer' was null.");
+			Debug.LogError("DestroyPlayerObjects: no player given.");
 			return;
 		}
 		if (!isMasterClient && targetPlayer.ID != localPlayer.ID)
 		{
-			Debug.LogError("DestroyPlayerObjects() failed, cause players can only destroy their own GameObjects. A Master Client can destroy anyone's. This is master: " + isMasterClient);
+			Debug.LogError("DestroyPlayerObjects: only the master client destroys another player's objects.");
 			return;
 		}
 		DestroyInstantiated(targetPlayer.ID);
@@ -322,13 +322,13 @@ public static class PhotonNetwork
 		GameObject prefab = Resources.Load(prefabName, typeof(GameObject)) as GameObject;
 		if (prefab == null)
 		{
-			Debug.LogError("Failed to Instantiate prefab: " + prefabName + ". Verify the Prefab is in a Resources folder (and not in a subfolder)");
+			Debug.LogError(prefabName + " not instantiated: the host registered no such prefab.");
 			return null;
 		}
 		PhotonView[] prefabViews = prefab.GetComponentsInChildren<PhotonView>();
 		if (prefabViews.Length == 0)
 		{
-			Debug.LogError("PhotonNetwork.Instantiate() can only instantiate objects with a PhotonView component. This prefab does not have one: " + prefabName);
+			Debug.LogError(prefabName + " not instantiated: it has no PhotonView.");
 			return null;
 		}
 		List<int> ids = new List<int>();
@@ -343,10 +343,10 @@ public static class PhotonNetwork
 		int[,] saved = new int[prefabViews.Length, 3];
 		for (int i = 0; i < prefabViews.Length; i++)
 		{
-			saved[i, 0] = prefabViews[i].viewIdField;
+			saved[i, 0] = prefabViews[i].id;
 			saved[i, 1] = prefabViews[i].ownerId;
 			saved[i, 2] = prefabViews[i].instantiationId;
-			prefabViews[i].viewIdField = ids[i];
+			prefabViews[i].id = ids[i];
 			prefabViews[i].ownerId = creator;
 			prefabViews[i].instantiationId = instantiationId;
 		}
@@ -359,7 +359,7 @@ public static class PhotonNetwork
 		{
 			for (int i = 0; i < prefabViews.Length; i++)
 			{
-				prefabViews[i].viewIdField = saved[i, 0];
+				prefabViews[i].id = saved[i, 0];
 				prefabViews[i].ownerId = saved[i, 1];
 				prefabViews[i].instantiationId = saved[i, 2];
 			}
@@ -395,7 +395,7 @@ public static class PhotonNetwork
 	{
 		if (currentRoom == null)
 		{
-			Debug.LogWarning("Cannot send RPCs in Lobby! RPC dropped.");
+			Debug.LogWarning("RPC " + methodName + " dropped: not in a room.");
 			return;
 		}
 		List<PhotonPlayer> receivers = new List<PhotonPlayer>();
@@ -416,7 +416,7 @@ public static class PhotonNetwork
 		List<PhotonPlayer> remote = receivers.FindAll(p => p != localPlayer);
 		if (remote.Count > 0)
 		{
-			PhotonHost.SentRpcs.Add(new PhotonHost.Rpc(view.viewID, methodName, remote.ToArray(), parameters));
+			PhotonHost.SentRpcs.Add(new PhotonHost.Rpc(methodName, remote.ToArray()));
 		}
 		if (receivers.Contains(localPlayer))
 		{
@@ -434,7 +434,7 @@ public static class PhotonNetwork
 	{
 		if (!connectedAndReady || currentRoom != null)
 		{
-			Debug.LogError(name + " failed. Client is not on Master Server or not yet ready to call operations. Wait for callback: OnJoinedLobby or OnConnectedToMaster.");
+			Debug.LogError(name + " ignored: not connected, in a room, or waiting for another operation.");
 			return false;
 		}
 		busy = true;

@@ -13,7 +13,8 @@ public class PhotonView : Photon.MonoBehaviour
 	/// <summary>Instantiation data by instantiation ID (the first view ID of the instantiated object).</summary>
 	internal static readonly Dictionary<int, object[]> instantiationDataById = new Dictionary<int, object[]>();
 
-	public int viewIdField;
+	/// <summary>The view ID; PhotonNetwork sets it on a prefab's views without registering them.</summary>
+	internal int id;
 	public int ownerId;
 	public int instantiationId;
 	internal GameObject instantiatedRoot;
@@ -31,12 +32,12 @@ public class PhotonView : Photon.MonoBehaviour
 	{
 		get
 		{
-			return this.viewIdField;
+			return this.id;
 		}
 		set
 		{
 			this.Unregister();
-			this.viewIdField = value;
+			this.id = value;
 			this.ownerId = value / PhotonNetwork.MAX_VIEW_IDS;
 			if (this.didAwake)
 			{
@@ -82,7 +83,7 @@ public class PhotonView : Photon.MonoBehaviour
 	{
 		if (targetPlayer == null)
 		{
-			Debug.LogError("RPC can't be sent to target PhotonPlayer being null! Did not send \"" + methodName + "\" call.");
+			Debug.LogError("RPC " + methodName + " not sent: no target player.");
 			return;
 		}
 		PhotonNetwork.RPC(this, methodName, PhotonTargets.All, targetPlayer, parameters);
@@ -92,14 +93,14 @@ public class PhotonView : Photon.MonoBehaviour
 	void Awake()
 	{
 		this.didAwake = true;
-		if (this.viewIdField == 0)
+		if (this.id == 0)
 		{
 			int id = 1;
 			while (registry.ContainsKey(id) && registry[id] != null)
 			{
 				id++;
 			}
-			this.viewIdField = id;
+			this.id = id;
 			this.ownerId = 0;
 		}
 		this.Register();
@@ -108,7 +109,7 @@ public class PhotonView : Photon.MonoBehaviour
 	void OnDestroy()
 	{
 		this.Unregister();
-		if (this.instantiationId != 0 && this.instantiationId == this.viewIdField)
+		if (this.instantiationId != 0 && this.instantiationId == this.id)
 		{
 			instantiationDataById.Remove(this.instantiationId);
 		}
@@ -116,24 +117,24 @@ public class PhotonView : Photon.MonoBehaviour
 
 	private void Register()
 	{
-		if (this.viewIdField == 0)
+		if (this.id == 0)
 		{
 			return;
 		}
 		PhotonView other;
-		if (registry.TryGetValue(this.viewIdField, out other) && other != null && !ReferenceEquals(other, this))
+		if (registry.TryGetValue(this.id, out other) && other != null && !ReferenceEquals(other, this))
 		{
-			Debug.LogError("PhotonView ID duplicate found: " + this.viewIdField + ". New: " + this.name + " old: " + other.name);
+			Debug.LogError("Two views with ID " + this.id + ": " + this.name + " and " + other.name + ".");
 		}
-		registry[this.viewIdField] = this;
+		registry[this.id] = this;
 	}
 
 	private void Unregister()
 	{
 		PhotonView other;
-		if (registry.TryGetValue(this.viewIdField, out other) && ReferenceEquals(other, this))
+		if (registry.TryGetValue(this.id, out other) && ReferenceEquals(other, this))
 		{
-			registry.Remove(this.viewIdField);
+			registry.Remove(this.id);
 		}
 	}
 
@@ -149,7 +150,7 @@ public class PhotonView : Photon.MonoBehaviour
 				return id;
 			}
 		}
-		throw new InvalidOperationException("AllocateViewID() failed. The player " + ownerActor + " is out of view IDs.");
+		throw new InvalidOperationException("Player " + ownerActor + " has no free view ID left.");
 	}
 
 	/// <summary>Calls the [PunRPC] method of that name on every script of this object whose parameters fit,
@@ -187,7 +188,7 @@ public class PhotonView : Photon.MonoBehaviour
 			{
 				types.Add(p == null ? "null" : p.GetType().Name);
 			}
-			Debug.LogError("PhotonView with ID " + this.viewIdField + " has no method \"" + methodName + "\" marked with the [PunRPC](C#) or @PunRPC(JS) property! Args: " + string.Join(", ", types.ToArray()));
+			Debug.LogError("No [PunRPC] method " + methodName + "(" + string.Join(", ", types.ToArray()) + ") on view " + this.id + ".");
 		}
 	}
 
@@ -303,7 +304,7 @@ public class PhotonStream
 	{
 		if (!this.write)
 		{
-			Debug.LogError("Error: you cannot write/send to this stream as you're not the owner!");
+			Debug.LogError("This stream is read only: only the view's owner writes.");
 			return;
 		}
 		this.data.Add(obj);
@@ -313,7 +314,7 @@ public class PhotonStream
 	{
 		if (this.write)
 		{
-			Debug.LogError("Error: you cannot read this stream that you are writing!");
+			Debug.LogError("This stream is being written: nothing to read.");
 			return null;
 		}
 		return this.data[this.readPos++];

@@ -30,7 +30,7 @@ public class PhotonPlayer
 
 	public override string ToString()
 	{
-		return string.Format("#{0:00} '{1}'", this.ID, this.name);
+		return this.name + " (player " + this.ID + ")";
 	}
 }
 

@@ -1,5 +1,5 @@
 // Stand-in for the Photon server's SQL-lobby matchmaking filter: parses the WHERE-style filter
-// (comparisons, AND, OR, NOT, parentheses) and tests it against a room's lobby-listed properties.
+// (name = value, AND, OR, parentheses: what RoomConnector writes) and tests it against a room's lobby-listed properties.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -63,23 +63,18 @@ internal class SqlLobbyFilter
 
 	private Func<Hashtable, bool> ParseAnd()
 	{
-		Func<Hashtable, bool> left = this.ParseNot();
+		Func<Hashtable, bool> left = this.ParseTerm();
 		while (this.Accept("AND"))
 		{
 			Func<Hashtable, bool> a = left;
-			Func<Hashtable, bool> b = this.ParseNot();
+			Func<Hashtable, bool> b = this.ParseTerm();
 			left = h => a(h) && b(h);
 		}
 		return left;
 	}
 
-	private Func<Hashtable, bool> ParseNot()
+	private Func<Hashtable, bool> ParseTerm()
 	{
-		if (this.Accept("NOT"))
-		{
-			Func<Hashtable, bool> inner = this.ParseNot();
-			return h => !inner(h);
-		}
 		if (this.Accept("("))
 		{
 			Func<Hashtable, bool> inner = this.ParseOr();
@@ -100,22 +95,19 @@ internal class SqlLobbyFilter
 			throw new FormatException("Expected a property name, found '" + key.text + "'.");
 		}
 		this.pos++;
-		Token op = this.Peek;
-		if (op.kind != Kind.Symbol || op.text == "(" || op.text == ")")
+		if (!this.Accept("="))
 		{
-			throw new FormatException("Expected an operator after '" + key.text + "'.");
+			throw new FormatException("Expected '=' after '" + key.text + "'.");
 		}
-		this.pos++;
 		Token literal = this.Peek;
 		if (literal.kind != Kind.Number && literal.kind != Kind.Text)
 		{
-			throw new FormatException("Expected a value after '" + key.text + " " + op.text + "'.");
+			throw new FormatException("Expected a value after '" + key.text + " ='.");
 		}
 		this.pos++;
 		string name = key.text;
-		string oper = op.text;
 		object value = literal.value;
-		return h => Compare(Lookup(h, name), oper, value);
+		return h => Matches(Lookup(h, name), value);
 	}
 
 	private static object Lookup(Hashtable properties, string name)
@@ -132,44 +124,14 @@ internal class SqlLobbyFilter
 	}
 
 	/// <summary>A missing property matches nothing; a number never equals a text.</summary>
-	private static bool Compare(object property, string oper, object literal)
+	private static bool Matches(object property, object literal)
 	{
-		if (property == null)
-		{
-			return false;
-		}
-		int order;
 		bool isNumber = property is IConvertible && !(property is string) && !(property is bool) && !(property is char);
 		if (literal is double && isNumber)
 		{
-			order = Convert.ToDouble(property, CultureInfo.InvariantCulture).CompareTo((double)literal);
+			return Convert.ToDouble(property, CultureInfo.InvariantCulture) == (double)literal;
 		}
-		else if (literal is string && property is string)
-		{
-			order = string.CompareOrdinal((string)property, (string)literal);
-		}
-		else
-		{
-			return oper == "<>" || oper == "!=";
-		}
-		switch (oper)
-		{
-			case "=":
-			case "==":
-				return order == 0;
-			case "<>":
-			case "!=":
-				return order != 0;
-			case "<":
-				return order < 0;
-			case ">":
-				return order > 0;
-			case "<=":
-				return order <= 0;
-			case ">=":
-				return order >= 0;
-		}
-		throw new FormatException("Unknown operator '" + oper + "'.");
+		return literal is string && property is string && string.Equals((string)property, (string)literal, StringComparison.Ordinal);
 	}
 
 	private void Tokenize(string s)
@@ -188,16 +150,10 @@ internal class SqlLobbyFilter
 				this.Add(Kind.Symbol, c.ToString(), null);
 				i++;
 			}
-			else if (c == '<' || c == '>' || c == '=' || c == '!')
+			else if (c == '=')
 			{
-				string two = i + 1 < s.Length ? s.Substring(i, 2) : string.Empty;
-				string op = (two == "<=" || two == ">=" || two == "<>" || two == "!=" || two == "==") ? two : c.ToString();
-				if (op == "!")
-				{
-					throw new FormatException("Unexpected '!' in filter: " + s);
-				}
-				this.Add(Kind.Symbol, op, null);
-				i += op.Length;
+				this.Add(Kind.Symbol, "=", null);
+				i++;
 			}
 			else if (c == '\'' || c == '"')
 			{

@@ -17,7 +17,6 @@ public class SoundManager : MonoBehaviour
 	public float pitchSFX = 1f;
 	public bool mutedSFX;
 	public float pitchMusic = 1f;
-	public bool musicPlaying = true;
 
 	/// <summary>
 	/// The SFX clips known by name, and the named groups LoadFromGroup picks from.
@@ -73,9 +72,11 @@ public class SoundManager : MonoBehaviour
 		Instance.mutedSFX = mute;
 	}
 
+	/// <summary>
+	/// No music plays here.
+	/// </summary>
 	public static void StopMusic()
 	{
-		Instance.musicPlaying = false;
 	}
 
 	/// <summary>

@@ -52,12 +52,12 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 	{
 		connected = true;
 		Debug.Log("AndroidInAppPurchaseManager: store connected, " + products.Count + " products");
-		dispatch("on_billing_setup_finished", new BillingResult(0, "Setup successful."));
+		dispatch("on_billing_setup_finished", new BillingResult(0, "The store is connected."));
 	}
 
 	public void retrieveProducDetails()
 	{
-		Later(() => dispatch("on_retrieve_produc_finished", connected ? new BillingResult(0, "Inventory refresh done.") : NotConnected()));
+		Later(() => dispatch("on_retrieve_produc_finished", connected ? new BillingResult(0, "The products are loaded.") : NotConnected()));
 	}
 
 	public void purchase(string SKU)
@@ -79,7 +79,7 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 			bought.orderId = "order." + orders;
 			bought.token = "token." + orders;
 			inventory.purchases.Add(bought);
-			result = new BillingResult(0, "Purchase successful.", bought);
+			result = new BillingResult(0, "Purchase of " + SKU + " paid.", bought);
 		}
 		Debug.Log("AndroidInAppPurchaseManager.purchase " + SKU + ": " + result.message);
 		dispatch("on_product_purchased", result);
@@ -109,18 +109,9 @@ public class AndroidInAppPurchaseManager : SA_Singleton<AndroidInAppPurchaseMana
 
 public class AndroidMessage
 {
-	public readonly string title;
-	public readonly string message;
-
-	AndroidMessage(string title, string message)
-	{
-		this.title = title;
-		this.message = message;
-	}
-
 	public static AndroidMessage Create(string title, string message)
 	{
 		Debug.Log("AndroidMessage: " + title + " " + message);
-		return new AndroidMessage(title, message);
+		return new AndroidMessage();
 	}
 }
