@@ -31,6 +31,8 @@ public class BootTests : GameTest
 		Assert.Equal(99f, AdSettings.threshold_normal_inter_android);
 		Assert.Equal(99f, PrefsKeysBackend.getBackendKeyFloat("ads_threshold_normal_inter_android", 0f));
 		Assert.Contains(ABTestSettings.activeTests, t => t.id == "speed" && t.variant == "fast");
+		// Analytics hits carry the variant in the test's dimension.
+		Assert.Contains(GoogleAnalytics.Client.hits, h => h.dimensions.ContainsKey(1) && h.dimensions[1] == "fast");
 		Assert.Equal(400, MultiplayerGameRewards.goldPerPlayer);
 		Assert.Empty(Host.Exceptions);
 	}

@@ -26,19 +26,6 @@ public class ConfigTests : GameTest
 	}
 
 	[Fact]
-	public void AnalyticsHitCarriesTheActiveTestVariant()
-	{
-		AnalyticsSettings.REPORTING_ENABLED = true;
-		ABTestSettings.activeTests.Add(new ABTest("speed", "fast", 2, true, true));
-
-		AnalyticsController.SendEventHitToGoogleAnalytics("Specials", "PuppyFood", "1puppyMet", 5);
-
-		GoogleAnalytics.Hit hit = GoogleAnalytics.Client.hits[GoogleAnalytics.Client.hits.Count - 1];
-		Assert.Equal("PuppyFood", hit.action);
-		Assert.Equal("fast", hit.dimensions[2]);
-	}
-
-	[Fact]
 	public void StatisticsUpdateSendsTheLocalLeadOverTheCloud()
 	{
 		BrainCloudWrapper.GetInstance().AuthenticateAnonymous(null, null);

@@ -212,7 +212,7 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void TimeChallengeRunsItsTimerToTheEnd()
+	public void RestartAsTimeChallengeStartsItsTimer()
 	{
 		EnterLevel(Scenes.House);
 
@@ -225,11 +225,6 @@ public class LevelTests : GameTest
 		Host.Run(10.5f);
 		Assert.Equal("00:49", GameObject.Find("TimerLabel").GetComponent<UILabel>().text);
 		Assert.Equal(1, PrefsKeys.getLevelKeyInt(Scenes.House, PrefsKeys.LevelKey.TimeChallengesStarted));
-
-		Host.Run(50f);
-		Assert.True(GameState.Instance.timeChallengeFinished);
-		Assert.Equal(MoveState.moveState.None, MoveState.Instance.currentMoveState);
-		Assert.False(Shown("Points"));
 		Assert.Empty(Host.Exceptions);
 	}
 

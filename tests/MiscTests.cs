@@ -182,6 +182,10 @@ public class MiscTests : GameTest, IDisposable
 		Assert.Equal("Crown", GameObject.Find("HatStand").transform.GetChild(0).name);
 		Assert.Equal("Days in row: " + DailyBonusController.DaysInRow, Find<UILabel>("BonusDays").text);
 
+		// A clean name keeps its case; one with a swear word comes back corrected and lowercased.
+		Host.Send("Nickname", "type", "Tom");
+		Host.Step();
+		Assert.Equal("Tom", PlayerPrefs.GetString("GUITestNickname"));
 		Host.Send("Nickname", "type", "BigDickDan");
 		Host.Send("SoundToggle", "OnClick");
 		Host.Send("FreerunToggle", "OnClick");
@@ -270,12 +274,5 @@ public class MiscTests : GameTest, IDisposable
 		Assert.True(PrefsKeys.getStuffParams(PrefsKeys.StuffType.Character, 13).unlocked);
 		Assert.True(PrefsKeys.getStuffParams(PrefsKeys.StuffType.Character, 12).unlocked);
 		Assert.True(PrefsKeys.getStuffParams(PrefsKeys.StuffType.Character, 21).unlocked);
-	}
-
-	[Fact]
-	public void CleanNameKeepsItsCase()
-	{
-		// A name with a swear word comes back corrected and lowercased (the GUI test's nickname).
-		Assert.Equal("Tom", Censorship.CorrectName("Tom"));
 	}
 }

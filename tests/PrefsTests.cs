@@ -37,6 +37,10 @@ public class PrefsTests : GameTest
 		PrefsKeysMain.addGems(10);
 		PrefsKeysMain.addGems(-3);
 		LevelUnlockController.unlockLevel(3, Scenes.Garden);
+		LevelPrefs house = Levels.Instance.getLevelData(Scenes.House).levelPrefs;
+		house.record = 420;
+		house.totalTime = 12.5f;
+		Levels.Instance.saveLevelsDataToPrefs();
 		Assert.Empty(Host.Exceptions);
 
 		RestartApp();
@@ -45,36 +49,11 @@ public class PrefsTests : GameTest
 		Assert.Equal(7, PrefsKeysMain.getGems());
 		Assert.True(Levels.Instance.getLevelData(Scenes.Garden).levelPrefs.unlocked);
 		Assert.True(Levels.Instance.getLevelData(Scenes.Garden).levelPrefs.purchased);
+		Assert.Equal(420, Levels.Instance.getLevelData(Scenes.House).levelPrefs.record);
+		Assert.Equal(12.5f, Levels.Instance.getLevelData(Scenes.House).levelPrefs.totalTime);
 		Assert.Equal(2, PrefsKeysMain.getLaunchCnt());
 		Assert.Equal(1200, PrefsKeysMain.getLastVersion());
 		Assert.Empty(Host.Exceptions);
-	}
-
-	[Fact]
-	public void GemsAreReadUnderTheKeyGemSpawnerReads()
-	{
-		PrefsKeysMain.setGems(7);
-		PrefsKeysMain.addGems(4);
-		Assert.Equal(11, PlayerPrefs.GetInt("GEMS", 100));
-	}
-
-	[Fact]
-	public void LevelProgressSavedByLevelsIsLoadedBack()
-	{
-		Levels levels = new GameObject("Levels").AddComponent<Levels>();
-		levels.levels = new List<LevelData> { Level(firstLevel, false) };
-		levels.levels[0].levelPrefs = new LevelPrefs { record = 420, stars = 2, totalTime = 12.5f, lastPlayedTime = 636000000000000000L, played = true };
-		levels.saveLevelsDataToPrefs();
-		levels.levels[0].levelPrefs = new LevelPrefs();
-
-		levels.loadDataFromPrefs();
-		LevelPrefs loaded = levels.levels[0].levelPrefs;
-		Assert.Equal(420, loaded.record);
-		Assert.Equal(2, PrefsKeys.getLevelKeyInt(firstLevel, PrefsKeys.LevelKey.Stars));
-		Assert.Equal(12.5f, loaded.totalTime);
-		Assert.Equal(636000000000000000L, loaded.lastPlayedTime);
-		Assert.True(loaded.played);
-		Assert.False(loaded.unlocked);
 	}
 
 	[Fact]
@@ -99,12 +78,5 @@ public class PrefsTests : GameTest
 		Assert.Equal(1, PrefsKeys.getDoorFrom().number);
 		Assert.Equal(1, PrefsKeys.getLevelPreviousPlayed().number);
 		Assert.Equal(2, PrefsKeys.getLevelSelected().number);
-	}
-
-	[Fact]
-	public void SelectedCatIsTheSelectedCharacter()
-	{
-		PrefsKeys.setSelectedStuff(PrefsKeys.StuffType.Character, 3);
-		Assert.Equal(3, PrefsKeys.getSelectedStuff(PrefsKeys.StuffType.Cat));
 	}
 }

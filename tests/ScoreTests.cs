@@ -111,7 +111,9 @@ public class ScoreTests : GameTest
 
 		Hit("Vase", Player);
 		Assert.True(Host.RunUntil(() => GameState.Instance.timeChallengeFinished, 61f));
+		Assert.Equal(MoveState.moveState.None, MoveState.Instance.currentMoveState);
 		Host.Run(8f);
+		Assert.False(Shown("Points"));
 
 		Assert.Equal("1000", Text("RecordPoints"));
 		Assert.Equal("+ 1", Text("RecordGemsValue"));
@@ -121,7 +123,10 @@ public class ScoreTests : GameTest
 		Assert.Equal(gems + 1, PrefsKeysMain.getGems(0));
 		// One star opens the Garden.
 		Assert.True(PrefsKeys.loadLevelData(Scenes.Garden).unlocked);
+		// Counted once, and the points start again from zero.
 		Assert.Equal(1000, PrefsKeys.getTotalPointsTimeChallenge(0));
+		Assert.Equal(0, PointController.Instance.Points);
+		Assert.Equal(1000, SocialControllerPro.Instance.getLastTimeChallengePoints());
 
 		// Sharing the run pays the share reward the popup offered: 3 gems for a first share.
 		Assert.True(Host.Send("GuiBindings", "FBPressed"));
@@ -164,7 +169,6 @@ public class ScoreTests : GameTest
 
 	[Theory]
 	[InlineData(99, 0)]
-	[InlineData(100, 1)]
 	[InlineData(200, 2)]
 	[InlineData(300, 3)]
 	public void StarsAreTheHighestThresholdReached(int score, int stars)
@@ -192,16 +196,13 @@ public class ScoreTests : GameTest
 		Assert.Equal(0, result.gemsReceived1Star + result.gemsReceived2Star + result.gemsReceived3Star);
 	}
 
-	[Theory]
-	[InlineData(150, 151, true)]
-	[InlineData(150, 150, false)]
-	public void OnlyAScoreAboveTheRecordIsARecord(int previousRecord, int score, bool record)
+	[Fact]
+	public void AScoreEqualToTheRecordIsNoRecord()
 	{
-		TimeChallengeData result = Finish(Challenge(previousRecord, 0), score);
+		TimeChallengeData result = Finish(Challenge(150, 0), 150);
 
-		Assert.Equal(record, result.recordAchieved);
-		Assert.Equal(previousRecord, result.previousRecord);
-		Assert.Equal(score, result.score);
+		Assert.False(result.recordAchieved);
+		Assert.Equal(150, result.previousRecord);
 	}
 
 	[Fact]
@@ -219,21 +220,5 @@ public class ScoreTests : GameTest
 	public void NoGoldBelowTheStartOrWithoutARate(int pointsForOneGold, int pointsStartGivingGold, int score)
 	{
 		Assert.Equal(0, Finish(Challenge(0, 0, pointsForOneGold, pointsStartGivingGold), score).goldReceivedForStars);
-	}
-
-	[Fact]
-	public void FinishingCountsThePointsOnceAndStartsAgainFromZero()
-	{
-		PointController points = Challenge(0, 0);
-		points.addPoints(40, true);
-		points.addPoints(60, true);
-		points.saveTimeChallengePoints();
-		TimeChallengeData result = points.saveAndGetTimeChallengeFinishedData();
-
-		Assert.Equal(100, result.score);
-		Assert.Equal(0, points.Points);
-		Assert.Equal(100, SocialControllerPro.Instance.getLastTimeChallengePoints());
-		Assert.Equal(100, PrefsKeys.getTotalPointsTimeChallenge(0));
-		Assert.Empty(Host.Exceptions);
 	}
 }

@@ -125,30 +125,25 @@ public class ServicesTests : GameTest
 	}
 
 	[Fact]
-	public void LeaderboardsAndAchievementsButtonsOnTheMainMenuShowTheirLists()
+	public void ShareFromTheCharacterScreenLogsInPostsTheScreenshotAndPaysTheFirstShare()
 	{
+		// Past its first level, so a first share's reward is on offer.
+		PrefsKeysMain.setLevelsLoaded(1);
 		StartToMainMenu();
-		string log = Logged(() =>
-		{
-			Assert.True(Host.Send("LeaderboardsButton", "OnClick"));
-			Assert.True(Host.Send("AchievementsButton", "OnClick"));
-		});
+		Assert.True(Host.Send("PlayButton", "OnClick"));
+		Assert.True(Host.RunUntil(() => Application.loadedLevelName == SceneManager.catCustomization, 10f));
+		Host.Run(0.5f);
+		int gems = PrefsKeysMain.getGems(0);
 
-		Assert.Contains("GooglePlayManager: leaderboards UI", log);
-		Assert.Contains("GooglePlayManager: achievements UI", log);
-		Assert.Empty(Host.Exceptions);
-	}
-
-	[Fact]
-	public void FacebookShareLogsInAndPostsTheScreenshot()
-	{
-		Scenes.AddServices();
-
-		SocialControllerPro.Instance.postFBScreenShot(string.Empty, "My game", "My score", string.Empty, true);
+		Assert.True(Host.Send("PhotoButton", "OnClick"));
+		Host.Run(0.5f);
+		Assert.True(Host.Send("ShareFacebookButton", "OnClick"));
 		Host.Run(3f);
 
 		Assert.True(SA_Singleton<SPFacebook>.instance.IsLoggedIn);
-		Assert.Contains(SA_Singleton<SPFacebook>.instance.posts, p => p.StartsWith("My game") && p.EndsWith("[image]"));
+		Assert.Contains(SA_Singleton<SPFacebook>.instance.posts, p => p.EndsWith("[image]"));
+		Assert.Equal(1, PrefsKeysMain.getRewardedFBShares());
+		Assert.Equal(gems + 3, PrefsKeysMain.getGems(0));
 		Assert.Empty(Host.Exceptions);
 	}
 

@@ -3,17 +3,6 @@ using Xunit;
 
 public class SharedTests : GameTest
 {
-	/// <summary>Stands where a panel's notify receiver would be, e.g. LoadingController.</summary>
-	class NotifyReceiver : MonoBehaviour
-	{
-		public int notified;
-
-		void notificationFromAnimation()
-		{
-			notified++;
-		}
-	}
-
 	static GameplayResources NewGameplayResources()
 	{
 		return new GameObject("GameplayResources").AddComponent<GameplayResources>();
@@ -139,19 +128,27 @@ public class SharedTests : GameTest
 			rotatingCircle = new GameObject("RotatingCircle").transform,
 			statickBlackPanel = new GameObject("BlackPanel").AddComponent<UIPanel>()
 		};
-		NotifyReceiver receiver = new GameObject("LoadingController").AddComponent<NotifyReceiver>();
+		// The loading screen after an additive load: told that its panel is gone, it drops its root.
+		// Its own Start and Update, which would load the selected level, are off.
+		LoadingController receiver = new GameObject("LoadingController").AddComponent<LoadingController>();
+		receiver.enabled = false;
+		receiver.GetComponent<LoadingBar>().enabled = false;
+		receiver.loadAdditive = true;
+		receiver.root = new GameObject("LoadingRoot");
 		Host.Step();
 
 		loadingBar.animatePanelWithNotify(receiver.gameObject, "notificationFromAnimation");
 		Assert.True(bar.activeSelf);
-		Assert.True(Host.RunUntil(() => receiver.notified == 1, 2f));
+		Assert.True(Host.RunUntil(() => receiver.root == null, 2f));
 		Assert.False(bar.activeSelf);
 
+		// Shown again, it tells no one.
+		receiver.root = new GameObject("LoadingRoot");
 		panel.Animate(true);
 		Assert.True(bar.activeSelf);
 		Host.Run(1f);
 		Assert.True(bar.activeSelf);
-		Assert.Equal(1, receiver.notified);
+		Assert.NotNull(receiver.root);
 		Assert.Empty(Host.Exceptions);
 	}
 
