@@ -1,4 +1,4 @@
-// Stand-in for Photon PUN 1.x's PhotonHandler: the kept object ("PhotonMono") whose Update runs the client's service loop.
+// Stand-in for Photon PUN 1.x's PhotonHandler: the kept object whose Update runs the client's service loop.
 public class PhotonHandler : UnityEngine.MonoBehaviour
 {
 	void Update()

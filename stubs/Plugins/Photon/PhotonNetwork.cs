@@ -476,7 +476,7 @@ public static class PhotonNetwork
 		incoming.Enqueue(message);
 		if (handler == null)
 		{
-			GameObject go = new GameObject("PhotonMono");
+			GameObject go = new GameObject("PhotonHandler");
 			handler = go.AddComponent<PhotonHandler>();
 			UnityEngine.Object.DontDestroyOnLoad(go);
 		}
