@@ -199,7 +199,8 @@ public class BrainCloudConnect : MonoBehaviour
 	/// <summary>
 	/// Signs in with the anonymous and profile ids that the wrapper stores. An e-mail account
 	/// registered or signed in on this device was attached or merged to that profile, so it comes
-	/// back without its password. On success the remote settings and the file list are read.
+	/// back without its password. On success the remote settings and the file list are read, and the
+	/// purchases left to verify are retried.
 	/// </summary>
 	public void TryAuthenticate()
 	{
@@ -285,6 +286,7 @@ public class BrainCloudConnect : MonoBehaviour
 	{
 		BrainCloudStats.Instance.ReadGlobalProperties();
 		BrainCloudFiles.Instance.getAllFiles();
+		IapVerifyRetrier.Instance.startRetryCoroutine();
 	}
 
 	#endregion
@@ -378,6 +380,7 @@ public class BrainCloudConnect : MonoBehaviour
 		{
 			OnLoginFirstTimeCompletedEvent();
 		}
+		IapVerifyRetrier.Instance.startRetryCoroutine();
 	}
 
 	private void OnMergeFailed(int status, int reasonCode, string jsonError, object cbObject)

@@ -108,7 +108,7 @@ public class BulldogFood : MonoBehaviour
 			
 			if(customCol != null)
 			{
-				customCol.enabled = false;
+				customCol.isActive = false;
 			}
 			
 			ai.changeState(NPC_AI.AiState.Chase);

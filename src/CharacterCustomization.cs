@@ -17,6 +17,10 @@ public class CharacterCustomization : MonoBehaviour, SocialControllerInterface
 	public CharacterStatsController statsController;
 	public CharacterCustomizationZoom customizationZoom;
 
+	/// <summary>
+	/// Seconds the gold added for a forced upgrade is shown before the character is bought with it.
+	/// </summary>
+	private const float FORCE_UPGRADE_ADD_MONEY_TIME = 2f;
 	private static readonly PrefsKeys.StuffType[] STUFF_TYPES = { PrefsKeys.StuffType.Hat, PrefsKeys.StuffType.Glasses, PrefsKeys.StuffType.Collar, PrefsKeys.StuffType.Shoes };
 
 	private PrefsKeys.StuffType category = PrefsKeys.StuffType.Character;
@@ -344,7 +348,7 @@ public class CharacterCustomization : MonoBehaviour, SocialControllerInterface
 
 	/// <summary>
 	/// Spends the price and marks the shown item bought and selected, saved at once. With too
-	/// little gold or gems the shop opens and nothing is bought.
+	/// little gold or gems the shop opens and nothing is bought, except for the forced character.
 	/// </summary>
 	private void buyShown()
 	{
@@ -356,7 +360,10 @@ public class CharacterCustomization : MonoBehaviour, SocialControllerInterface
 		int gems = gemsOf(type, index);
 		if (gold > 0 ? PrefsKeysMain.getGold() < gold : PrefsKeysMain.getGems() < gems)
 		{
-			openShop();
+			if (type == PrefsKeys.StuffType.Character && index == forcedCharacter && gold > 0)
+				addForcedUpgradeGold(gold - PrefsKeysMain.getGold());
+			else
+				openShop();
 			return;
 		}
 		if (gold > 0)
@@ -394,6 +401,24 @@ public class CharacterCustomization : MonoBehaviour, SocialControllerInterface
 		refresh();
 	}
 
+	/// <summary>
+	/// The forced upgrade doesn't go to the real shop: the missing gold is added and shown over the
+	/// fake shop, then the character is bought with it.
+	/// </summary>
+	private void addForcedUpgradeGold(int missingGold)
+	{
+		PrefsKeysMain.addGold(missingGold);
+		gui.showCatButton(false);
+		gui.showForceUpgradeAddMoney(missingGold);
+		Invoke("forcedUpgradeGoldAdded", FORCE_UPGRADE_ADD_MONEY_TIME);
+	}
+
+	private void forcedUpgradeGoldAdded()
+	{
+		gui.closeForceUpgradeAddMoney();
+		buyShown();
+	}
+
 	private void endForcedUpgrade()
 	{
 		AnalyticsTutorials.timeToUpgradeBoughtCharacter(forcedCharacter, nameOf(PrefsKeys.StuffType.Character, forcedCharacter));
@@ -404,6 +429,8 @@ public class CharacterCustomization : MonoBehaviour, SocialControllerInterface
 		gui.showBuyTip(false);
 		gui.showFakeRadioButtons(false);
 		gui.showPhotoMode(false);
+		gui.showFakeShop(false);
+		gui.showCatButton(true);
 	}
 
 	private void select(PrefsKeys.StuffType type, int index)

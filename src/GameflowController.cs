@@ -141,6 +141,7 @@ public class GameflowController : MonoBehaviour, SocialControllerInterface
 
 		LevelStatsManager.Instance.startCountingTime();
 		LevelStatsManager.Instance.startLevelStats();
+		AchievementsController.Instance.UpdateWithLevelStart();
 
 		for (int i = 0; i < timeChallengeActivators.Length; i++)
 		{
@@ -157,8 +158,9 @@ public class GameflowController : MonoBehaviour, SocialControllerInterface
 		{
 			startTimeChallenge();
 		}
-		// The first upgrade push, decided when the level loaded, opens its panel as play starts.
-		if (timeToUpgrade != null && TimeToUpgradeController.shouldAppearOnStart())
+		// The upgrade push, decided when the level loaded (the first or the second character), opens
+		// its panel as play starts.
+		if (timeToUpgrade != null && TimeToUpgradeController.shouldAppear())
 		{
 			timeToUpgrade.show();
 		}

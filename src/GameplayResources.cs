@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The gold and gems of a gameplay scene: pays out pickups and rewards (saved in prefs and counted
-/// by GeneralStatsCounter through ResourceController) and keeps the live balance that the HUD and
-/// the time challenge read. Instance is the one in the loaded scene, or null outside gameplay.
+/// by GeneralStatsCounter through ResourceController) and keeps the live balance that the HUD shows
+/// and the time challenge reads. Instance is the one in the loaded scene, or null outside gameplay.
 /// </summary>
 public class GameplayResources : MonoBehaviour
 {
@@ -63,6 +63,7 @@ public class GameplayResources : MonoBehaviour
 	{
 		gold += goldToAdd;
 		gems += gemsToAdd;
+		showOnHud();
 	}
 
 	/// <summary>
@@ -83,6 +84,7 @@ public class GameplayResources : MonoBehaviour
 		{
 			gold += goldToAdd;
 		}
+		showOnHud();
 	}
 
 	public void addGems(int gemsToAdd, PrefsKeysMain.ResourcesSource source)
@@ -96,6 +98,19 @@ public class GameplayResources : MonoBehaviour
 		if (gemsToAdd > 0)
 		{
 			gems += gemsToAdd;
+		}
+		showOnHud();
+	}
+
+	/// <summary>
+	/// The level's HUD follows the live balance.
+	/// </summary>
+	void showOnHud()
+	{
+		GameGUIController gui = FindObjectOfType<GameGUIController>();
+		if (gui != null)
+		{
+			gui.setResources(gold, gems);
 		}
 	}
 

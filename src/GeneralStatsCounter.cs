@@ -2,9 +2,9 @@ using UnityEngine;
 
 /// <summary>
 /// Keeps the player's lifetime statistics in prefs: points per game mode, gold and gems collected,
-/// bought and spent, play time, app activations and levels loaded. Created on first use and kept
-/// across scenes. Play time counts from StartStatsCounter; with analytics enabled the play-time
-/// milestones passed are marked.
+/// bought and spent, the app's active time, app activations and levels loaded. Created on first
+/// use and kept across scenes. The app's time counts from StartStatsCounter; with analytics enabled
+/// the play-time milestones passed are marked.
 /// </summary>
 public class GeneralStatsCounter : MonoBehaviour
 {
@@ -30,7 +30,7 @@ public class GeneralStatsCounter : MonoBehaviour
 
 	private bool counting;
 	private bool analyticsEnabled;
-	// Play time not yet written to prefs; it is written once a second.
+	// App time not yet written to prefs; it is written once a second.
 	private float unsavedTime;
 
 	void OnDestroy()
@@ -42,7 +42,7 @@ public class GeneralStatsCounter : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Starts counting play time, once the prefs are initialised.
+	/// Starts counting the app's time, once the prefs are initialised.
 	/// </summary>
 	public void StartStatsCounter()
 	{
@@ -81,7 +81,7 @@ public class GeneralStatsCounter : MonoBehaviour
 
 	void saveTimePlayed()
 	{
-		PrefsKeysMain.setTotalTimePlayed(PrefsKeysMain.getTotalTimePlayed(0f) + unsavedTime);
+		PrefsKeysMain.setTotalTimeAppActive(PrefsKeysMain.getTotalTimeAppActive(0f) + unsavedTime);
 		unsavedTime = 0f;
 		checkTimeMilestone();
 	}

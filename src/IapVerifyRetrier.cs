@@ -43,8 +43,8 @@ public class IapVerifyRetrier : MonoBehaviour
     {
         if (!hasRetryCoroutineStarted && BrainCloudWrapper.GetBC().IsAuthenticated())
         {
-            hasRetryCoroutineStarted = true;
             StartCoroutine("retryVerification");
+            hasRetryCoroutineStarted = true;
         }
     }
 

@@ -230,7 +230,6 @@ public class InAppVerifier : MonoBehaviour
 
     public void SaveToRetry(string productIdentifier, string receipt, string timestamp)
     {
-        IapVerifyRetrier.Instance.startRetryCoroutine();
         PurchasesToVerify.incrementVerifyIteriation(productIdentifier, receipt, timestamp);
         PurchasesToVerify.setDuringVerification(productIdentifier, receipt, false, timestamp);
     }

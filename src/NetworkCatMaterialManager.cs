@@ -28,7 +28,7 @@ public class NetworkCatMaterialManager : Photon.PunBehaviour
 
     public void RequestMaterial(int playerID)
     {
-        photonView.RPC("requestMaterial", photonView.owner, playerID);
+        photonView.RPC("requestMaterial", PhotonTargets.MasterClient, playerID);
     }
 
     [PunRPC]

@@ -184,6 +184,14 @@ public static class PrefsKeysMain
 		SimpleCrypt.SetFloat(totalTimePlayed, value);
 	}
 
+	/// <summary>
+	/// Seconds the app has been active, menus and pauses included.
+	/// </summary>
+	public static float getTotalTimeAppActive(float defaultValue = 0f)
+	{
+		return SimpleCrypt.GetFloat(totalTimeApplicationActive, defaultValue);
+	}
+
 	public static void setTotalTimeAppActive(float value)
 	{
 		SimpleCrypt.SetFloat(totalTimeApplicationActive, value);

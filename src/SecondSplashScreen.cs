@@ -18,6 +18,7 @@ public class SecondSplashScreen : MonoBehaviour
 		StaticHelpers.Log("start1");
 		
 		initializer.initializeAll();
+		SettingsController.applySettingsFromPrefs();
 		
 		// Level data must be loaded before the version branch below reads the level prefs.
 		Levels.Instance.loadDataFromPrefs();

@@ -14,9 +14,10 @@ public static class VerifiedPurchaseConfigData
 	public static bool TREAT_TIMEOUT_AS_FRAUD = false;
 	public static bool TREAT_ALL_UNKNOWN_ERRORS_AS_FRAUD = false;
 	/// <summary>
-	/// A backend error is not the player's fault, so the bought resources are given.
+	/// Whether a backend error or timeout gives the bought resources unverified; only the remote
+	/// setting turns it on.
 	/// </summary>
-	public static bool BC_ERROR_ADD_RESOURCES = true;
+	public static bool BC_ERROR_ADD_RESOURCES = false;
 	public static bool FRAUD_ADD_RESOURCES = false;
 	public static bool FRAUD_MARK_AS_HACKER = true;
 	/// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -18,6 +19,7 @@ public abstract class GameTest : IDisposable
 		GoogleAnalytics.Client.hits.Clear();
 		AndroidInAppPurchaseManager.TestPurchasesPay = false;
 		GameState.MultiplayerMode = true;
+		NewAppRun();
 		Host.SetDataPath(Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
 		Scenes.RegisterAll();
 	}
@@ -40,8 +42,15 @@ public abstract class GameTest : IDisposable
 		PlayerPrefs.Save();
 		string data = Application.persistentDataPath;
 		Host.Reset();
+		NewAppRun();
 		Host.SetDataPath(data);
 		Scenes.RegisterAll();
+	}
+
+	/// <summary>SettingsController applies the saved settings once a run of the app.</summary>
+	static void NewAppRun()
+	{
+		typeof(SettingsController).GetField("isInited", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 	}
 
 	protected static GameObject Player { get { return GameObject.Find("Player"); } }

@@ -94,6 +94,7 @@ public class InteractionTests : GameTest
 		Assert.Equal(meat.transform, ai.player);
 		Assert.True(meat.transform.position == GameObject.Find("DogDish").transform.position);
 		Assert.False(GameObject.Find("DogBowl").collider.enabled);
+		Assert.False(dog.GetComponent<CustomCollision>().isActive);
 		Host.Run(5.1f);
 		Assert.True(Played("chomp"));
 		Assert.Null(GameObject.Find("Meat"));

@@ -25,6 +25,8 @@ public class LevelTests : GameTest
 	public void LevelStartsWithTheSelectedCatAndItsHat()
 	{
 		PrefsKeys.setSelectedStuff(PrefsKeys.StuffType.Hat, 0);
+		GPGameServices.Instance.init();
+		Assert.True(Host.RunUntil(() => GPGameServices.Instance.isInited, 2f));
 		EnterLevel(Scenes.House);
 
 		Assert.Equal("House", Application.loadedLevelName);
@@ -34,6 +36,7 @@ public class LevelTests : GameTest
 		Assert.True(Shown("Points") && Shown("JumpButton") && !Shown("LoadingPanel") && !Shown("Timer"));
 		Assert.True(GameObject.Find("Music").audio.isPlaying);
 		Assert.Equal(1, PrefsKeys.getLevelKeyInt(Scenes.House, PrefsKeys.LevelKey.TimesPlayed));
+		Assert.True(GooglePlayManager.instance.GetAchievement(AchievementsAndroid.ID_PLAY_THE_GAME).unlocked);
 		Assert.Empty(Host.Exceptions);
 	}
 

@@ -213,6 +213,12 @@ public class MenuTests : GameTest
 		Assert.Equal(0f, Camera.main.layerCullDistances[Scenes.PlayerLayer]);
 		Assert.False(GameObject.Find("Music").audio.isPlaying);
 		Assert.Equal(device < 2, EveryplayController.Instance.getRecording());
+
+		// The boot of the next run applies them again.
+		RestartApp();
+		ToMainMenu();
+		Assert.Equal(quality, QualitySettings.GetQualityLevel());
+		Assert.True(SoundManager.Instance.mutedSFX);
 		Assert.Empty(Host.Exceptions);
 		QualitySettings.SetQualityLevel(device);
 	}

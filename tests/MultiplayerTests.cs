@@ -233,6 +233,7 @@ public class MultiplayerTests : GameTest
 	{
 		EnterLevelByQuickPlay();
 		Assert.Equal(NetworkGameState.Freerun, State);
+		Assert.True(NetworkPlayer.MyInstance.GetComponent<NetworkCatMaterial>().materialID >= 0);
 		int gold = PrefsKeysMain.getGold();
 
 		NetworkPlayer tom = AddRemoteCat("Tom");

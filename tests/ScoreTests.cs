@@ -68,6 +68,7 @@ public class ScoreTests : GameTest
 		Assert.Equal(160, PointController.Instance.Points);
 		Assert.StartsWith("Shelf cleared", Text("CompletedComboLabel"));
 		Assert.Equal(gold + 30, GameplayResources.Instance.Gold);
+		Assert.Equal((gold + 30).ToString(), Text("GoldLabel"));
 		Assert.True(PrefsKeysCombo.getComboFinished("shelf", Scenes.House));
 		Assert.Empty(Host.Exceptions);
 	}
@@ -85,6 +86,7 @@ public class ScoreTests : GameTest
 		Assert.Null(Object.FindObjectOfType<GemScript>());
 		Assert.Equal(gems + 1, PrefsKeysMain.getGems(0));
 		Assert.Equal(gems + 1, GameplayResources.Instance.Gems);
+		Assert.Equal((gems + 1).ToString(), Text("GemsLabel"));
 
 		Assert.True(Host.Send("GuiBindings", "restartPressed"));
 		Host.Step();

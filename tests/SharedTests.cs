@@ -104,12 +104,13 @@ public class SharedTests : GameTest
 	}
 
 	[Fact]
-	public void PlayTimeIsCountedAndMilestonesMarkedAndReportedOnceAnalyticsIsOn()
+	public void AppTimeIsCountedApartFromPlayTimeAndMilestonesMarkedAndReportedOnceAnalyticsIsOn()
 	{
 		GeneralStatsCounter counter = GeneralStatsCounter.Instance;
 		counter.StartStatsCounter();
 		Host.Run(3f);
-		Assert.InRange(PrefsKeysMain.getTotalTimePlayed(), 2f, 3.1f);
+		Assert.InRange(PrefsKeysMain.getTotalTimeAppActive(), 2f, 3.1f);
+		Assert.Equal(0f, PrefsKeysMain.getTotalTimePlayed());
 		Assert.Equal(-1, PrefsKeysMain.getTimeMilestone());
 
 		// 301 s played passes the first milestone, 300 s, which is reported where its reports are on.

@@ -24,7 +24,6 @@ public class ShopTests : GameTest, IDisposable
 		foreach (string field in new[] { "productsAdded", "billingConnected", "_isInited" })
 			typeof(InAppAndroid).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		VerifiedPurchaseConfigData.IAP_VERIFICATION_ENABLED = true;
-		VerifiedPurchaseConfigData.BC_ERROR_ADD_RESOURCES = true;
 		VerifiedPurchaseConfigData.FRAUD_ADD_RESOURCES = false;
 		VerifiedPurchaseConfigData.FRAUD_MARK_AS_HACKER = true;
 	}
@@ -36,7 +35,7 @@ public class ShopTests : GameTest, IDisposable
 		Dispose();
 	}
 
-	/// <summary>A menu with the shop and the feedback popups, signed in anonymously; the store is connected.</summary>
+	/// <summary>A menu with the shop and the feedback popups, signed in anonymously with the purchases' retrier started, as the boot's sign-in does; the store is connected.</summary>
 	void OpenMenu()
 	{
 		Host.RegisterScene(Scene, () =>
@@ -52,6 +51,7 @@ public class ShopTests : GameTest, IDisposable
 		});
 		Host.LoadScene(Scene);
 		BrainCloudWrapper.GetInstance().AuthenticateAnonymous(null, null);
+		IapVerifyRetrier.Instance.startRetryCoroutine();
 		Host.Run(0.5f);
 		Assert.True(InAppController.isInited());
 	}
@@ -138,15 +138,30 @@ public class ShopTests : GameTest, IDisposable
 	}
 
 	[Fact]
-	public void UnreachableBackendGrantsThePackAndTheRetrierVerifiesItEvery30s()
+	public void UnreachableBackendGrantsThePackOnlyWhereTheSettingSaysAndTheRetrierVerifiesItEvery30s()
 	{
 		OpenMenu();
 		AndroidInAppPurchaseManager.TestPurchasesPay = true;
 		BrainCloudBackend.Reachable = false;
 
+		// No setting says so: nothing is given, and the player is asked to verify it again.
 		Buy("InApp_3");
-		Assert.Equal(12000, PrefsKeysMain.getGold(0));
-		Assert.Single(PurchasesToVerify.getPurchasesToVerify());
+		Assert.Equal(0, PrefsKeysMain.getGold(0));
+		Assert.True(Popups.FraudulentPopup.gameObject.activeSelf);
+		Host.Send("FeedbackGUI(Clone)", "fraudulentPopupNoPressed");
+
+		// The remote setting on: the pack is given, and verified on the retrier's next round.
+		VerifiedPurchaseConfigData.BC_ERROR_ADD_RESOURCES = true;
+		try
+		{
+			Buy("InApp_3");
+			Assert.Equal(12000, PrefsKeysMain.getGold(0));
+			Assert.Single(PurchasesToVerify.getPurchasesToVerify());
+		}
+		finally
+		{
+			VerifiedPurchaseConfigData.BC_ERROR_ADD_RESOURCES = false;
+		}
 
 		BrainCloudBackend.Reachable = true;
 		BrainCloudBackend.ConfirmGooglePlayPurchases = true;
@@ -162,6 +177,20 @@ public class ShopTests : GameTest, IDisposable
 	}
 
 	[Fact]
+	public void PurchaseLeftFromAnEarlierRunIsVerifiedOnceTheBootSignsIn()
+	{
+		PurchasesToVerify.addInitialPurchaseToVerify(GoldPack, "receipt", "1", "token", "order");
+		BrainCloudBackend.ConfirmGooglePlayPurchases = true;
+
+		StartToMainMenu();
+
+		Assert.Equal(new[] { GoldPack }, BrainCloudBackend.PurchaseConfirmRequests);
+		Assert.Empty(PurchasesToVerify.getPurchasesToVerify());
+		Assert.Equal(12000, PrefsKeysMain.getGold(0));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
 	public void NoAnswerWithinTheTimeoutIsAConnectionErrorOrAsConfiguredFraud()
 	{
 		OpenMenu();
@@ -170,16 +199,16 @@ public class ShopTests : GameTest, IDisposable
 
 		Buy("InApp_3");
 		Host.Run(VerifiedPurchaseConfigData.NO_RESPONSE_TIMEOUT + 1f);
-		Assert.Equal(12000, PrefsKeysMain.getGold(0));
+		Assert.Equal(0, PrefsKeysMain.getGold(0));
 		Assert.Single(PurchasesToVerify.getPurchasesToVerify());
-		Assert.False(Popups.FraudulentPopup.gameObject.activeSelf);
+		Assert.False(PrefsKeysMultiplayer.getIsHacker());
 
 		VerifiedPurchaseConfigData.TREAT_TIMEOUT_AS_FRAUD = true;
 		try
 		{
 			Buy("InApp_3");
 			Host.Run(VerifiedPurchaseConfigData.NO_RESPONSE_TIMEOUT + 1f);
-			Assert.True(Popups.FraudulentPopup.gameObject.activeSelf);
+			Assert.True(PrefsKeysMultiplayer.getIsHacker());
 		}
 		finally
 		{
@@ -293,9 +322,9 @@ public class ShopTests : GameTest, IDisposable
 	/// Plays the first Garden (Garden 0, part 0) as the level chooser enters it, as a returning player,
 	/// until play has started.
 	/// </summary>
-	static void PlayFirstGarden()
+	static void PlayFirstGarden(int number = 0)
 	{
-		LevelParams firstGarden = new LevelParams(PrefsKeys.LevelType.Garden, 0, 0);
+		LevelParams firstGarden = new LevelParams(PrefsKeys.LevelType.Garden, number, 0);
 		if (Levels.Instance.getLevelIndex(firstGarden) < 0)
 			Scenes.AddLevel(Levels.Instance, firstGarden, "Garden", true);
 		Levels.Instance.loadLevel(firstGarden, true, false);
@@ -343,6 +372,37 @@ public class ShopTests : GameTest, IDisposable
 		PlayFirstGarden();
 		Assert.False(UpgradePanelShown());
 		Assert.Equal(1f, Time.timeScale);
+
+		// A level numbered 2 or more pushes the second character.
+		PlayFirstGarden(2);
+		Assert.True(UpgradePanelShown());
+		Assert.True(Host.Send("GuiBindings", "mainMenuPressedWithForceCharacterUpgrade"));
+		Assert.Equal(2, PrefsKeys.getCharacterForceToBuyIndex());
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void ForcedUpgradeWithTooLittleGoldMakesUpTheGoldAndBuysTheCharacter()
+	{
+		StartToMainMenu();
+		PrefsKeys.setForceingCharacterUpgrade(true);
+		PrefsKeys.setCharacterForceToBuyIndex(1);
+		PrefsKeysMain.setGold(200);
+		Host.LoadScene(SceneManager.catCustomization);
+		Host.Step();
+
+		Assert.True(Host.Send("BuyButton", "OnClick"));
+		Assert.True(Host.Send("BuyCatYes", "OnClick"));
+		Host.Run(0.5f);
+		Assert.True(Shown("ForceUpgradeAddMoney") && Shown("FakeShop") && !Shown("Shop"));
+		Assert.Equal("800", GameObject.Find("AddedGold").GetComponent<UILabel>().text);
+		Assert.Equal("1000", GameObject.Find("CustomizationGUI/FakeShop/Gold").GetComponent<UILabel>().text);
+
+		Host.Run(2f);
+		Assert.True(MainCharacters.Instance.characters[1].prefsParams.unlocked);
+		Assert.Equal(0, PrefsKeysMain.getGold());
+		Assert.False(PrefsKeys.getForceingCharacterUpgrade());
+		Assert.False(Shown("ForceUpgradeAddMoney") || Shown("FakeShop"));
 		Assert.Empty(Host.Exceptions);
 	}
 }
