@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The gold and gems of a gameplay scene: pays out pickups and rewards (saved in prefs and counted
-/// by GeneralStatsCounter through ResourceController) and keeps the live balance that the HUD shows
-/// and the time challenge reads. Instance is the one in the loaded scene, or null outside gameplay.
+/// by GeneralStatsCounter through ResourceController) and keeps the live balance that the HUD and
+/// the time challenge read. Instance is the one in the loaded scene, or null outside gameplay.
 /// </summary>
 public class GameplayResources : MonoBehaviour
 {
