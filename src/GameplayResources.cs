@@ -63,6 +63,7 @@ public class GameplayResources : MonoBehaviour
 	{
 		gold += goldToAdd;
 		gems += gemsToAdd;
+		showOnHud();
 	}
 
 	/// <summary>
@@ -83,6 +84,7 @@ public class GameplayResources : MonoBehaviour
 		{
 			gold += goldToAdd;
 		}
+		showOnHud();
 	}
 
 	public void addGems(int gemsToAdd, PrefsKeysMain.ResourcesSource source)
@@ -96,6 +98,19 @@ public class GameplayResources : MonoBehaviour
 		if (gemsToAdd > 0)
 		{
 			gems += gemsToAdd;
+		}
+		showOnHud();
+	}
+
+	/// <summary>
+	/// The level's HUD follows the live balance.
+	/// </summary>
+	void showOnHud()
+	{
+		GameGUIController gui = FindObjectOfType<GameGUIController>();
+		if (gui != null)
+		{
+			gui.setResources(gold, gems);
 		}
 	}
 
