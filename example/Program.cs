@@ -75,14 +75,20 @@ public static class Program
 	{
 		if (argument == null || !(method.StartsWith("OnTrigger") || method.StartsWith("OnCollision")))
 			return Host.Send(objectName, method, argument);
-		GameObject target = Find(objectName);
+		GameObject target = GameObject.Find(objectName);
 		string[] parts = argument.Split(' ');
-		GameObject other = Find(parts[0]);
+		GameObject other = GameObject.Find(parts[0]);
 		if (target == null)
 			return false;
 		if (other == null || other.collider == null)
 		{
-			Console.WriteLine("No object with a collider " + parts[0]);
+			Console.WriteLine("No active object with a collider " + parts[0]);
+			return true;
+		}
+		// A contact arrives only while both colliders are enabled.
+		if (target.collider == null || !target.collider.enabled || !other.collider.enabled)
+		{
+			Console.WriteLine("No contact: a collider is off");
 			return true;
 		}
 		if (method.StartsWith("OnTrigger"))

@@ -321,7 +321,7 @@ public static partial class Scenes
 		touch.transform.parent = hud.transform;
 		tutorial.TouchLayer = touch.AddComponent<BoxCollider>();
 		tutorial.TouchLayer.enabled = false;
-		touch.AddComponent<MenuButton>().click = () => { if (tutorial.TouchLayer.enabled) tutorial.nextState(); };
+		touch.AddComponent<MenuButton>().click = tutorial.nextState;
 		tutorial.clockRenderer = Point("TutorialClockMark", new Vector3(-5, 1, -5), level).gameObject.AddComponent<MeshRenderer>();
 		tutorial.clockRenderer.enabled = false;
 		tutorial.invokesToDisable = level.GetComponentsInChildren<TipInvoke>();

@@ -64,7 +64,7 @@ public static partial class Scenes
 
 	/// <summary>
 	/// Five days, each with its panel, tick, reward and day labels. The collect button's click is
-	/// "send DailyBonus Collect".
+	/// "send DailyBonusCollect OnClick", while the panel shows.
 	/// </summary>
 	static DailyBonusGUIController BuildDailyBonusPanel(GameObject root)
 	{
@@ -75,6 +75,7 @@ public static partial class Scenes
 		daily.title = MenuChild(panel, "Title").AddComponent<UILabel>();
 		daily.info = MenuChild(panel, "Info").AddComponent<UILabel>();
 		daily.collectButton = MenuPanel(panel, "DailyBonusCollect", false);
+		daily.collectButton.gameObject.AddComponent<MenuButton>().click = daily.Collect;
 		daily.buttonLabel = MenuChild(daily.collectButton.gameObject, "Label").AddComponent<UILabel>();
 		daily.daysAnimation = new PanelAnimationInfo[5];
 		daily.dayTicksAnimation = new PanelAnimationInfo[5];

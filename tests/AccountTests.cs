@@ -60,6 +60,12 @@ public class AccountTests : GameTest
 	static void Register(string email, string password, string repeat)
 	{
 		Click("RegisterButton");
+		RegisterAgain(email, password, repeat);
+	}
+
+	/// <summary>The register panel stays open after a wrong input: the player types again.</summary>
+	static void RegisterAgain(string email, string password, string repeat)
+	{
 		Type("RegisterEmail", email);
 		Type("RegisterPassword", password);
 		Type("RegisterPasswordRepeat", repeat);
@@ -257,11 +263,11 @@ public class AccountTests : GameTest
 
 		Register("dog@example.com", "12345", "12345");
 		Assert.Equal("password should be at least 6 characters long", Message());
-		Register("dog@example.com", "secret2", "secret3");
+		RegisterAgain("dog@example.com", "secret2", "secret3");
 		Assert.Equal("passwords do not match", Message());
-		Register("dog@example", "secret2", "secret2");
+		RegisterAgain("dog@example", "secret2", "secret2");
 		Assert.Equal("email address is incorrect", Message());
-		Register(Email, "secret2", "secret2");
+		RegisterAgain(Email, "secret2", "secret2");
 		Assert.Equal("This email address is already taken!", Message());
 		Click("RegisterCloseButton");
 

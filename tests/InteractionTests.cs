@@ -246,6 +246,8 @@ public class InteractionTests : GameTest
 		GameObject balloon = GameObject.Find("Balloon(Clone)");
 		Assert.Equal(pump.transform, balloon.transform.parent);
 		Assert.True(balloon.transform.localScale == Vector3.one * 0.003f && Played("pump") && !pump.collider.enabled);
+		Touch("OnTriggerEnter", Player, pump);
+		Assert.Single(pump.GetComponentsInChildren<Rigidbody>());
 		Host.Run(1.3f);
 		Assert.True(balloon.animation.IsPlaying("pump"));
 		Host.Run(2f);

@@ -316,6 +316,8 @@ public class MultiplayerTests : GameTest
 	{
 		EnterLevelByQuickPlay();
 
+		Assert.True(Host.Send("GuiBindings", "pausePressed"));
+		Host.Run(0.5f);
 		Click("QuitGameButton");
 
 		Assert.True(Host.RunUntil(() => Application.loadedLevelName == SceneManager.catCustomization, 2f));

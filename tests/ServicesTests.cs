@@ -29,8 +29,9 @@ public class ServicesTests : GameTest
 		int gold = PrefsKeysMain.getGold();
 
 		InfoFeedback.Instance.showDailyBonus(DailyBonusController.DaysInRow);
-		Host.Send("DailyBonus", "Collect");
+		Assert.True(Host.Send("DailyBonusCollect", "OnClick"));
 		Host.Run(3f);
+		Assert.False(Host.Send("DailyBonusCollect", "OnClick"));
 
 		Assert.Equal(gold + DailyBonusConfig.BASE_GOLD_REWARD, PrefsKeysMain.getGold());
 		Assert.True(PrefsKeysDailyBonus.getDailyBonusCollected());

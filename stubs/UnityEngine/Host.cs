@@ -104,17 +104,19 @@ namespace UnityEngine
 			return condition();
 		}
 
-		/// <summary>Sends a message to the named object (active or not), as a click or a touch would; false if there is none.</summary>
+		/// <summary>
+		/// Sends a message to the named active object, as a click or a touch would; false if there is none. A click
+		/// (OnClick) reaches it only while its collider, if it has one, is enabled, as the UI camera's ray finds it.
+		/// </summary>
 		public static bool Send(string objectName, string method, string argument = null)
 		{
 			GameObject target = GameObject.Find(objectName);
 			if (target == null)
-				foreach (GameObject go in Engine.Live())
-					if (go.name == objectName)
-						target = go;
-			if (target == null)
 				return false;
-			target.SendMessage(method, argument, SendMessageOptions.RequireReceiver);
+			if (method == "OnClick" && target.collider != null && !target.collider.enabled)
+				Debug.Log(objectName + " takes no clicks now (its collider is off)");
+			else
+				target.SendMessage(method, argument, SendMessageOptions.RequireReceiver);
 			return true;
 		}
 

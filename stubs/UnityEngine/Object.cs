@@ -167,6 +167,9 @@ namespace UnityEngine
 		{
 			if (value is Object o && !ReferenceEquals(o, null) && map.TryGetValue(o, out Object copy))
 				return copy;
+			// A call that the scene wires to a method of an object in the copied hierarchy (a button's click) calls the copy's.
+			if (value is Delegate call && call.Target is Object target && map.TryGetValue(target, out Object copyTarget))
+				return Delegate.CreateDelegate(call.GetType(), copyTarget, call.Method);
 			if (value is Array array && typeof(Object).IsAssignableFrom(array.GetType().GetElementType()))
 			{
 				Array copyArray = (Array)array.Clone();
@@ -174,7 +177,7 @@ namespace UnityEngine
 					copyArray.SetValue(Remap(copyArray.GetValue(i), map), i);
 				return copyArray;
 			}
-			if (value is IList list && value.GetType().IsGenericType && typeof(Object).IsAssignableFrom(value.GetType().GetGenericArguments()[0]))
+			if (value is IList list && value.GetType().IsGenericType && (typeof(Object).IsAssignableFrom(value.GetType().GetGenericArguments()[0]) || typeof(Delegate).IsAssignableFrom(value.GetType().GetGenericArguments()[0])))
 			{
 				IList copyList = (IList)Activator.CreateInstance(value.GetType());
 				foreach (object item in list)
