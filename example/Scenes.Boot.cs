@@ -9,15 +9,6 @@ using UnityEngine;
 /// </summary>
 public static partial class Scenes
 {
-	/// <summary>A text field that the player types into: "send &lt;input&gt; type &lt;text&gt;".</summary>
-	public class TextField : MonoBehaviour
-	{
-		void type(string text)
-		{
-			GetComponent<UIInput>().value = text;
-		}
-	}
-
 	/// <summary>
 	/// Where BundleDownloader fetches the asset bundles (the folder URL, ending in "/"). Null: the
 	/// "bundles" folder of the data path, as a file URL, so no run fetches an outside address.
@@ -160,7 +151,6 @@ public static partial class Scenes
 		UIInput input = MenuChild(parent, name).AddComponent<UIInput>();
 		input.label = MenuChild(input.gameObject, name + "Label").AddComponent<UILabel>();
 		input.savedAs = savedAs;
-		input.gameObject.AddComponent<TextField>();
 		return input;
 	}
 }

@@ -304,7 +304,7 @@ public static partial class Scenes
 		GameObject replays = MenuChild(settings.GameEveryplay.gameObject, "ReplaysCheckbox");
 		UIToggle toggle = replays.AddComponent<UIToggle>();
 		SettingsGUIReceiverCheckbox checkbox = replays.AddComponent<SettingsGUIReceiverCheckbox>();
-		replays.AddComponent<MenuButton>().click = () => { toggle.value = !toggle.value; checkbox.toggleCheckBox(); };
+		toggle.listeners.Add(checkbox.toggleCheckBox);
 
 		GameObject back = MenuClick(root, "BackButton", settings.exit);
 		MenuChild(back, "BackLabel").AddComponent<UILabel>().gameObject.AddComponent<LocalizationFontChange>();

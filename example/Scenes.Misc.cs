@@ -17,16 +17,6 @@ public static partial class Scenes
 {
 	public const int PropLayer = 8;
 
-	/// <summary>The player types into a field: NGUI sets its value and its change event reaches correctInput.</summary>
-	public class MiscInput : MonoBehaviour
-	{
-		void type(string text)
-		{
-			GetComponent<UIInput>().value = text;
-			SendMessage("correctInput", SendMessageOptions.DontRequireReceiver);
-		}
-	}
-
 	static partial void RegisterMisc()
 	{
 		Host.RegisterScene("test", BuildTest);
@@ -278,24 +268,23 @@ public static partial class Scenes
 		retexture.bundleName = "FirstBundle";
 
 		GameObject nickname = MiscObject("Nickname", Vector3.zero, root);
-		nickname.AddComponent<UIInput>().label = MiscObject("NicknameLabel", Vector3.zero, nickname).AddComponent<UILabel>();
+		UIInput nicknameInput = nickname.AddComponent<UIInput>();
+		nicknameInput.label = MiscObject("NicknameLabel", Vector3.zero, nickname).AddComponent<UILabel>();
 		nickname.AddComponent<UIInputPrefs>().SaveAs = "GUITestNickname";
-		nickname.AddComponent<FilterNameInput>();
-		nickname.AddComponent<MiscInput>();
+		nicknameInput.listeners.Add(nickname.AddComponent<FilterNameInput>().correctInput);
 
 		GameObject sound = MiscObject("SoundToggle", Vector3.zero, root);
 		UIToggle soundToggle = sound.AddComponent<UIToggle>();
 		UITogglePrefs soundPrefs = sound.AddComponent<UITogglePrefs>();
 		soundPrefs.SaveAs = "GUITestSound";
 		soundPrefs.DefaultValue = true;
-		sound.AddComponent<MenuButton>().click = () => { soundToggle.value = !soundToggle.value; soundPrefs.SavePrefs(); };
+		soundToggle.listeners.Add(soundPrefs.SavePrefs);
 
-		// The level pages: a tap (or the gamepad's LB/RB) centres a page, and the centred page is saved.
+		// The level pages: a tap (or the gamepad's LB/RB) centres a page, then saves the centred page.
 		GameObject list = MiscObject("LevelList", Vector3.zero, root);
 		UICenterOnChild center = list.AddComponent<UICenterOnChild>();
 		LevelSelectPrefs listPrefs = list.AddComponent<LevelSelectPrefs>();
 		listPrefs.SaveAs = "GUITestLevelPage";
-		center.onCenter = centered => listPrefs.SaveToPrefs();
 		List<UIButton> pages = new List<UIButton>();
 		for (int i = 0; i < 3; i++)
 		{
@@ -303,6 +292,7 @@ public static partial class Scenes
 			page.AddComponent<BoxCollider>();
 			pages.Add(page.AddComponent<UIButton>());
 			page.AddComponent<MenuButton>().click = () => center.CenterOn(page.transform);
+			page.AddComponent<MenuButton>().click = listPrefs.SaveToPrefs;
 		}
 
 		// The gamepad: forward returns to the main menu, back closes the popup, LB/RB step the pages.
@@ -323,8 +313,7 @@ public static partial class Scenes
 		buttons.backwardButtons = new List<UIButton> { close.AddComponent<UIButton>() };
 
 		GameObject freerun = MiscObject("FreerunToggle", Vector3.zero, root);
-		UIToggle freerunToggle = freerun.AddComponent<UIToggle>();
-		freerun.AddComponent<MenuButton>().click = () => freerunToggle.value = !freerunToggle.value;
+		freerun.AddComponent<UIToggle>();
 		GameObject privateGame = MiscObject("PrivateButton", Vector3.zero, root);
 		privateGame.AddComponent<BoxCollider>();
 		privateGame.AddComponent<UIToggle>();

@@ -57,10 +57,13 @@ public static partial class Scenes
 		gui.InvalidCreateRoomName = MenuChild(create, "InvalidCreateRoomName").AddComponent<InvalidInputMessageController>();
 		gui.gameMode = MenuChild(create, "GameMode");
 		gui.gameModeLabel = gui.gameMode.AddComponent<UILabel>();
-		gui.FreerunToggle = MenuClick(gui.gameMode, "FreerunToggle", () => { gui.gameModeValueChanged(); gui.showFreerunInfoLabel(); }).AddComponent<UIToggle>();
+		gui.FreerunToggle = MenuChild(gui.gameMode, "FreerunToggle").AddComponent<UIToggle>();
+		gui.FreerunToggle.listeners.Add(gui.gameModeValueChanged);
+		gui.FreerunToggle.listeners.Add(gui.showFreerunInfoLabel);
 		gui.gameType = MenuChild(create, "GameType");
 		gui.gameTypeLabel = gui.gameType.AddComponent<UILabel>();
-		gui.PrivateToggle = MenuClick(gui.gameType, "PrivateToggle", gui.gameTypeValueChanged).AddComponent<UIToggle>();
+		gui.PrivateToggle = MenuChild(gui.gameType, "PrivateToggle").AddComponent<UIToggle>();
+		gui.PrivateToggle.listeners.Add(gui.gameTypeValueChanged);
 		gui.publicGameFreerunInfo = MenuChild(create, "FreerunInfo");
 		gui.CreateGameButton = MenuClick(create, "CreateGameButton", gui.createGamePressed);
 		MenuClick(create, "CloseCreatePopupButton", gui.closeCustomGameCreatePopup);

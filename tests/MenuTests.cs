@@ -187,6 +187,7 @@ public class MenuTests : GameTest
 		Assert.True(Host.Send("SoundSlider", "drag", "0"));
 		Assert.True(Host.Send("MusicSlider", "drag", "0"));
 		Click("QualityButton");
+		Assert.Equal(device >= 2, GameObject.Find("ReplaysCheckbox").GetComponent<UIToggle>().value);
 		Click("ReplaysCheckbox");
 		Click("BackButton");
 

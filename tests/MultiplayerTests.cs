@@ -146,9 +146,10 @@ public class MultiplayerTests : GameTest
 		OpenMultiplayerMenu();
 		MultiplayerMenuGUIController gui = Object.FindObjectOfType<MultiplayerMenuGUIController>();
 		Click("CreateCustomGameButton");
-		gui.LevelSelectorGrid.CenterOn(gui.LevelSelectorGrid.transform.GetChild(0));
-		gui.CreateRoomNameLabel.value = "Party";
-		gui.PrivateToggle.value = true;
+		// The level grid centres on its first level by itself; the player types the name and ticks private.
+		Assert.True(Host.Send("CreateRoomNameInput", "type", "Party"));
+		Click("PrivateToggle");
+		Assert.Equal(Localization.Get("private"), gui.gameTypeLabel.text);
 		OpenRoom("party", FirstMultiplayerLevel(), 1, Tier.Tier2, 0);
 
 		Click("CreateGameButton");

@@ -1,4 +1,7 @@
-// Stand-in for NGUI's controls (UIInput, UIToggle, UISlider, UIButton, UICenterOnChild): they keep their values; clicks and changes come from the host.
+// Stand-in for NGUI's controls (UIInput, UIToggle, UISlider, UIButton, UICenterOnChild): they keep their values; clicks and
+// typed text come from the host. The calls that a scene wires to a control's change are its listeners.
+using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UIInput : MonoBehaviour
@@ -33,6 +36,19 @@ public class UIInput : MonoBehaviour
 		}
 	}
 
+	/// <summary>The calls that the scene wires to the typed text's change.</summary>
+	public List<Action> listeners = new List<Action>();
+
+	/// <summary>The player types text into the field ("send &lt;input&gt; type &lt;text&gt;").</summary>
+	void type(string text)
+	{
+		value = text;
+		foreach (Action listener in listeners.ToArray())
+		{
+			listener();
+		}
+	}
+
 	public void SaveValue()
 	{
 		if (!string.IsNullOrEmpty(savedAs))
@@ -44,15 +60,47 @@ public class UIInput : MonoBehaviour
 
 public class UIToggle : MonoBehaviour
 {
-	public bool value;
 	/// <summary>
-	/// The state the toggle takes on Start.
+	/// The state the toggle takes on Start; a value set before Start is kept here.
 	/// </summary>
 	public bool startsActive;
+	/// <summary>The calls that the scene wires to the toggle's change; they run when the value changes after Start.</summary>
+	public List<Action> listeners = new List<Action>();
+	bool started;
+	bool mValue;
+
+	public bool value
+	{
+		get { return started ? mValue : startsActive; }
+		set
+		{
+			if (!started)
+			{
+				startsActive = value;
+				return;
+			}
+			if (mValue == value)
+			{
+				return;
+			}
+			mValue = value;
+			foreach (Action listener in listeners.ToArray())
+			{
+				listener();
+			}
+		}
+	}
 
 	void Start()
 	{
-		value = startsActive;
+		started = true;
+		mValue = startsActive;
+	}
+
+	/// <summary>A click flips the toggle.</summary>
+	void OnClick()
+	{
+		value = !value;
 	}
 }
 
@@ -91,6 +139,35 @@ public class UICenterOnChild : MonoBehaviour
 	public OnCenterCallback onCenter;
 
 	public GameObject centeredObject { get; private set; }
+	bool started;
+
+	/// <summary>On start and when enabled it centres on the active child nearest to its middle.</summary>
+	void Start()
+	{
+		started = true;
+		centerOnNearest();
+	}
+
+	void OnEnable()
+	{
+		if (started)
+		{
+			centerOnNearest();
+		}
+	}
+
+	void centerOnNearest()
+	{
+		Transform nearest = null;
+		foreach (Transform child in transform)
+		{
+			if (child.gameObject.activeSelf && (nearest == null || (child.position - transform.position).sqrMagnitude < (nearest.position - transform.position).sqrMagnitude))
+			{
+				nearest = child;
+			}
+		}
+		CenterOn(nearest);
+	}
 
 	public void CenterOn(Transform target)
 	{
