@@ -201,6 +201,8 @@ public static partial class Scenes
 		moveController.walkController = movement.AddComponent<WalkingController>();
 		moveController.attackController = movement.AddComponent<AttackController>();
 		moveController.attackController.layersToHit = 1;
+		moveController.attackController.otherPlayerLayer = LayerMask.NameToLayer("OtherPlayers");
+		moveController.attackController.layersToHitMultiplayer = 1 << moveController.attackController.otherPlayerLayer;
 		moveController.camController = BuildCameras();
 
 		GameObject flow = new GameObject("Gameflow");
@@ -281,6 +283,9 @@ public static partial class Scenes
 		box.transform.position = new Vector3(0, 0, 1.5f);
 		box.AddComponent<Rigidbody>().mass = 1f;
 		box.AddComponent<BoxCollider>();
+		PointsOnCollision boxPoints = box.AddComponent<PointsOnCollision>();
+		boxPoints.PointsForMess = 50;
+		boxPoints.instantPointsMask = 1 << PlayerLayer;
 
 		// The daily bonus waits here when it is this level's turn: "send DailyBonusReward(Clone) OnTriggerEnter Player".
 		GameObject reward = Host.NewPrefab("DailyBonusReward");

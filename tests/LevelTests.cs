@@ -156,11 +156,12 @@ public class LevelTests : GameTest
 		EnterLevel(Scenes.House);
 		GameObject box = GameObject.Find("Box");
 
+		int points = PointController.Instance.Points;
 		Press("hitPressed");
 		Assert.True(Player.GetComponent<AnimationManager>().isPlayingAttackAnimation);
-		Object.FindObjectOfType<AttackController>().proceedAttackOnObject(box, Vector3.forward);
 
 		Assert.True(box.rigidbody.velocity.z > 0f);
+		Assert.Equal(points + 50, PointController.Instance.Points);
 		Assert.Empty(Host.Exceptions);
 	}
 

@@ -301,7 +301,9 @@ public class MultiplayerTests : GameTest
 		NetworkPlayer tom = AddRemoteCat("Tom");
 		Assert.True(Host.RunUntil(() => State == NetworkGameState.Round, 4f));
 
-		tom.GetComponent<NetworkHitReceiver>().ApplyForce(new Vector3(100f, 0f, 0f));
+		Transform me = NetworkPlayer.MyInstance.transform;
+		tom.transform.position = me.position + me.forward;
+		Assert.True(Host.Send("GuiBindings", "hitPressed"));
 		PhotonHost.Rpc sent = PhotonHost.SentRpcs.Last();
 		Assert.Equal("applyForce", sent.Method);
 		Assert.Equal(tom.photonView.owner, sent.Receivers.Single());

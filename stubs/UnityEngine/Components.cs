@@ -48,16 +48,20 @@ namespace UnityEngine
 		public bool enabled = true;
 		public bool isTrigger;
 		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
+		/// <summary>Half the size of its box in the world, about the object's position (rotation left out).</summary>
+		internal virtual Vector3 extents { get { return Vector3.Scale(transform.lossyScale, Vector3.one * 0.5f); } }
 	}
 
 	public class BoxCollider : Collider
 	{
 		public Vector3 size = Vector3.one;
+		internal override Vector3 extents { get { return Vector3.Scale(transform.lossyScale, size * 0.5f); } }
 	}
 
 	public class SphereCollider : Collider
 	{
 		public float radius = 0.5f;
+		internal override Vector3 extents { get { return transform.lossyScale * radius; } }
 	}
 
 	public class CapsuleCollider : Collider
@@ -82,14 +86,58 @@ namespace UnityEngine
 		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 	}
 
-	/// <summary>No solver: casts find nothing; gravity is a value.</summary>
+	/// <summary>
+	/// No solver: gravity is a value. A cast tests the enabled colliders of the active objects on the mask's layers by their
+	/// boxes, and gives the nearest hit; a collider that holds the cast's start is not hit, as in Unity.
+	/// </summary>
 	public static class Physics
 	{
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default(RaycastHit); return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default(RaycastHit); return false; }
-		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { hitInfo = default(RaycastHit); return false; }
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask) { return SphereCast(origin, 0f, direction, out hitInfo, maxDistance, layerMask); }
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask) { return SphereCast(ray.origin, 0f, ray.direction, out hitInfo, maxDistance, layerMask); }
+
+		/// <summary>A sphere moved along the direction hits a box grown by its radius.</summary>
+		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
+		{
+			hitInfo = default(RaycastHit);
+			Vector3 dir = direction.normalized;
+			float nearest = maxDistance;
+			bool found = false;
+			foreach (Collider c in Object.FindObjectsOfType<Collider>())
+			{
+				if (!c.enabled || (layerMask & (1 << c.gameObject.layer)) == 0)
+					continue;
+				Vector3 e = c.extents + Vector3.one * radius, o = origin - c.transform.position;
+				float[] start = { o.x, o.y, o.z }, step = { dir.x, dir.y, dir.z }, half = { e.x, e.y, e.z };
+				float enter = float.MinValue, exit = float.MaxValue;
+				int face = -1;
+				for (int i = 0; i < 3; i++)
+				{
+					if (Mathf.Abs(step[i]) < 1e-6f)
+					{
+						if (Mathf.Abs(start[i]) > half[i])
+							exit = float.MinValue;
+						continue;
+					}
+					float near = (-System.Math.Sign(step[i]) * half[i] - start[i]) / step[i], far = (System.Math.Sign(step[i]) * half[i] - start[i]) / step[i];
+					if (near > enter)
+					{
+						enter = near;
+						face = i;
+					}
+					exit = Mathf.Min(exit, far);
+				}
+				if (face < 0 || enter < 0f || enter > exit || enter > nearest)
+					continue;
+				float[] normal = new float[3];
+				normal[face] = -System.Math.Sign(step[face]);
+				nearest = enter;
+				found = true;
+				hitInfo = new RaycastHit { point = origin + dir * enter, normal = new Vector3(normal[0], normal[1], normal[2]), collider = c };
+			}
+			return found;
+		}
 	}
 
 	public class Shader : Object

@@ -337,10 +337,10 @@ namespace UnityEngine
 
 	public struct Ray
 	{
-		Vector3 rayOrigin;
-		Vector3 rayDirection;
+		public Vector3 origin { get; private set; }
+		public Vector3 direction { get; private set; }
 
-		public Ray(Vector3 origin, Vector3 direction) { rayOrigin = origin; rayDirection = direction.normalized; }
+		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
 	}
 
 	public static class Random
