@@ -17,6 +17,7 @@ using WellFired;
 public static partial class Scenes
 {
 	public const int PlayerLayer = 15;
+	public const string Skybox = "mount_ice";
 	public const int LadderLayer = 9;
 	public const int GroundLayer = 10;
 
@@ -186,8 +187,10 @@ public static partial class Scenes
 		quality.qualityCullingMasks = new List<LayerMask> { 1 << FoodLayer };
 		quality.iosSettings = quality.otherSettings = new List<QualityLevelParams>();
 		quality.androidSettings = new List<QualityLevelParams>();
+		// From quality 2 up a level shows its skybox.
+		quality.skyboxName = Skybox;
 		for (int i = 0; i < QualitySettings.names.Length; i++)
-			quality.androidSettings.Add(new QualityLevelParams { sceneLoadTime = 1f, useCubemap = false, fogStart = 10f + 10f * i, fogEnd = 20f + 10f * i, cameraDistance = 30f + 10f * i, cullingDistances = new List<float> { 10f + 5f * i } });
+			quality.androidSettings.Add(new QualityLevelParams { sceneLoadTime = 1f, useCubemap = i >= 2, fogStart = 10f + 10f * i, fogEnd = 20f + 10f * i, cameraDistance = 30f + 10f * i, cullingDistances = new List<float> { 10f + 5f * i } });
 		new GameObject("GameModeController").AddComponent<GameModeController>();
 		new GameObject("GameplayResources").AddComponent<GameplayResources>();
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -11,6 +12,7 @@ public static partial class Scenes
 	public static void RegisterAll()
 	{
 		NameLayers();
+		ListArt();
 		Host.RegisterScene(SceneManager.preSplashScreen, () =>
 		{
 			new GameObject("SplashScreenOnlyLoading").AddComponent<SplashScreenOnlyLoading>();
@@ -51,6 +53,24 @@ public static partial class Scenes
 		foreach (string group in new[] { GAMESounds.footstepsFloorGroup, GAMESounds.footstepsGroundGroup, GAMESounds.footstepsGrassGroup })
 			if (!sounds.sfxGroups.ContainsKey(group))
 				sounds.sfxGroups[group] = new List<AudioClip> { new AudioClip { name = group } };
+	}
+
+	/// <summary>
+	/// The art that the scripts load by path alone, as the project's Resources folder and asset bundles hold it, each a
+	/// blank placeholder of its type: MusicPlayer's music, the levels' skybox, and the materials that a downloaded
+	/// bundle retextures, with their backup textures here and their textures in the bundle.
+	/// </summary>
+	static void ListArt()
+	{
+		Host.RegisterPrefab("Music/175_full_clowning-around_0105", new AudioClip { name = "175_full_clowning-around_0105" });
+		Host.RegisterPrefab("Skyboxes/" + Skybox, new Material { name = Skybox });
+		foreach (MaterialsForBundles bundle in MaterialChangersList.materialChangesMain)
+			foreach (MaterialChange change in bundle.materialsToChange)
+			{
+				Host.RegisterPrefab(MaterialChangerFromResources.getPathToMaterial(bundle.bundleName, change.materialToChange), new Material { name = Path.GetFileName(change.materialToChange) });
+				Host.RegisterPrefab(MaterialChangerFromResources.getPathToBackupTexture(bundle.bundleName, change.texturePath), new Texture2D { name = change.texturePath });
+				Host.RegisterBundleAsset(bundle.bundleName, change.texturePath, new Texture2D { name = change.texturePath });
+			}
 	}
 
 	static partial void RegisterBoot();

@@ -32,7 +32,10 @@ public class LevelTests : GameTest
 		Assert.NotNull(Player.GetComponent<CharacterStats>().hatGrip.FindChild("hat"));
 		Assert.Equal(2f, Player.rigidbody.mass);
 		Assert.True(Shown("Points") && Shown("JumpButton") && !Shown("LoadingPanel") && !Shown("Timer"));
+		// The music and the skybox (quality 2) come from the Resources folder that the start lists.
 		Assert.True(GameObject.Find("Music").audio.isPlaying);
+		Assert.Equal("175_full_clowning-around_0105", GameObject.Find("Music").audio.clip.name);
+		Assert.Equal(Scenes.Skybox, RenderSettings.skybox.name);
 		Assert.Equal(1, PrefsKeys.getLevelKeyInt(Scenes.House, PrefsKeys.LevelKey.TimesPlayed));
 		Assert.Empty(Host.Exceptions);
 	}

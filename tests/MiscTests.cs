@@ -222,9 +222,7 @@ public class MiscTests : GameTest, IDisposable
 		string folder = Path.Combine(Application.persistentDataPath, "bundles");
 		Directory.CreateDirectory(folder);
 		File.WriteAllBytes(Path.Combine(folder, "FirstBundle.assetBundle"), new byte[] { 1 });
-		Material menu = new Material { name = "MainMenuCatCustomization" };
-		Host.RegisterPrefab(MaterialChangerFromResources.getPathToMaterial("FirstBundle", menu.name), menu);
-		Host.RegisterPrefab("menu_customisation_background", new Texture2D { name = "menu_customisation_background" });
+		Material menu = (Material)Resources.Load(MaterialChangerFromResources.getPathToMaterial("FirstBundle", "MainMenuCatCustomization"));
 		BundleDownloader bundles = BundleDownloader.Instance;
 		bundles.bundleUrl = new Uri(folder + "/").AbsoluteUri;
 		bundles.StartCoroutine(bundles.downloadSingleBundle("FirstBundle", 5, true));

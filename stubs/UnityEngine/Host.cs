@@ -11,6 +11,7 @@ namespace UnityEngine
 		static readonly List<string> sceneOrder = new List<string>();
 		static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
 		internal static readonly Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
+		internal static readonly Dictionary<string, Object> bundleAssets = new Dictionary<string, Object>();
 		internal static readonly List<Exception> exceptions = new List<Exception>();
 
 		/// <summary>Exceptions that scripts threw (Unity logs them and goes on).</summary>
@@ -49,6 +50,9 @@ namespace UnityEngine
 		/// <summary>What Resources.Load returns for this path.</summary>
 		public static void RegisterPrefab(string path, Object prefab) { prefabs[path] = prefab; }
 
+		/// <summary>What AssetBundle.Load returns for this name from a downloaded bundle of that name (its file's name).</summary>
+		public static void RegisterBundleAsset(string bundle, string name, Object asset) { bundleAssets[bundle + "/" + name] = asset; }
+
 		/// <summary>Names a layer, as the project's tag manager does; a name not set here gets the next free number.</summary>
 		public static void NameLayer(int layer, string name) { LayerMask.SetName(layer, name); }
 
@@ -66,6 +70,7 @@ namespace UnityEngine
 			sceneOrder.Clear();
 			builders.Clear();
 			prefabs.Clear();
+			bundleAssets.Clear();
 			exceptions.Clear();
 			PlayerPrefs.DeleteAll();
 			Time.Reset();

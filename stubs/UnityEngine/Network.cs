@@ -1,4 +1,4 @@
-// Stand-in for Unity's WWW: fetches http(s) and file URLs for real with HttpClient; an AssetBundle's objects are the host's prefabs.
+// Stand-in for Unity's WWW: fetches http(s) and file URLs for real with HttpClient; an AssetBundle holds what the host registered for it.
 using System;
 using System.IO;
 using System.Net.Http;
@@ -53,14 +53,14 @@ namespace UnityEngine
 
 		public byte[] bytes { get { return task.IsCompleted && !task.IsFaulted ? task.Result : new byte[0]; } }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
-		public AssetBundle assetBundle { get { return bytes.Length > 0 ? new AssetBundle { name = url } : null; } }
+		public AssetBundle assetBundle { get { return bytes.Length > 0 ? new AssetBundle { name = Path.GetFileNameWithoutExtension(new Uri(url).LocalPath) } : null; } }
 
 		public void Dispose() { }
 	}
 
-	/// <summary>A downloaded asset bundle: the objects in it are what the host registered as prefabs.</summary>
+	/// <summary>A downloaded asset bundle, named after its file: the objects in it are what the host registered for that bundle.</summary>
 	public class AssetBundle : Object
 	{
-		public Object Load(string name) { return Resources.Load(name); }
+		public Object Load(string name) { return Host.bundleAssets.TryGetValue(this.name + "/" + name, out Object asset) ? asset : null; }
 	}
 }
