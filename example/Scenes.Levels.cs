@@ -17,6 +17,7 @@ using WellFired;
 public static partial class Scenes
 {
 	public const int PlayerLayer = 15;
+	public const string Skybox = "mount_ice";
 	public const int LadderLayer = 9;
 	public const int GroundLayer = 10;
 
@@ -186,8 +187,10 @@ public static partial class Scenes
 		quality.qualityCullingMasks = new List<LayerMask> { 1 << FoodLayer };
 		quality.iosSettings = quality.otherSettings = new List<QualityLevelParams>();
 		quality.androidSettings = new List<QualityLevelParams>();
+		// From quality 2 up a level shows its skybox.
+		quality.skyboxName = Skybox;
 		for (int i = 0; i < QualitySettings.names.Length; i++)
-			quality.androidSettings.Add(new QualityLevelParams { sceneLoadTime = 1f, useCubemap = false, fogStart = 10f + 10f * i, fogEnd = 20f + 10f * i, cameraDistance = 30f + 10f * i, cullingDistances = new List<float> { 10f + 5f * i } });
+			quality.androidSettings.Add(new QualityLevelParams { sceneLoadTime = 1f, useCubemap = i >= 2, fogStart = 10f + 10f * i, fogEnd = 20f + 10f * i, cameraDistance = 30f + 10f * i, cullingDistances = new List<float> { 10f + 5f * i } });
 		new GameObject("GameModeController").AddComponent<GameModeController>();
 		new GameObject("GameplayResources").AddComponent<GameplayResources>();
 
@@ -201,6 +204,8 @@ public static partial class Scenes
 		moveController.walkController = movement.AddComponent<WalkingController>();
 		moveController.attackController = movement.AddComponent<AttackController>();
 		moveController.attackController.layersToHit = 1;
+		moveController.attackController.otherPlayerLayer = LayerMask.NameToLayer("OtherPlayers");
+		moveController.attackController.layersToHitMultiplayer = 1 << moveController.attackController.otherPlayerLayer;
 		moveController.camController = BuildCameras();
 
 		GameObject flow = new GameObject("Gameflow");
@@ -281,6 +286,9 @@ public static partial class Scenes
 		box.transform.position = new Vector3(0, 0, 1.5f);
 		box.AddComponent<Rigidbody>().mass = 1f;
 		box.AddComponent<BoxCollider>();
+		PointsOnCollision boxPoints = box.AddComponent<PointsOnCollision>();
+		boxPoints.PointsForMess = 50;
+		boxPoints.instantPointsMask = 1 << PlayerLayer;
 
 		// The daily bonus waits here when it is this level's turn: "send DailyBonusReward(Clone) OnTriggerEnter Player".
 		GameObject reward = Host.NewPrefab("DailyBonusReward");
@@ -321,7 +329,7 @@ public static partial class Scenes
 		touch.transform.parent = hud.transform;
 		tutorial.TouchLayer = touch.AddComponent<BoxCollider>();
 		tutorial.TouchLayer.enabled = false;
-		touch.AddComponent<MenuButton>().click = () => { if (tutorial.TouchLayer.enabled) tutorial.nextState(); };
+		touch.AddComponent<MenuButton>().click = tutorial.nextState;
 		tutorial.clockRenderer = Point("TutorialClockMark", new Vector3(-5, 1, -5), level).gameObject.AddComponent<MeshRenderer>();
 		tutorial.clockRenderer.enabled = false;
 		tutorial.invokesToDisable = level.GetComponentsInChildren<TipInvoke>();

@@ -34,7 +34,10 @@ public class LevelTests : GameTest
 		Assert.NotNull(Player.GetComponent<CharacterStats>().hatGrip.FindChild("hat"));
 		Assert.Equal(2f, Player.rigidbody.mass);
 		Assert.True(Shown("Points") && Shown("JumpButton") && !Shown("LoadingPanel") && !Shown("Timer"));
+		// The music and the skybox (quality 2) come from the Resources folder that the start lists.
 		Assert.True(GameObject.Find("Music").audio.isPlaying);
+		Assert.Equal("175_full_clowning-around_0105", GameObject.Find("Music").audio.clip.name);
+		Assert.Equal(Scenes.Skybox, RenderSettings.skybox.name);
 		Assert.Equal(1, PrefsKeys.getLevelKeyInt(Scenes.House, PrefsKeys.LevelKey.TimesPlayed));
 		Assert.True(GooglePlayManager.instance.GetAchievement(AchievementsAndroid.ID_PLAY_THE_GAME).unlocked);
 		Assert.Empty(Host.Exceptions);
@@ -159,11 +162,12 @@ public class LevelTests : GameTest
 		EnterLevel(Scenes.House);
 		GameObject box = GameObject.Find("Box");
 
+		int points = PointController.Instance.Points;
 		Press("hitPressed");
 		Assert.True(Player.GetComponent<AnimationManager>().isPlayingAttackAnimation);
-		Object.FindObjectOfType<AttackController>().proceedAttackOnObject(box, Vector3.forward);
 
 		Assert.True(box.rigidbody.velocity.z > 0f);
+		Assert.Equal(points + 50, PointController.Instance.Points);
 		Assert.Empty(Host.Exceptions);
 	}
 

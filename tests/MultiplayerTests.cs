@@ -164,9 +164,10 @@ public class MultiplayerTests : GameTest
 		OpenMultiplayerMenu();
 		MultiplayerMenuGUIController gui = Object.FindObjectOfType<MultiplayerMenuGUIController>();
 		Click("CreateCustomGameButton");
-		gui.LevelSelectorGrid.CenterOn(gui.LevelSelectorGrid.transform.GetChild(0));
-		gui.CreateRoomNameLabel.value = "Party";
-		gui.PrivateToggle.value = true;
+		// The level grid centres on its first level by itself; the player types the name and ticks private.
+		Assert.True(Host.Send("CreateRoomNameInput", "type", "Party"));
+		Click("PrivateToggle");
+		Assert.Equal(Localization.Get("private"), gui.gameTypeLabel.text);
 		OpenRoom("party", FirstMultiplayerLevel(), 1, Tier.Tier2, 0);
 
 		Click("CreateGameButton");
@@ -319,7 +320,9 @@ public class MultiplayerTests : GameTest
 		NetworkPlayer tom = AddRemoteCat("Tom");
 		Assert.True(Host.RunUntil(() => State == NetworkGameState.Round, 4f));
 
-		tom.GetComponent<NetworkHitReceiver>().ApplyForce(new Vector3(100f, 0f, 0f));
+		Transform me = NetworkPlayer.MyInstance.transform;
+		tom.transform.position = me.position + me.forward;
+		Assert.True(Host.Send("GuiBindings", "hitPressed"));
 		PhotonHost.Rpc sent = PhotonHost.SentRpcs.Last();
 		Assert.Equal("applyForce", sent.Method);
 		Assert.Equal(tom.photonView.owner, sent.Receivers.Single());
@@ -335,6 +338,8 @@ public class MultiplayerTests : GameTest
 	{
 		EnterLevelByQuickPlay();
 
+		Assert.True(Host.Send("GuiBindings", "pausePressed"));
+		Host.Run(0.5f);
 		Click("QuitGameButton");
 
 		Assert.True(Host.RunUntil(() => Application.loadedLevelName == SceneManager.catCustomization, 2f));

@@ -11,6 +11,7 @@ namespace UnityEngine
 		static readonly List<string> sceneOrder = new List<string>();
 		static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
 		internal static readonly Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
+		internal static readonly Dictionary<string, Object> bundleAssets = new Dictionary<string, Object>();
 		internal static readonly List<Exception> exceptions = new List<Exception>();
 
 		/// <summary>Exceptions that scripts threw (Unity logs them and goes on).</summary>
@@ -49,6 +50,9 @@ namespace UnityEngine
 		/// <summary>What Resources.Load returns for this path.</summary>
 		public static void RegisterPrefab(string path, Object prefab) { prefabs[path] = prefab; }
 
+		/// <summary>What AssetBundle.Load returns for this name from a downloaded bundle of that name (its file's name).</summary>
+		public static void RegisterBundleAsset(string bundle, string name, Object asset) { bundleAssets[bundle + "/" + name] = asset; }
+
 		/// <summary>Names a layer, as the project's tag manager does; a name not set here gets the next free number.</summary>
 		public static void NameLayer(int layer, string name) { LayerMask.SetName(layer, name); }
 
@@ -66,6 +70,7 @@ namespace UnityEngine
 			sceneOrder.Clear();
 			builders.Clear();
 			prefabs.Clear();
+			bundleAssets.Clear();
 			exceptions.Clear();
 			PlayerPrefs.DeleteAll();
 			Time.Reset();
@@ -104,17 +109,19 @@ namespace UnityEngine
 			return condition();
 		}
 
-		/// <summary>Sends a message to the named object (active or not), as a click or a touch would; false if there is none.</summary>
+		/// <summary>
+		/// Sends a message to the named active object, as a click or a touch would; false if there is none. A click
+		/// (OnClick) reaches it only while its collider, if it has one, is enabled, as the UI camera's ray finds it.
+		/// </summary>
 		public static bool Send(string objectName, string method, string argument = null)
 		{
 			GameObject target = GameObject.Find(objectName);
 			if (target == null)
-				foreach (GameObject go in Engine.Live())
-					if (go.name == objectName)
-						target = go;
-			if (target == null)
 				return false;
-			target.SendMessage(method, argument, SendMessageOptions.RequireReceiver);
+			if (method == "OnClick" && target.collider != null && !target.collider.enabled)
+				Debug.Log(objectName + " takes no clicks now (its collider is off)");
+			else
+				target.SendMessage(method, argument, SendMessageOptions.RequireReceiver);
 			return true;
 		}
 
