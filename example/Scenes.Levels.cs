@@ -3,8 +3,8 @@ using UnityEngine;
 using WellFired;
 
 /// <summary>
-/// The level scenes: House 1 ("House"), its upstairs part ("HouseUpstairs") and the Garden
-/// ("Garden"). A level's builder makes what its scripts look up: the gameflow with its
+/// The level scenes: the House ("House"), House 1's upstairs part ("HouseUpstairs"), the Garden
+/// ("Garden") and the House by night ("HouseNight"); each level of the catalogue plays on one of them. A level's builder makes what its scripts look up: the gameflow with its
 /// initializer, spawn points, input, movement and cameras, the HUD with its popups, the
 /// interaction hub, doors, a ladder, a time-challenge activator, the floor, the replay frame, the
 /// upgrade nag's panel, the first level's tutorial and, in a multiplayer game, the networked objects
@@ -20,15 +20,16 @@ public static partial class Scenes
 	public const int LadderLayer = 9;
 	public const int GroundLayer = 10;
 
-	public static readonly LevelParams House = new LevelParams(PrefsKeys.LevelType.House, 1, 0);
+	public static readonly LevelParams House = new LevelParams(PrefsKeys.LevelType.House, 0, 0);
+	public static readonly LevelParams Garden = new LevelParams(PrefsKeys.LevelType.Garden, 0, 0);
+	public static readonly LevelParams HouseOne = new LevelParams(PrefsKeys.LevelType.House, 1, 0);
 	public static readonly LevelParams Upstairs = new LevelParams(PrefsKeys.LevelType.House, 1, 1);
-	public static readonly LevelParams Garden = new LevelParams(PrefsKeys.LevelType.Garden, 1, 0);
 	public static readonly LevelParams HouseNight = new LevelParams(PrefsKeys.LevelType.House, GameModeController.NIGHT_LEVELS_START, 0);
 
 	static partial void RegisterLevels()
 	{
 		Host.RegisterScene("House", () => BuildLevel(House, new[] { Upstairs, Garden }, Upstairs));
-		Host.RegisterScene("HouseUpstairs", () => BuildLevel(Upstairs, new[] { House }, House));
+		Host.RegisterScene("HouseUpstairs", () => BuildLevel(Upstairs, new[] { HouseOne }, HouseOne));
 		Host.RegisterScene("Garden", () => BuildLevel(Garden, new[] { House }, House));
 		Host.RegisterScene("HouseNight", () => BuildLevel(HouseNight, new[] { House }, House));
 	}
@@ -45,22 +46,31 @@ public static partial class Scenes
 	}
 
 	/// <summary>
-	/// The catalogue: House 1 (two parts, open), the Garden, locked until House 1 earns a star or it
-	/// is bought for 30 gems, and the first night level, House 1 by night, locked until three stars.
-	/// Levels that a test or an earlier scene already put in are kept.
+	/// The catalogue, numbered as the game's code names its levels: by day House 0, Garden 0, House 1
+	/// (two parts; its upstairs is open), Garden 2 to 4; by night, from 1000, House 1000 and 1001,
+	/// Garden 1000 and 1002 to 1004. Each level opens with a star of the one before it (House 0 is
+	/// open) or for 30 gems, its night twin with three. The Houses play on "House" (House 1's upstairs
+	/// on "HouseUpstairs"), the night Houses on "HouseNight", the Gardens on "Garden". Levels that a
+	/// test or an earlier scene already put in are kept.
 	/// </summary>
 	public static void FillLevelCatalogue(Levels levels)
 	{
 		if (levels.levels == null)
 			levels.levels = new List<LevelData>();
-		AddLevel(levels, House, "House", true, Unlocks(Garden, 1), Unlocks(HouseNight, 3));
-		AddLevel(levels, Upstairs, "HouseUpstairs", true);
-		AddLevel(levels, Garden, "Garden", false);
-		AddLevel(levels, HouseNight, "HouseNight", false);
+		LevelParams[] day = { House, Garden, HouseOne, Level(PrefsKeys.LevelType.Garden, 2), Level(PrefsKeys.LevelType.Garden, 3), Level(PrefsKeys.LevelType.Garden, 4) };
+		LevelParams[] night = { HouseNight, Level(PrefsKeys.LevelType.Garden, 1000), Level(PrefsKeys.LevelType.House, 1001), Level(PrefsKeys.LevelType.Garden, 1002), Level(PrefsKeys.LevelType.Garden, 1003), Level(PrefsKeys.LevelType.Garden, 1004) };
+		for (int i = 0; i < day.Length; i++)
+		{
+			AddLevel(levels, day[i], SceneOf(day[i]), i == 0, i + 1 < day.Length ? new[] { Unlocks(day[i + 1], 1), Unlocks(night[i], 3) } : new[] { Unlocks(night[i], 3) });
+			if (i == 2)
+				AddLevel(levels, Upstairs, "HouseUpstairs", true);
+		}
+		for (int i = 0; i < night.Length; i++)
+			AddLevel(levels, night[i], SceneOf(night[i]), false);
 		levels.firstLevelParams = House;
 		levels.firstNightModeLevelParams = HouseNight;
-		// Quick play makes its rooms in House 1 (so the daily bonus waits there too); upstairs is a
-		// part of it, not a level of its own.
+		// Quick play makes its rooms in House 0 (so the daily bonus waits there too); upstairs is a
+		// part of House 1, not a level of its own.
 		for (int i = 0; i < levels.levels.Count; i++)
 		{
 			if (levels.levels[i].multiplayerParams != null)
@@ -69,18 +79,30 @@ public static partial class Scenes
 		levels.getLevelData(Upstairs).multiplayerParams.availableInMultiplayer = false;
 	}
 
+	static LevelParams Level(PrefsKeys.LevelType type, int number)
+	{
+		return new LevelParams(type, number, 0);
+	}
+
+	static string SceneOf(LevelParams level)
+	{
+		if (level.type == PrefsKeys.LevelType.Garden)
+			return "Garden";
+		return level.number >= GameModeController.NIGHT_LEVELS_START ? "HouseNight" : "House";
+	}
+
 	static RewardData Unlocks(LevelParams level, int stars)
 	{
 		return new RewardData { type = RewardData.RewardType.Level, levelParams = level, starsToUnlock = stars };
 	}
 
-	public static void AddLevel(Levels levels, LevelParams level, string scene, bool open, params RewardData[] rewards)
+	static void AddLevel(Levels levels, LevelParams level, string scene, bool open, params RewardData[] rewards)
 	{
 		if (levels.getLevelIndex(level) >= 0)
 			return;
 		LevelData data = new LevelData
 		{
-			displayName = scene, sceneName = scene, levelParams = level, unlockedByDefault = open, gems = 30,
+			displayName = level.type + " " + level.number, sceneName = scene, levelParams = level, unlockedByDefault = open, gems = 30,
 			pointsOneStar = 1000, pointsTwoStar = 3000, pointsThreeStar = 6000, pointsForOneGold = 100, gemsOneStar = 1,
 			gemsTwoStar = 2, gemsThreeStar = 3, levelPrefs = new LevelPrefs(), multiplayerParams = new MultiplayerLevelStats(),
 			rewards = new List<RewardData>(rewards)
@@ -468,7 +490,7 @@ public static partial class Scenes
 		locked.levelNumber = Label("LevelNumber", lockedPanel.gameObject);
 		locked.levelToUnlockName = Label("LevelName", lockedPanel.gameObject);
 		locked.levelToUnlockCost = Label("LevelCost", lockedPanel.gameObject);
-		locked.pictures = new PopupInfo.PopupPictures[0];
+		locked.pictures = PopupPictures(lockedPanel.gameObject);
 		gui.unlockLevelPopup = locked;
 
 		GameObject shop = new GameObject("ShopPopup");
@@ -518,6 +540,23 @@ public static partial class Scenes
 	static UILabel Label(string name, GameObject parent)
 	{
 		return MenuChild(parent, name).AddComponent<UILabel>();
+	}
+
+	/// <summary>A popup's pictures, one for each picture type ("Picture_NewLevelUnlocked_Garden_0"), hidden until shown.</summary>
+	static PopupInfo.PopupPictures[] PopupPictures(GameObject popup)
+	{
+		List<PopupInfo.PopupPictures> pictures = new List<PopupInfo.PopupPictures>();
+		foreach (PopupInfo.infoPopupPictureType type in System.Enum.GetValues(typeof(PopupInfo.infoPopupPictureType)))
+		{
+			if (type != PopupInfo.infoPopupPictureType.None)
+			{
+				GameObject picture = MenuChild(popup, "Picture_" + type);
+				picture.AddComponent<UITexture>();
+				picture.SetActive(false);
+				pictures.Add(new PopupInfo.PopupPictures { Picture = picture, pictureType = type });
+			}
+		}
+		return pictures.ToArray();
 	}
 
 	static UISprite Sprite(string name, GameObject parent)

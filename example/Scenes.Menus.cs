@@ -208,8 +208,8 @@ public static partial class Scenes
 	}
 
 	/// <summary>
-	/// The level choice: a button per level of the catalogue ("Level_House_1_0", day levels below
-	/// number 1000, night ones above) with its daily bonus mark ("DailyBonusMark_House_1_0"), the
+	/// The level choice: a button per level of the catalogue ("Level_House_0_0", day levels below
+	/// number 1000, night ones above) with its daily bonus mark ("DailyBonusMark_House_0_0"), the
 	/// locked-level popup with BuyLevelButton, TimeChallengeButton and CloseUnlockLevelButton, the
 	/// shop (ShopButton, CloseShopButton), SwitchModeButton, StreetLevelButton and BackButton.
 	/// </summary>
@@ -264,7 +264,7 @@ public static partial class Scenes
 		unlock.levelNumber = MenuChild(popup, "LevelNumber").AddComponent<UILabel>();
 		unlock.levelToUnlockName = MenuChild(popup, "LevelToUnlockName").AddComponent<UILabel>();
 		unlock.levelToUnlockCost = MenuChild(popup, "LevelToUnlockCost").AddComponent<UILabel>();
-		unlock.pictures = new PopupInfo.PopupPictures[0];
+		unlock.pictures = PopupPictures(popup);
 		MenuClick(popup, "BuyLevelButton", () => controller.buyCurrentLevel(unlock.gemsToUnlock, unlock.levelToUnlcok));
 		MenuClick(popup, "TimeChallengeButton", () => controller.getTimeChallengeForThisLevel(unlock.levelRequired));
 		MenuClick(popup, "CloseUnlockLevelButton", controller.closeUnlockLevelPopup);

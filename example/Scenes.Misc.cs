@@ -348,7 +348,7 @@ public static partial class Scenes
 		MiscObject("HatStand", Vector3.zero, root).AddComponent<StuffCustomizationInitializer>().stuffType = PrefsKeys.StuffType.Hat;
 	}
 
-	/// <summary>A level's scene opened on its own: testLevelData marks House 1 active, testLoading then loads it.</summary>
+	/// <summary>A level's scene opened on its own: testLevelData marks House 0 active, testLoading then loads it.</summary>
 	static void BuildTestLevel()
 	{
 		MiscCatalogues();

@@ -112,7 +112,7 @@ public class DifficultyTestProcessor : MonoBehaviour
             data = Levels.Instance.getLevelData(modifiers[i].levelParams);
             // Only the three star thresholds change. For example, with "hard" the House 0 level
             // needs 1, 6000 and 12000 points for one, two and three stars.
-            if (data != null && data.levelParams.type != PrefsKeys.LevelType.None) {
+            if (data != null && data.levelParams != null && data.levelParams.type != PrefsKeys.LevelType.None) {
                 data.pointsOneStar = modifiers[i].star1;
                 data.pointsTwoStar = modifiers[i].star2;
                 data.pointsThreeStar = modifiers[i].star3;

@@ -36,6 +36,25 @@ public class BootTests : GameTest
 	}
 
 	[Fact]
+	public void DifficultyTestSetsTheLevelsStarsOnThisLaunchAndTheNext()
+	{
+		BrainCloudBackend.SetGlobalProperty("ABtest_IDS_ios", "DIFFICULTY001");
+		BrainCloudBackend.SetGlobalProperty("ABtest_DIFFICULTY001_isActive", "1");
+		BrainCloudBackend.SetGlobalProperty("ABtest_DIFFICULTY001_isActiveForNew", "1");
+		BrainCloudBackend.SetGlobalProperty("ABtest_DIFFICULTY001_dimensionIndex", "1");
+		BrainCloudBackend.SetGlobalProperty("ABtest_DIFFICULTY001_variantNames", "hard");
+
+		StartToMainMenu();
+		Assert.Equal(20000, Levels.Instance.getLevelData(Scenes.HouseOne).pointsTwoStar);
+		Assert.Equal(180000, Levels.Instance.getLevelData(new LevelParams(PrefsKeys.LevelType.Garden, 1003, 0)).pointsThreeStar);
+
+		RestartApp();
+		StartToMainMenu();
+		Assert.Equal(6000, Levels.Instance.getLevelData(Scenes.House).pointsTwoStar);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
 	public void OfflineReachesMainMenuWithCachedSettings()
 	{
 		PrefsKeysBackend.setBackendKeyInt("multiplayer_minPlayersForGems", 3, true);

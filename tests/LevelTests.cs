@@ -248,7 +248,7 @@ public class LevelTests : GameTest
 	[Fact]
 	public void OpenDoorShowsItsButtonAndLeadsToTheNextPartAtThatDoor()
 	{
-		EnterLevel(Scenes.House);
+		EnterLevel(Scenes.HouseOne);
 
 		Touch("OnTriggerEnter", Player, GameObject.Find("DoorToHouse_1_1"));
 		Host.Run(0.5f);
@@ -265,13 +265,13 @@ public class LevelTests : GameTest
 	public void LockedDoorOpensItsPopupOnceAndPauses()
 	{
 		EnterLevel(Scenes.House);
-		GameObject door = GameObject.Find("DoorToGarden_1_0");
+		GameObject door = GameObject.Find("DoorToGarden_0_0");
 
 		Touch("OnTriggerEnter", Player, door);
 		Host.Run(0.5f);
 		Assert.True(Shown("LockedDoorPopup"));
 		Assert.True(GameState.Instance.pausedGame && Time.timeScale < 0.001f);
-		Assert.Equal("Garden", GameObject.Find("LevelName").GetComponent<UILabel>().text);
+		Assert.Equal("Garden 0", GameObject.Find("LevelName").GetComponent<UILabel>().text);
 
 		Press("resumePressed");
 		Assert.False(Shown("LockedDoorPopup"));

@@ -161,6 +161,9 @@ public class MenuTests : GameTest
 
 		Assert.NotNull(GameObject.Find("UnlockLevelPopup"));
 		Assert.Equal(level.displayName, GameObject.Find("LevelToUnlockName").GetComponent<UILabel>().text);
+		// Its picture and its number as the player counts levels (Garden 0 is the first Garden).
+		Assert.True(GameObject.Find("Picture_" + PopupInfo.levelParamsToPopupPictureType(level.levelParams)).activeSelf);
+		Assert.Equal("1", GameObject.Find("LevelNumber").GetComponent<UILabel>().text);
 		Assert.Equal(SceneManager.chooseLevel, Application.loadedLevelName);
 		Click("CloseUnlockLevelButton");
 		Host.Run(1f);

@@ -295,10 +295,7 @@ public class ShopTests : GameTest, IDisposable
 	/// </summary>
 	static void PlayFirstGarden()
 	{
-		LevelParams firstGarden = new LevelParams(PrefsKeys.LevelType.Garden, 0, 0);
-		if (Levels.Instance.getLevelIndex(firstGarden) < 0)
-			Scenes.AddLevel(Levels.Instance, firstGarden, "Garden", true);
-		Levels.Instance.loadLevel(firstGarden, true, false);
+		Levels.Instance.loadLevel(Scenes.Garden, true, false);
 		Host.Step();
 		Assert.True(Host.RunUntil(() => Application.loadedLevelName == "Garden" && GameState.Instance.activeMainGameplay, 15f));
 		Host.Run(0.5f);
