@@ -7,7 +7,7 @@ using WellFired;
 /// ("Garden") and the House by night ("HouseNight"); each level of the catalogue plays on one of them. A level's builder makes what its scripts look up: the gameflow with its
 /// initializer, spawn points, input, movement and cameras, the HUD with its popups, the
 /// interaction hub, doors, a ladder, a time-challenge activator, the floor, the replay frame, the
-/// upgrade nag's panel, the first level's tutorial and, in a multiplayer game, the networked objects
+/// upgrade nag's panel, the first level's tutorial and the networked objects, which single play removes
 /// (AddNetworkObjects). The game's one catalogue of levels,
 /// characters and accessories is filled here (FillCatalogues), for the boot and for a scene opened on
 /// its own.
@@ -317,10 +317,7 @@ public static partial class Scenes
 		AddInteractionProps(root);
 		if (level.makeString() == Levels.Instance.firstLevelParams.makeString())
 			AddTutorial(root.transform, gui.gameObject);
-		// Single player strips only "NetworkControllers"; the spawner and the multiplayer gameflow
-		// would still run, so the networked objects come only with a multiplayer game.
-		if (GameState.MultiplayerMode)
-			AddNetworkObjects(root);
+		AddNetworkObjects(root);
 	}
 
 	/// <summary>

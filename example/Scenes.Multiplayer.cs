@@ -91,6 +91,9 @@ public static partial class Scenes
 		gui.shop = shop.AddComponent<InAppGUIController>();
 		MenuClick(shop, "CloseShopButton", gui.closeShop);
 
+		// An ad as the menu opens; after a room error it waits, so that joining a room cancels it.
+		new GameObject("AdDisplayer").AddComponent<AdDisplayer>().adDelay = 3f;
+
 		GameObject rooms = new GameObject("RoomConnection");
 		RoomConnectionController connection = rooms.AddComponent<RoomConnectionController>();
 		rooms.AddComponent<RoomConnector>();
@@ -136,12 +139,13 @@ public static partial class Scenes
 	}
 
 	/// <summary>
-	/// The networked objects of a level's scene, for the level's builder to add under a root of the level
-	/// when GameState.MultiplayerMode is on: the round cycle on "NetworkControllers" (state machine, timer,
-	/// countdown, round timer, leaderboard, summary, player list, lock, idle kick, reset, spawning, skins,
-	/// the room's connection handler), the spawn points, the local cat's spawner with its ping checker,
-	/// the multiplayer gameflow with its quit panel (QuitGameButton, ResumeGameButton), and the
-	/// MultiplayerSceneInitializer that strips single play: it needs the level's GameflowController,
+	/// The networked objects of a level's scene, for the level's builder to add under a root of the level,
+	/// all on "NetworkControllers": the round cycle (state machine, timer, countdown, round timer,
+	/// leaderboard, summary, player list, lock, idle kick, reset, spawning, skins, the room's connection
+	/// handler), the spawn points, the local cat's spawner with its ping checker, the multiplayer
+	/// gameflow with its quit panel (QuitGameButton, ResumeGameButton), and the
+	/// MultiplayerSceneInitializer, which removes "NetworkControllers" in single player and otherwise
+	/// strips single play: it needs the level's GameflowController,
 	/// DoorController, InteractionController and EveryplayReplayer, and takes the level's single-player
 	/// quests with them. The level's "Controllers" child, if it has one, is switched on once the local cat
 	/// is in; the HUD's timer label counts the round when the level has a GameGUIController.
@@ -151,10 +155,13 @@ public static partial class Scenes
 		GameObject network = MenuChild(level, "NetworkControllers");
 		network.AddComponent<PhotonView>();
 		network.AddComponent<NetworkPlayerList>();
-		// Before the state machine, so that its Start, which hides it until a countdown, runs first.
+		// Before the state machine, so that their Starts, which hide them until a countdown or a round,
+		// run first; the round timer brings its NetworkTimer.
 		network.AddComponent<Countdown>();
+		RoundTimer timer = network.AddComponent<RoundTimer>();
+		GameGUIController hud = UnityEngine.Object.FindObjectOfType<GameGUIController>();
+		timer.TimerLabel = hud != null && hud.hud != null && hud.hud.timerLabel != null ? hud.hud.timerLabel : MenuChild(network, "RoundTimerLabel").AddComponent<UILabel>();
 		network.AddComponent<NetworkGameStateMachine>();
-		network.AddComponent<NetworkTimer>();
 		network.AddComponent<PlayerLock>();
 		network.AddComponent<NetworkGameStateController>();
 		network.AddComponent<NetworkGameStateHandler>();
@@ -167,10 +174,6 @@ public static partial class Scenes
 		{
 			skins.CatMaterials.Add(new Material(Shader.Find("Diffuse")) { name = "CatSkin" + i });
 		}
-
-		RoundTimer timer = network.AddComponent<RoundTimer>();
-		GameGUIController hud = UnityEngine.Object.FindObjectOfType<GameGUIController>();
-		timer.TimerLabel = hud != null && hud.hud != null && hud.hud.timerLabel != null ? hud.hud.timerLabel : MenuChild(network, "RoundTimerLabel").AddComponent<UILabel>();
 
 		Leaderboard leaderboard = network.AddComponent<Leaderboard>();
 		leaderboard.LeaderboardPanel = MenuChild(network, "LeaderboardPanel");
@@ -190,13 +193,13 @@ public static partial class Scenes
 
 		for (int i = 0; i < NetworkSpawnPoints; i++)
 		{
-			GameObject point = MenuChild(level, "NetworkSpawnPoint" + i);
+			GameObject point = MenuChild(network, "NetworkSpawnPoint" + i);
 			point.transform.position = new Vector3(i * 2f, 0f, 0f);
 			point.AddComponent<PhotonView>();
 			point.AddComponent<NetworkSpawnPoint>();
 		}
 
-		GameObject spawner = MenuChild(level, "NetworkPlayerInitializer");
+		GameObject spawner = MenuChild(network, "NetworkPlayerInitializer");
 		NetworkPlayerInitializer spawning = spawner.AddComponent<NetworkPlayerInitializer>();
 		spawner.AddComponent<PingChecker>();
 		Transform controllers = level.transform.Find("Controllers");
@@ -207,7 +210,7 @@ public static partial class Scenes
 			spawning.stuffInitializer = spawner.AddComponent<StuffInitializer>();
 		}
 
-		GameObject gameflow = MenuChild(level, "MultiplayerGameflowController");
+		GameObject gameflow = MenuChild(network, "MultiplayerGameflowController");
 		MultiplayerGameflowController multiplayerGameflow = gameflow.AddComponent<MultiplayerGameflowController>();
 		GameObject quit = MenuChild(gameflow, "MultiplayerQuitPanel");
 		multiplayerGameflow.MultiplayerQuitPanel = quit.AddComponent<PanelAnimationInfo>();
@@ -215,7 +218,7 @@ public static partial class Scenes
 		MenuClick(quit, "ResumeGameButton", multiplayerGameflow.resumeGamePressed);
 		quit.SetActive(false);
 		// The single-player quests go with the rest of single play.
-		MultiplayerSceneInitializer initializer = MenuChild(level, "MultiplayerSceneInitializer").AddComponent<MultiplayerSceneInitializer>();
+		MultiplayerSceneInitializer initializer = MenuChild(network, "MultiplayerSceneInitializer").AddComponent<MultiplayerSceneInitializer>();
 		initializer.additionalObjectsToDestroy = new List<GameObject>();
 		foreach (BulldogFood quest in UnityEngine.Object.FindObjectsOfType<BulldogFood>())
 		{

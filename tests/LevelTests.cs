@@ -28,6 +28,8 @@ public class LevelTests : GameTest
 		EnterLevel(Scenes.House);
 
 		Assert.Equal("House", Application.loadedLevelName);
+		// Single play: the scene's networked objects are gone.
+		Assert.Null(GameObject.Find("NetworkControllers"));
 		Assert.True(Player.transform.position == GameObject.Find("SpawnPoint").transform.position);
 		Assert.NotNull(Player.GetComponent<CharacterStats>().hatGrip.FindChild("hat"));
 		Assert.Equal(2f, Player.rigidbody.mass);

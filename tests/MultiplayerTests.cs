@@ -238,6 +238,9 @@ public class MultiplayerTests : GameTest
 		NetworkPlayer tom = AddRemoteCat("Tom");
 		Assert.Equal(NetworkGameState.Countdown, State);
 		Assert.True(Host.RunUntil(() => State == NetworkGameState.Round, 4f));
+		// The round's clock counts down on the HUD.
+		Host.Run(2f);
+		Assert.StartsWith("00:5", GameObject.Find("TimerLabel").GetComponent<UILabel>().text);
 		NetworkPlayer.MyInstance.Score = 1500;
 		tom.Score = 1200;
 		Assert.True(Host.RunUntil(() => State == NetworkGameState.Summary, MultiplayerConfigData.RoundTime + 1f));

@@ -319,14 +319,7 @@ namespace UnityEngine
 
 		static void EndFrame()
 		{
-			foreach (KeyValuePair<Object, float> pair in pendingDestroy.ToArray())
-			{
-				if (pair.Value > Time.time)
-					continue;
-				pendingDestroy.Remove(pair);
-				if (!Object.IsNull(pair.Key))
-					DestroyNow(pair.Key);
-			}
+			DestroyDue();
 			if (pendingScene != null)
 			{
 				string scene = pendingScene;
@@ -340,6 +333,18 @@ namespace UnityEngine
 					op.progress = 1f;
 					op.isDone = true;
 				}
+			}
+		}
+
+		static void DestroyDue()
+		{
+			foreach (KeyValuePair<Object, float> pair in pendingDestroy.ToArray())
+			{
+				if (pair.Value > Time.time)
+					continue;
+				pendingDestroy.Remove(pair);
+				if (!Object.IsNull(pair.Key))
+					DestroyNow(pair.Key);
 			}
 		}
 
@@ -371,6 +376,8 @@ namespace UnityEngine
 			foreach (Behaviour b in Running())
 				if (b is MonoBehaviour)
 					Messages.Invoke(b, "OnLevelWasLoaded", index);
+			// The loading frame ends here: what the new scene's Awakes destroyed goes before any Start.
+			DestroyDue();
 		}
 
 		internal static void Clear()
