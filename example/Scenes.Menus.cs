@@ -51,7 +51,7 @@ public static partial class Scenes
 
 	/// <summary>
 	/// The main menu: PlayButton (customization), SettingsButton, MultiplayerButton,
-	/// LeaderboardsButton and AchievementsButton (Google Play's lists, reported to analytics); the daily bonus's
+	/// LeaderboardsButton and AchievementsButton (Google Play's lists); the daily bonus's
 	/// server-time check and its mark on the play button (shown while a bonus waits, from the second
 	/// launch on); the first offer's button; the account popups (AddAccountPopups).
 	/// </summary>
@@ -62,14 +62,8 @@ public static partial class Scenes
 		MenuClick(menu, "SettingsButton", () => Application.LoadLevel(SceneManager.settings));
 		MultiplayerSceneOpener multiplayer = MenuChild(menu, "MultiplayerButton").AddComponent<MultiplayerSceneOpener>();
 		multiplayer.gameObject.AddComponent<MenuButton>().click = multiplayer.OpenMultiplayerScene;
-		MenuClick(menu, "LeaderboardsButton", () =>
-		{
-			AnalyticsController.reportLeaderboardsButtonClicked(SceneManager.mainMenu);
-			if (GPGameServices.Instance.isInited)
-				AnalyticsController.reportLeaderboardsButtonAuthed(SceneManager.mainMenu);
-			GPGameServices.Instance.displayLeaderboards();
-		});
-		MenuClick(menu, "AchievementsButton", () => { AnalyticsController.reportAchievementsButtonClicked(); AchievementsController.Instance.ShowAchievements(); });
+		MenuClick(menu, "LeaderboardsButton", GPGameServices.Instance.displayLeaderboards);
+		MenuClick(menu, "AchievementsButton", AchievementsController.Instance.ShowAchievements);
 		menu.AddComponent<DailyBonusConditionChecker>();
 		menu.AddComponent<DailyBonusMark>().dailyBonusMarks = new[] { MenuChild(play, "DailyBonusMark") };
 		AddSpecialOfferButton(menu);
