@@ -54,6 +54,7 @@ public static partial class Scenes
 		initializer.GOLD = StartingGold;
 		initializer.GEMS = StartingGems;
 		initializer.qualityInit = splash.AddComponent<QualityInitializer>();
+		initializer.qualityInit.androidSettings = splash.AddComponent<QualityAndroidSettings>();
 		splash.AddComponent<SecondSplashScreen>().initializer = initializer;
 
 		EnsureKeptObjects();

@@ -38,6 +38,12 @@ public static partial class Scenes
 		trigger.triggerMask = 1 << PlayerLayer;
 		trigger.callObject = sofa.gameObject;
 		trigger.methodName = "invokeTip";
+		// The sofa creaks as the cat steps on it.
+		PlaySimpleSound creak = sofa.gameObject.AddComponent<PlaySimpleSound>();
+		creak.playOnStart = false;
+		creak.sound = Sound("sofa creak");
+		trigger.playSound = true;
+		trigger.simpleSoundToPlay = creak;
 	}
 
 	/// <summary>

@@ -7,8 +7,8 @@ using WellFired;
 /// ("Garden") and the House by night ("HouseNight"); each level of the catalogue plays on one of them. A level's builder makes what its scripts look up: the gameflow with its
 /// initializer, spawn points, input, movement and cameras, the HUD with its popups, the
 /// interaction hub, doors, a ladder, a time-challenge activator, the floor, the replay frame, the
-/// upgrade nag's panel, the first level's tutorial and the networked objects, which single play removes
-/// (AddNetworkObjects). The game's one catalogue of levels,
+/// upgrade nag's panel, an info popup, the first level's tutorial, the Garden's pickups and the
+/// networked objects, which single play removes (AddNetworkObjects). The game's one catalogue of levels,
 /// characters and accessories is filled here (FillCatalogues), for the boot and for a scene opened on
 /// its own.
 /// Buttons answer "send GuiBindings &lt;pausePressed|resumePressed|jumpPressed|...&gt;"; the tip's TipOk, TipYes
@@ -315,6 +315,8 @@ public static partial class Scenes
 		AddReplayer();
 		AddScoreProps(root);
 		AddInteractionProps(root);
+		if (level.type == PrefsKeys.LevelType.Garden)
+			AddGardenPickups(root.transform, initializer.stuffInitializer);
 		if (level.makeString() == Levels.Instance.firstLevelParams.makeString())
 			AddTutorial(root.transform, gui.gameObject);
 		AddNetworkObjects(root);
@@ -499,13 +501,25 @@ public static partial class Scenes
 		daily.dailyBonusPanel = dailyPanel;
 		daily.collectButton = Panel("CollectButton", dailyPanel.gameObject, true);
 		daily.collectButton.gameObject.AddComponent<MenuButton>().click = daily.Collect;
-		daily.daysAnimation = daily.dayTicksAnimation = new PanelAnimationInfo[0];
-		daily.dayRewardValue = daily.dayNumber = new UILabel[0];
+		DailyBonusDays(daily, dailyPanel.gameObject);
 		daily.title = Label("DailyTitle", dailyPanel.gameObject);
 		daily.info = Label("DailyInfo", dailyPanel.gameObject);
 		daily.buttonLabel = Label("CollectLabel", dailyPanel.gameObject);
 		gui.dailyBonusPopup = daily;
 		dailyPanel.gameObject.SetActive(false);
+
+		// The info popup: text or a title, one of its pictures, and its Ok or Yes (InfoOk, InfoYes) runs its callback.
+		PanelAnimationInfo infoPanel = Panel("InfoPopup", root, false);
+		PopupInfo info = infoPanel.gameObject.AddComponent<PopupInfo>();
+		info.elements = new PopupInfo.GUIElements
+		{
+			mainLabel = Label("InfoText", infoPanel.gameObject), titleBarText = Label("InfoTitle", infoPanel.gameObject),
+			titleBar = Sprite("InfoTitleBar", infoPanel.gameObject), mainData = infoPanel, close = Panel("InfoClose", infoPanel.gameObject, false),
+			yes = Panel("InfoYes", infoPanel.gameObject, false), no = Panel("InfoNo", infoPanel.gameObject, false), ok = Panel("InfoOk", infoPanel.gameObject, false),
+			pictures = PopupPictures(infoPanel.gameObject),
+		};
+		info.elements.ok.gameObject.AddComponent<MenuButton>().click = info.callbackIfExist;
+		info.elements.yes.gameObject.AddComponent<MenuButton>().click = info.callbackIfExist;
 
 		// The tip, the locked-door popup and the shop set themselves up when they first run, so they
 		// start open under the loading screen and close with it; the others start closed.
@@ -520,6 +534,7 @@ public static partial class Scenes
 		EPFrame frame = MenuChild(replayer.gameObject, "ReplayFrame").AddComponent<EPFrame>();
 		frame.frame = frame.gameObject.AddComponent<UITexture>();
 		frame.replayPanel = MenuChild(frame.gameObject, "ReplayPanel");
+		MenuClick(frame.replayPanel, "EveryplayFeedButton", frame.replayPanel.AddComponent<EPHelper>().everyplayLink);
 		frame.replayPanel.SetActive(false);
 		replayer.frames = new[] { frame };
 		replayer.frame = frame;
@@ -604,6 +619,8 @@ public static partial class Scenes
 		interactionAnimations.eatMiddle = "eat";
 		cat.AddComponent<InteractionAnimationManager>().interaction = interactionAnimations;
 		cat.AddComponent<CharacterAnimationSounds>();
+		// Its walk's steps (animation events) sound on the floor.
+		cat.AddComponent<Footsteps>().groundType = Footsteps.GroundType.Floor;
 		return cat;
 	}
 

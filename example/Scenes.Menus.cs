@@ -53,7 +53,7 @@ public static partial class Scenes
 	/// The main menu: PlayButton (customization), SettingsButton, MultiplayerButton,
 	/// LeaderboardsButton and AchievementsButton (Google Play's lists); the daily bonus's
 	/// server-time check and its mark on the play button (shown while a bonus waits, from the second
-	/// launch on); the first offer's button; the account popups (AddAccountPopups).
+	/// launch on); the first offer's button; the in-house ads' banner slot; the account popups (AddAccountPopups).
 	/// </summary>
 	static void BuildMainMenu()
 	{
@@ -67,6 +67,7 @@ public static partial class Scenes
 		menu.AddComponent<DailyBonusConditionChecker>();
 		menu.AddComponent<DailyBonusMark>().dailyBonusMarks = new[] { MenuChild(play, "DailyBonusMark") };
 		AddSpecialOfferButton(menu);
+		AddInHouseAdBanner(menu);
 		AddAccountPopups(menu);
 	}
 
@@ -101,6 +102,7 @@ public static partial class Scenes
 		customization.models = initializers.ToArray();
 
 		GameObject guiObject = new GameObject("CustomizationGUI");
+		AddInHouseAdBanner(guiObject);
 		CharacterCustomizationGUI gui = guiObject.AddComponent<CharacterCustomizationGUI>();
 		customization.gui = gui;
 		gui.characterCustomization = customization;
@@ -210,6 +212,7 @@ public static partial class Scenes
 	static void BuildChooseLevel()
 	{
 		GameObject root = new GameObject("ChooseLevel");
+		AddInHouseAdBanner(root);
 		ChooseLevelController controller = root.AddComponent<ChooseLevelController>();
 		controller.backgroundAnimation = MenuPanel(root, "Background", false);
 		controller.backgroundTexture = MenuChild(root, "BackgroundTexture").AddComponent<UITexture>();

@@ -199,6 +199,13 @@ public static partial class Scenes
 			point.AddComponent<NetworkSpawnPoint>();
 		}
 
+		// The level's bounds: a cat of mine that leaves them ("send SafetyVolume OnTriggerExit Player") is put back at its spawn point.
+		GameObject safety = MenuChild(network, "SafetyVolume");
+		BoxCollider bounds = safety.AddComponent<BoxCollider>();
+		bounds.isTrigger = true;
+		bounds.size = new Vector3(60, 30, 60);
+		safety.AddComponent<NetworkSafetyCollider>();
+
 		GameObject spawner = MenuChild(network, "NetworkPlayerInitializer");
 		NetworkPlayerInitializer spawning = spawner.AddComponent<NetworkPlayerInitializer>();
 		spawner.AddComponent<PingChecker>();

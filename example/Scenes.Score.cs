@@ -65,6 +65,37 @@ public static partial class Scenes
 		ScoreRecordPopup(GameObject.Find("GUI") ?? level);
 	}
 
+	/// <summary>
+	/// The Garden's pickups: gems that may lie at three spots (GemSpawner rolls none to three), and
+	/// the party hat, which its spawner shows until it has been taken once: the cat walking into it
+	/// ("send PartyHat OnTriggerEnter Player") wears it, and it is unlocked and selected.
+	/// </summary>
+	static void AddGardenPickups(Transform level, StuffInitializer stuff)
+	{
+		GemSpawner gems = ScoreProp(level, "GemSpots", new Vector3(6, 0, -6)).AddComponent<GemSpawner>();
+		gems.gemObject = ScorePickup("Gem").AddComponent<GemScript>().gameObject;
+		gems.spawnPoints = new List<Transform>();
+		for (int i = 0; i < 3; i++)
+			gems.spawnPoints.Add(ScoreProp(gems.transform, "GemSpot" + i, new Vector3(6 + i, 0, -6)).transform);
+
+		RandomSpawner hats = ScoreProp(level, "PartyHatSpawner", new Vector3(-6, 0, -6)).AddComponent<RandomSpawner>();
+		hats.saveInPrefs = true;
+		hats.prefsID = "PartyHat";
+		hats.maxUsedCount = 1;
+		GameObject hat = ScoreProp(hats.transform, "PartyHat", hats.transform.position);
+		hat.SetActive(false);
+		hat.AddComponent<SphereCollider>().isTrigger = true;
+		AddCustomStuff wear = hat.AddComponent<AddCustomStuff>();
+		wear.rewardToGive = new RewardData { type = RewardData.RewardType.Stuff, stuffType = PrefsKeys.StuffType.Hat, stuffIndex = 2 };
+		wear.isSelecting = true;
+		wear.stuffInitializer = stuff;
+		wear.useTrigger = wear.destroyOnCollision = true;
+		wear.triggerMask = 1 << PlayerLayer;
+		wear.playSound = true;
+		wear.sound = Sound("fanfare");
+		hats.objectToSpawn = hat;
+	}
+
 	static GameObject ScoreProp(Transform parent, string name, Vector3 position)
 	{
 		GameObject prop = new GameObject(name);

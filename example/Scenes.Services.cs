@@ -76,6 +76,13 @@ public static partial class Scenes
 		daily.info = MenuChild(panel, "Info").AddComponent<UILabel>();
 		daily.collectButton = MenuPanel(panel, "DailyBonusCollect", false);
 		daily.buttonLabel = MenuChild(daily.collectButton.gameObject, "Label").AddComponent<UILabel>();
+		DailyBonusDays(daily, panel);
+		return daily;
+	}
+
+	/// <summary>A daily bonus panel's five days, each with its panel, tick, reward and day labels.</summary>
+	static void DailyBonusDays(DailyBonusGUIController daily, GameObject panel)
+	{
 		daily.daysAnimation = new PanelAnimationInfo[5];
 		daily.dayTicksAnimation = new PanelAnimationInfo[5];
 		daily.dayRewardValue = new UILabel[5];
@@ -87,6 +94,17 @@ public static partial class Scenes
 			daily.dayRewardValue[i] = MenuChild(daily.daysAnimation[i].gameObject, "Reward").AddComponent<UILabel>();
 			daily.dayNumber[i] = MenuChild(daily.daysAnimation[i].gameObject, "Number").AddComponent<UILabel>();
 		}
-		return daily;
+	}
+
+	/// <summary>
+	/// A screen's slot for the in-house ads' banner, hidden until an ad shows in it; its click
+	/// ("send InHouseAdBanner OnClick") opens the ad.
+	/// </summary>
+	static void AddInHouseAdBanner(GameObject screen)
+	{
+		InHouseAdBanner slot = MenuChild(screen, "InHouseAdBanner").AddComponent<InHouseAdBanner>();
+		slot.banner = new BannerAnchors { bannerAnimation = MenuPanel(slot.gameObject, "BannerPanel", false) };
+		slot.banner.bannerTexture = slot.banner.bannerAnimation.gameObject.AddComponent<UITexture>();
+		slot.gameObject.AddComponent<MenuButton>().click = slot.bannerPressed;
 	}
 }

@@ -10,6 +10,8 @@ public class BootTests : GameTest
 	{
 		StartToMainMenu();
 		Assert.True(BrainCloudWrapper.GetBC().Authenticated);
+		// A first launch picks the quality that suits the screen: a 1280x720 phone gets the middle one.
+		Assert.Equal(1, PrefsKeysMain.getQuality(-1));
 		Assert.Empty(Host.Exceptions);
 	}
 

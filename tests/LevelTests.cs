@@ -286,6 +286,25 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
+	public void PartyHatInTheGardenIsWornAndKeptAndComesOnlyOnce()
+	{
+		EnterLevel(Scenes.Garden);
+
+		Touch("OnTriggerEnter", Player, GameObject.Find("PartyHat"));
+		Assert.NotNull(Player.GetComponent<CharacterStats>().hatGrip.FindChild("hat"));
+		Assert.True(PrefsKeys.getStuffParams(PrefsKeys.StuffType.Hat, 2).unlocked);
+		Assert.Equal(2, PrefsKeys.getSelectedStuff(PrefsKeys.StuffType.Hat));
+		Host.Run(0.5f);
+		Assert.Null(GameObject.Find("PartyHat"));
+
+		Levels.Instance.loadLevel(Scenes.Garden, true, false);
+		Host.Step();
+		Assert.True(Host.RunUntil(() => Player != null && GameState.Instance.activeMainGameplay, 15f));
+		Assert.Null(GameObject.Find("PartyHat"));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
 	public void LockedLevelIsBoughtWithGemsOrTheShopOpens()
 	{
 		EnterLevel(Scenes.House);

@@ -229,6 +229,19 @@ public class MultiplayerTests : GameTest
 	}
 
 	[Fact]
+	public void MyCatLeavingTheLevelsBoundsIsPutBackAtItsSpawnPoint()
+	{
+		EnterLevelByQuickPlay();
+		GameObject me = NetworkPlayer.MyInstance.gameObject;
+		Vector3 spawn = me.transform.position;
+		me.transform.position = new Vector3(100, -40, 100);
+
+		Touch("OnTriggerExit", me, GameObject.Find("SafetyVolume"));
+		Assert.True(me.transform.position == spawn);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
 	public void SecondPlayerStartsTheCountdownAndTheRoundEndsInASummary()
 	{
 		EnterLevelByQuickPlay();

@@ -58,23 +58,29 @@ public class ServicesTests : GameTest
 		Assert.Empty(Host.Exceptions);
 	}
 
-	[Fact]
-	public void InHouseInterstitialShowsAndItsClickOpensTheTarget()
+	/// <summary>An in-house ad served from this machine with one image: as an interstitial up to a count, and as a banner in a scene.</summary>
+	static void ServeInHouseAd(int interstitials, string bannerScene)
 	{
 		string served = Path.Combine(Application.persistentDataPath, "served");
 		Directory.CreateDirectory(served);
-		File.WriteAllBytes(Path.Combine(served, "promo_inter.png"), new byte[] { 137, 80, 78, 71 });
+		File.WriteAllBytes(Path.Combine(served, "promo_image.png"), new byte[] { 137, 80, 78, 71 });
 		File.WriteAllText(Path.Combine(served, "promo.txt"), "{\"ID\":\"promo\",\"targetGameName\":\"OtherGame\",\"priority\":5,"
 			+ "\"allowMixingInterstitialWithLowerPriority\":0,\"allowMixingBannerWithLowerPriority\":0,\"texturesBaseUrl\":\"\","
-			+ "\"textureInterstitialNames\":\"promo_inter.png\",\"textureBannerNames\":\"\",\"scenesInterstitialAvailable\":\"ALL\","
-			+ "\"scenesBannerAvailable\":\"\",\"showFreeUsers\":1,\"showPaidUsers\":1,\"targetUrlIOS\":\"itms://other\","
+			+ "\"textureInterstitialNames\":\"promo_image.png\",\"textureBannerNames\":\"promo_image.png\",\"scenesInterstitialAvailable\":\"ALL\","
+			+ "\"scenesBannerAvailable\":\"" + bannerScene + "\",\"showFreeUsers\":1,\"showPaidUsers\":1,\"targetUrlIOS\":\"itms://other\","
 			+ "\"targetUrlAndroid\":\"market://details?id=other.game\",\"timeFromAppLaunch\":0,\"timeBetweenDisplays\":60,"
 			+ "\"timeFromAppLaunchBanner\":0,\"timeBetweenDisplaysBanner\":60,\"saveTimeAsInterstitial\":0,\"timeFromInterstitial\":0,"
-			+ "\"maxDisplayCountInterstitial\":3,\"maxDisplayCountBanner\":0,\"maxClickedCountBanner\":1,\"maxClickedCountInterstitial\":1,"
+			+ "\"maxDisplayCountInterstitial\":" + interstitials + ",\"maxDisplayCountBanner\":3,\"maxClickedCountBanner\":1,\"maxClickedCountInterstitial\":1,"
 			+ "\"conditions\":{}}");
 		BrainCloudBackend.AddFile("promo.txt", new Uri(Path.Combine(served, "promo.txt")).AbsoluteUri);
-		BrainCloudBackend.AddFile("promo_inter.png", new Uri(Path.Combine(served, "promo_inter.png")).AbsoluteUri);
+		BrainCloudBackend.AddFile("promo_image.png", new Uri(Path.Combine(served, "promo_image.png")).AbsoluteUri);
 		BrainCloudBackend.SetGlobalProperty("in_house_ads_active_names_ios", "promo");
+	}
+
+	[Fact]
+	public void InHouseInterstitialShowsAndItsClickOpensTheTarget()
+	{
+		ServeInHouseAd(3, "");
 
 		StartToMainMenu();
 		Assert.True(Host.RunUntil(() => InHouseAdController.Instance.isDisplayingInterstitial, 10f));
@@ -86,6 +92,21 @@ public class ServicesTests : GameTest
 		Assert.Equal(1, PrefsKeysInHouseAds.getAdClickedCnt("promo", true));
 		Assert.False(InHouseAdController.Instance.isDisplayingInterstitial);
 		Assert.Empty(InHouseAdController.Instance.activeInHouseAdsInterstitials);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void InHouseBannerShowsInItsSceneAndItsClickOpensTheTarget()
+	{
+		ServeInHouseAd(0, SceneManager.mainMenu);
+
+		StartToMainMenu();
+		Assert.True(Host.RunUntil(() => Shown("BannerPanel"), 15f));
+		Assert.NotNull(GameObject.Find("BannerPanel").GetComponent<UITexture>().mainTexture);
+
+		Assert.True(Host.Send("InHouseAdBanner", "OnClick"));
+		Assert.Contains("market://details?id=other.game", Application.openedUrls);
+		Assert.Equal(1, PrefsKeysInHouseAds.getAdClickedCnt("promo", false));
 		Assert.Empty(Host.Exceptions);
 	}
 
