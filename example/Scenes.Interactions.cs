@@ -27,6 +27,8 @@ public static partial class Scenes
 		AddBalloonPump(level.transform);
 		AddShed(level.transform);
 		AddBed(level.transform);
+		AddFly(level.transform);
+		AddAchievementInteractions(level.transform);
 
 		Transform sofa = Point("SofaTip", new Vector3(-10, 0, -10), level.transform);
 		sofa.gameObject.AddComponent<BoxCollider>().isTrigger = true;
@@ -154,6 +156,11 @@ public static partial class Scenes
 		};
 		ai.chasingStats.animationData.STATE_ANIMATION_NAME = "run";
 		ai.chasingStats.audio = new StateAudio { playAudio = true, sound = Sound("bark") };
+		// Having knocked the cat away, it stands over it growling for a second, then idles.
+		ai.chasingStats.stateToChangeAfterCatch = NPC_AI.AiState.Attack;
+		ai.attackStats = new AttackStatsSerializable { isAttackTimeLimited = true, attackMaxTime = 1f, stateToChangeAfterTime = NPC_AI.AiState.Idle, isKinematicDefault = true };
+		ai.attackStats.animationData.STATE_ANIMATION_NAME = "growl";
+		ai.attackStats.audio = new StateAudio { playAudio = true, sound = Sound("snarl") };
 		ai.normalStats = new NormalStatsSerializable { isKinematicDefault = true };
 		ai.normalStats.animationData.STATE_ANIMATION_NAME = "sleep";
 		ActivateNPC activator = dog.AddComponent<ActivateNPC>();
@@ -169,13 +176,19 @@ public static partial class Scenes
 		GameObject bowl = Point("DogBowl", new Vector3(13, 0, -13), level).gameObject;
 		Collider bowlTrigger = bowl.AddComponent<BoxCollider>();
 		bowlTrigger.isTrigger = true;
-		CustomTrigger fed = bowl.AddComponent<CustomTrigger>();
-		fed.triggerMask = 1 << FoodLayer;
-		fed.destroyCollider = false;
-		fed.callObject = dog;
-		fed.methodName = "correctFood";
+		foreach (string kind in new[] { "Meat", "Vegetable" })
+		{
+			CustomTrigger fed = bowl.AddComponent<CustomTrigger>();
+			fed.triggerMask = 1 << FoodLayer;
+			fed.isTagRequired = true;
+			fed.tagIfRequired = kind;
+			fed.destroyCollider = false;
+			fed.callObject = dog;
+			fed.methodName = kind == "Meat" ? "correctFood" : "wrongFood";
+		}
 		GameObject meat = Point("Meat", new Vector3(5, 0, -10), level).gameObject;
 		meat.layer = FoodLayer;
+		meat.tag = "Meat";
 		meat.AddComponent<Rigidbody>();
 		meat.AddComponent<BoxCollider>();
 
@@ -414,6 +427,14 @@ public static partial class Scenes
 		pet.rewardFirstTime = new RewardData { type = RewardData.RewardType.Money, gold = 15 };
 		Event<PlayCatAnimation>(pet.sequence.gameObject, 0.1f, 1f).animationType = InteractionAnimations.AnimationType.scratch;
 		Event<FinishInteractionOnly>(pet.sequence.gameObject, 1.2f, 0.3f);
+		// Petted, it wakes and follows the cat about.
+		InvokeStateChange follow = Point("PuppyFollows", puppy.transform.position, level).gameObject.AddComponent<InvokeStateChange>();
+		follow.aiToChange = puppy;
+		follow.newState = NPC_AI.AiState.Follow;
+		CallCustomMethod followCat = Event<CallCustomMethod>(pet.sequence.gameObject, 1.2f, 0f);
+		followCat.eventReceiver = follow.gameObject;
+		followCat.methodName = "changeState";
+		puppy.followStats.animationData.STATE_ANIMATION_NAME = "walk";
 		PuppyFood quest = puppy.gameObject.AddComponent<PuppyFood>();
 		quest.wrongFoodAudio = new AudioClip { name = "whimper" };
 		quest.eatSound = new AudioClip { name = "munch" };
@@ -516,6 +537,57 @@ public static partial class Scenes
 		lieDown.triggerMask = 1 << PlayerLayer;
 		lieDown.callObject = bed;
 		lieDown.methodName = "proceed";
+	}
+
+	/// <summary>
+	/// A fly, which starts buzzing about when the cat comes into the kitchen and zips about at random
+	/// once the cat is far off; the cat swatting it ("send Fly OnCollisionEnter Player 1") kills it,
+	/// and it drops.
+	/// </summary>
+	static void AddFly(Transform level)
+	{
+		NPC_AI fly = Npc("Fly", new Vector3(-12, 1.5f, 3), level, false, NPC_AI.AiState.FreeRoam);
+		Transform kitchen = Point("Kitchen", new Vector3(-14, 0, 2), level);
+		kitchen.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+		kitchen.gameObject.AddComponent<ActivateNpcsAndRigidbodies>().activateNpcs = new List<ActivateNPC> { fly.gameObject.AddComponent<ActivateNPC>() };
+		CustomTrigger enter = kitchen.gameObject.AddComponent<CustomTrigger>();
+		enter.triggerMask = 1 << PlayerLayer;
+		enter.callObject = kitchen.gameObject;
+		enter.methodName = "proceedChangeAll";
+		fly.movementType = NPC_AI.MovementType.Flying;
+		fly.freeroamStats.animationData.STATE_ANIMATION_NAME = "buzz";
+		fly.freeroamStats.isKinematicDefault = true;
+		fly.randomrunStats = new RandomrunStatsSerializable { checkRandomrun = true, statesWhereCheck = new List<NPC_AI.AiState> { NPC_AI.AiState.FreeRoam }, checkFrequency = 1f, randomRunDistance = 20f, isKinematicDefault = true };
+		fly.randomrunStats.animationData.STATE_ANIMATION_NAME = "zip";
+		fly.deadStats.animationData.STATE_ANIMATION_NAME = "dead";
+		fly.deadStats.audio = new StateAudio { playAudio = true, sound = Sound("splat") };
+		CustomCollision swat = fly.gameObject.AddComponent<CustomCollision>();
+		swat.collisionMask = 1 << PlayerLayer;
+		swat.eventReceiver = fly.gameObject;
+		swat.methodName = "die";
+	}
+
+	/// <summary>
+	/// The interactions that the game's achievements stand for, each a short cutscene that submits
+	/// its achievement at the end: the cat's own food bowl (EatTheMeal), the fridge (OpenTheFridge),
+	/// the vacuum cleaner (RideTheVacuumCleaner) and the lawnmower (StartTheLawnmower).
+	/// </summary>
+	static void AddAchievementInteractions(Transform level)
+	{
+		AchievementInteraction("CatBowl", level, new Vector3(-8, 0, -4), InteractionController.InteractionType.eat, AchievementsController.AchievementId.EatTheMeal);
+		AchievementInteraction("Fridge", level, new Vector3(-18, 0, 6), InteractionController.InteractionType.scratch, AchievementsController.AchievementId.OpenTheFridge);
+		AchievementInteraction("VacuumCleaner", level, new Vector3(8, 0, 8), InteractionController.InteractionType.scratch, AchievementsController.AchievementId.RideTheVacuumCleaner);
+		AchievementInteraction("Lawnmower", level, new Vector3(18, 0, 0), InteractionController.InteractionType.scratch, AchievementsController.AchievementId.StartTheLawnmower);
+	}
+
+	static void AchievementInteraction(string name, Transform level, Vector3 position, InteractionController.InteractionType type, AchievementsController.AchievementId achievement)
+	{
+		Interaction interaction = MakeInteraction(name, level, position, type);
+		interaction.rewardFirstTime = new RewardData { type = RewardData.RewardType.Money, gold = 5 };
+		interaction.triggerAchievement = true;
+		interaction.achievementId = achievement;
+		Event<PlayCatAnimation>(interaction.sequence.gameObject, 0.1f, 1f).animationType = type == InteractionController.InteractionType.eat ? InteractionAnimations.AnimationType.eat : InteractionAnimations.AnimationType.scratch;
+		Event<FinishInteractionOnly>(interaction.sequence.gameObject, 1.2f, 0.3f);
 	}
 
 	/// <summary>

@@ -248,7 +248,9 @@ public static partial class Scenes
 		song.clip = new AudioClip { name = "song" };
 		song.loop = true;
 		GameObject dj = MiscObject("DJ", Vector3.zero);
-		dj.AddComponent<AudioSource>();
+		AudioSource djSet = dj.AddComponent<AudioSource>();
+		djSet.clip = new AudioClip { name = "dj set" };
+		djSet.loop = true;
 		dj.AddComponent<DJMusicController>().musicPlayer = music.AddComponent<MusicPlayer>();
 		MiscObject("SpecialReporter", Vector3.zero).AddComponent<SpecialReporter>();
 		GameObject analytics = Host.NewPrefab("GameAnalytics");

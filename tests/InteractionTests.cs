@@ -63,9 +63,10 @@ public class InteractionTests : GameTest
 		Assert.Equal(NPC_AI.AiState.Chase, ai.state);
 		Assert.True(dog.animation.IsPlaying("run") && Played("bark"));
 
+		// Having knocked the cat away, it growls over it for a second.
 		Player.transform.position = dog.transform.position + new Vector3(0.5f, 0, 0);
 		Host.Step();
-		Assert.Equal(NPC_AI.AiState.Idle, ai.state);
+		Assert.True(ai.state == NPC_AI.AiState.Attack && Played("snarl"));
 		Assert.True(Player.rigidbody.velocity.x > 0f);
 		Assert.False(MoveState.Instance.CanWalk);
 		Player.transform.position = dog.transform.position + new Vector3(10, 0, 0);
@@ -83,8 +84,11 @@ public class InteractionTests : GameTest
 		NPC_AI ai = dog.GetComponent<NPC_AI>();
 		Touch("OnTriggerEnter", Player, GameObject.Find("DogYard"));
 
-		Touch("OnCollisionEnter", Player, dog);
-		Assert.True(Played("growl"));
+		// The bowl takes only meat: a carrot makes the dog growl, and it stays where it fell.
+		GameObject carrot = GameObject.Find("Carrot");
+		Vector3 fell = carrot.transform.position;
+		Touch("OnTriggerEnter", carrot, GameObject.Find("DogBowl"));
+		Assert.True(Played("growl") && ai.state != NPC_AI.AiState.Chase && carrot.transform.position == fell);
 		Host.Run(10.5f);
 		Assert.Equal("the bulldog only eats meat", GameObject.Find("TipText").GetComponent<UILabel>().text);
 
@@ -178,6 +182,40 @@ public class InteractionTests : GameTest
 	}
 
 	[Fact]
+	public void FlyZipsAboutOnceTheCatIsFarAndDiesWhenSwatted()
+	{
+		EnterLevel(Scenes.House);
+		NPC_AI fly = GameObject.Find("Fly").GetComponent<NPC_AI>();
+		Touch("OnTriggerEnter", Player, GameObject.Find("Kitchen"));
+		Host.Run(0.2f);
+		Assert.True(fly.enabled && fly.state == NPC_AI.AiState.FreeRoam);
+		Player.transform.position = new Vector3(20, 0, -20);
+		Host.Run(1.1f);
+		Assert.Equal(NPC_AI.AiState.RandomRun, fly.state);
+
+		Touch("OnCollisionEnter", Player, fly.gameObject);
+		Assert.True(fly.state == NPC_AI.AiState.Dead && !fly.rigidbody.isKinematic && Played("splat"));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void FoodBowlInteractionUnlocksItsAchievement()
+	{
+		EnterLevel(Scenes.House);
+		// Signed in to Google Play, as the boot does.
+		GPGameServices.Instance.init();
+		Assert.True(Host.RunUntil(() => GPGameServices.Instance.isInited, 2f));
+
+		Touch("OnTriggerEnter", Player, GameObject.Find("CatBowl"));
+		Assert.True(Host.Send("GuiBindings", "interactionPressed"));
+		Host.Run(2f);
+		Assert.True(PrefsKeysInteractions.getInteractionFinished("CatBowl"));
+		Assert.True(GooglePlayManager.instance.GetAchievement(AchievementsAndroid.ID_EAT_THE_MEAL).unlocked);
+		Assert.False(GooglePlayManager.instance.GetAchievement(AchievementsAndroid.ID_OPEN_THE_FRIDGE).unlocked);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
 	public void BumpedTableWakesTheMiceOneIsCaughtForTheComboOneEscapesIntoItsHole()
 	{
 		EnterLevel(Scenes.House);
@@ -234,6 +272,10 @@ public class InteractionTests : GameTest
 		Assert.True(Shown("InteractionButton"));
 		Host.Run(1f);
 		Assert.Equal(1000, PointController.Instance.Points);
+		// Petted, it wakes and follows the cat.
+		Assert.True(Host.Send("GuiBindings", "interactionPressed"));
+		Host.Run(2f);
+		Assert.True(ai.state == NPC_AI.AiState.Follow && ai.followStats.followObject == Player.transform);
 		Assert.Empty(Host.Exceptions);
 	}
 

@@ -166,6 +166,17 @@ public class MiscTests : GameTest, IDisposable
 	}
 
 	[Fact]
+	public void DjPlaysItsSetWhileSoundIsOn()
+	{
+		PrefsKeysMain.setMusicVolume(0.8f);
+		PrefsKeysMain.setSoundVolume(1f);
+		LoadTest();
+		AudioSource dj = Find<AudioSource>("DJ");
+		Assert.True(dj.isPlaying && dj.clip.name == "dj set");
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
 	public void GuiTestControlsKeepTheirPrefsAndFollowTheGamepad()
 	{
 		GameState.MultiplayerMode = false;

@@ -229,19 +229,6 @@ public class MultiplayerTests : GameTest
 	}
 
 	[Fact]
-	public void MyCatLeavingTheLevelsBoundsIsPutBackAtItsSpawnPoint()
-	{
-		EnterLevelByQuickPlay();
-		GameObject me = NetworkPlayer.MyInstance.gameObject;
-		Vector3 spawn = me.transform.position;
-		me.transform.position = new Vector3(100, -40, 100);
-
-		Touch("OnTriggerExit", me, GameObject.Find("SafetyVolume"));
-		Assert.True(me.transform.position == spawn);
-		Assert.Empty(Host.Exceptions);
-	}
-
-	[Fact]
 	public void SecondPlayerStartsTheCountdownAndTheRoundEndsInASummary()
 	{
 		EnterLevelByQuickPlay();
@@ -378,7 +365,7 @@ public class MultiplayerTests : GameTest
 		Vector3 spawn = me.position;
 		me.position = new Vector3(0, -50, 0);
 		// The level's safety volume, left by the cat falling out of it.
-		new GameObject("SafetyVolume").AddComponent<NetworkSafetyCollider>().SendMessage("OnTriggerExit", me.GetComponent<Collider>());
+		GameObject.Find("SafetyVolume").SendMessage("OnTriggerExit", me.GetComponent<Collider>());
 		Assert.Equal(spawn, me.position);
 		Assert.Empty(Host.Exceptions);
 	}
