@@ -121,7 +121,7 @@ public class InteractionTests : GameTest
 		GameObject sofa = GameObject.Find("SofaTip");
 		Touch("OnTriggerEnter", Player, sofa);
 		Host.Run(0.5f);
-		Assert.True(Shown("Tip") && Shown("TipOk"));
+		Assert.True(Shown("Tip") && Shown("TipOk") && Played("sofa creak"));
 		Assert.Equal("the sofa is great for scratching", GameObject.Find("TipText").GetComponent<UILabel>().text);
 
 		// A tip that comes while another shows takes its place once the shown one has gone.
