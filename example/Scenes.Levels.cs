@@ -4,8 +4,8 @@ using WellFired;
 
 /// <summary>
 /// The level scenes: the House ("House"), House 1's upstairs part ("HouseUpstairs"), the Garden
-/// ("Garden") and the House by night ("HouseNight"); each level of the catalogue plays on one of them. A level's builder makes what its scripts look up: the gameflow with its
-/// initializer, spawn points, input, movement and cameras, the HUD with its popups, the
+/// ("Garden") and the House by night ("HouseNight"); each level of the catalogue plays on one of
+/// them. A level's builder makes what its scripts look up: the gameflow with its initializer, spawn points, input, movement and cameras, the HUD with its popups, the
 /// interaction hub, doors, a ladder, a time-challenge activator, the floor, the replay frame, the
 /// upgrade nag's panel, an info popup, the first level's tutorial, the Garden's pickups and the
 /// networked objects, which single play removes (AddNetworkObjects). The game's one catalogue of levels,
