@@ -26,6 +26,21 @@ public class ConfigTests : GameTest
 	}
 
 	[Fact]
+	public void DifficultyRowForALevelTheCatalogueLacksIsSkipped()
+	{
+		new UnityEngine.GameObject("Levels").AddComponent<Levels>();
+		Scenes.FillLevelCatalogue(Levels.Instance);
+
+		// The game has no Garden 1: its row changes nothing and the rows after it still apply.
+		DifficultyTestProcessor.processModifiersList(new System.Collections.Generic.List<LevelDifficultyModifier>
+		{
+			new LevelDifficultyModifier(new LevelParams(PrefsKeys.LevelType.Garden, 1, 0), 1, 2, 3),
+			new LevelDifficultyModifier(Scenes.Garden, 10, 20, 30),
+		});
+		Assert.Equal(20, Levels.Instance.getLevelData(Scenes.Garden).pointsTwoStar);
+	}
+
+	[Fact]
 	public void AnalyticsHitCarriesTheActiveTestVariant()
 	{
 		AnalyticsSettings.REPORTING_ENABLED = true;
