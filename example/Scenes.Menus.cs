@@ -51,9 +51,9 @@ public static partial class Scenes
 
 	/// <summary>
 	/// The main menu: PlayButton (customization), SettingsButton, MultiplayerButton,
-	/// LeaderboardsButton and AchievementsButton (Google Play's lists, reported to analytics); the daily bonus's
+	/// LeaderboardsButton and AchievementsButton (Google Play's lists); the daily bonus's
 	/// server-time check and its mark on the play button (shown while a bonus waits, from the second
-	/// launch on); the first offer's button; the account popups (AddAccountPopups).
+	/// launch on); the first offer's button; the in-house ads' banner slot; the account popups (AddAccountPopups).
 	/// </summary>
 	static void BuildMainMenu()
 	{
@@ -62,17 +62,12 @@ public static partial class Scenes
 		MenuClick(menu, "SettingsButton", () => Application.LoadLevel(SceneManager.settings));
 		MultiplayerSceneOpener multiplayer = MenuChild(menu, "MultiplayerButton").AddComponent<MultiplayerSceneOpener>();
 		multiplayer.gameObject.AddComponent<MenuButton>().click = multiplayer.OpenMultiplayerScene;
-		MenuClick(menu, "LeaderboardsButton", () =>
-		{
-			AnalyticsController.reportLeaderboardsButtonClicked(SceneManager.mainMenu);
-			if (GPGameServices.Instance.isInited)
-				AnalyticsController.reportLeaderboardsButtonAuthed(SceneManager.mainMenu);
-			GPGameServices.Instance.displayLeaderboards();
-		});
-		MenuClick(menu, "AchievementsButton", () => { AnalyticsController.reportAchievementsButtonClicked(); AchievementsController.Instance.ShowAchievements(); });
+		MenuClick(menu, "LeaderboardsButton", GPGameServices.Instance.displayLeaderboards);
+		MenuClick(menu, "AchievementsButton", AchievementsController.Instance.ShowAchievements);
 		menu.AddComponent<DailyBonusConditionChecker>();
 		menu.AddComponent<DailyBonusMark>().dailyBonusMarks = new[] { MenuChild(play, "DailyBonusMark") };
 		AddSpecialOfferButton(menu);
+		AddInHouseAdBanner(menu);
 		AddAccountPopups(menu);
 	}
 
@@ -107,6 +102,7 @@ public static partial class Scenes
 		customization.models = initializers.ToArray();
 
 		GameObject guiObject = new GameObject("CustomizationGUI");
+		AddInHouseAdBanner(guiObject);
 		CharacterCustomizationGUI gui = guiObject.AddComponent<CharacterCustomizationGUI>();
 		customization.gui = gui;
 		gui.characterCustomization = customization;
@@ -208,14 +204,15 @@ public static partial class Scenes
 	}
 
 	/// <summary>
-	/// The level choice: a button per level of the catalogue ("Level_House_1_0", day levels below
-	/// number 1000, night ones above) with its daily bonus mark ("DailyBonusMark_House_1_0"), the
+	/// The level choice: a button per level of the catalogue ("Level_House_0_0", day levels below
+	/// number 1000, night ones above) with its daily bonus mark ("DailyBonusMark_House_0_0"), the
 	/// locked-level popup with BuyLevelButton, TimeChallengeButton and CloseUnlockLevelButton, the
 	/// shop (ShopButton, CloseShopButton), SwitchModeButton, StreetLevelButton and BackButton.
 	/// </summary>
 	static void BuildChooseLevel()
 	{
 		GameObject root = new GameObject("ChooseLevel");
+		AddInHouseAdBanner(root);
 		ChooseLevelController controller = root.AddComponent<ChooseLevelController>();
 		controller.backgroundAnimation = MenuPanel(root, "Background", false);
 		controller.backgroundTexture = MenuChild(root, "BackgroundTexture").AddComponent<UITexture>();
@@ -264,7 +261,7 @@ public static partial class Scenes
 		unlock.levelNumber = MenuChild(popup, "LevelNumber").AddComponent<UILabel>();
 		unlock.levelToUnlockName = MenuChild(popup, "LevelToUnlockName").AddComponent<UILabel>();
 		unlock.levelToUnlockCost = MenuChild(popup, "LevelToUnlockCost").AddComponent<UILabel>();
-		unlock.pictures = new PopupInfo.PopupPictures[0];
+		unlock.pictures = PopupPictures(popup);
 		MenuClick(popup, "BuyLevelButton", () => controller.buyCurrentLevel(unlock.gemsToUnlock, unlock.levelToUnlcok));
 		MenuClick(popup, "TimeChallengeButton", () => controller.getTimeChallengeForThisLevel(unlock.levelRequired));
 		MenuClick(popup, "CloseUnlockLevelButton", controller.closeUnlockLevelPopup);

@@ -238,7 +238,9 @@ public static partial class Scenes
 		song.clip = new AudioClip { name = "song" };
 		song.loop = true;
 		GameObject dj = MiscObject("DJ", Vector3.zero);
-		dj.AddComponent<AudioSource>();
+		AudioSource djSet = dj.AddComponent<AudioSource>();
+		djSet.clip = new AudioClip { name = "dj set" };
+		djSet.loop = true;
 		dj.AddComponent<DJMusicController>().musicPlayer = music.AddComponent<MusicPlayer>();
 		MiscObject("SpecialReporter", Vector3.zero).AddComponent<SpecialReporter>();
 		GameObject analytics = Host.NewPrefab("GameAnalytics");
@@ -337,7 +339,7 @@ public static partial class Scenes
 		MiscObject("HatStand", Vector3.zero, root).AddComponent<StuffCustomizationInitializer>().stuffType = PrefsKeys.StuffType.Hat;
 	}
 
-	/// <summary>A level's scene opened on its own: testLevelData marks House 1 active, testLoading then loads it.</summary>
+	/// <summary>A level's scene opened on its own: testLevelData marks House 0 active, testLoading then loads it.</summary>
 	static void BuildTestLevel()
 	{
 		MiscCatalogues();

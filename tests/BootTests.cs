@@ -10,6 +10,8 @@ public class BootTests : GameTest
 	{
 		StartToMainMenu();
 		Assert.True(BrainCloudWrapper.GetBC().Authenticated);
+		// A first launch picks the quality that suits the screen: a 1280x720 phone gets the middle one.
+		Assert.Equal(1, PrefsKeysMain.getQuality(-1));
 		Assert.Empty(Host.Exceptions);
 	}
 
@@ -34,6 +36,25 @@ public class BootTests : GameTest
 		// Analytics hits carry the variant in the test's dimension.
 		Assert.Contains(GoogleAnalytics.Client.hits, h => h.dimensions.ContainsKey(1) && h.dimensions[1] == "fast");
 		Assert.Equal(400, MultiplayerGameRewards.goldPerPlayer);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void DifficultyTestSetsTheLevelsStarsOnThisLaunchAndTheNext()
+	{
+		BrainCloudBackend.SetGlobalProperty("ABtest_IDS_ios", "DIFFICULTY001");
+		BrainCloudBackend.SetGlobalProperty("ABtest_DIFFICULTY001_isActive", "1");
+		BrainCloudBackend.SetGlobalProperty("ABtest_DIFFICULTY001_isActiveForNew", "1");
+		BrainCloudBackend.SetGlobalProperty("ABtest_DIFFICULTY001_dimensionIndex", "1");
+		BrainCloudBackend.SetGlobalProperty("ABtest_DIFFICULTY001_variantNames", "hard");
+
+		StartToMainMenu();
+		Assert.Equal(20000, Levels.Instance.getLevelData(Scenes.HouseOne).pointsTwoStar);
+		Assert.Equal(180000, Levels.Instance.getLevelData(new LevelParams(PrefsKeys.LevelType.Garden, 1003, 0)).pointsThreeStar);
+
+		RestartApp();
+		StartToMainMenu();
+		Assert.Equal(6000, Levels.Instance.getLevelData(Scenes.House).pointsTwoStar);
 		Assert.Empty(Host.Exceptions);
 	}
 

@@ -30,6 +30,8 @@ public class LevelTests : GameTest
 		EnterLevel(Scenes.House);
 
 		Assert.Equal("House", Application.loadedLevelName);
+		// Single play: the scene's networked objects are gone.
+		Assert.Null(GameObject.Find("NetworkControllers"));
 		Assert.True(Player.transform.position == GameObject.Find("SpawnPoint").transform.position);
 		Assert.NotNull(Player.GetComponent<CharacterStats>().hatGrip.FindChild("hat"));
 		Assert.Equal(2f, Player.rigidbody.mass);
@@ -250,7 +252,7 @@ public class LevelTests : GameTest
 	[Fact]
 	public void OpenDoorShowsItsButtonAndLeadsToTheNextPartAtThatDoor()
 	{
-		EnterLevel(Scenes.House);
+		EnterLevel(Scenes.HouseOne);
 
 		Touch("OnTriggerEnter", Player, GameObject.Find("DoorToHouse_1_1"));
 		Host.Run(0.5f);
@@ -267,13 +269,13 @@ public class LevelTests : GameTest
 	public void LockedDoorOpensItsPopupOnceAndPauses()
 	{
 		EnterLevel(Scenes.House);
-		GameObject door = GameObject.Find("DoorToGarden_1_0");
+		GameObject door = GameObject.Find("DoorToGarden_0_0");
 
 		Touch("OnTriggerEnter", Player, door);
 		Host.Run(0.5f);
 		Assert.True(Shown("LockedDoorPopup"));
 		Assert.True(GameState.Instance.pausedGame && Time.timeScale < 0.001f);
-		Assert.Equal("Garden", GameObject.Find("LevelName").GetComponent<UILabel>().text);
+		Assert.Equal("Garden 0", GameObject.Find("LevelName").GetComponent<UILabel>().text);
 
 		Press("resumePressed");
 		Assert.False(Shown("LockedDoorPopup"));
@@ -282,6 +284,25 @@ public class LevelTests : GameTest
 		Host.Run(0.5f);
 		Assert.False(Shown("LockedDoorPopup"));
 		Assert.True(Shown("DoorButton"));
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void PartyHatInTheGardenIsWornAndKeptAndComesOnlyOnce()
+	{
+		EnterLevel(Scenes.Garden);
+
+		Touch("OnTriggerEnter", Player, GameObject.Find("PartyHat"));
+		Assert.NotNull(Player.GetComponent<CharacterStats>().hatGrip.FindChild("hat"));
+		Assert.True(PrefsKeys.getStuffParams(PrefsKeys.StuffType.Hat, 2).unlocked);
+		Assert.Equal(2, PrefsKeys.getSelectedStuff(PrefsKeys.StuffType.Hat));
+		Host.Run(0.5f);
+		Assert.Null(GameObject.Find("PartyHat"));
+
+		Levels.Instance.loadLevel(Scenes.Garden, true, false);
+		Host.Step();
+		Assert.True(Host.RunUntil(() => Player != null && GameState.Instance.activeMainGameplay, 15f));
+		Assert.Null(GameObject.Find("PartyHat"));
 		Assert.Empty(Host.Exceptions);
 	}
 

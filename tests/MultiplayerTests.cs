@@ -258,6 +258,9 @@ public class MultiplayerTests : GameTest
 		NetworkPlayer tom = AddRemoteCat("Tom");
 		Assert.Equal(NetworkGameState.Countdown, State);
 		Assert.True(Host.RunUntil(() => State == NetworkGameState.Round, 4f));
+		// The round's clock counts down on the HUD.
+		Host.Run(2f);
+		Assert.StartsWith("00:5", GameObject.Find("TimerLabel").GetComponent<UILabel>().text);
 		NetworkPlayer.MyInstance.Score = 1500;
 		tom.Score = 1200;
 		Assert.True(Host.RunUntil(() => State == NetworkGameState.Summary, MultiplayerConfigData.RoundTime + 1f));
@@ -386,7 +389,7 @@ public class MultiplayerTests : GameTest
 		Vector3 spawn = me.position;
 		me.position = new Vector3(0, -50, 0);
 		// The level's safety volume, left by the cat falling out of it.
-		new GameObject("SafetyVolume").AddComponent<NetworkSafetyCollider>().SendMessage("OnTriggerExit", me.GetComponent<Collider>());
+		GameObject.Find("SafetyVolume").SendMessage("OnTriggerExit", me.GetComponent<Collider>());
 		Assert.Equal(spawn, me.position);
 		Assert.Empty(Host.Exceptions);
 	}
