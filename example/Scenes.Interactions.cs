@@ -173,19 +173,7 @@ public static partial class Scenes
 		enter.callObject = yard.gameObject;
 		enter.methodName = "proceedChangeAll";
 
-		GameObject bowl = Point("DogBowl", new Vector3(13, 0, -13), level).gameObject;
-		Collider bowlTrigger = bowl.AddComponent<BoxCollider>();
-		bowlTrigger.isTrigger = true;
-		foreach (string kind in new[] { "Meat", "Vegetable" })
-		{
-			CustomTrigger fed = bowl.AddComponent<CustomTrigger>();
-			fed.triggerMask = 1 << FoodLayer;
-			fed.isTagRequired = true;
-			fed.tagIfRequired = kind;
-			fed.destroyCollider = false;
-			fed.callObject = dog;
-			fed.methodName = kind == "Meat" ? "correctFood" : "wrongFood";
-		}
+		Collider bowlTrigger = FoodBowl("DogBowl", new Vector3(13, 0, -13), level, dog, false).collider;
 		GameObject meat = Point("Meat", new Vector3(5, 0, -10), level).gameObject;
 		meat.layer = FoodLayer;
 		meat.tag = "Meat";
@@ -390,6 +378,27 @@ public static partial class Scenes
 	}
 
 	/// <summary>
+	/// A bowl whose trigger takes food: meat (tag "Meat") calls the eater's correctFood, a vegetable its wrongFood.
+	/// </summary>
+	static GameObject FoodBowl(string name, Vector3 at, Transform level, GameObject eater, bool desactivateOnStart)
+	{
+		GameObject bowl = Point(name, at, level).gameObject;
+		bowl.AddComponent<BoxCollider>().isTrigger = true;
+		foreach (string food in new[] { "Meat", "Vegetable" })
+		{
+			CustomTrigger fed = bowl.AddComponent<CustomTrigger>();
+			fed.triggerMask = 1 << FoodLayer;
+			fed.isTagRequired = true;
+			fed.tagIfRequired = food;
+			fed.desactivateOnStart = desactivateOnStart;
+			fed.destroyCollider = false;
+			fed.callObject = eater;
+			fed.methodName = food == "Meat" ? "correctFood" : "wrongFood";
+		}
+		return bowl;
+	}
+
+	/// <summary>
 	/// The puppy roams until the cat bumps into it: caught, it sits, asks for food and its bowl
 	/// opens. Food that is not meat sends it roaming again (and it can't be caught for 10 s); meat
 	/// goes to its dish and is eaten, the puppy falls asleep snoring, can be petted (an
@@ -403,20 +412,8 @@ public static partial class Scenes
 		puppy.normalStats.animationData.STATE_ANIMATION_NAME = "eat";
 		puppy.normalStats.animationData.ALT_ANIMATION_NAME = "sleep";
 		puppy.normalStats.audio.sound = Sound("snore");
-		GameObject bowl = Point("PuppyBowl", new Vector3(13, 0, 10), level).gameObject;
-		bowl.AddComponent<BoxCollider>().isTrigger = true;
+		GameObject bowl = FoodBowl("PuppyBowl", new Vector3(13, 0, 10), level, puppy.gameObject, true);
 		puppy.gameObject.AddComponent<ToggleTrigger>().collidersToToggle = new List<Collider> { bowl.collider };
-		foreach (string food in new[] { "Meat", "Vegetable" })
-		{
-			CustomTrigger fed = bowl.AddComponent<CustomTrigger>();
-			fed.triggerMask = 1 << FoodLayer;
-			fed.isTagRequired = true;
-			fed.tagIfRequired = food;
-			fed.desactivateOnStart = true;
-			fed.destroyCollider = false;
-			fed.callObject = puppy.gameObject;
-			fed.methodName = food == "Meat" ? "correctFood" : "wrongFood";
-		}
 		CustomCollision bump = puppy.gameObject.AddComponent<CustomCollision>();
 		bump.collisionMask = 1 << PlayerLayer;
 		bump.eventReceiver = puppy.gameObject;
