@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -50,7 +52,8 @@ public static partial class Scenes
 		foreach (string name in new[] { "tip", "beep_one", "beep_end", "point_loop", "point_end", "star_impact", "mission_completed", GAMESounds.goldSound, GAMESounds.gemSound, GAMESounds.partialCombo, GAMESounds.completedCombo })
 			if (!sounds.storedSFXs.Exists(c => c.name == name))
 				sounds.storedSFXs.Add(new AudioClip { name = name });
-		foreach (string group in new[] { GAMESounds.footstepsFloorGroup, GAMESounds.footstepsGroundGroup, GAMESounds.footstepsGrassGroup })
+		// The footsteps' groups and one group for each material a prop sounds of when it hits something (Points).
+		foreach (string group in new List<string> { GAMESounds.footstepsFloorGroup, GAMESounds.footstepsGroundGroup, GAMESounds.footstepsGrassGroup }.Concat(Enum.GetNames(typeof(Points.materialType))))
 			if (!sounds.sfxGroups.ContainsKey(group))
 				sounds.sfxGroups[group] = new List<AudioClip> { new AudioClip { name = group } };
 	}
