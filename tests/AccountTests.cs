@@ -243,10 +243,7 @@ public class AccountTests : GameTest
 		Assert.Equal(777, (int)CloudEntity("playerKeys")["gold"]);
 		Assert.Equal(0, CloudEntity("multipleABTests")["multipleABTests"].Count);
 
-		BrainCloudBackend.SetGlobalProperty("ABtest_IDS_ios", "speed");
-		BrainCloudBackend.SetGlobalProperty("ABtest_speed_isActive", "1");
-		BrainCloudBackend.SetGlobalProperty("ABtest_speed_isActiveForNew", "1");
-		BrainCloudBackend.SetGlobalProperty("ABtest_speed_variantNames", "fast");
+		SetAbTest("speed", "fast");
 		RestartApp();
 		ToMainMenu();
 

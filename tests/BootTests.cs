@@ -19,11 +19,7 @@ public class BootTests : GameTest
 	public void GlobalPropertiesReachStaticsAndPrefs()
 	{
 		BrainCloudBackend.SetGlobalProperty("ads_threshold_normal_inter_android", "99");
-		BrainCloudBackend.SetGlobalProperty("ABtest_IDS_ios", "speed");
-		BrainCloudBackend.SetGlobalProperty("ABtest_speed_isActive", "1");
-		BrainCloudBackend.SetGlobalProperty("ABtest_speed_isActiveForNew", "1");
-		BrainCloudBackend.SetGlobalProperty("ABtest_speed_dimensionIndex", "1");
-		BrainCloudBackend.SetGlobalProperty("ABtest_speed_variantNames", "fast");
+		SetAbTest("speed", "fast");
 		// The active variant's value wins over the plain one.
 		BrainCloudBackend.SetGlobalProperty("multiplayer_goldPerPlayer", "300");
 		BrainCloudBackend.SetGlobalProperty("fast_multiplayer_goldPerPlayer", "400");
@@ -42,11 +38,7 @@ public class BootTests : GameTest
 	[Fact]
 	public void DifficultyTestSetsTheLevelsStarsOnThisLaunchAndTheNext()
 	{
-		BrainCloudBackend.SetGlobalProperty("ABtest_IDS_ios", "DIFFICULTY001");
-		BrainCloudBackend.SetGlobalProperty("ABtest_DIFFICULTY001_isActive", "1");
-		BrainCloudBackend.SetGlobalProperty("ABtest_DIFFICULTY001_isActiveForNew", "1");
-		BrainCloudBackend.SetGlobalProperty("ABtest_DIFFICULTY001_dimensionIndex", "1");
-		BrainCloudBackend.SetGlobalProperty("ABtest_DIFFICULTY001_variantNames", "hard");
+		SetAbTest("DIFFICULTY001", "hard");
 
 		StartToMainMenu();
 		Assert.Equal(20000, Levels.Instance.getLevelData(Scenes.HouseOne).pointsTwoStar);

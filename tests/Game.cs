@@ -53,6 +53,16 @@ public abstract class GameTest : IDisposable
 		typeof(SettingsController).GetField("isInited", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 	}
 
+	/// <summary>The backend's remote settings start an A/B test for every player, in analytics dimension 1.</summary>
+	protected static void SetAbTest(string id, string variant)
+	{
+		BrainCloud.BrainCloudBackend.SetGlobalProperty("ABtest_IDS_ios", id);
+		BrainCloud.BrainCloudBackend.SetGlobalProperty("ABtest_" + id + "_isActive", "1");
+		BrainCloud.BrainCloudBackend.SetGlobalProperty("ABtest_" + id + "_isActiveForNew", "1");
+		BrainCloud.BrainCloudBackend.SetGlobalProperty("ABtest_" + id + "_dimensionIndex", "1");
+		BrainCloud.BrainCloudBackend.SetGlobalProperty("ABtest_" + id + "_variantNames", variant);
+	}
+
 	protected static GameObject Player { get { return GameObject.Find("Player"); } }
 
 	/// <summary>
