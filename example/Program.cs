@@ -7,8 +7,8 @@ using UnityEngine;
 /// the frame loop as the commands on standard input ask (nothing runs before the first command):
 /// send &lt;object&gt; &lt;method&gt; [arg] (a click is send &lt;button&gt; OnClick; a contact is a send whose method starts
 /// with OnTrigger or OnCollision, whose argument names the other object and, for a collision, the speed: send Vase
-/// OnCollisionEnter Player 6; an object whose name has spaces is the longest run of words that names one),
-/// wait &lt;seconds&gt;, load &lt;scene&gt; (a scene no other scene opens, such as the developers' test scenes), axis
+/// OnCollisionEnter Player 6, and both objects hear of each other; an object whose name has spaces is the longest
+/// run of words that names one), click &lt;label&gt; (a button that a script draws in OnGUI), wait &lt;seconds&gt;, load &lt;scene&gt; (a scene no other scene opens, such as the developers' test scenes), axis
 /// &lt;axis&gt; &lt;value&gt; (a held stick or key, until set back to 0), show &lt;object&gt; (its state, rotation, scale,
 /// material, sound, children and labels), status (the scene, gold, gems, the time scale and the scripts'
 /// exceptions so far), pause and resume (the app goes to the background and comes back), quit. The other side
@@ -114,20 +114,9 @@ public static class Program
 			Console.WriteLine("No active object with a collider " + parts[0]);
 			return true;
 		}
-		// A contact arrives only while both colliders are enabled.
-		if (target.collider == null || !target.collider.enabled || !other.collider.enabled)
-		{
-			Console.WriteLine("No contact: a collider is off");
-			return true;
-		}
-		if (method.StartsWith("OnTrigger"))
-		{
-			target.SendMessage(method, other.collider, SendMessageOptions.DontRequireReceiver);
-			return true;
-		}
 		float speed = parts.Length > 1 ? float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture) : 0f;
-		Vector3 direction = (target.transform.position - other.transform.position).normalized;
-		target.SendMessage(method, new Collision { collider = other.collider, relativeVelocity = direction * speed }, SendMessageOptions.DontRequireReceiver);
+		if (!Host.Contact(method, target, other, speed))
+			Console.WriteLine("No contact: a collider is off");
 		return true;
 	}
 

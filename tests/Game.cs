@@ -89,13 +89,7 @@ public abstract class GameTest : IDisposable
 	/// <summary>A contact as Unity reports it: each side hears of the other, while both are active and their colliders enabled.</summary>
 	protected static void Touch(string message, GameObject a, GameObject b)
 	{
-		if (!a.activeInHierarchy || !b.activeInHierarchy || a.collider == null || b.collider == null || !a.collider.enabled || !b.collider.enabled)
-		{
-			Host.Step();
-			return;
-		}
-		a.SendMessage(message, message.StartsWith("OnTrigger") ? (object)b.collider : new Collision { collider = b.collider }, SendMessageOptions.DontRequireReceiver);
-		b.SendMessage(message, message.StartsWith("OnTrigger") ? (object)a.collider : new Collision { collider = a.collider }, SendMessageOptions.DontRequireReceiver);
+		Host.Contact(message, a, b);
 		Host.Step();
 	}
 

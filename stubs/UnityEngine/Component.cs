@@ -104,7 +104,7 @@ namespace UnityEngine
 			object result = Messages.Call(this, methodName, value);
 			if (result is IEnumerator routine)
 				return Engine.StartCoroutine(this, routine, methodName);
-			Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
+			Debug.LogError(methodName + " is no coroutine of " + GetType().Name + ", so nothing was started");
 			return null;
 		}
 

@@ -136,7 +136,7 @@ namespace UnityEngine
 		public void SendMessage(string methodName, object value, SendMessageOptions options)
 		{
 			if (!Messages.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+				Debug.LogError("No script on " + name + " takes the message " + methodName);
 		}
 
 		public static GameObject Find(string name)

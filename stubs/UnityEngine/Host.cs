@@ -125,6 +125,28 @@ namespace UnityEngine
 			return true;
 		}
 
+		/// <summary>
+		/// A contact as Unity reports it: while both objects are active with their colliders enabled, each hears
+		/// of the other (OnTrigger* gets the other's collider, OnCollision* a Collision whose relative velocity has
+		/// the speed, away from the other); false if there is no contact.
+		/// </summary>
+		public static bool Contact(string message, GameObject a, GameObject b, float speed = 0f)
+		{
+			if (!a.activeInHierarchy || !b.activeInHierarchy || a.collider == null || b.collider == null || !a.collider.enabled || !b.collider.enabled)
+				return false;
+			Touched(message, a, b, speed);
+			Touched(message, b, a, speed);
+			return true;
+		}
+
+		static void Touched(string message, GameObject target, GameObject other, float speed)
+		{
+			if (message.StartsWith("OnTrigger"))
+				target.SendMessage(message, other.collider, SendMessageOptions.DontRequireReceiver);
+			else
+				target.SendMessage(message, new Collision { collider = other.collider, relativeVelocity = (target.transform.position - other.transform.position).normalized * speed }, SendMessageOptions.DontRequireReceiver);
+		}
+
 		/// <summary>Clicks the OnGUI button with this label in the next frame.</summary>
 		public static void ClickGuiButton(string label) { GUI.clicked.Add(label); }
 
