@@ -158,6 +158,7 @@ public static partial class Scenes
 		switcher.forceVector = new Vector3(0, 5, 0);
 		MiscObject("TimeController", Vector3.zero).AddComponent<TimeController>();
 		Collectibles pickup = MiscObject("Collectible", new Vector3(1, 0, 1)).AddComponent<Collectibles>();
+		pickup.gameObject.AddComponent<SphereCollider>().isTrigger = true;
 		pickup.customMethod = true;
 		pickup.target = GameObject.Find("TimeController");
 		pickup.functionName = "slowMoFreezeTime";

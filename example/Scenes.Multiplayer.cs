@@ -125,10 +125,11 @@ public static partial class Scenes
 		simpleStatus.AddComponent<ConnectionSimpleStatus>();
 	}
 
-	/// <summary>A level's tile in the create popup's grid, with its buy button.</summary>
+	/// <summary>A level's tile in the create popup's grid, with its buy button; a tap centres the grid on it.</summary>
 	static void AddLevelTile(MultiplayerMenuGUIController gui, LevelParams level)
 	{
 		GameObject tile = MenuChild(gui.LevelSelectorGrid.gameObject, "Level " + level.makeString());
+		tile.AddComponent<MenuButton>().click = () => gui.LevelSelectorGrid.CenterOn(tile.transform);
 		MultiplayerLevelData data = tile.AddComponent<MultiplayerLevelData>();
 		data.level = level;
 		data.buttonSprite = tile.AddComponent<UISprite>();

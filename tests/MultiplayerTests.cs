@@ -233,17 +233,27 @@ public class MultiplayerTests : GameTest
 	}
 
 	[Fact]
-	public void LockedLevelIsBoughtWithGems()
+	public void ATappedLockedLevelHidesCreateUntilBoughtWithGemsThenHostsTheRoom()
 	{
 		OpenMultiplayerMenu();
+		MultiplayerMenuGUIController gui = Object.FindObjectOfType<MultiplayerMenuGUIController>();
 		LevelData locked = Levels.Instance.levels.First(l => l.multiplayerParams.availableInMultiplayer && !l.levelPrefs.unlocked);
 		PrefsKeysMain.addGems(locked.gems + 5);
 		Click("CreateCustomGameButton");
+		Click("Level " + locked.levelParams.makeString());
+		Assert.False(gui.CreateGameButton.activeSelf);
 
 		Click("BuyLevelButton " + locked.levelParams.makeString());
 
 		Assert.True(Levels.Instance.getLevelPrefs(locked.levelParams).unlocked);
 		Assert.Equal(5, PrefsKeysMain.getGems(0));
+		Click("Level " + FirstMultiplayerLevel().levelParams.makeString());
+		Click("Level " + locked.levelParams.makeString());
+		Assert.True(gui.CreateGameButton.activeSelf);
+		gui.CreateRoomNameLabel.value = "Mine";
+		Click("CreateGameButton");
+		Assert.True(Host.RunUntil(() => PhotonNetwork.room != null, 3f));
+		Assert.Equal(locked.levelParams.makeString(), PhotonNetwork.room.customProperties["C0"]);
 		Assert.Empty(Host.Exceptions);
 	}
 
