@@ -8,7 +8,8 @@ using UnityEngine;
 /// send &lt;object&gt; &lt;method&gt; [arg] (a click is send &lt;button&gt; OnClick; a contact is a send whose method starts
 /// with OnTrigger or OnCollision, whose argument names the other object and, for a collision, the speed: send Vase
 /// OnCollisionEnter Player 6, and both objects hear of each other; an object whose name has spaces is the longest
-/// run of words that names one), click &lt;label&gt; (a button that a script draws in OnGUI), wait &lt;seconds&gt;, load &lt;scene&gt; (a scene no other scene opens, such as the developers' test scenes), axis
+/// run of words that names one), click &lt;label&gt; (a button that a script draws in OnGUI), wait &lt;seconds&gt;,
+/// load &lt;scene&gt; (a scene no other scene opens, such as the developers' test scenes), axis
 /// &lt;axis&gt; &lt;value&gt; (a held stick or key, until set back to 0), show &lt;object&gt; (its state, rotation, scale,
 /// material, sound, children and labels), status (the scene, gold, gems, the time scale and the scripts'
 /// exceptions so far), pause and resume (the app goes to the background and comes back), quit. The other side
