@@ -106,10 +106,13 @@ public class AnimationManager : MonoBehaviour
 			if(isAnimationKeyOk(walking.jumpStart))
 			{
             	animation.CrossFade(walking.jumpStart, 0.04f);
+            	// The flying clip starts once the start clip has run its full length.
+            	Invoke("playJumpFlyingAnimation", animation[walking.jumpStart].length);
 			}
-            
-            // The flying clip starts once the start clip has run its full length.
-            Invoke("playJumpFlyingAnimation", animation[walking.jumpStart].length);
+			else
+			{
+				playJumpFlyingAnimation();
+			}
         }
         else
         {
