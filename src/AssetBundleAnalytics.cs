@@ -45,7 +45,7 @@ public class AssetBundleAnalytics : MonoBehaviour
 		
 		int time = Mathf.RoundToInt(timeInSeconds);
 
-		if(PrefsKeysAnalytics.addEventsReported("AssetBundleDownloadFinished"+bundleName) == 1)
+		if(PrefsKeysAnalytics.addEventsReported("AssetBundleDownloadError"+bundleName) == 1)
 		{
 			AnalyticsController.SendEventHitToGoogleAnalytics("AssetBundles","BundleDownloadErrorFirst",bundleName, time);
 			// The label joins bundle name and error text, so bundle "ui" with error "timeout"
