@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using LitJson;
+using System.Globalization;
 
 
 /// <summary>
@@ -120,9 +121,9 @@ public class BrainCloudDataReceiver : MonoBehaviour {
 		
 		
 		float returnValue = valueToReplace;
-		// Parsing uses the device's current culture, so a decimal separator that does not match
-		// the locale fails and yields the default.
-		if (float.TryParse(value, out returnValue))
+		// Parsing uses the invariant culture, so the backend's dot decimal separator is read the
+		// same on every device. Text that does not parse yields the default.
+		if (float.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out returnValue))
 			return returnValue;
 		
 		return valueToReplace;
@@ -273,7 +274,7 @@ public class BrainCloudDataReceiver : MonoBehaviour {
 		}
 		
 		float returnValue = valueToReplace;
-		if (float.TryParse(value, out returnValue))
+		if (float.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out returnValue))
 		{
 			PrefsKeysBackend.setBackendKeyFloat(prefsKey, returnValue, true);
 			return returnValue;
