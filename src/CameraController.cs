@@ -55,8 +55,8 @@ public class CameraController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Exactly one of first or third person is flagged active afterwards. The flag is set even when
-	/// that camera object is missing.
+	/// At most one of first or third person is flagged active afterwards. The third-person flag is
+	/// set only when that camera object exists.
 	/// </summary>
 	public void toggleActiveCamera(bool is3personActive) {
 		camera1pActive = false;
@@ -71,7 +71,7 @@ public class CameraController : MonoBehaviour {
 				}
 			}
 			
-			camera3pActive = true;
+			camera3pActive = camera3Person != null;
 		} else {
 			if (camera1Person != null) {
 				camera1Person.enabled = true;
@@ -108,8 +108,8 @@ public class CameraController : MonoBehaviour {
 				cameraCinematic.activate();
 			}
 			
-			if (correctposition) {
-				// Reached even when cameraCinematic is null if correctposition is true.
+			if (correctposition && cameraCinematic != null) {
+				// Only reached when a cinematic camera is assigned.
 				cameraCinematic.positionCinematicCamera(referenceTransform.position, referenceTransform.rotation);
 			}
 			cameraCinematicActive = true;
