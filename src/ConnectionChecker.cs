@@ -75,8 +75,12 @@ public class ConnectionChecker
 		// offline.
 		try 
 		{
-			System.Net.WebClient client = new System.Net.WebClient();
-			System.IO.Stream stream = client.OpenRead(URL);
+			System.Net.HttpWebRequest request = 
+				(System.Net.HttpWebRequest) 
+					System.Net.WebRequest.Create(URL);
+			request.Timeout = 1000;
+			System.Net.WebResponse response = request.GetResponse();
+			response.Close();
 		} 
 		catch 
 		{
