@@ -55,6 +55,7 @@ public class EveryplayController : MonoBehaviour
 
     public static bool shouldDisplayState;
     private bool restartRecordingAfterStop = false;
+    private bool discardRecordingAfterStop = false;
 
     public bool thumbnailReady;
 
@@ -349,10 +350,11 @@ public class EveryplayController : MonoBehaviour
     {
         if (isRecording)
         {
-            if (shouldTakeThumbnais)
+            if (shouldTakeThumbnais && !isThumbnailCoroutineActive)
             {
                 // The coroutine restarts with maxThumbnailTime unchanged, so if the time limit has
                 // already passed, no further captures happen.
+                isThumbnailCoroutineActive = true;
                 StartCoroutine("takeThumbnailRandom");
             }
             Everyplay.ResumeRecording();
@@ -388,7 +390,8 @@ public class EveryplayController : MonoBehaviour
     {
         if (isTestMode) { Debug.Log("EveryplayController.recordingStopped"); }
         isRecording = false;
-        isRecordingFinished = true;
+        isRecordingFinished = !discardRecordingAfterStop;
+        discardRecordingAfterStop = false;
         if (shouldPlayAfterStop)
         {
             Everyplay.PlayLastRecording();
@@ -608,9 +611,11 @@ public class EveryplayController : MonoBehaviour
     {
         shouldPlayAfterStop = false;
         shouldTakeThumbnais = false;
+        restartRecordingAfterStop = false;
         CancelInvoke();
         if (isRecording)
         {
+            discardRecordingAfterStop = true;
             stopRecording();
         }
         isRecordingFinished = false;
