@@ -58,7 +58,6 @@ public class FirstOfferAnalytics : MonoBehaviour
 		
 		string label = (isFirstInapp) ? "FirstPurchase" : "RepeatPurchase";
 		AnalyticsController.SendEventHitToGoogleAnalytics(firstOffer,displayed, label, 1);
-		AnalyticsController.SendEventHitToGoogleAnalytics(firstOffer,displayed, label, 1);
 		AnalyticsController.SendEventHitToGoogleAnalytics(firstOffer,displayed, label+"_Time", Mathf.RoundToInt(timeFromStartInSeconds));
 
 		if(PrefsKeysAnalytics.addEventsReported("FirstOffer"+displayed) == 1)
