@@ -10,7 +10,7 @@ public class GuiBindings : MonoBehaviour {
 	float lastJumpTime = -50f;
 
 	public void jumpPressed() {
-		// With doubleJumpEnabled false, the jump button does nothing, not even a single jump.
+		// With doubleJumpEnabled false, every press is an ordinary single jump.
 		if(doubleJumpEnabled) {
 			float now = Time.time;
 			if(now - lastJumpTime < doubleJumpTime) {
@@ -22,6 +22,8 @@ public class GuiBindings : MonoBehaviour {
 				lastJumpTime = now;
 				inputController.jump();
 			}
+		} else {
+			inputController.jump();
 		}
 	}
 	
