@@ -222,7 +222,7 @@ public class InHouseAdController : MonoBehaviour
 		
 		string pUrl=string.Empty;
 		
-		pUrl=inHouseAds[currentlyShowingInterstitial].serverData.targetUrlAndroid;
+		pUrl=Application.platform==RuntimePlatform.IPhonePlayer ? inHouseAds[currentlyShowingInterstitial].serverData.targetUrlIOS : inHouseAds[currentlyShowingInterstitial].serverData.targetUrlAndroid;
 		Application.OpenURL(pUrl);
 		PrefsKeysInHouseAds.addAdClickedCnt(inHouseAds[currentlyShowingInterstitial].serverData.ID,true);
 		// Reaching the click cap records this campaign's priority for its target game, which turns

@@ -45,7 +45,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum RuntimePlatform { OSXEditor, WindowsEditor, LinuxPlayer }
+	public enum RuntimePlatform { OSXEditor, WindowsEditor, IPhonePlayer, LinuxPlayer }
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 	public enum SystemLanguage { English }
 
