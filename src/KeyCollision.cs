@@ -25,7 +25,7 @@ public class KeyCollision : MonoBehaviour {
 	{
 		int layer = col.gameObject.layer;
 		Transform parent = this.transform.parent;
-		if( ( 1 << layer & collisionMask.value) != 0 ){
+		if( ( 1 << layer & collisionMask.value) != 0 && (!tagRequired || col.gameObject.tag == tagIfRequired) ){
 			// A spawner on the parent is found on the first pickup and cached.
 			if(spawner == null && parent != null){
 				spawner = parent.gameObject.GetComponent<RandomSpawner>();
