@@ -500,7 +500,7 @@ public class Levels : MonoBehaviour
 
         for(int i = 0; i < levelCount; i++)
         {
-            rewardsToUnlock = getRewardsFromScore(0, PrefsKeys.getLevelKeyInt(levels[i].levelParams, PrefsKeys.LevelKey.Record), PrefsKeys.getLevelKeyInt(levels[i].levelParams, PrefsKeys.LevelKey.Stars), levels[i].levelParams);
+            rewardsToUnlock = getRewardsFromScore(0, 0, PrefsKeys.getLevelKeyInt(levels[i].levelParams, PrefsKeys.LevelKey.Record), levels[i].levelParams);
 
             if (rewardsToUnlock != null)
             {
