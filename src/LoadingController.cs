@@ -127,7 +127,7 @@ public class LoadingController : MonoBehaviour {
 				{
 					Destroy(root);					
 				}else if(async==null){
-					StartCoroutine(LoadALevel(levelName));
+					startLoadingLevel();
 				}
 			}else{
 				if(!isLevelLoading)
