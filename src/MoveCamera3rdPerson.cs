@@ -108,7 +108,7 @@ public class MoveCamera3rdPerson : MoveCamera {
 		Vector3 targetCenter = rotatingCentralPoint.position - rotatingCentralPoint.forward * constantDistance;
 		
 		if (MoveState.Instance.UseShortCamera) {
-			targetCenter = rotatingCentralPoint.position - rotatingCentralPoint.forward * constantDistance;
+			targetCenter = rotatingCentralPoint.position - rotatingCentralPoint.forward * shortDistance;
 		}
 		
 		Vector3 targetDir = (targetCenter - lookAtPoint.position).normalized;
