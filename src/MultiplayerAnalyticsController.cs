@@ -302,7 +302,7 @@ public class MultiplayerAnalyticsController : MonoBehaviour
         // A return value of 1 marks the first recorded click of this kind, which goes out as
         // "First"; every later click goes out as "Next". Both carry the rounded total play time,
         // so the two can be compared by how long the player had played.
-        if (PrefsKeysAnalytics.addEventsReported(MultiplayerAnalyticsController.multiplayerBehaviourTag + (isMultiplayer ? multiplayerClicked : "SingleplayerClicked"), 0) == 1)
+        if (PrefsKeysAnalytics.addEventsReported(MultiplayerAnalyticsController.multiplayerBehaviourTag + (isMultiplayer ? multiplayerClicked : "SingleplayerClicked"), 1) == 1)
         {
             AnalyticsController.SendEventHitToGoogleAnalytics(MultiplayerAnalyticsController.multiplayerBehaviourTag, isMultiplayer ? MultiplayerAnalyticsController.multiplayerClicked : "SingleplayerClicked", MultiplayerAnalyticsController.first , Mathf.RoundToInt(PrefsKeysMain.getTotalTimePlayed(0)));
         }
