@@ -13,6 +13,9 @@ public class MultiplayerLevelData : MonoBehaviour
     public PanelAnimationInfo buyLevelButton;
     public UILabel unlockPrice;
 
+    private bool greyed;
+    private Color houseNumberColor;
+
     void Start()
     {
         // Applies the stored unlock state as soon as the tile starts.
@@ -41,16 +44,27 @@ public class MultiplayerLevelData : MonoBehaviour
         if (unlocked)
         {
             buttonSprite.spriteName = UNLOCKED_LEVEL_SPRITE_NAME;
+            if (greyed)
+            {
+                houseNumber.effectColor = houseNumberColor;
+                levelIcon.spriteName = levelIcon.spriteName.Substring(0, levelIcon.spriteName.Length - GREY_SCALE.Length);
+                greyed = false;
+            }
             // An unlocked level hides the buy button. A locked level shows it with the gem price
             // from the level data.
             buyLevelButton.Animate(false, false);
         }
         else
         {
+            if (!greyed)
+            {
+                houseNumberColor = houseNumber.effectColor;
+                levelIcon.spriteName += GREY_SCALE;
+                greyed = true;
+            }
             houseNumber.effectColor = new Color(0.203f, 0.203f, 0.203f);
             // The greyscale icon is the sprite whose name is the current one followed by "_g", so
             // that sprite must exist in the atlas.
-            levelIcon.spriteName += GREY_SCALE;
             buyLevelButton.Animate(true, false);
             unlockPrice.text = ld.gems.ToString();
         }

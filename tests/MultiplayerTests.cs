@@ -247,6 +247,8 @@ public class MultiplayerTests : GameTest
 
 		Assert.True(Levels.Instance.getLevelPrefs(locked.levelParams).unlocked);
 		Assert.Equal(5, PrefsKeysMain.getGems(0));
+		// The bought tile drops its greyscale icon.
+		Assert.Equal("level_" + locked.levelParams.makeString(), GameObject.Find("Level " + locked.levelParams.makeString()).GetComponent<MultiplayerLevelData>().levelIcon.spriteName);
 		Click("Level " + FirstMultiplayerLevel().levelParams.makeString());
 		Click("Level " + locked.levelParams.makeString());
 		Assert.True(gui.CreateGameButton.activeSelf);
