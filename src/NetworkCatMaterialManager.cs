@@ -9,6 +9,7 @@ public class NetworkCatMaterialManager : Photon.PunBehaviour
     public List<Material> CatMaterials = new List<Material>();
 
     List<NetworkCatMaterial> networkCatMaterials = new List<NetworkCatMaterial>();
+    Dictionary<NetworkCatMaterial, int> assignedMaterialIDs = new Dictionary<NetworkCatMaterial, int>();
 
     void Awake()
     {
@@ -24,6 +25,7 @@ public class NetworkCatMaterialManager : Photon.PunBehaviour
     public void UnregisterCatMaterialScript(NetworkCatMaterial script)
     {
         networkCatMaterials.Remove(script);
+        assignedMaterialIDs.Remove(script);
     }
 
     public void RequestMaterial(int playerID)
@@ -34,7 +36,7 @@ public class NetworkCatMaterialManager : Photon.PunBehaviour
     [PunRPC]
     void requestMaterial(int playerID)
     {
-        // Free ids are indices into CatMaterials that no registered script uses. Example: with 4
+        // Free ids are indices into CatMaterials that no registered script uses or has been assigned. Example: with 4
         // materials and 0 and 2 in use, it picks 1 or 3.
         List<int> freeMaterialIDs = new List<int>();
 
@@ -46,12 +48,20 @@ public class NetworkCatMaterialManager : Photon.PunBehaviour
         foreach(NetworkCatMaterial material in networkCatMaterials)
         {
             freeMaterialIDs.Remove(material.MaterialID);
+            int assignedID;
+            if(assignedMaterialIDs.TryGetValue(material, out assignedID))
+            {
+                freeMaterialIDs.Remove(assignedID);
+            }
         }
 
         // When every material is taken, the player keeps its current index.
         if(freeMaterialIDs.Count > 0)
         {
-            playerList.GetNetworkPlayerByID(playerID).GetComponent<NetworkCatMaterial>().NetworkSetMaterial(freeMaterialIDs[Random.Range(0, freeMaterialIDs.Count)]);
+            NetworkCatMaterial target = playerList.GetNetworkPlayerByID(playerID).GetComponent<NetworkCatMaterial>();
+            int newID = freeMaterialIDs[Random.Range(0, freeMaterialIDs.Count)];
+            assignedMaterialIDs[target] = newID;
+            target.NetworkSetMaterial(newID);
         }
     }
 
