@@ -148,8 +148,11 @@ public class NetworkConnector : PunBehaviour
     void OnDestroy()
     {
         StaticHelpers.Log("Destroying NetworkConnector.");
-        PhotonNetwork.Disconnect();
-        instance = null;
+        if (instance == this)
+        {
+            PhotonNetwork.Disconnect();
+            instance = null;
+        }
     }
 
     private bool disconnected = false;
