@@ -348,6 +348,7 @@ public class PointController : MonoBehaviour {
 		if (!alreadyMultiplied)
 		{
 			points = Mathf.RoundToInt(points * pointMultiplier);
+			singlePoints = Mathf.RoundToInt(singlePoints * pointMultiplier);
 		}
 
 		if (GameState.MultiplayerMode)
@@ -363,7 +364,7 @@ public class PointController : MonoBehaviour {
 		
 		if (guiController != null){
 			guiController.updatePoints(currentPoints);
-			guiController.showSinglePoints(roundedValue (points, 10), objectName, singleColor);
+			guiController.showSinglePoints(roundedValue (singlePoints, 10), objectName, singleColor);
 			guiController.showPartialComboPoints(roundedValue (points, 10), comboName, multiplier, partialColor);
 		}
 

@@ -62,6 +62,7 @@ public class ScoreTests : GameTest
 		Hit("Cup1", Player);
 		Hit("Cup2", Player);
 		Assert.Equal("Cup2 +20 x2", Text("PartialComboLabel"));
+		Assert.Equal("Cup2 +10", Text("SinglePointsLabel"));
 		Hit("Cup3", Player);
 
 		// Partial points 10, 20 and 30, then the reward 100.
