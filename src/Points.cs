@@ -132,7 +132,7 @@ public class Points : MonoBehaviour {
 	public virtual void sendPointsInfo() {
 		if(addedPoints) return;
 		// Rounded after the multiplier, e.g. 1 point × 1.4 gives 1.
-		int points = Mathf.RoundToInt(PointsForMess* PointController.Instance.pointMultiplier);
+		int points = PointController.Instance != null ? Mathf.RoundToInt(PointsForMess* PointController.Instance.pointMultiplier) : PointsForMess;
 		string dname = displayName;
 		if(dname == null || dname == string.Empty) {
 			dname = _transform.name;
