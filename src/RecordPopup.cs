@@ -199,6 +199,11 @@ public class RecordPopup : MonoBehaviour {
 				yield return null;
 			}
 		}
+
+		if(breakCounting) {
+			yield break;
+		}
+
 		elements.BackgroundAnimation.Animate(true);
 		showButtons(true);
 
@@ -242,7 +247,9 @@ public class RecordPopup : MonoBehaviour {
 	
 		// Scores under 50 skip the count-up and show final values at once.
 		if(points < 50 || forceFastshow) {
-			finalizeAnimation();
+			if(!finalized) {
+				finalizeAnimation();
+			}
 		} else {
 			pointCounter = true;
 			// Points per second so the count reaches the score in TIME_FOR_POINT_COUNTER seconds;
@@ -532,20 +539,21 @@ public class RecordPopup : MonoBehaviour {
 			everyPlayOn = everyPlayOn;
 			StartCoroutine(countPoints(1));
 		} else {
-			resetAnimations();
 			if(epReplayer != null && everyPlayOn) {
 				epReplayer.hideReplayer();
 			}
+			resetAnimations();
 		}
 	}
 
 	/// <summary>
-	/// Lets the player skip the count; forceFastshow is set after finalizing so the Update loop
-	/// stops on its next frame.
+	/// Lets the player skip the count; pointCounter is cleared after finalizing so the Update loop
+	/// does not finalize again.
 	/// </summary>
 	public void forceFastShow() {
 		if(!finalized && !forceFastshow) {
 			finalizeAnimation();
+			pointCounter = false;
 			forceFastshow = true;
 		}
 	}
