@@ -169,13 +169,17 @@ public class StuffInitializer : MonoBehaviour
 	public void initializeShoes(int index, int catIndex){
 		if(index == -1)
 			return;
+		if(this.shoes != null)
+			foreach(Transform oldShoe in this.shoes)
+				if(oldShoe != null)
+					Destroy(oldShoe.gameObject);
 		GameObject shoes = Instantiate(
 				StuffSingleton.Instance.shoes[index].Prefab,
 				Vector3.zero,
 				Quaternion.identity
 			) as GameObject;
 		// The shoes prefab must carry a ShoesList; its four children are re-parented to the foot
-		// grips, and the spawned root stays at the origin.
+		// grips, and the spawned root is then destroyed.
 		ShoesList list = shoes.GetComponent<ShoesList>();
 		
 		//shoes front left
@@ -206,6 +210,9 @@ public class StuffInitializer : MonoBehaviour
 		list.backRight.transform.localRotation = Quaternion.Euler(StuffSingleton.Instance.shoes[index].Rotation);
 		list.backRight.transform.localPosition = -StuffSingleton.Instance.shoes[index].CenterPoint[3].localPosition;
 		list.backRight.transform.localScale = new Vector3(-1,1,1)*MainCharacters.Instance.characters[catIndex].shoesScale;
+		
+		this.shoes = new Transform[]{ list.frontLeft.transform, list.frontRight.transform, list.backLeft.transform, list.backRight.transform };
+		Destroy(shoes);
 	}
 	#endregion
 	
