@@ -23,6 +23,9 @@ public class TestAddPhotonView : MonoBehaviour {
 		Points[] tempPoints;
 		PointsOnCollision pTemp;
 		for (int handlingPoints = 0; handlingPoints < allPointsOnScene.Count; handlingPoints++) {
+			if (allPointsOnScene [handlingPoints] == null) {
+				continue;
+			}
 			if (allPointsOnScene [handlingPoints].gameObject.GetComponent<FractureReplace> () == null) {
 					if (allPointsOnScene [handlingPoints].GetComponent<PhotonView> () != null) {
 						tempPoints = allPointsOnScene [handlingPoints].gameObject.GetComponents<Points> ();
