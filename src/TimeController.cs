@@ -22,11 +22,13 @@ public class TimeController : MonoBehaviour
 		
 	public void slowMoFreezeTime()
 	{
+		StopAllCoroutines();
 		StartCoroutine(slowMo(true));
 	}
 	
 	public void slowMoUnFreezeTime()
 	{
+		StopAllCoroutines();
 		StartCoroutine(slowMo(false));
 	}
 	
