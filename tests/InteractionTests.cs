@@ -35,13 +35,13 @@ public class InteractionTests : GameTest
 		Assert.True(PrefsKeysInteractions.getInteractionFinished("ScratchPost"));
 		Assert.Equal(1, PrefsKeysInteractions.getCompletedCount("ScratchPost"));
 		// The reward (20 gold, 2 gems) on top of what dripped while scratching: 20 gold over 2 s
-		// comes in batches at least 1 s apart (11 at 1.1 s, the next batch falls after the end).
-		Assert.Equal(31, PrefsKeysMain.getGold());
+		// comes in batches at least 1 s apart (11 at 1.1 s, the other 9 when the event ends).
+		Assert.Equal(40, PrefsKeysMain.getGold());
 		Assert.Equal(2, PrefsKeysMain.getGems());
 		// Free play shows the last award; the total also counts the 50 points dripped in batches of
-		// 6 every 0.24 s (8 batches in 2 s; a ninth would pass 50).
+		// 6 every 0.24 s (8 batches in 2 s; the last 2 when the event ends).
 		Assert.Equal(100, PointController.Instance.Points);
-		Assert.Equal(148, PrefsKeys.getTotalPointsFreePlay(0));
+		Assert.Equal(150, PrefsKeys.getTotalPointsFreePlay(0));
 		Assert.Empty(Host.Exceptions);
 	}
 

@@ -79,25 +79,28 @@ namespace WellFired
 
 		public void AddPoints()
 		{
-			// A batch that would pass the total is not paid, so the total is never exceeded.
-			if (pointsGiven + pointsPerIteration <= pointsToGive)
+			// The last batch is trimmed to what remains, so the total is never exceeded.
+			if (pointsGiven < pointsToGive)
 			{
-				PointController.Instance.addPoints(pointsPerIteration, string.Empty, color, false);
-				pointsGiven += pointsPerIteration;
+				int batch = Mathf.Min(pointsPerIteration, pointsToGive - pointsGiven);
+				PointController.Instance.addPoints(batch, string.Empty, color, false);
+				pointsGiven += batch;
 			}
 		}
 
 		public void AddResources()
 		{
-			if (goldGiven + goldPerIteration <= goldToGive)
+			if (goldGiven < goldToGive)
 			{
-				GameplayResources.Instance.addGold(goldPerIteration, PrefsKeysMain.ResourcesSource.Interaction);
-				goldGiven += goldPerIteration;
+				int goldBatch = Mathf.Min(goldPerIteration, goldToGive - goldGiven);
+				GameplayResources.Instance.addGold(goldBatch, PrefsKeysMain.ResourcesSource.Interaction);
+				goldGiven += goldBatch;
 			}
-			if (gemsGiven + gemsPerIteration <= gemsToGive)
+			if (gemsGiven < gemsToGive)
 			{
-				GameplayResources.Instance.addGems(gemsPerIteration, PrefsKeysMain.ResourcesSource.Interaction);
-				gemsGiven += gemsPerIteration;
+				int gemsBatch = Mathf.Min(gemsPerIteration, gemsToGive - gemsGiven);
+				GameplayResources.Instance.addGems(gemsBatch, PrefsKeysMain.ResourcesSource.Interaction);
+				gemsGiven += gemsBatch;
 			}
 		}
 
@@ -120,6 +123,10 @@ namespace WellFired
 		{
 			// One last batch is attempted before the event reports full completion.
 			AddPoints();
+			if (giveResources)
+			{
+				AddResources();
+			}
 			InteractionController.Instance.activeInteraction.fractionCompleted = 1f;
 			// Stops the repeating point and resource calls.
 			CancelInvoke();
