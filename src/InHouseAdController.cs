@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using System.IO;
 using LitJson;
+using System.Globalization;
 using UnityEngine.SocialPlatforms;
 
 public class InHouseAdController : MonoBehaviour 
@@ -1489,7 +1490,7 @@ public class InHouseAdController : MonoBehaviour
 			gameplayMin=gameplayMin.Replace(">",string.Empty);
 			float tInt=0;
 			
-			if(float.TryParse(gameplayMin,out tInt))
+			if(float.TryParse(gameplayMin,NumberStyles.Float,CultureInfo.InvariantCulture,out tInt))
 			{
 				if(tInt<0) //cant have both negative and positive
 				{
@@ -1506,7 +1507,7 @@ public class InHouseAdController : MonoBehaviour
 			
 			float tInt=0;
 			
-			if(float.TryParse(gameplayMin,out tInt))
+			if(float.TryParse(gameplayMin,NumberStyles.Float,CultureInfo.InvariantCulture,out tInt))
 			{
 				if(tInt<0) //cant have both
 				{
@@ -1523,7 +1524,7 @@ public class InHouseAdController : MonoBehaviour
 			
 			float tInt=0;
 			
-			if(float.TryParse(sinceLastInapp,out tInt))
+			if(float.TryParse(sinceLastInapp,NumberStyles.Float,CultureInfo.InvariantCulture,out tInt))
 			{
 					if(tInt<0) //cant have both
 					{
@@ -1539,7 +1540,7 @@ public class InHouseAdController : MonoBehaviour
 			
 			float tInt=0;
 			
-			if(float.TryParse(sinceLastInapp,out tInt))
+			if(float.TryParse(sinceLastInapp,NumberStyles.Float,CultureInfo.InvariantCulture,out tInt))
 			{
 					if(tInt<0) //cant have both
 					{
@@ -1556,7 +1557,7 @@ public class InHouseAdController : MonoBehaviour
 			
 			float tInt=0;
 			
-			if(float.TryParse(requiredVersion,out tInt))
+			if(float.TryParse(requiredVersion,NumberStyles.Float,CultureInfo.InvariantCulture,out tInt))
 			{
 				if(tInt<0) //cant have both
 				{								
@@ -1573,7 +1574,7 @@ public class InHouseAdController : MonoBehaviour
 			
 			float tInt=0;
 			
-			if(float.TryParse(requiredVersion,out tInt))
+			if(float.TryParse(requiredVersion,NumberStyles.Float,CultureInfo.InvariantCulture,out tInt))
 			{
 				if(tInt<0) //cant have both
 				{
@@ -1588,7 +1589,7 @@ public class InHouseAdController : MonoBehaviour
 			
 			float tInt=0;
 			
-			if(float.TryParse(requiredVersion,out tInt))
+			if(float.TryParse(requiredVersion,NumberStyles.Float,CultureInfo.InvariantCulture,out tInt))
 			{
 				if(tInt<0) //cant have both
 				{
