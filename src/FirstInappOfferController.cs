@@ -212,7 +212,7 @@ public class FirstInappOfferController : MonoBehaviour {
 
 		float timePlayed = 0f;
 		// Elapsed seconds since the start: ticks are 100 ns, so 10,000,000 ticks make one second.
-		float.TryParse(((System.DateTime.Now.Ticks-startDate.Ticks)/10000000).ToString(), out timePlayed);
+		float.TryParse(((System.DateTime.Now.Ticks-startDate.Ticks)/System.TimeSpan.TicksPerSecond).ToString(), out timePlayed);
 		
 		FirstOfferAnalytics.SpecialOfferDisplayed(FirstInappOfferConfig.isFirstInapp, timePlayed);
 
@@ -275,7 +275,7 @@ public class FirstInappOfferController : MonoBehaviour {
 		showPopup(false);
 
 		float timePlayed = 0f;
-		float.TryParse(((System.DateTime.Now.Ticks-startDate.Ticks)/10000000).ToString(), out timePlayed);
+		float.TryParse(((System.DateTime.Now.Ticks-startDate.Ticks)/System.TimeSpan.TicksPerSecond).ToString(), out timePlayed);
 
 		FirstOfferAnalytics.SpecialOfferBuyClicked(isFirstInapp, timePlayed);
 

@@ -69,12 +69,12 @@ public class SpecialOfferButton : MonoBehaviour
 	
 	public void buttonPressed()
     {
-        float daysWithoutDecimal = 0;
-        // Integer division of ticks by 10,000,000 gives whole seconds, not days. For example,
+        float secondsWithoutDecimal = 0;
+        // Integer division of ticks by TicksPerSecond gives whole seconds. For example,
         // 36,000,000,000 ticks gives 3600.
-        float.TryParse(((System.DateTime.Now.Ticks - PrefsKeysMain.getFirstSpecialOfferTime(System.DateTime.Now.Ticks)) / 10000000).ToString(), out daysWithoutDecimal);
+        float.TryParse(((System.DateTime.Now.Ticks - PrefsKeysMain.getFirstSpecialOfferTime(System.DateTime.Now.Ticks)) / System.TimeSpan.TicksPerSecond).ToString(), out secondsWithoutDecimal);
 
-        FirstOfferAnalytics.specialOfferButtonClicked(FirstInappOfferConfig.isFirstInapp, daysWithoutDecimal);		
+        FirstOfferAnalytics.specialOfferButtonClicked(FirstInappOfferConfig.isFirstInapp, secondsWithoutDecimal);		
 		InfoFeedback.Instance.specialOfferButtonPressed();
 	}
 }
