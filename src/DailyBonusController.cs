@@ -121,32 +121,35 @@ public class DailyBonusController : MonoBehaviour
 		}
 		else 
 		{
-			// The stored date is moved forward by the real seconds since the last save, not by the
-			// server time.
-			dateLastTimeRegistered = dateLastTimeRegistered.AddSeconds(Time.realtimeSinceStartup - realtimeOnLastSavedTime);
+			// Now is the server time moved forward by the real seconds since it was read.
+			test2 = test2.AddSeconds(Time.realtimeSinceStartup - realTimeOnLastServerTime);
 			
-			if(dateLastTimeRegistered >= dateLastDayComparisionPlusOneWithSecondsMinusOne)
+			if(test2 >= dateLastDayComparisionPlusOneWithSecondsMinusOne)
 			{
-				if(dateLastTimeRegistered < timePlusOneDayPlusOneDay)
+				if(test2 < timePlusOneDayPlusOneDay)
 				{
 					if(PrefsKeysDailyBonus.getDailyBonusCollected())
 					{
 						Debug.Log("DAILY BONUS NEXT DAY!");
-						return false;
+						// The streak runs over the five reward days and then starts again.
+						int nextDay = PrefsKeysDailyBonus.getDailyBonusDaysInRow() % 5 + 1;
+						conditionReset(test2.Ticks);
+						PrefsKeysDailyBonus.setDailyBonusDayInRow(nextDay);
+						return true;
 					}
 					else
 					{
 						Debug.Log("PREVIOUS DAILY BONUS NOT COLLECTED - RESET!");
-						return true;
+						return conditionReset(test2.Ticks);
 					}
 				}
 				else
 				{
 					Debug.Log("DAILY BONUS TWO DAYS LATER - RESET!");
-					return conditionReset(timePlusOneDayPlusOneDay.Ticks);
+					return conditionReset(test2.Ticks);
 				}
 			}
-			else if(dateLastTimeRegistered < dateLastDayComparisionMinusOne)
+			else if(test2 < dateLastDayComparisionMinusOne)
 			{
 				Debug.Log("DAILY BONUS ERROR - DO NOTHING!");
 				return false;
@@ -161,8 +164,7 @@ public class DailyBonusController : MonoBehaviour
 		// Actualizamos el ultimo dia registrado.
 		PrefsKeysDailyBonus.setDailyBonusLastDate(currentTimeTicks);
 
-		// Marks the moment of the save so the next check can measure the seconds that have passed
-		// since it.
+		// Marks the moment of the save.
 		realtimeOnLastSavedTime = Time.realtimeSinceStartup;
 		
 		// Reseteamos los dias en racha para los Prefs de daily reward.

@@ -41,6 +41,40 @@ public class ServicesTests : GameTest
 		Assert.Empty(Host.Exceptions);
 	}
 
+	/// <summary>The last bonus was dated this many seconds ago; a day lasts 30 s in this build.</summary>
+	static void LastBonus(int secondsAgo, bool collected, int daysInRow)
+	{
+		PrefsKeysDailyBonus.setDailyBonusLastDate(System.DateTime.Now.AddSeconds(-secondsAgo).Ticks);
+		PrefsKeysDailyBonus.setDailyBonusCollected(collected);
+		PrefsKeysDailyBonus.setDailyBonusDayInRow(daysInRow);
+	}
+
+	[Fact]
+	public void DailyBonusStreakGoesOnTheNextDayAndStartsAgainAfterAMiss()
+	{
+		// Launched the next day after collecting day 2, and after day 5: the streak goes on, then wraps.
+		LastBonus(45, true, 2);
+		StartToMainMenu();
+		Assert.True(DailyBonusController.DailyBonusReady);
+		Assert.Equal(3, DailyBonusController.DaysInRow);
+		LastBonus(45, true, 5);
+		Pause(true);
+		Pause(false);
+		Assert.Equal(1, DailyBonusController.DaysInRow);
+
+		// Back the next day without having collected, or two days later: day 1 again, dated now.
+		LastBonus(45, false, 3);
+		Pause(true);
+		Pause(false);
+		Assert.True(DailyBonusController.DailyBonusReady && DailyBonusController.DaysInRow == 1);
+		LastBonus(120, true, 3);
+		Pause(true);
+		Pause(false);
+		Assert.True(DailyBonusController.DailyBonusReady && DailyBonusController.DaysInRow == 1);
+		Assert.InRange(PrefsKeysDailyBonus.getDailyBonusLastDate(0), System.DateTime.Now.AddSeconds(-5).Ticks, System.DateTime.Now.Ticks);
+		Assert.Empty(Host.Exceptions);
+	}
+
 	[Fact]
 	public void AdShowsOnSceneStartOnceTheCooldownHasRun()
 	{
