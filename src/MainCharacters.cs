@@ -14,11 +14,9 @@ public class MainCharacters : MonoBehaviour {
             if (instance == null)
             {
                 GameObject go = GameObject.Find("MainCharactersSingleton");
-                // Called before the null check, so it also receives null when the object is
-                // missing.
-                DontDestroyOnLoad(go);
                 if (go != null)
                 {
+                    DontDestroyOnLoad(go);
                     MainCharacters mhat = go.GetComponent<MainCharacters>();
                     if (mhat != null)
                     {

@@ -13,11 +13,9 @@ public class StuffSingleton : MonoBehaviour {
             if (instance == null)
             {
                 GameObject go = GameObject.Find("StuffSingleton");
-                // Runs before the null check, so the call also gets null when no object of that
-                // name exists.
-                DontDestroyOnLoad(go);
                 if (go != null)
                 {
+                    DontDestroyOnLoad(go);
                     StuffSingleton mhat = go.GetComponent<StuffSingleton>();
                     if (mhat != null)
                     {
