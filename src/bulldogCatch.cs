@@ -45,10 +45,8 @@ public class bulldogCatch : MonoBehaviour {
                 // of 0.35 whatever the height difference.
                 dir.y = 0.35f;
                 catAI.player.rigidbody.AddForce(dir * force);
-                // Movement is restored only when the force was applied; if the player or its
-                // rigidbody is missing, the cat stays unable to walk.
-                Invoke("reenableMovement", 1);
             }
+            Invoke("reenableMovement", 1);
         }
     }
 

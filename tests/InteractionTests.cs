@@ -73,6 +73,13 @@ public class InteractionTests : GameTest
 		Host.Run(1.1f);
 		Assert.True(MoveState.Instance.CanWalk);
 		Assert.Equal(NPC_AI.AiState.Idle, ai.state);
+
+		// A cat with no rigidbody to push is let walk again all the same.
+		Object.DestroyImmediate(Player.rigidbody);
+		dog.GetComponentInChildren<bulldogCatch>().attackCat();
+		Assert.False(MoveState.Instance.CanWalk);
+		Host.Run(1.1f);
+		Assert.True(MoveState.Instance.CanWalk);
 		Assert.Empty(Host.Exceptions);
 	}
 
