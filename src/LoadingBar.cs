@@ -36,14 +36,13 @@ public class LoadingBar : MonoBehaviour
 
     void Start()
     {
-        // When off, no element is switched on or off, and the panel animation reference stays
-        // unassigned.
+        panelAnimation = this.GetComponent<PanelAnimationInfo>();
+
+        // When off, no element is switched on or off.
         if (!isOn)
         {
             return;
         }
-
-        panelAnimation = this.GetComponent<PanelAnimationInfo>();
 
         // Tracks whether a progress indicator was picked. The loading sign does not count. The
         // precedence is progress bar, then sliced circle, then rotating circle. A later enabled
