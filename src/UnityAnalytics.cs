@@ -191,9 +191,7 @@ public class UnityAnalyticsController : MonoBehaviour
         // all, not even a first-time event.
         if (value > 0)
         {
-            // This event goes out under the name "Score", the same name reportScore uses, so both
-            // kinds share one event name and differ only by their keys.
-            UnityAnalytics.CustomEvent("Score", new Dictionary<string, object>
+            UnityAnalytics.CustomEvent("LevelGameflow", new Dictionary<string, object>
             {
                 { "level", level },
                 { "flowType", flowType },

@@ -272,8 +272,10 @@ public class MiscTests : GameTest, IDisposable
 	[Fact]
 	public void AnUpdatePast1600MovesOldCharacterUnlocks()
 	{
+		PrefsKeys.setLevelKeyInt(Scenes.House, PrefsKeys.LevelKey.TimesPlayed, 2);
+		PrefsKeysAnalytics.SetGameflowReportingEnabled(true, true);
 		PrefsKeysMain.setLastVersion(1000);
-		PrefsKeysMain.setCurrentVersion(1400);
+		PrefsKeysMain.setCurrentVersion(1100);
 		PrefsKeys.saveStuffKey(PrefsKeys.StuffType.Character, 8, PrefsKeys.StuffKey.Unlocked, true);
 		PrefsKeys.saveStuffKey(PrefsKeys.StuffType.Character, 12, PrefsKeys.StuffKey.Unlocked, true);
 		Host.LoadScene(SceneManager.secondSplashScreen);
@@ -283,5 +285,7 @@ public class MiscTests : GameTest, IDisposable
 		Assert.True(PrefsKeys.getStuffParams(PrefsKeys.StuffType.Character, 13).unlocked);
 		Assert.True(PrefsKeys.getStuffParams(PrefsKeys.StuffType.Character, 12).unlocked);
 		Assert.True(PrefsKeys.getStuffParams(PrefsKeys.StuffType.Character, 21).unlocked);
+		// An update from before 1120 reports the launches of the levels played so far, as game flow.
+		Assert.Contains(UnityAnalytics.Reported, line => line.StartsWith("CustomEvent LevelGameflow level=" + Scenes.House.makeString() + " flowType=launched"));
 	}
 }
