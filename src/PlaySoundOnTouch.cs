@@ -11,9 +11,8 @@ public class PlaySoundOnTouch : MonoBehaviour {
 	}
 	
 	public void playRandomSoundFromGroup(){
-		// Both caps are float.MaxValue, which makes the capping effectively unlimited. The sound
-		// plays at the origin.
-		SoundManager.PlayCappedSFX(SoundManager.LoadFromGroup(soundGroup), soundGroup, float.MaxValue, float.MaxValue, new Vector3());
+		// The sound plays at the origin.
+		SoundManager.PlayCappedSFX(SoundManager.LoadFromGroup(soundGroup), soundGroup, SoundManager.Instance.volumeSFX, SoundManager.Instance.pitchSFX, new Vector3());
 	}
 
 	public void playSpecificSound(){
