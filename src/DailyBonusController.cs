@@ -26,7 +26,6 @@ public class DailyBonusController : MonoBehaviour
 	// Datos para el brain cloud
 	private static long time = 0;
 	private static float realTimeOnLastServerTime = 0;
-	private static float realtimeOnLastSavedTime = 0;
 	private static bool timeHasBeenRead = false;
 	
 	/// <summary>
@@ -164,9 +163,6 @@ public class DailyBonusController : MonoBehaviour
 		// Actualizamos el ultimo dia registrado.
 		PrefsKeysDailyBonus.setDailyBonusLastDate(currentTimeTicks);
 
-		// Marks the moment of the save.
-		realtimeOnLastSavedTime = Time.realtimeSinceStartup;
-		
 		// Reseteamos los dias en racha para los Prefs de daily reward.
 		PrefsKeysDailyBonus.setDailyBonusDayInRow(1);
 		
